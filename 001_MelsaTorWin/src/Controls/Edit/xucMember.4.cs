@@ -1,0 +1,7 @@
+using Framework.Win.Controls.Base;
+
+namespace MelsaTor.Win.Controls.Edit;
+
+public partial class xucMember : EditUserControl
+{
+}

@@ -1,0 +1,394 @@
+using DevExpress.Data;
+using DevExpress.Xpo;
+using Framework.Attributes;
+using Framework.BatchOperations;
+using Framework.Entities.Customers;
+using Framework.Enums;
+using Framework.Functions;
+using Framework.XPO;
+using MelsaTor.Core.Entities.Transactors;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Net.Mail;
+using System.Threading;
+
+namespace MelsaTor.Core.Entities.Messages;
+
+[HelpPage("message", "window")]
+[MapInheritance(MapInheritanceType.ParentTable)]
+public class Email : Message
+{
+  [LocalizedDescription("Body", typeof (Localization.Entities.Messages.Email))]
+  [PropertySettings("", null, false, true, false, false, false, 0, ColumnSortOrder.None, 0, 0, false, false, 999, false, false, false, false)]
+  [Delayed]
+  public string Body
+  {
+    get => this.GetDelayedPropertyValue<string>(nameof (Body));
+    set => this.SetDelayedPropertyValue<string>(nameof (Body), value);
+  }
+
+  public override decimal CostPerItem => 0.0009M;
+
+  public override MessageType? Kind => new MessageType?(MessageType.Email);
+
+  public Email()
+  {
+  }
+
+  public Email(Session session)
+    : base(session)
+  {
+  }
+
+  public override void Send(int customerId, List<MessageRecipient> recipients = null, OperationContext context = null)
+  {
+    if (context == null)
+      context = OperationContext.None;
+    if (!(this.Session is UnitOfWork unitOfWork))
+      throw new InvalidOperationException("Email.Send requires a UnitOfWork");
+    DBItemSession rootSession = null;
+    if (unitOfWork is DBItemNestedSession dbItemNestedSession2)
+      rootSession = ((NestedUnitOfWork) dbItemNestedSession2).Parent as DBItemSession;
+    context.Log(new OperationLogMessage(NotificationType.Information, Framework.Localization.Generic.Saving));
+    // Changes are committed before the service call, to the nested unit of work and then to its
+    // parent, so the message and its recipients are stored before any external side effect.
+    unitOfWork.CommitChanges();
+    DBItemSession dbItemSession = rootSession;
+    if (dbItemSession != null)
+      ((UnitOfWork) dbItemSession).CommitChanges();
+    Customer customer = GenericFunctions.GetCustomer((Session) unitOfWork);
+    List<MessageRecipient> list = this.WithoutRefusals(Enumerable.ToList<MessageRecipient>(Enumerable.Where<MessageRecipient>(recipients ?? Enumerable.ToList<MessageRecipient>((IEnumerable<MessageRecipient>) this.MessageRecipients), (Func<MessageRecipient, bool>) (mr => mr != null))), context);
+    List<MessageRecipient> toSend = new List<MessageRecipient>();
+    list.ForEach((Action<MessageRecipient>) (recipient =>
+    {
+      if (Email.IsValidEmailAddress(recipient.Recipient?.Trim()))
+      {
+        toSend.Add(recipient);
+      }
+      else
+      {
+        context.Log(new OperationLogMessage(NotificationType.Warning, string.Format(Framework.Localization.Generic.InvalidEmailAddress, (object) recipient.Recipient)));
+      }
+    }));
+    if (toSend.Count == 0)
+    {
+      context.Log(new OperationLogMessage(NotificationType.Error, Framework.Localization.Generic.NoValidRecipients));
+    }
+    else
+    {
+      Framework.WebApi.Client.WebApiClient webApiClient = Framework.WebApi.Client.WebApiClient.Required;
+      Framework.WebApi.Client.EmailSendResponse emailSendResponse;
+      try
+      {
+        emailSendResponse = webApiClient.SendEmail(new Framework.WebApi.Client.EmailSendRequest(this.Subject, this.Body, customer?.EmailName, customer?.EmailFrom, Enumerable.ToList<string>(Enumerable.Select<MessageRecipient, string>((IEnumerable<MessageRecipient>) toSend, (Func<MessageRecipient, string>) (mr => mr.Recipient.Trim()))), (List<Framework.WebApi.Client.EmailAttachment>) null), context.CancellationToken);
+      }
+      catch (Exception ex) when (MelsaTor.Core.Services.ServiceConnection.IsServiceFailure(ex))
+      {
+        this.ReportRefusedSend(customerId, ex, context);
+        unitOfWork.CommitChanges();
+        dbItemSession = rootSession;
+        if (dbItemSession != null)
+          ((UnitOfWork) dbItemSession).CommitChanges();
+        return;
+      }
+      if (emailSendResponse.SenderReplaced)
+        context.Log(new OperationLogMessage(NotificationType.Warning, string.Format(Framework.Localization.Generic.EmailSenderDomainNotVerified, (object) customer?.EmailFrom, (object) emailSendResponse.From)));
+      // Results with a nonzero error code are only logged. Their recipients get no detail, so they
+      // end up in the "not sent" count.
+      Enumerable.ToList<Framework.WebApi.Client.EmailSendResult>(Enumerable.Where<Framework.WebApi.Client.EmailSendResult>((IEnumerable<Framework.WebApi.Client.EmailSendResult>) emailSendResponse.Results, (Func<Framework.WebApi.Client.EmailSendResult, bool>) (r => r.ErrorCode != 0))).ForEach((Action<Framework.WebApi.Client.EmailSendResult>) (result => context.Log(new OperationLogMessage(NotificationType.Error, string.Format(Framework.Localization.Generic.SendFailed, (object) result.ErrorCode, (object) result.Error)))));
+      List<string> list1 = Enumerable.ToList<string>(Enumerable.Select(Enumerable.Where<Framework.WebApi.Client.EmailSendResult>((IEnumerable<Framework.WebApi.Client.EmailSendResult>) emailSendResponse.Results, (Func<Framework.WebApi.Client.EmailSendResult, bool>) (r => r.ErrorCode == 0 && !string.IsNullOrEmpty(r.BulkId))), (Func<Framework.WebApi.Client.EmailSendResult, string>) (r => r.BulkId)));
+      // Records whether the message had no external ids before this send. A first send then sets
+      // Cost outright, while a resend adds to the cost already stored.
+      bool flag = string.IsNullOrEmpty(this.ExternalId);
+      // Bulk ids from every send are kept as one comma-separated list, so that RefreshStatus can
+      // query logs for all earlier sends as well as this one.
+      if (list1.Count > 0)
+        this.ExternalId = string.Join(",", Enumerable.Concat<string>(Email.SplitIds(this.ExternalId), (IEnumerable<string>) list1));
+      base.Save();
+      Dictionary<string, Queue<MessageRecipient>> dictionary = Enumerable.ToDictionary<IGrouping<string, MessageRecipient>, string, Queue<MessageRecipient>>(Enumerable.GroupBy<MessageRecipient, string>((IEnumerable<MessageRecipient>) toSend, (Func<MessageRecipient, string>) (mr => mr.Recipient.Trim()), (IEqualityComparer<string>) StringComparer.OrdinalIgnoreCase), (Func<IGrouping<string, MessageRecipient>, string>) (g => g.Key), (Func<IGrouping<string, MessageRecipient>, Queue<MessageRecipient>>) (g => new Queue<MessageRecipient>((IEnumerable<MessageRecipient>) g)), (IEqualityComparer<string>) StringComparer.OrdinalIgnoreCase);
+      List<MessageRecipient> sentRecipients = new List<MessageRecipient>();
+      List<Framework.WebApi.Client.EmailMessage> details = Enumerable.ToList<Framework.WebApi.Client.EmailMessage>(Enumerable.SelectMany<Framework.WebApi.Client.EmailSendResult, Framework.WebApi.Client.EmailMessage>((IEnumerable<Framework.WebApi.Client.EmailSendResult>) emailSendResponse.Results, (Func<Framework.WebApi.Client.EmailSendResult, IEnumerable<Framework.WebApi.Client.EmailMessage>>) (r => r.Messages ?? new List<Framework.WebApi.Client.EmailMessage>())));
+      int currentItem = 0;
+      details.ForEach((Action<Framework.WebApi.Client.EmailMessage>) (detail =>
+      {
+        int num1 = currentItem;
+        currentItem = num1 + 1;
+        context.ReportProgress(currentItem, details.Count, "");
+        string key = detail.To?.Trim() ?? string.Empty;
+        Queue<MessageRecipient> messageRecipientQueue;
+        // A detail whose address matches no queued recipient, or arrives after that address's
+        // queue is empty, is logged and skipped; it is not counted in sentRecipients.
+        if (!dictionary.TryGetValue(key, out messageRecipientQueue) || messageRecipientQueue.Count == 0)
+        {
+          context.Log(new OperationLogMessage(NotificationType.Error, string.Format(Framework.Localization.Generic.CannotFindRecipient, (object) detail.To)));
+        }
+        else
+        {
+          MessageRecipient messageRecipient = messageRecipientQueue.Dequeue();
+          context.Log(new OperationLogMessage(NotificationType.Information, Framework.Localization.Generic.Updating + " " + messageRecipient.Recipient));
+          messageRecipient.Result = detail.Status;
+          messageRecipient.ResultJson = SerializationFunctions.SerializeToJson((object) detail);
+          messageRecipient.ExternalId = detail.MessageId;
+          ((XPBaseObject) messageRecipient).Save();
+          sentRecipients.Add(messageRecipient);
+        }
+      }));
+      // Counts recipients that passed validation but got no matching delivery detail, e.g. 5 sent
+      // and 3 matched gives 2.
+      int num2 = toSend.Count - sentRecipients.Count;
+      if (num2 > 0)
+        context.Log(new OperationLogMessage(NotificationType.Warning, string.Format(Framework.Localization.Generic.RecipientsNotSent, (object) num2)));
+      context.Log(new OperationLogMessage(NotificationType.Information, Framework.Localization.Generic.Saving));
+      // Recipient results are committed before the cost lookup, because that lookup can wait on
+      // the service.
+      unitOfWork.CommitChanges();
+      (decimal num3, decimal num4) = this.GetSendCost(webApiClient, emailSendResponse, list1, sentRecipients, context);
+      // Cost is replaced rather than accumulated when the message had no external id before this
+      // send.
+      this.Cost = flag ? num3 : this.Cost + num3;
+      base.Save();
+      this.StoreBalance(customerId, num3, num4, context);
+      unitOfWork.CommitChanges();
+      dbItemSession = rootSession;
+      if (dbItemSession == null)
+        return;
+      ((UnitOfWork) dbItemSession).CommitChanges();
+    }
+  }
+
+  public override decimal RefreshStatus(OperationContext context = null)
+  {
+    if (context == null)
+      context = OperationContext.None;
+    context.Log(new OperationLogMessage(NotificationType.Information, Localization.Entities.Messages.Email.RetrievingStatus));
+    Framework.WebApi.Client.EmailLogsResponse emailLogsResponse;
+    try
+    {
+      Framework.WebApi.Client.WebApiClient required = Framework.WebApi.Client.WebApiClient.Required;
+      IEnumerable<string> source = Email.SplitIds(this.ExternalId);
+      int? expectedCount = new int?();
+      CancellationToken cancellationToken = context.CancellationToken;
+      emailLogsResponse = required.GetEmailLogs(source, expectedCount, cancellationToken, 30);
+    }
+    catch (Exception ex) when (MelsaTor.Core.Services.ServiceConnection.IsServiceFailure(ex))
+    {
+      context.Log(new OperationLogMessage(NotificationType.Error, MelsaTor.Core.Services.ServiceConnection.Describe(ex)));
+      // When the service fails, the result is zero and no recipient has been touched.
+      return 0.0M;
+    }
+    decimal num = this.ApplyLogs(emailLogsResponse, context);
+    // Cost is adjusted by the net difference and saved only when that difference is nonzero.
+    // Committing is left to the caller.
+    if (num != 0.0M)
+    {
+      this.Cost += num;
+      base.Save();
+    }
+    return num;
+  }
+
+  /// <summary>
+  /// Works out the cost of this send and assigns a cost to each recipient that was matched. When
+  /// nothing was matched, or the log query fails, the totals come straight from the send response.
+  /// </summary>
+  private (decimal Cost, decimal Balance) GetSendCost(
+    Framework.WebApi.Client.WebApiClient service,
+    Framework.WebApi.Client.EmailSendResponse sent,
+    List<string> bulkIds,
+    List<MessageRecipient> sentRecipients,
+    OperationContext context)
+  {
+    if (sentRecipients.Count == 0)
+      return (sent.Charged, sent.Balance);
+    context.Log(new OperationLogMessage(NotificationType.Information, Localization.Entities.Messages.Email.RetrievingStatus));
+    Framework.WebApi.Client.EmailLogsResponse logs;
+    try
+    {
+      // The expected count is the number of matched recipients, and the wait is capped at 30 (the
+      // same cap used in RefreshStatus).
+      logs = service.GetEmailLogs((IEnumerable<string>) bulkIds, new int?(sentRecipients.Count), context.CancellationToken, 30);
+    }
+    catch (Exception ex) when (MelsaTor.Core.Services.ServiceConnection.IsServiceFailure(ex))
+    {
+      context.Log(new OperationLogMessage(NotificationType.Warning, MelsaTor.Core.Services.ServiceConnection.Describe(ex)));
+      // As a fallback the charge is split evenly across the matched recipients, e.g. 0.0045
+      // charged for 5 recipients gives 0.0009 each. The count cannot be zero here because of the
+      // early return above.
+      decimal each = sent.Charged / (decimal) sentRecipients.Count;
+      sentRecipients.ForEach((Action<MessageRecipient>) (recipient =>
+      {
+        recipient.Cost = each;
+        ((XPBaseObject) recipient).Save();
+      }));
+      return (sent.Charged, sent.Balance);
+    }
+    // The difference returned here is ignored, because Cost for this send is set by the caller
+    // from the total computed below.
+    this.ApplyLogs(logs, context);
+    HashSet<string> loggedIds = new HashSet<string>(Enumerable.Where<string>(Enumerable.Select<Framework.WebApi.Client.EmailLog, string>((IEnumerable<Framework.WebApi.Client.EmailLog>) logs.Logs, (Func<Framework.WebApi.Client.EmailLog, string>) (l => l.MessageId)), (Func<string, bool>) (id => id != null)));
+    // These are recipients with no message id, or whose id has no log yet. They are only reported
+    // as pending; they still receive a cost below.
+    List<MessageRecipient> list1 = Enumerable.ToList<MessageRecipient>(Enumerable.Where<MessageRecipient>((IEnumerable<MessageRecipient>) sentRecipients, (Func<MessageRecipient, bool>) (mr => mr.ExternalId == null || !loggedIds.Contains(mr.ExternalId))));
+    if (list1.Count > 0)
+      context.Log(new OperationLogMessage(NotificationType.Warning, string.Format(Framework.Localization.Generic.StatusesPending, (object) list1.Count)));
+    decimal estimate = sent.Charged / (decimal) sentRecipients.Count;
+    decimal cost = 0.0M;
+    sentRecipients.ForEach((Action<MessageRecipient>) (recipient =>
+    {
+      decimal num;
+      // A logged charge is used when one exists; otherwise the even-split estimate is used. Every
+      // recipient adds to the returned total, so the total can mix actual charges and estimates.
+      decimal val2 = recipient.ExternalId != null && logs.Charged.TryGetValue(recipient.ExternalId, out num) ? num : estimate;
+      cost += val2;
+      if (!(recipient.Cost != val2))
+        return;
+      recipient.Cost = val2;
+      ((XPBaseObject) recipient).Save();
+    }));
+    return (cost, logs.Balance);
+  }
+
+  /// <summary>
+  /// Applies delivery logs to recipients matched by their external id. It returns the net change in
+  /// recipient cost, which is the amount the caller adds to Cost.
+  /// </summary>
+  private decimal ApplyLogs(
+    Framework.WebApi.Client.EmailLogsResponse logs,
+    OperationContext context)
+  {
+    // When several recipients share an external id, only the first one in the collection receives
+    // log updates.
+    Dictionary<string, MessageRecipient> dictionary = Enumerable.ToDictionary<IGrouping<string, MessageRecipient>, string, MessageRecipient>(Enumerable.GroupBy<MessageRecipient, string>(Enumerable.Where<MessageRecipient>((IEnumerable<MessageRecipient>) this.MessageRecipients, (Func<MessageRecipient, bool>) (mr => !string.IsNullOrEmpty(mr.ExternalId))), (Func<MessageRecipient, string>) (mr => mr.ExternalId)), (Func<IGrouping<string, MessageRecipient>, string>) (g => g.Key), (Func<IGrouping<string, MessageRecipient>, MessageRecipient>) (g => Enumerable.First<MessageRecipient>((IEnumerable<MessageRecipient>) g)));
+    decimal difference = 0.0M;
+    int currentItem = 0;
+    // Logs are applied from oldest to newest by DoneAt, so if one message has several logs, the
+    // latest one leaves the final status.
+    List<Framework.WebApi.Client.EmailLog> list = Enumerable.ToList<Framework.WebApi.Client.EmailLog>((IEnumerable<Framework.WebApi.Client.EmailLog>) Enumerable.OrderBy<Framework.WebApi.Client.EmailLog, DateTimeOffset?>((IEnumerable<Framework.WebApi.Client.EmailLog>) logs.Logs, (Func<Framework.WebApi.Client.EmailLog, DateTimeOffset?>) (l => l.DoneAt)));
+    list.ForEach((Action<Framework.WebApi.Client.EmailLog>) (log =>
+    {
+      int num1 = currentItem;
+      currentItem = num1 + 1;
+      context.ReportProgress(currentItem, list.Count, "");
+      if (log.MessageId == null)
+        return;
+      MessageRecipient messageRecipient;
+      if (!dictionary.TryGetValue(log.MessageId, out messageRecipient))
+        return;
+      decimal num2;
+      // When a log has no charge entry, the recipient's current cost is kept, which adds nothing
+      // to the difference.
+      decimal charged = logs.Charged.TryGetValue(log.MessageId, out num2) ? num2 : messageRecipient.Cost;
+      string json = SerializationFunctions.SerializeToJson((object) new
+      {
+        Status = log.Status,
+        StatusGroup = log.StatusGroup,
+        Error = log.Error,
+        PricePerMessage = log.PricePerMessage,
+        Currency = log.Currency,
+        BillingCost = charged
+      });
+      // A recipient is saved only when its status, its stored JSON or its cost has changed, so
+      // refreshing logs that have not changed makes no writes.
+      if (!(messageRecipient.Result != log.Status) && !(messageRecipient.ResultJson != json) && !(messageRecipient.Cost != charged))
+        return;
+      context.Log(new OperationLogMessage(NotificationType.Information, $"{Framework.Localization.Generic.Updating} {messageRecipient.Recipient}: {log.Status}"));
+      difference += charged - messageRecipient.Cost;
+      messageRecipient.Cost = charged;
+      messageRecipient.Result = log.Status;
+      messageRecipient.ResultJson = json;
+      ((XPBaseObject) messageRecipient).Save();
+    }));
+    return difference;
+  }
+
+  private static IEnumerable<string> SplitIds(string ids)
+  {
+    // Null or blank input gives an empty sequence. Entries are trimmed and empty entries are
+    // dropped, so "a, ,b" gives "a" and "b".
+    return (ids ?? string.Empty).Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
+  }
+
+  private static bool IsValidEmailAddress(string address)
+  {
+    MailAddress result;
+    // The address must also round-trip exactly, ignoring case. Input that MailAddress accepts but
+    // rewrites, such as a display-name form, is therefore rejected.
+    return !string.IsNullOrEmpty(address) && MailAddress.TryCreate(address, out result) && string.Equals(result.Address, address, StringComparison.OrdinalIgnoreCase);
+  }
+
+  /// <summary>
+  /// Checks the distinct email addresses of the given transactors in batches of 100. It stores each
+  /// definite result on the transactor and returns the stored statuses keyed by transactor id.
+  /// </summary>
+  public static Dictionary<int, EmailStatus> Validate(
+    List<TransactorBase> transactors,
+    OperationContext context = null)
+  {
+    if (context == null)
+      context = OperationContext.None;
+    Dictionary<int, EmailStatus> dictionary = new Dictionary<int, EmailStatus>();
+    List<TransactorBase> list1 = Enumerable.ToList<TransactorBase>(Enumerable.Where<TransactorBase>((IEnumerable<TransactorBase>) transactors, (Func<TransactorBase, bool>) (t => !string.IsNullOrWhiteSpace(t.Email))));
+    // Addresses are trimmed and de-duplicated case-insensitively, so each address is checked and
+    // charged only once even when several transactors share it.
+    List<string> list2 = Enumerable.ToList<string>(Enumerable.Distinct<string>(Enumerable.Select<TransactorBase, string>((IEnumerable<TransactorBase>) list1, (Func<TransactorBase, string>) (t => t.Email.Trim())), (IEqualityComparer<string>) StringComparer.OrdinalIgnoreCase));
+    Dictionary<string, EmailStatus> source = new Dictionary<string, EmailStatus>((IEqualityComparer<string>) StringComparer.OrdinalIgnoreCase);
+    decimal num1 = 0.0M;
+    int num2 = 0;
+    foreach (string[] addresses in Enumerable.Chunk<string>((IEnumerable<string>) list2, 100))
+    {
+      // Cancellation or a service failure stops the remaining batches. Results already gathered
+      // are still written to the database below.
+      if (context.IsCancellationRequested)
+        break;
+      Framework.WebApi.Client.AddressCheckResponse addressCheckResponse;
+      try
+      {
+        addressCheckResponse = Framework.WebApi.Client.WebApiClient.Required.CheckAddresses((IReadOnlyList<string>) addresses, context.CancellationToken);
+      }
+      catch (Exception ex) when (Framework.External.ServiceErrors.IsServiceFailure(ex))
+      {
+        context.Log(new OperationLogMessage(NotificationType.Error, Framework.External.ServiceErrors.Describe(ex)));
+        break;
+      }
+      num1 += addressCheckResponse.Charged;
+      // Any status string other than the three known ones maps to Unknown. A later result for the
+      // same address overwrites an earlier one.
+      foreach (Framework.WebApi.Client.AddressCheckResult result in addressCheckResponse.Results)
+        source[result.Address.Trim()] = result.Status switch
+        {
+          "Valid" => EmailStatus.Valid,
+          "InvalidSyntax" => EmailStatus.InvalidSyntax,
+          "NotFound" => EmailStatus.NotFound,
+          _ => EmailStatus.Unknown
+        };
+      num2 += addresses.Length;
+      context.ReportProgress(num2, list2.Count, "");
+    }
+    // A separate session is used, and each transactor is loaded again by key in it. The instances
+    // passed in are read but never modified.
+    using (DBItemSession dbItemSession = XPOHelper.CreateSession())
+    {
+      foreach (TransactorBase transactorBase in list1)
+      {
+        EmailStatus emailStatus;
+        // Unknown results are never stored, so a transactor's existing status is left as it was.
+        if (source.TryGetValue(transactorBase.Email.Trim(), out emailStatus) && emailStatus != EmailStatus.Unknown)
+        {
+          TransactorBase objectByKey = ((Session) dbItemSession).GetObjectByKey<TransactorBase>((object) transactorBase.TransactorId);
+          if ((object) objectByKey != null)
+          {
+            objectByKey.EmailStatus = emailStatus;
+            dictionary[transactorBase.TransactorId] = emailStatus;
+            context.Log(new OperationLogMessage(emailStatus == EmailStatus.Valid ? NotificationType.Information : NotificationType.Warning, string.Format(Localization.Entities.Messages.Email.Validated, (object) transactorBase.Email, (object) ((BaseDBItem) transactorBase).Header) + ": " + Framework.Extensions.GetEnumItemCaption(emailStatus)));
+          }
+        }
+      }
+      ((UnitOfWork) dbItemSession).CommitChanges();
+    }
+    // The total counts distinct addresses with a definite result, not transactors, and reports the
+    // charges summed across all batches.
+    context.Log(new OperationLogMessage(NotificationType.Information, string.Format(Localization.Entities.Messages.Email.ValidatedTotal, (object) Enumerable.Count<KeyValuePair<string, EmailStatus>>((IEnumerable<KeyValuePair<string, EmailStatus>>) source, (Func<KeyValuePair<string, EmailStatus>, bool>) (s => s.Value != EmailStatus.Unknown)), (object) num1)));
+    return dictionary;
+  }
+}

@@ -1,0 +1,41 @@
+using DevExpress.Xpo;
+using Framework.XPO;
+using MelsaTor.Core.Common.CustomAttributes;
+using MelsaTor.Core.Common.Enums;
+using Framework.Attributes;
+
+namespace MelsaTor.Core.Entities.Satellites
+{
+    /// <summary>
+    /// This lookup table holds retirement categories for members. Its shared fields come from the
+    /// generic base item.
+    /// </summary>
+    [Persistent("dbo.tblRetirementCategory")]
+    [OptimisticLocking(false)]
+    [DeferredDeletion(false)]
+    [GenericTableProperties(GenericTableCategory.Members)]
+    [HelpPage("tables", "retirement-category")]
+    public class RetirementCategory : GenericDBItem
+    {
+        #region Constructors
+
+        public RetirementCategory() : base() { }
+        public RetirementCategory(Session session) : base(session) { }
+
+        #endregion
+
+        #region Persistent Properties
+
+        /// <summary>
+        /// The key is stored in the base RecordId.
+        /// </summary>
+        [Key(true), MemberDesignTimeVisibility(false)]
+        public int RetirementCategoryId
+        {
+            get { return base.RecordId; }
+            set { base.RecordId = value; }
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,11 @@
+namespace Framework.Win.Controls.Base;
+
+/// <summary>
+/// Kind of a node in a tree: a single value, an array, or an object.
+/// </summary>
+public enum NodeType
+{
+    Value,
+    Array,
+    Object
+}

@@ -1,0 +1,4 @@
+/// <summary>
+/// Parameterless callback that starts a data integration scenario.
+/// </summary>
+public delegate void RunDataIntegrationScenario();

@@ -1,0 +1,85 @@
+using System;
+using Framework.SQL;
+using Microsoft.Data.SqlClient;
+
+namespace Framework.Objects
+{
+    public class ChangeTrackingInfo
+    {
+        public string DatabaseName { get; set; }
+
+        public bool Enabled { get; set; }
+
+        public bool AutoCleanUp { get; set; } = true;
+
+        public int RetentionDays { get; set; } = 30;
+
+        /// <summary>
+        /// Reads the database's current change tracking state as soon as the object is built.
+        /// </summary>
+        public ChangeTrackingInfo(string databaseName)
+        {
+            DatabaseName = databaseName;
+            Load();
+        }
+
+        private void Load()
+        {
+            var sql = $@"SELECT * " +
+                      $"FROM sys.change_tracking_databases " +
+                      $"WHERE database_id = DB_ID(@databaseName);";
+            var table = SqlHelper.GetDataTable(GlobalVariables.ConnectionString, sql,
+                new SqlParameter("@databaseName", (object)DatabaseName ?? DBNull.Value));
+            // With no row in sys.change_tracking_databases, tracking is off and the defaults (auto
+            // cleanup on, 30 days) stay.
+            if (table == null || table.Rows.Count == 0)
+            {
+                return;
+            }
+            var row = table.Rows[0];
+            Enabled = true;
+            // The flag is compared through its text, so a bit read back as "True" would not equal
+            // "1".
+            AutoCleanUp = row["is_auto_cleanup_on"].ToString() == "1";
+            RetentionDays = (int) row["retention_period"];
+        }
+
+        public void Save()
+        {
+            // Doubling "]" keeps the name inside the [ ] brackets used below.
+            var databaseName = DatabaseName?.Replace("]", "]]");
+            // To turn tracking on, the database goes first and then each table, since a table can
+            // only track changes once its database does; turning it off runs the other way round.
+            if (Enabled)
+            {
+                //https://learn.microsoft.com/zh-cn/sql/relational-databases/track-changes/track-data-changes-sql-server?view=sql-server-ver16&tabs=powershell
+
+                var autoCleanup = AutoCleanUp ? "ON" : "OFF";
+                SqlHelper.ExecuteNonQuery(GlobalVariables.ConnectionString, 
+                    $"ALTER DATABASE [{databaseName}] " +
+                    $"SET CHANGE_TRACKING = ON " +
+                    $"(CHANGE_RETENTION = {RetentionDays} DAYS, " +
+                    $"AUTO_CLEANUP = {autoCleanup});");
+                SqlHelper.GetAllTables(GlobalVariables.ConnectionString, DatabaseName).ForEach(table =>
+                {
+                    SqlHelper.ExecuteNonQuery(GlobalVariables.ConnectionString, 
+                        $"ALTER TABLE {table} " +
+                        $"ENABLE CHANGE_TRACKING " +
+                        $"WITH(TRACK_COLUMNS_UPDATED = ON);");
+                });
+            }
+            else
+            {
+                // Every table is disabled before the database, since the database setting cannot
+                // be turned off while a table still tracks changes.
+                SqlHelper.GetAllTables(GlobalVariables.ConnectionString, DatabaseName).ForEach(table =>
+                {
+                    SqlHelper.ExecuteNonQuery(GlobalVariables.ConnectionString, 
+                        "ALTER TABLE " + table + " DISABLE CHANGE_TRACKING; ");
+                });
+                SqlHelper.ExecuteNonQuery(GlobalVariables.ConnectionString, 
+                    "ALTER DATABASE [" + databaseName + "] SET CHANGE_TRACKING = OFF; ");
+            }
+        }
+    }
+}
