@@ -21,5 +21,14 @@ namespace MelsaTor.Core
 		/// gross, and dividing reverses it.
 		/// </summary>
 		public const decimal VAT = 1.24M;
+
+		/// <summary>
+		/// Display formats of date fields.
+		/// </summary>
+		public static class Formats
+		{
+			public const string DateTime = "dd/MM/yyyy HH:mm";
+			public const string DateOnly = "dd/MM/yyyy";
+		}
 	}
 }

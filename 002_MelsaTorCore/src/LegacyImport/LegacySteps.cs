@@ -2,7 +2,6 @@ using Framework.Enums;
 using MelsaTor.Core.Common.Enums;
 using MelsaTor.Core.Entities.Accounting;
 using MelsaTor.Core.Entities.Messages;
-using MelsaTor.Core.Entities.Picklists;
 using MelsaTor.Core.Entities.Registry;
 using MelsaTor.Core.Entities.Requests;
 using MelsaTor.Core.Entities.Transactors;
@@ -236,7 +235,7 @@ public static class LegacySteps
 			"RegCode", r => Digits(r, "Packet")),
 			"TransactorId", r => r.Ref("LegalPersons", "LegalPersonID")),
 			"DateReturned", r => r.Date("DateReturned")),
-			"Status", r => r.Int("InstallmentCount") > 0 ? (int)VoucherPacketStatusType.Completed : (int)VoucherPacketStatusType.Approved),
+			"Status", r => r.Int("InstallmentCount") > 0 ? (int)VoucherPacketStatus.InstallmentsCreated : (int)VoucherPacketStatus.Returned),
 			"VoucherCount", r => r.Int("VoucherCount")),
 			"VoucherAmountUsed", r => r.Decimal("VoucherAmountUsed")),
 			"InstallmentCount", r => r.Int("InstallmentCount")),
@@ -312,7 +311,7 @@ public static class LegacySteps
 
 		steps.Add(Map(Map(Map(Map(Map(Map(Map(Map(Map(Map(Map(Map(Map(Map(Map(Map(
 			new LegacyStep { Name = "Protocol", Caption = "Πρωτόκολλο", SourceTable = "Protocol", TargetTable = "tblRegistry" },
-			"RegistryType", r => string.Equals(r.String("Type"), "I", StringComparison.OrdinalIgnoreCase) ? (int)RegistryType.Incoming : (int)RegistryType.Outgoing),
+			"RegistryType", r => string.Equals(r.String("Type"), "I", StringComparison.OrdinalIgnoreCase) ? (int)RegistryType.Inbound : (int)RegistryType.Outbound),
 			"RegCode", r => r["ProtocolNumber"]),
 			"Date", r => r.Date("Date")),
 			"Subject", r => r.String("Subject") ?? "(χωρίς θέμα)"),
@@ -382,7 +381,7 @@ public static class LegacySteps
 			"Date", r => r.Date("DateReceived") ?? r.Date("LawyerDate") ?? DateTime.Today),
 			"LawsuitTypeId", r => r.Ref("LawsuitTypes", "TypeID")),
 			"ApplicationNumber", r => r.String("AA")),
-			"Concerns", r => r.Bool("IsFor") == true ? (int)LawsuitApplicationType.Note : (int)LawsuitApplicationType.Primary),
+			"Concerns", r => r.Bool("IsFor") == true ? (int)LawsuitConcerns.Spouse : (int)LawsuitConcerns.Self),
 			"LawFirmId", r => r.Ref("LawFirms", "LawFirmID")),
 			"LawyerDate", r => r.Date("LawyerDate")),
 			"LawsuitId", r => r.Ref("Lawsuits", "LawsuitID")),

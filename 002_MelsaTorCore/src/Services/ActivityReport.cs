@@ -195,7 +195,7 @@ public static class ActivityReport
         var vouchers = new XPQuery<Voucher>(session);
         // The status tests rely on the enum order: issued means at least Accepted, used means at
         // least Used. A used voucher with no amount adds zero.
-        var vouchersIssued = vouchers.Where(v => v.DateIssued >= from && v.DateIssued < end && v.Status >= VoucherStatus.Accepted).Select(v => v.AmountIssued).ToList();
+        var vouchersIssued = vouchers.Where(v => v.DateIssued >= from && v.DateIssued < end && v.Status >= VoucherStatus.Approved).Select(v => v.AmountIssued).ToList();
         var vouchersUsed = vouchers.Where(v => v.DateUsed >= from && v.DateUsed < end && v.Status >= VoucherStatus.Used).Select(v => v.AmountUsed ?? 0).ToList();
 
         var lawsuitApplications = new XPQuery<LawsuitApplication>(session).Count(a => a.Date >= from && a.Date < end);

@@ -280,7 +280,7 @@ public static class BankImport
                     var account = session.GetObjectByKey<AccountingCategory>(entry.AccountId!.Value);
                     var transaction = new Transaction(session)
                     {
-                        TransactionType = line.IsDeposit ? TransactionType.Revenue : TransactionType.Expenditure,
+                        TransactionType = line.IsDeposit ? TransactionType.CashIn : TransactionType.CashOut,
                         Amount = Math.Abs(line.Amount),
                         TransactionDate = line.Date,
                         BankId = bank,

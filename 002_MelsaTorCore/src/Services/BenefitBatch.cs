@@ -4,7 +4,7 @@ using MelsaTor.Core.Common.Enums;
 using MelsaTor.Core.Entities.Assemblies;
 using MelsaTor.Core.Entities.Benefits;
 using MelsaTor.Core.Entities.Transactors;
-using MelsaTor.Core.Localization.Entities.Benefits;
+using BenefitTexts = MelsaTor.Core.Localization.Entities.Benefits.Benefit;
 using MelsaTor.Core.Objects.Exceptions;
 
 namespace MelsaTor.Core.Services;
@@ -14,7 +14,7 @@ public static class BenefitBatch
     public static Result Candidates(Session session, Int32 kindId, DateTime day)
     {
         var kind = session.GetObjectByKey<BenefitKind>(kindId) ??
-                   throw new BenefitException(Benefit.KindNotFound);
+                   throw new BenefitException(BenefitTexts.KindNotFound);
         // The time of day is dropped so that all month arithmetic and year checks work on whole
         // dates.
         day = day.Date;
@@ -35,13 +35,13 @@ public static class BenefitBatch
             // for example, with 6 months on 15 March, a member who joined after 15 September is
             // flagged.
             if (kind.MinimumMonths > 0 && member.Joined > day.AddMonths(-kind.MinimumMonths))
-                list.Add(String.Format(Benefit.CheckMonths, member.Joined, kind.MinimumMonths, day));
+                list.Add(String.Format(BenefitTexts.CheckMonths, member.Joined, kind.MinimumMonths, day));
 
             var debt = owed.GetValueOrDefault(member.Id);
             // A balance of zero or less raises no warning, and members missing from the dues map
             // count as owing nothing.
             if (debt > 0)
-                list.Add(String.Format(Benefit.CheckDues, debt, cutoff));
+                list.Add(String.Format(BenefitTexts.CheckDues, debt, cutoff));
             return list;
         }
 
@@ -99,7 +99,7 @@ public static class BenefitBatch
 
                 var rules = RulesOf(member);
                 if (limitByBand && child.BornOn is null)
-                    rules.Add(Benefit.CheckNoBirthDate);
+                    rules.Add(BenefitTexts.CheckNoBirthDate);
 
                 // With bands in use, a child outside every band gets 0 rather than the kind's flat
                 // amount; without bands the flat amount applies, and a kind with no amount gives
@@ -149,7 +149,7 @@ public static class BenefitBatch
         Boolean approve, String? decision)
     {
         var kind = session.GetObjectByKey<BenefitKind>(kindId) ??
-                   throw new BenefitException(Benefit.KindNotFound);
+                   throw new BenefitException(BenefitTexts.KindNotFound);
         var list = chosen.ToList();
 
         // Load the members and children in one go and keep them alive until

@@ -100,7 +100,7 @@ public static class BenefitChecks
     private static Benefit? Earlier(Benefit benefit, BenefitKind kind)
     {
         // An unsaved kind can have no earlier benefits in the books, so no query is made.
-        if (kind.Limit == BenefitLimit.Unlimited || kind.IsNew()) return null;
+        if (kind.Limit == BenefitLimit.None || kind.IsNew()) return null;
         // A child's benefit with no child yet has nothing to match against; the missing child is
         // reported on its own.
         if (kind.ForChild && benefit.ChildId == null) return null;

@@ -90,7 +90,7 @@ public static class BenefitYearReport
                     given.Count,
                     given.Sum(b => b.Amount),
                     year1.Count(b => b.Status == BenefitStatus.Rejected && b.Decided),
-                    year1.Count(b => b.Status == BenefitStatus.New && b.Applied));
+                    year1.Count(b => b.Status == BenefitStatus.Pending && b.Applied));
             })
             .Where(r => r.Budget.HasValue || r.ApprovedCount + r.GivenCount + r.Rejected + r.Pending > 0)
             .OrderBy(r => r.Kind, AssemblyRoll.NameOrder)

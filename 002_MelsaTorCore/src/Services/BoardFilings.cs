@@ -1,3 +1,7 @@
+using DevExpress.Xpo;
+using MelsaTor.Core.Common.Enums;
+using MelsaTor.Core.Entities.Assemblies;
+
 namespace MelsaTor.Core.Services;
 
 /// <summary>
@@ -41,17 +45,17 @@ public static class BoardFilings
             // The term may be null here; every later use goes through null-conditional access or a
             // null-tolerant helper.
             var term = filing.BoardTermId;
-            if (!string.IsNullOrWhiteSpace(clubName)) writer.Paragraph(clubName.Trim(), bold: true, align: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Justify);
-            writer.Paragraph(string.Format(Localization.Generic.FilingLetterDate, DateTime.Today), align: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Right);
-            writer.Paragraph(string.Format(Localization.Generic.FilingLetterTo, Blanked(filing.Recipient)), bold: true, align: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Justify, space: 0.4f);
-            writer.Paragraph(string.Format(Localization.Generic.FilingLetterSubject, Blanked(filing.Name)), bold: true, align: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Justify, space: 0.2f);
+            if (!string.IsNullOrWhiteSpace(clubName)) writer.Paragraph(clubName.Trim(), bold: true, alignment: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Justify);
+            writer.Paragraph(string.Format(Localization.Generic.FilingLetterDate, DateTime.Today), alignment: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Right);
+            writer.Paragraph(string.Format(Localization.Generic.FilingLetterTo, Blanked(filing.Recipient)), bold: true, alignment: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Justify, spaceAfter: 0.4f);
+            writer.Paragraph(string.Format(Localization.Generic.FilingLetterSubject, Blanked(filing.Name)), bold: true, alignment: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Justify, spaceAfter: 0.2f);
             var assembly = term?.ElectionId?.GeneralAssemblyId;
             writer.Paragraph(assembly is null
                 ? string.Format(Localization.Generic.FilingLetterFormed, term?.Body, term?.DateFrom ?? DateTime.Today)
-                : string.Format(Localization.Generic.FilingLetterElected, assembly.CallDate(assembly.CurrentCall) ?? assembly.FirstCall, term!.Body, term.DateFrom), align: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Justify, space: 0.4f);
+                : string.Format(Localization.Generic.FilingLetterElected, assembly.CallDate(assembly.CurrentCall) ?? assembly.FirstCall, term!.Body, term.DateFrom), alignment: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Justify, spaceAfter: 0.4f);
             Composition(writer, term);
-            if (term?.TermEnds is { } ends) writer.Paragraph(string.Format(Localization.Generic.FilingLetterTermEnds, ends), align: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Justify, space: 0.3f);
-            writer.Paragraph(Localization.Generic.FilingLetterClosing, align: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Justify, space: 0.6f);
+            if (term?.TermEnds is { } ends) writer.Paragraph(string.Format(Localization.Generic.FilingLetterTermEnds, ends), alignment: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Justify, spaceAfter: 0.3f);
+            writer.Paragraph(Localization.Generic.FilingLetterClosing, alignment: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Justify, spaceAfter: 0.6f);
             Officers(writer, term);
         });
     /// <summary>Όνομα του εγγράφου στον φάκελο καταχωρήσεων.</summary>
@@ -69,8 +73,8 @@ public static class BoardFilings
         var alternates = positions.Where(p => p.Role == BoardRole.Alternate).ToList();
         // With no alternates, neither the heading nor the numbered list is written.
         if (alternates.Count == 0) return;
-        writer.Paragraph(Localization.Entities.Assemblies.BoardTerm.MinutesAlternates, align: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Justify, space: 0.3f);
-        for (var index = 0; index < alternates.Count; index++) writer.Paragraph($"{index + 1}. {FullName(alternates[index].TransactorId)}", align: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Justify);
+        writer.Paragraph(Localization.Entities.Assemblies.BoardTerm.MinutesAlternates, alignment: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Justify, spaceAfter: 0.3f);
+        for (var index = 0; index < alternates.Count; index++) writer.Paragraph($"{index + 1}. {FullName(alternates[index].TransactorId)}", alignment: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Justify);
     }
     /// <summary>
     /// Υπογραφές προέδρου και ΓΓ· όταν η θητεία δεν τους ορίζει, λαμβάνονται από
@@ -86,10 +90,10 @@ public static class BoardFilings
         var customer = term is null ? null : Framework.Functions.GenericFunctions.GetCustomer(term.Session);
         // The empty paragraphs space out the role captions and the names, leaving room for
         // handwritten signatures.
-        writer.Paragraph(string.Empty, space: 0f);
+        writer.Paragraph(string.Empty, spaceAfter: 0f);
         writer.Signatures($"\t{Localization.Entities.Assemblies.BoardMeeting.SignPresident}\t{Localization.Entities.Assemblies.BoardMeeting.SignSecretaryGeneral}", [4.5f, 12f]);
-        writer.Paragraph(string.Empty, space: 0f);
-        writer.Paragraph(string.Empty, space: 0f);
+        writer.Paragraph(string.Empty, spaceAfter: 0f);
+        writer.Paragraph(string.Empty, spaceAfter: 0f);
         writer.Signatures($"\t{Name(president ?? customer?.PresidentId as Entities.Transactors.Person)}\t{Name(secretary ?? customer?.SecretaryGeneralId as Entities.Transactors.Person)}", [4.5f, 12f]);
     }
     /// <summary>
@@ -98,9 +102,9 @@ public static class BoardFilings
     public static byte[] MembersSheet(BoardTerm term, string? clubName) =>
         WordWriter.Write(writer =>
         {
-            if (!string.IsNullOrWhiteSpace(clubName)) writer.Paragraph(clubName.Trim(), bold: true, align: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Center);
-            writer.Paragraph(WordWriter.Capitals(string.Format(Localization.Generic.FilingSheetTitle, term.Body)), bold: true, size: 13f, align: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Center, space: 0.3f);
-            writer.Paragraph(term.DateTo is { } end ? string.Format(Localization.Entities.Assemblies.BoardTerm.MinutesTerm, term.DateFrom, end) : string.Format(Localization.Entities.Assemblies.BoardTerm.MinutesTermOpen, term.DateFrom), align: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Center);
+            if (!string.IsNullOrWhiteSpace(clubName)) writer.Paragraph(clubName.Trim(), bold: true, alignment: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Center);
+            writer.Paragraph(WordWriter.Capitals(string.Format(Localization.Generic.FilingSheetTitle, term.Body)), bold: true, size: 13f, alignment: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Center, spaceAfter: 0.3f);
+            writer.Paragraph(term.DateTo is { } end ? string.Format(Localization.Entities.Assemblies.BoardTerm.MinutesTerm, term.DateFrom, end) : string.Format(Localization.Entities.Assemblies.BoardTerm.MinutesTermOpen, term.DateFrom), alignment: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Center);
             var body = term.CurrentPositions.Select(p =>
             {
                 var person = p.TransactorId;
@@ -112,7 +116,7 @@ public static class BoardFilings
             // Seven column widths, one for each header, in the same order as the cells of each
             // row.
             writer.Table([Localization.Entities.Assemblies.BoardTerm.MinutesPost, Localization.Entities.Assemblies.BoardTerm.MinutesName, Localization.Generic.FilingSheetFather, Localization.Generic.FilingSheetTaxNumber, Localization.Generic.FilingSheetIdNumber, Localization.Generic.FilingSheetBorn, Localization.Generic.FilingSheetAddress], [2.4f, 3.4f, 2f, 2f, 1.9f, 1.9f, 3.4f], body);
-            writer.Paragraph(Localization.Generic.FilingSheetPersonalData, italic: true, size: 9f, align: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Justify, space: 0.4f);
+            writer.Paragraph(Localization.Generic.FilingSheetPersonalData, italic: true, size: 9f, alignment: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Justify, spaceAfter: 0.4f);
         });
     /// <summary>Όνομα του αποσπάσματος.</summary>
     public static string SheetFileName(BoardTerm term) => FileName(string.Format(Localization.Generic.FilingSheetFileName, term.Body, term.DateFrom));

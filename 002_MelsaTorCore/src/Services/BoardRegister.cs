@@ -225,7 +225,7 @@ namespace MelsaTor.Core.Services
                 if (!string.IsNullOrWhiteSpace(clubName))
                     writer.Paragraph(clubName.Trim(), bold: true, alignment: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Center);
                 writer.Paragraph(WordWriter.Capitals(MelsaTor.Core.Localization.Entities.Assemblies.BoardTerm.MinutesTitle),
-                    bold: true, alignment: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Center, size: 14, spaceBefore: 0.3f);
+                    bold: true, alignment: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Center, size: 14, spaceAfter: 0.3f);
 
                 var a = term.ElectionId?.GeneralAssemblyId;
                 writer.Paragraph(a == null
@@ -250,7 +250,7 @@ namespace MelsaTor.Core.Services
                 var alternates = positions.Where(p => p.Role == BoardRole.Alternate).ToList();
                 if (alternates.Count > 0)
                 {
-                    writer.Paragraph(MelsaTor.Core.Localization.Entities.Assemblies.BoardTerm.MinutesAlternates, spaceBefore: 0.3f);
+                    writer.Paragraph(MelsaTor.Core.Localization.Entities.Assemblies.BoardTerm.MinutesAlternates, spaceAfter: 0.3f);
                     // Alternates are numbered from 1 in the document, apart from their stored
                     // Index.
                     for (int i = 0; i < alternates.Count; i++)
@@ -260,10 +260,10 @@ namespace MelsaTor.Core.Services
                 writer.Paragraph(term.DateTo != null
                     ? string.Format(MelsaTor.Core.Localization.Entities.Assemblies.BoardTerm.MinutesTerm, term.DateFrom, term.DateTo.Value)
                     : string.Format(MelsaTor.Core.Localization.Entities.Assemblies.BoardTerm.MinutesTermOpen, term.DateFrom),
-                    spaceBefore: 0.3f);
+                    spaceAfter: 0.3f);
 
                 writer.Paragraph(MelsaTor.Core.Localization.Entities.Assemblies.BoardTerm.MinutesMembers,
-                    bold: true, alignment: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Center, spaceBefore: 0.6f);
+                    bold: true, alignment: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Center, spaceAfter: 0.6f);
                 foreach (var position in board)
                 {
                     // Κενή παράγραφος πριν από τη γραμμή υπογραφής.

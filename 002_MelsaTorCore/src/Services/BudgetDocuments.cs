@@ -83,7 +83,7 @@ public static class BudgetDocuments
                         ? string.Format(Localization.Entities.Accounting.Budget.ProposalApproved, date)
                         : Localization.Entities.Accounting.Budget.ProposalApprovedUndated
                     : Localization.Entities.Accounting.Budget.ProposalDraft,
-                italic: true, align: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Center);
+                italic: true, alignment: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Center);
 
             var columns = new[]
             {
@@ -105,7 +105,7 @@ public static class BudgetDocuments
                 // Only budgeted lines go into a proposal; the accounts document below keeps
                 // unbudgeted lines too.
                 var rows = report.Rows.Where(r => r.Side == side && r.Budgeted).ToList();
-                writer.Paragraph(section, bold: true, size: 12f, align: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Justify, spaceAfter: 0.4f, keepWithNext: true);
+                writer.Paragraph(section, bold: true, size: 12f, alignment: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Justify, spaceAfter: 0.4f, keepWithNext: true);
                 var body = rows.Select(r => new[]
                     {
                         r.Account, Money(r.Budget),
@@ -124,7 +124,7 @@ public static class BudgetDocuments
                 string.Format(Localization.Entities.Accounting.Budget.ResultLine,
                         Money(report.IncomeBudget), Money(report.ExpenseBudget),
                         BudgetReport.ResultWord(report.ResultBudget).ToLower(CultureInfo.CurrentCulture), Money(Math.Abs(report.ResultBudget))),
-                bold: true, align: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Justify, spaceAfter: 0.4f);
+                bold: true, alignment: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Justify, spaceAfter: 0.4f);
             foreach (var line in Lines(budget.Notes))
                 writer.Paragraph(line);
 
@@ -143,7 +143,7 @@ public static class BudgetDocuments
             var report = BudgetReport.For(session, budget, day);
 
             Title(writer, clubName, string.Format(Localization.Entities.Accounting.Budget.AccountsTitle, budget.Year));
-            writer.Paragraph(Period(report), italic: true, align: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Center);
+            writer.Paragraph(Period(report), italic: true, alignment: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Center);
 
             var columns = new[]
             {
@@ -160,7 +160,7 @@ public static class BudgetDocuments
                      })
             {
                 var rows = report.Rows.Where(r => r.Side == side).ToList();
-                writer.Paragraph(section, bold: true, size: 12f, align: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Justify, spaceAfter: 0.4f, keepWithNext: true);
+                writer.Paragraph(section, bold: true, size: 12f, alignment: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Justify, spaceAfter: 0.4f, keepWithNext: true);
                 var body = rows.Select(r => new[]
                     {
                         r.Account,
@@ -177,13 +177,13 @@ public static class BudgetDocuments
                 string.Format(Localization.Entities.Accounting.Budget.ResultLine,
                         Money(report.IncomeActual), Money(report.ExpenseActual),
                         BudgetReport.ResultWord(report.ResultActual).ToLower(CultureInfo.CurrentCulture), Money(Math.Abs(report.ResultActual))),
-                bold: true, align: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Justify, spaceAfter: 0.4f);
+                bold: true, alignment: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Justify, spaceAfter: 0.4f);
             writer.Paragraph(
                 string.Format(Localization.Entities.Accounting.Budget.ResultBudgeted,
                     BudgetReport.ResultWord(report.ResultBudget).ToLower(CultureInfo.CurrentCulture), Money(Math.Abs(report.ResultBudget))),
                 italic: true);
 
-            writer.Paragraph(Localization.Entities.Accounting.Budget.SectionCash, bold: true, size: 12f, align: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Justify, spaceAfter: 0.4f, keepWithNext: true);
+            writer.Paragraph(Localization.Entities.Accounting.Budget.SectionCash, bold: true, size: 12f, alignment: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Justify, spaceAfter: 0.4f, keepWithNext: true);
             // With no cash accounts, one sentence stands in for an empty table.
             if (report.Cash.Count == 0)
             {
@@ -228,11 +228,11 @@ public static class BudgetDocuments
             var report = BudgetReport.For(session, budget, day);
 
             Title(writer, clubName, Localization.Entities.Accounting.Budget.AuditTitle);
-            writer.Paragraph(string.Format(Localization.Entities.Accounting.Budget.AuditSubtitle, budget.Year), italic: true, align: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Center);
+            writer.Paragraph(string.Format(Localization.Entities.Accounting.Budget.AuditSubtitle, budget.Year), italic: true, alignment: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Center);
 
             writer.Paragraph(
                 string.Format(Localization.Entities.Accounting.Budget.AuditIntro, new DateTime(report.Year, 1, 1), report.Until),
-                align: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Justify, spaceAfter: 0.4f);
+                alignment: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Justify, spaceAfter: 0.4f);
             writer.Table(
                 [Localization.Entities.Accounting.Budget.ColumnFigure, Localization.Entities.Accounting.Budget.ColumnAmount],
                 [TextWidth - 6f, 6f],
@@ -244,16 +244,16 @@ public static class BudgetDocuments
                     [string.Format(Localization.Entities.Accounting.Budget.FigureCashOn, report.Until), Money(report.CashClosing)]
                 ]);
 
-            writer.Paragraph(Localization.Entities.Accounting.Budget.AuditFindings, bold: true, align: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Justify, spaceAfter: 0.4f);
+            writer.Paragraph(Localization.Entities.Accounting.Budget.AuditFindings, bold: true, alignment: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Justify, spaceAfter: 0.4f);
             // Five dotted lines give ruled space for the findings to be written in by hand.
             for (var line = 0; line < 5; line++)
                 writer.Paragraph(new string('.', 110));
 
-            writer.Paragraph(string.Format(Localization.Entities.Accounting.Budget.AuditProposal, budget.Year), align: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Justify, spaceAfter: 0.4f);
-            writer.Paragraph(string.Format(Localization.Entities.Accounting.Budget.AuditDate, Blank), align: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Justify, spaceAfter: 0.4f);
+            writer.Paragraph(string.Format(Localization.Entities.Accounting.Budget.AuditProposal, budget.Year), alignment: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Justify, spaceAfter: 0.4f);
+            writer.Paragraph(string.Format(Localization.Entities.Accounting.Budget.AuditDate, Blank), alignment: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Justify, spaceAfter: 0.4f);
 
             var members = AuditMembers(session, day);
-            writer.Paragraph(Localization.Entities.Accounting.Budget.AuditMembers, bold: true, align: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Center, spaceAfter: 0.4f);
+            writer.Paragraph(Localization.Entities.Accounting.Budget.AuditMembers, bold: true, alignment: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Center, spaceAfter: 0.4f);
             writer.Paragraph();
             writer.Paragraph();
             // With no audit member serving on the day, three blanks are printed so the report can
@@ -309,8 +309,8 @@ public static class BudgetDocuments
         // The masthead is left out when the name is empty or only whitespace; otherwise it is
         // trimmed.
         if (!string.IsNullOrWhiteSpace(clubName))
-            writer.Paragraph(clubName.Trim(), bold: true, align: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Center);
-        writer.Paragraph(WordWriter.Capitals(title), bold: true, size: 14f, align: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Center, spaceAfter: 0.3f);
+            writer.Paragraph(clubName.Trim(), bold: true, alignment: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Center);
+        writer.Paragraph(WordWriter.Capitals(title), bold: true, size: 14f, alignment: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Center, spaceAfter: 0.3f);
     }
 
     /// <summary>Money as shown across the budget documents.</summary>

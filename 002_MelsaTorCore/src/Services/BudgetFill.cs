@@ -19,7 +19,7 @@ public static class BudgetFill
     public enum Source
     {
         /// <summary>The previous year's own budget lines (default).</summary>
-        LastBudget,
+        PreviousBudget,
         /// <summary>The previous year's actuals (from posted entries).</summary>
         LastActual,
     }
@@ -43,7 +43,7 @@ public static class BudgetFill
         var session = budget.Session;
         var previous = Previous(session, budget.Year);
         List<(int Category, BudgetSide Side, decimal Amount, string? Notes)> rows;
-        if (source == Source.LastBudget)
+        if (source == Source.PreviousBudget)
         {
             // With no earlier budget the row list stays empty, so the year ends up holding only
             // benefit lines.

@@ -61,8 +61,8 @@ public static class CreditRefunds
     public static byte[] ToDocx(Member member, decimal amount, DateTime date, Bank? bank, string? clubName) => WordWriter.Write(writer =>
     {
         if (!string.IsNullOrWhiteSpace(clubName))
-            writer.Paragraph(clubName.Trim(), bold: true, align: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Center);
-        writer.Paragraph(WordWriter.Capitals(Generic.RefundTitle), bold: true, fontSize: 14f, align: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Center, spaceAfter: 0.3f);
+            writer.Paragraph(clubName.Trim(), bold: true, alignment: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Center);
+        writer.Paragraph(WordWriter.Capitals(Generic.RefundTitle), bold: true, size: 14f, alignment: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Center, spaceAfter: 0.3f);
 
         var who = MemberCertificates.Who(member);
         // Throws on an empty string; the first letter is capitalised because the text opens the
@@ -70,9 +70,9 @@ public static class CreditRefunds
         who = char.ToUpper(who[0], System.Globalization.CultureInfo.CurrentCulture) + who[1..];
         var where = bank is null ? Generic.RefundCash : string.Format(Generic.RefundFromBank, bank.Name?.Trim());
         writer.Paragraph(string.Format(Generic.RefundStatement, who, date, amount, GreekAmountInWords.Euro(amount), where),
-                         align: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Justify, spaceAfter: 0.8f);
+                         alignment: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Justify, spaceAfter: 0.8f);
         writer.Paragraph();
-        writer.Paragraph(string.Format(Generic.RefundPlaceDate, date), align: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Right, spaceAfter: 0.4f);
+        writer.Paragraph(string.Format(Generic.RefundPlaceDate, date), alignment: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Right, spaceAfter: 0.4f);
         writer.Paragraph();
         // Tabs place the captions at the two tab stops, with dotted lines for signing at the same
         // stops below.

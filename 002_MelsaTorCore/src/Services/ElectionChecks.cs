@@ -37,8 +37,8 @@ namespace MelsaTor.Core.Services {
         else {
           // List votes are compared only when lists exist; a proportional election without lists
           // has no list total to match.
-          if (election.Method == ElectionMethod.Proportional && election.CurrentLists.Count > 0 && count.ListVotes != valid) warnings.Add(string.Format(ElectionTexts.WarnListVotes, count.ListVotes, valid));
-          if (election.Method == ElectionMethod.SingleVote && valid >= 0) {
+          if (election.Method == ElectionMethod.List && election.CurrentLists.Count > 0 && count.ListVotes != valid) warnings.Add(string.Format(ElectionTexts.WarnListVotes, count.ListVotes, valid));
+          if (election.Method == ElectionMethod.Majority && valid >= 0) {
             warnings.AddRange(candidates.Where(c => c.Crosses.GetValueOrDefault() > valid).Select(c => string.Format(ElectionTexts.WarnCrossesOverValid, c.Header, c.Crosses, valid)));
             int cross = candidates.Sum(c => c.Crosses.GetValueOrDefault());
             // Widened to long so a large valid count times the cross limit cannot overflow int;
@@ -47,7 +47,7 @@ namespace MelsaTor.Core.Services {
           }
         }
       }
-      if (election.Method == ElectionMethod.Proportional) foreach (ElectionCandidate candidate in candidates) {
+      if (election.Method == ElectionMethod.List) foreach (ElectionCandidate candidate in candidates) {
         ElectionList list = candidate.ElectionListId;
         if (list == null || list.IsDeleted) warnings.Add(string.Format(ElectionTexts.WarnNoList, candidate.Header));
         else if (list.Votes is int listVotes && candidate.Crosses.GetValueOrDefault() > listVotes) warnings.Add(string.Format(ElectionTexts.WarnCrossesOverList, candidate.Header, candidate.Crosses, listVotes));

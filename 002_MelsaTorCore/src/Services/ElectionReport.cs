@@ -42,13 +42,13 @@ public static class ElectionReport
                 : string.Format(Localization.Entities.Assemblies.Election.ReportBallots, Dots, Dots, Dots, Dots));
             // A missing quota means the count had no list votes to divide, so a separate sentence
             // is printed.
-            writer.Paragraph(election.Method == ElectionMethod.Proportional
+            writer.Paragraph(election.Method == ElectionMethod.List
                 ? count.Quota is { } quota
                     ? string.Format(Localization.Entities.Assemblies.Election.ReportProportional, quota, count.ListVotes, election.Seats)
                     : Localization.Entities.Assemblies.Election.ReportProportionalNoVotes
                 : string.Format(Localization.Entities.Assemblies.Election.ReportMajority, election.Seats, election.Alternates));
 
-            if (election.Method == ElectionMethod.Proportional)
+            if (election.Method == ElectionMethod.List)
             {
                 var lists = election.CurrentLists;
                 // The share cell stays empty when no list votes were cast, which keeps the

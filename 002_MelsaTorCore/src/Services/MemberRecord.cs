@@ -361,8 +361,8 @@ public static class MemberRecord
     /// </summary>
     private static readonly HashSet<string> Hidden = ["TransactorId", "RowGuid", "ObjectType", "GCRecord", "OptimisticLockField",
         "ExtendedPropertiesId", "DateCreated", "UserCreatedId", "DateLastModified", "UserLastModifiedId",
-        nameof(Member.Enabled), nameof(Member.Active), nameof(Member.DisplayName), nameof(Member.ParentId),
-        nameof(Member.VoucherInstallments), nameof(Member.VoucherInstallmentsStartMonth), nameof(Member.VoucherCommission), nameof(Member.PaymentTemplateId)];
+        "Enabled", nameof(Transactor.Active), nameof(Member.DisplayName), nameof(Transactor.ParentId),
+        nameof(Transactor.VoucherInstallments), nameof(Transactor.VoucherInstallmentsStartMonth), nameof(Transactor.VoucherCommission), "PaymentTemplateId"];
 
     /// <summary>
     /// The identifying particulars lead the list, in this order.

@@ -2,12 +2,9 @@ using DevExpress.Xpo;
 using DevExpress.XtraRichEdit.API.Native;
 using MelsaTor.Core.Common.Enums;
 using MelsaTor.Core.Entities.Accounting;
-using MelsaTor.Core.Entities.Common.Lookups;
 using MelsaTor.Core.Entities.Common.Lookups.MembershipApplicationLookups;
 using MelsaTor.Core.Entities.Registries;
-using MelsaTor.Core.Entities.Registries.RegistryLookups;
 using MelsaTor.Core.Entities.Transactors;
-using MelsaTor.Core.Printing;
 using MembershipApplicationText = MelsaTor.Core.Localization.Entities.Transactors.MembershipApplication;
 namespace MelsaTor.Core.Services;
 
@@ -33,7 +30,7 @@ public static class MembershipApplicationDocument
       if (!string.IsNullOrWhiteSpace(clubName))
         writer.Paragraph(clubName.Trim(), bold: true, alignment: ParagraphAlignment.Center);
 
-      writer.Paragraph(WordWriter.Capitals(MembershipApplicationText.DocumentTitle), bold: true, fontSize: 14f, alignment: ParagraphAlignment.Center, spaceBefore: 0.3f);
+      writer.Paragraph(WordWriter.Capitals(MembershipApplicationText.DocumentTitle), bold: true, size: 14f, alignment: ParagraphAlignment.Center, spaceAfter: 0.3f);
       // The unnamed arguments follow the named calls above it; keep the order if the overload
       // changes.
       writer.Paragraph(MembershipApplicationText.DocumentTo, false, false, 0f, ParagraphAlignment.Justify, 0.3f, true);
@@ -70,7 +67,7 @@ public static class MembershipApplicationDocument
          ("WorkRelationshipId", application.WorkRelationshipId?.Name),
          ("PayrollCode",        application.PayrollCode));
 
-      writer.Paragraph(MembershipApplicationText.DocumentRequest, spaceBefore: 0.4f);
+      writer.Paragraph(MembershipApplicationText.DocumentRequest, spaceAfter: 0.4f);
 
       // The consent section appears if either a consent text or the flag exists, but it reads as
       // given only when both do.
@@ -88,7 +85,7 @@ public static class MembershipApplicationDocument
         writer.Paragraph(application.Notes.Trim());
       }
 
-      writer.Paragraph(string.Format(MembershipApplicationText.DocumentOnline, application.Date), italic: true, spaceBefore: 0.3f);
+      writer.Paragraph(string.Format(MembershipApplicationText.DocumentOnline, application.Date), italic: true, spaceAfter: 0.3f);
 
       writer.Paragraph(string.Empty);
       // The date goes left as the letter's, the signature right.

@@ -19,7 +19,7 @@ public static class ServiceConnection
 	/// <summary>
 	/// Η διεύθυνση του service.
 	/// </summary>
-	public static readonly Uri Address = new("https://api.clubservice.example/");
+	public static readonly Uri Address = new(System.Configuration.ConfigurationManager.AppSettings["ClubServiceAddress"] ?? "https://api.clubservice.example/");
 
 	/// <summary>
 	/// Ορίζει νέο ενεργό client με τα στοιχεία της σύνδεσης και κλείνει τον

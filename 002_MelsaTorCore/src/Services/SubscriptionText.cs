@@ -126,7 +126,7 @@ public static class SubscriptionText
 		// FirstOrDefault on a missing code gives the default element, whose Name is taken to be
 		// null, so the raw code is shown.
 		var names = modules
-			.Select(m => Modules.All.FirstOrDefault(a => a.Module == m).Name ?? m)
+			.Select(m => Modules.All.FirstOrDefault(a => a.Id == m).Name ?? m)
 			.ToList();
 
 		return names.Count == 0

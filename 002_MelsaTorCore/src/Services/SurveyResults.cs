@@ -93,21 +93,21 @@ public static class SurveyResults
                 writer.Paragraph(clubName.Trim(), bold: true, alignment: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Center);
 
             writer.Paragraph(WordWriter.Capitals(Resources.ResultsTitle), bold: true, size: 14,
-                alignment: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Center, spaceBefore: 0.3f);
+                alignment: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Center, spaceAfter: 0.3f);
             writer.Paragraph(survey.Title?.Trim() ?? string.Empty, bold: true,
-                alignment: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Center, spaceBefore: 0.2f);
+                alignment: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Center, spaceAfter: 0.2f);
             var status = survey.Status.GetEnumItemCaption();
             writer.Paragraph(survey.OpenUntil is { } until ? string.Format(Resources.ResultsStatus, status, until) : status,
-                alignment: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Center, spaceBefore: 0.2f);
+                alignment: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Center, spaceAfter: 0.2f);
             writer.Paragraph(string.Format(Resources.ResultsSummary, responses, DateTime.Now),
-                alignment: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Justify, spaceBefore: 0.4f);
+                alignment: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Justify, spaceAfter: 0.4f);
 
             foreach (var question in questions)
             {
                 // Heading and answered line stay with what follows, so a question is not split
                 // from its table across a page.
                 writer.Paragraph($"{question.Index}. {question.Text?.Trim()}", bold: true,
-                    alignment: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Justify, spaceBefore: 0.5f, keepWithNext: true);
+                    alignment: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Justify, spaceAfter: 0.5f, keepWithNext: true);
                 writer.Paragraph(string.Format(Resources.ResultsQuestionAnswered, question.Answered, responses),
                     italic: true, alignment: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Justify, keepWithNext: true);
 

@@ -9,10 +9,10 @@ namespace MelsaTor.Core.Common.Enums
     public enum AssemblyItemResult
     {
         /// <summary>
-        /// AssemblyItemResult Pending
+        /// AssemblyItemResult None
         /// </summary>
-        [LocalizedDescription(nameof(AssemblyItemResult) + "_" + nameof(Pending), typeof(Localization.Common.Enums))]
-        Pending = 0,
+        [LocalizedDescription(nameof(AssemblyItemResult) + "_" + nameof(None), typeof(Localization.Common.Enums))]
+        None = 0,
 
         /// <summary>
         /// AssemblyItemResult Approved

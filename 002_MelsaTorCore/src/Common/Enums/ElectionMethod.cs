@@ -16,9 +16,9 @@ namespace MelsaTor.Core.Common.Enums
         Majority = 0,
 
         /// <summary>
-        /// ElectionMethod Proportional Object
+        /// ElectionMethod List Object
         /// </summary>
-        [LocalizedDescription(nameof(ElectionMethod) + "_" + nameof(Proportional), typeof(Localization.Common.Enums))]
-        Proportional = 1
+        [LocalizedDescription(nameof(ElectionMethod) + "_" + nameof(List), typeof(Localization.Common.Enums))]
+        List = 1
     }
 }

@@ -23,11 +23,11 @@ namespace MelsaTor.Core.Common.Enums
         PartlyPaid = 1,
 
         /// <summary>
-        /// InstallmentStatus Open note - not due yet and not paid
+        /// InstallmentStatus Active note - not due yet and not paid
         /// </summary>
-        [LocalizedDescription(nameof(InstallmentStatus) + "_" + nameof(Open), typeof(Localization.Common.Enums))]
+        [LocalizedDescription(nameof(InstallmentStatus) + "_" + nameof(Active), typeof(Localization.Common.Enums))]
         [EnumProperties("SvgImages/Business Objects/BO_List.svg")]
-        Open = 2,
+        Active = 2,
 
         /// <summary>
         /// InstallmentStatus Paid note - fully paid

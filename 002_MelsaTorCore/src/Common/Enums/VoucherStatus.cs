@@ -16,12 +16,12 @@ public enum VoucherStatus
     [LocalizedDescription("VoucherStatus_Requested", typeof(EnumsLocalization))]
     [EnumProperties("SvgImages/Business Objects/BO_List.svg")]
     Requested = 0,
-    [LocalizedDescription("VoucherStatus_Accepted", typeof(EnumsLocalization))]
+    [LocalizedDescription("VoucherStatus_Approved", typeof(EnumsLocalization))]
     [EnumProperties("SvgImages/Business Objects/BO_Validation.svg")]
-    Accepted = 1,
-    [LocalizedDescription("VoucherStatus_Printed", typeof(EnumsLocalization))]
+    Approved = 1,
+    [LocalizedDescription("VoucherStatus_Issued", typeof(EnumsLocalization))]
     [EnumProperties("SvgImages/Icon Builder/Actions_Print.svg")]
-    Printed = 2,
+    Issued = 2,
     [LocalizedDescription("VoucherStatus_Used", typeof(EnumsLocalization))]
     [EnumProperties("SvgImages/Icon Builder/Shopping_Package.svg")]
     Used = 3,

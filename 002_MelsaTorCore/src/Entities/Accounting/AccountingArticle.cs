@@ -2,7 +2,6 @@ using DevExpress.Data.Filtering;
 using DevExpress.Xpo;
 using Framework.Attributes;
 using Framework.XPO;
-using MelsaTor.Core.Entities.Basics;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,6 +1,5 @@
 using DevExpress.Xpo;
 using Framework.Attributes;
-using Framework.Containers;
 using Framework.XPO;
 using MelsaTor.Core.Common.CustomAttributes;
 using MelsaTor.Core.Common.Enums;

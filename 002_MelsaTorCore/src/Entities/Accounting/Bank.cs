@@ -1,7 +1,6 @@
 using DevExpress.Xpo;
 using Framework.Attributes;
 using Framework.Exceptions;
-using Framework.Localization.CommonObjectColumns;
 using Framework.XPO;
 using MelsaTor.Core.Common;
 using MelsaTor.Core.Common.CustomAttributes;

@@ -70,7 +70,7 @@ public class Installment : StampedDBItem
             var remain = Remain;
             if (remain <= 0) { return InstallmentStatus.Paid; }
             if (DateDue.Date < DateTime.Today) { return InstallmentStatus.Overdue; }
-            return remain < Amount ? InstallmentStatus.PartlyPaid : InstallmentStatus.Open;
+            return remain < Amount ? InstallmentStatus.PartlyPaid : InstallmentStatus.Active;
         }
     }
 

@@ -4,7 +4,6 @@ using DevExpress.Xpo;
 using Framework.Attributes;
 using Framework.BatchOperations;
 using Framework.Entities.Customers;
-using Framework.Entities.Parameters;
 using Framework.Enums;
 using Framework.Functions;
 using Framework.XPO;

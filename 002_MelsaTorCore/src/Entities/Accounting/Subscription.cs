@@ -2,7 +2,6 @@ using DevExpress.Xpo;
 
 using Framework;
 using Framework.Attributes;
-using Framework.Persistent;
 using Framework.XPO;
 
 using System.Xml.Serialization;

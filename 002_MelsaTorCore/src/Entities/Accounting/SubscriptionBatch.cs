@@ -4,8 +4,6 @@ using Framework;
 using Framework.Attributes;
 using Framework.BatchOperations;
 using Framework.Enums;
-using Framework.Printing;
-using Framework.Services;
 using Framework.XPO;
 using MelsaTor.Core.Common.Enums;
 using MelsaTor.Core.Entities.Transactors;

@@ -133,7 +133,7 @@ public class Voucher : NumberedDBItem
     ///     Still an open voucher: requested, accepted or printed, and not yet used, charged or rejected.
     /// </summary>
     [NonPersistent]
-    public bool IsOpen => Status == VoucherStatus.Requested || Status == VoucherStatus.Accepted || Status == VoucherStatus.Printed;
+    public bool IsOpen => Status == VoucherStatus.Requested || Status == VoucherStatus.Approved || Status == VoucherStatus.Issued;
 
     /// <summary>
     ///     Turned into installments for the member's debt: it either is marked as such, or already carries installments.
@@ -150,7 +150,7 @@ public class Voucher : NumberedDBItem
         if (!IsOpen) return false;
         if (!IsExpired) return true;
 
-        return Status == VoucherStatus.Printed && ExpirationDate.Date.AddDays(returnGraceDays) >= DateTime.Today;
+        return Status == VoucherStatus.Issued && ExpirationDate.Date.AddDays(returnGraceDays) >= DateTime.Today;
     }
 
     [LocalizedDescription(nameof(AmountIssued), typeof(Localization.Entities.Accounting.Voucher))]
@@ -265,7 +265,7 @@ public class Voucher : NumberedDBItem
         var isExpectedApprover = approverTransactorId.HasValue && approverTransactorId == expectedApproverId;
         // Only the officer configured for this approval type may answer, and only before printing.
         // A null approver id never matches, so a missing customer record refuses every approval.
-        if (!isExpectedApprover || Status >= VoucherStatus.Printed) throw new VoucherApprovalException();
+        if (!isExpectedApprover || Status >= VoucherStatus.Issued) throw new VoucherApprovalException();
 
         var voucherApprovalPresident = type == VoucherApprovalType.President ? approve : ApprovalPresident;
         var voucherApprovalGSecretary = type == VoucherApprovalType.SecretaryGeneral ? approve : ApprovalGSecretary;
@@ -276,12 +276,12 @@ public class Voucher : NumberedDBItem
             voucherApprovalPresident == false || voucherApprovalGSecretary == false
                 ? VoucherStatus.Rejected
                 : voucherApprovalPresident == true && voucherApprovalGSecretary == true
-                    ? VoucherStatus.Accepted
-                    : VoucherStatus.WaitingForApprove;
+                    ? VoucherStatus.Approved
+                    : VoucherStatus.Requested;
 
         // Re-check the member's limit before taking it, against the open balance as it is now, since other vouchers may
         // have been written off, and others issued, since this one was last recalculated.
-        if (voucherStatus == VoucherStatus.Accepted && Status != VoucherStatus.Accepted)
+        if (voucherStatus == VoucherStatus.Approved && Status != VoucherStatus.Approved)
         {
             string? limitError;
             // The limit is read through a separate session, so the totals come from stored data
@@ -344,7 +344,7 @@ public class Voucher : NumberedDBItem
             throw new VoucherUsageException(string.Format(Localization.Entities.Accounting.Voucher.VoucherHasInstallments, RegCode));
 
         VoucherPacketId = null;
-        Status = VoucherStatus.Printed;
+        Status = VoucherStatus.Issued;
         DateUsed = null;
         AmountUsed = null;
         InvoiceNo = null;
@@ -375,7 +375,7 @@ public class Voucher : NumberedDBItem
     {
         // Used is accepted here as well as Printed, so a voucher that has already been returned
         // can be returned again with corrected values.
-        if (Status != VoucherStatus.Printed && Status != VoucherStatus.Used)
+        if (Status != VoucherStatus.Issued && Status != VoucherStatus.Used)
             return string.Format(Localization.Entities.Accounting.Voucher.VoucherNotPrinted, RegCode);
 
         if (amountUsed <= 0) return string.Format(Localization.Entities.Accounting.Voucher.AmountUsedMustBePositive, RegCode);

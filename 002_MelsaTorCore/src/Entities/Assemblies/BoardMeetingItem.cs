@@ -172,7 +172,7 @@ public class BoardMeetingItem: StampedDBItem
         new(Localization.Entities.Assemblies.BoardMeetingItem.ThisYear, string.Empty, CriteriaOperator.Parse("[DecisionYear] = GetYear(LocalDateTimeToday())"));
 
     public static GridViewFilterItem PendingFilter => 
-        new(Localization.Entities.Assemblies.BoardMeetingItem.Pending, string.Empty, CriteriaOperator.Parse("[Result] In (?, ?)", AssemblyItemResult.Pending, AssemblyItemResult.Postponed));
+        new(Localization.Entities.Assemblies.BoardMeetingItem.Pending, string.Empty, CriteriaOperator.Parse("[Result] In (?, ?)", AssemblyItemResult.None, AssemblyItemResult.Postponed));
 
     public static List<GridViewFilterItem> GridFilters => [DecisionsFilter, ThisYearFilter, PendingFilter];
     

@@ -6,7 +6,6 @@ using DevExpress.Xpo;
 using DevExpress.Xpo.DB;
 using DevExpress.Xpo.Metadata;
 using MelsaTor.Core.Common.Enums;
-using MelsaTor.Core.Entities.Members;
 using MelsaTor.Core.Entities.Registries;
 using MelsaTor.Core.Localization.Entities.Assemblies;
 
@@ -35,7 +34,7 @@ namespace MelsaTor.Core.Entities.Assemblies
         [LocalizedDescription(nameof(Kind), typeof(Localization.Entities.Assemblies.GeneralAssembly)), PropertySettings(EditMask = "", IsReadOnly = true, IsRequired = true, GridIndex = 2, EditorWidth = 200)]
         public GeneralAssemblyKind Kind { get => GetPropertyValue<GeneralAssemblyKind>(); set => SetPropertyValue(value); }
 
-        [LocalizedDescription(nameof(FirstCall), typeof(Localization.Entities.Assemblies.GeneralAssembly)), PropertySettings(EditMask = "", IsReadOnly = true, IsRequired = true, GridIndex = 3, SortOrder = DevExpress.Data.ColumnSortOrder.Descending, EditorWidth = 150, Format = EVVEVAN.Common.Constants.Formats.DateTime)]
+        [LocalizedDescription(nameof(FirstCall), typeof(Localization.Entities.Assemblies.GeneralAssembly)), PropertySettings(EditMask = "", IsReadOnly = true, IsRequired = true, GridIndex = 3, SortOrder = DevExpress.Data.ColumnSortOrder.Descending, EditorWidth = 150, Format = MelsaTor.Core.Constants.Formats.DateTime)]
         public DateTime FirstCall { get => GetPropertyValue<DateTime>(); set => SetPropertyValue(value); }
 
         [LocalizedDescription(nameof(Location), typeof(Localization.Entities.Assemblies.GeneralAssembly)), Size(200), PropertySettings(EditMask = "", IsReadOnly = true, IsRequired = true, GridIndex = 4, EditorWidth = 200)]
@@ -44,17 +43,17 @@ namespace MelsaTor.Core.Entities.Assemblies
         [LocalizedDescription(nameof(Status), typeof(Localization.Entities.Assemblies.GeneralAssembly)), PropertySettings(EditMask = "", IsReadOnly = true, IsRequired = true, GridIndex = 5)]
         public GeneralAssemblyStatus Status { get => GetPropertyValue<GeneralAssemblyStatus>(); set => SetPropertyValue(value); }
 
-        [LocalizedDescription(nameof(RollDate), typeof(Localization.Entities.Assemblies.GeneralAssembly)), PropertySettings(EditMask = "", IsReadOnly = true, IsRequired = true, GridIndex = 6, Format = EVVEVAN.Common.Constants.Formats.DateOnly, EditorWidth = 150)]
+        [LocalizedDescription(nameof(RollDate), typeof(Localization.Entities.Assemblies.GeneralAssembly)), PropertySettings(EditMask = "", IsReadOnly = true, IsRequired = true, GridIndex = 6, Format = MelsaTor.Core.Constants.Formats.DateOnly, EditorWidth = 150)]
         public DateTime RollDate { get => GetPropertyValue<DateTime>(); set => SetPropertyValue(value); }
 
 
-        [LocalizedDescription(nameof(RollClosed), typeof(Localization.Entities.Assemblies.GeneralAssembly)), PropertySettings(EditMask = "", IsReadOnly = true, GridIndex = 7, Format = EVVEVAN.Common.Constants.Formats.DateTime, EditorWidth = 180) ]
+        [LocalizedDescription(nameof(RollClosed), typeof(Localization.Entities.Assemblies.GeneralAssembly)), PropertySettings(EditMask = "", IsReadOnly = true, GridIndex = 7, Format = MelsaTor.Core.Constants.Formats.DateTime, EditorWidth = 180) ]
         public DateTime? RollClosed { get => GetPropertyValue<DateTime?>(); set => SetPropertyValue(value); }
 
-        [LocalizedDescription(nameof(SecondCall), typeof(Localization.Entities.Assemblies.GeneralAssembly)), PropertySettings(EditMask = "", GridIndex = 8, Format = EVVEVAN.Common.Constants.Formats.DateTime, EditorWidth = 150)]
+        [LocalizedDescription(nameof(SecondCall), typeof(Localization.Entities.Assemblies.GeneralAssembly)), PropertySettings(EditMask = "", GridIndex = 8, Format = MelsaTor.Core.Constants.Formats.DateTime, EditorWidth = 150)]
         public DateTime? SecondCall { get => GetPropertyValue<DateTime?>(); set => SetPropertyValue(value); }
 
-        [LocalizedDescription(nameof(ThirdCall), typeof(Localization.Entities.Assemblies.GeneralAssembly)), PropertySettings(EditMask = "", GridIndex = 9, Format = EVVEVAN.Common.Constants.Formats.DateTime, EditorWidth = 150)]
+        [LocalizedDescription(nameof(ThirdCall), typeof(Localization.Entities.Assemblies.GeneralAssembly)), PropertySettings(EditMask = "", GridIndex = 9, Format = MelsaTor.Core.Constants.Formats.DateTime, EditorWidth = 150)]
         public DateTime? ThirdCall { get => GetPropertyValue<DateTime?>(); set => SetPropertyValue(value); }
 
         [LocalizedDescription(nameof(FirstQuorum), typeof(Localization.Entities.Assemblies.GeneralAssembly)), PropertySettings(EditMask = "P0;p", GridIndex = 10, EditorWidth = 120)]

@@ -6,8 +6,6 @@ using Framework.XPO;
 using MelsaTor.Core.Common;
 using MelsaTor.Core.Common.Enums;
 using MelsaTor.Core.Entities.Transactors;
-using MelsaTor.Core.Localization.Common.Lawsuits;
-using MelsaTor.Core.RepositoryData.Xpo;
 
 namespace MelsaTor.Core.Entities.Lawsuits;
 

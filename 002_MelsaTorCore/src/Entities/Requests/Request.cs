@@ -9,7 +9,6 @@ using Framework.XPO;
 using MelsaTor.Core.Common;
 using MelsaTor.Core.Common.CustomAttributes;
 using MelsaTor.Core.Common.Enums;
-using MelsaTor.Core.Entities.Relationals;
 using MelsaTor.Core.Entities.Registries;
 using MelsaTor.Core.Entities.Transactors;
 using System;
@@ -17,7 +16,6 @@ using System.Collections.Generic;
 using System.Dynamic;
 using System.Linq;
 using System.Xml.Serialization;
-using static MelsaTor.Core.Localization.Constants;
 
 namespace MelsaTor.Core.Entities.Requests
 {

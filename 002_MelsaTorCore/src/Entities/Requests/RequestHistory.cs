@@ -4,7 +4,6 @@ using Framework.Attributes;
 using Framework.XPO;
 using MelsaTor.Core.Common.CustomAttributes;
 using MelsaTor.Core.Entities.Transactors;
-using static MelsaTor.Core.Localization.Constants;
 using System;
 using System.Xml.Serialization;
 

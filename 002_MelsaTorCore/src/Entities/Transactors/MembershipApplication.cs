@@ -9,7 +9,6 @@ using Framework.Enums;
 using Framework.Exceptions;
 using Framework.XPO;
 using MelsaTor.Core.Common.Enums;
-using MelsaTor.Core.Common.Extensions;
 using MelsaTor.Core.Entities.Registries;
 using MelsaTor.Core.Entities.Satellites;
 using MelsaTor.Core.Objects.Exceptions;

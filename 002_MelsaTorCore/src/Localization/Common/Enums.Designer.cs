@@ -411,9 +411,9 @@ namespace MelsaTor.Core.Localization.Common {
             }
         }
         
-        internal static string VoucherStatus_Accepted {
+        internal static string VoucherStatus_Approved {
             get {
-                return ResourceManager.GetString("VoucherStatus_Accepted", resourceCulture);
+                return ResourceManager.GetString("VoucherStatus_Approved", resourceCulture);
             }
         }
         
@@ -429,9 +429,9 @@ namespace MelsaTor.Core.Localization.Common {
             }
         }
         
-        internal static string VoucherStatus_Printed {
+        internal static string VoucherStatus_Issued {
             get {
-                return ResourceManager.GetString("VoucherStatus_Printed", resourceCulture);
+                return ResourceManager.GetString("VoucherStatus_Issued", resourceCulture);
             }
         }
         
@@ -501,9 +501,9 @@ namespace MelsaTor.Core.Localization.Common {
             }
         }
 
-        internal static string InstallmentStatus_Open {
+        internal static string InstallmentStatus_Active {
             get {
-                return ResourceManager.GetString("InstallmentStatus_Open", resourceCulture);
+                return ResourceManager.GetString("InstallmentStatus_Active", resourceCulture);
             }
         }
 
@@ -591,9 +591,9 @@ namespace MelsaTor.Core.Localization.Common {
             }
         }
 
-        internal static string AssemblyItemResult_Pending {
+        internal static string AssemblyItemResult_None {
             get {
-                return ResourceManager.GetString("AssemblyItemResult_Pending", resourceCulture);
+                return ResourceManager.GetString("AssemblyItemResult_None", resourceCulture);
             }
         }
 
@@ -627,9 +627,9 @@ namespace MelsaTor.Core.Localization.Common {
             }
         }
 
-        internal static string ElectionMethod_Proportional {
+        internal static string ElectionMethod_List {
             get {
-                return ResourceManager.GetString("ElectionMethod_Proportional", resourceCulture);
+                return ResourceManager.GetString("ElectionMethod_List", resourceCulture);
             }
         }
 

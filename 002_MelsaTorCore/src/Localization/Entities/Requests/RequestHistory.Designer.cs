@@ -1,0 +1,84 @@
+namespace MelsaTor.Core.Localization.Entities.Requests;
+using System.Resources;
+using System.Globalization;
+using System.ComponentModel;
+using System.CodeDom.Compiler;
+
+[GeneratedCode("System.Resources.Tools.StronglyTypedResourceBuilder", "18.0.0.0")]
+internal class RequestHistory {
+
+    private static ResourceManager resourceMan;
+
+    private static CultureInfo resourceCulture;
+
+    internal RequestHistory() {
+    }
+
+    [EditorBrowsable(EditorBrowsableState.Advanced)]
+    internal static ResourceManager ResourceManager {
+        get {
+            if (object.ReferenceEquals(resourceMan, null)) {
+                resourceMan = new ResourceManager("MelsaTor.Core.Localization.Entities.Requests.RequestHistory", typeof(RequestHistory).Assembly);
+            }
+            return resourceMan;
+        }
+    }
+
+    [EditorBrowsable(EditorBrowsableState.Advanced)]
+    internal static CultureInfo Culture {
+        get {
+            return resourceCulture;
+        }
+        set {
+            resourceCulture = value;
+        }
+    }
+
+    internal static string Date {
+        get {
+            return ResourceManager.GetString("Date", resourceCulture);
+        }
+    }
+
+    internal static string Notes {
+        get {
+            return ResourceManager.GetString("Notes", resourceCulture);
+        }
+    }
+
+    internal static string Title {
+        get {
+            return ResourceManager.GetString("Title", resourceCulture);
+        }
+    }
+
+    internal static string TransactorId {
+        get {
+            return ResourceManager.GetString("TransactorId", resourceCulture);
+        }
+    }
+
+    internal static string CaptionType_Singular {
+        get {
+            return ResourceManager.GetString("CaptionType_Singular", resourceCulture);
+        }
+    }
+
+    internal static string CaptionType_Plural {
+        get {
+            return ResourceManager.GetString("CaptionType_Plural", resourceCulture);
+        }
+    }
+
+    internal static string CaptionType_GenitiveSingular {
+        get {
+            return ResourceManager.GetString("CaptionType_GenitiveSingular", resourceCulture);
+        }
+    }
+
+    internal static string CaptionType_GenitivePlural {
+        get {
+            return ResourceManager.GetString("CaptionType_GenitivePlural", resourceCulture);
+        }
+    }
+}

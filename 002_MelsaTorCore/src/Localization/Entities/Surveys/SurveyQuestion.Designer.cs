@@ -1,0 +1,102 @@
+namespace MelsaTor.Core.Localization.Entities.Surveys;
+using System.Resources;
+using System.Globalization;
+using System.ComponentModel;
+using System.CodeDom.Compiler;
+
+[GeneratedCode("System.Resources.Tools.StronglyTypedResourceBuilder", "18.0.0.0")]
+internal class SurveyQuestion {
+
+    private static ResourceManager resourceMan;
+
+    private static CultureInfo resourceCulture;
+
+    internal SurveyQuestion() {
+    }
+
+    [EditorBrowsable(EditorBrowsableState.Advanced)]
+    internal static ResourceManager ResourceManager {
+        get {
+            if (object.ReferenceEquals(resourceMan, null)) {
+                resourceMan = new ResourceManager("MelsaTor.Core.Localization.Entities.Surveys.SurveyQuestion", typeof(SurveyQuestion).Assembly);
+            }
+            return resourceMan;
+        }
+    }
+
+    [EditorBrowsable(EditorBrowsableState.Advanced)]
+    internal static CultureInfo Culture {
+        get {
+            return resourceCulture;
+        }
+        set {
+            resourceCulture = value;
+        }
+    }
+
+    internal static string Index {
+        get {
+            return ResourceManager.GetString("Index", resourceCulture);
+        }
+    }
+
+    internal static string Kind {
+        get {
+            return ResourceManager.GetString("Kind", resourceCulture);
+        }
+    }
+
+    internal static string Options {
+        get {
+            return ResourceManager.GetString("Options", resourceCulture);
+        }
+    }
+
+    internal static string OptionsText {
+        get {
+            return ResourceManager.GetString("OptionsText", resourceCulture);
+        }
+    }
+
+    internal static string Required {
+        get {
+            return ResourceManager.GetString("Required", resourceCulture);
+        }
+    }
+
+    internal static string SurveyId {
+        get {
+            return ResourceManager.GetString("SurveyId", resourceCulture);
+        }
+    }
+
+    internal static string Text {
+        get {
+            return ResourceManager.GetString("Text", resourceCulture);
+        }
+    }
+
+    internal static string CaptionType_Singular {
+        get {
+            return ResourceManager.GetString("CaptionType_Singular", resourceCulture);
+        }
+    }
+
+    internal static string CaptionType_Plural {
+        get {
+            return ResourceManager.GetString("CaptionType_Plural", resourceCulture);
+        }
+    }
+
+    internal static string CaptionType_GenitiveSingular {
+        get {
+            return ResourceManager.GetString("CaptionType_GenitiveSingular", resourceCulture);
+        }
+    }
+
+    internal static string CaptionType_GenitivePlural {
+        get {
+            return ResourceManager.GetString("CaptionType_GenitivePlural", resourceCulture);
+        }
+    }
+}
