@@ -24,6 +24,11 @@ namespace Framework;
 
 public static class Extensions
 {
+    public static void ForEach<T>(this IEnumerable<T> source, Action<T> action)
+    {
+        foreach (var item in source) action(item);
+    }
+
     /// <summary>
     /// Splits the list into consecutive chunks of chunkSize items, in order; the last chunk holds
     /// the remainder. For example, 10 items with chunkSize 4 give chunks of 4, 4 and 2. A chunkSize
@@ -105,9 +110,16 @@ public static class Extensions
     /// Looks up the caption in this order: the user-defined table row for custom types, then the
     /// localized resource "CaptionType_&lt;kind&gt;", then the bare type name.
     /// </summary>
-    public static string GetCaption(this Type type, CaptionType captionType)
+    public static string GetCaption(this Type type, CaptionType captionType = CaptionType.Singular)
     {
         if (type == null || type == typeof(UserLayout) || type == typeof(LegacyImportKey)) return type?.Name;
+        captionType = captionType switch
+        {
+            CaptionType.Single or CaptionType.Short or CaptionType.Object or CaptionType.NewRecord or CaptionType.LanguageDependant => CaptionType.Singular,
+            CaptionType.Title or CaptionType.Collection or CaptionType.GridView or CaptionType.Extra => CaptionType.Plural,
+            CaptionType.Caption2 => CaptionType.GenitivePlural,
+            _ => captionType
+        };
         
         // For a collection type, the caption is taken from its first generic argument, meaning the
         // item type.

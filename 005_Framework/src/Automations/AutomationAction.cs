@@ -21,6 +21,11 @@ namespace Framework.Automations;
 [Serializable]
 public class AutomationAction : AutomationUpperBase
 {
+    /// <summary>
+    /// The requests an automation makes to the user interface.
+    /// </summary>
+    public enum Commands { ShowMessage, ValidateResults, OpenEditForm, ShowPauseButton }
+
     AutomationSource _source;
     AutomationActionType _automationActionType;
     string _commandString;

@@ -16,7 +16,6 @@ using DevExpress.Xpo;
 using DevExpress.Xpo.Metadata;
 using DevExpress.Xpo.Metadata.Helpers;
 using Framework.Enums;
-using Framework.Extensions;
 using Framework.Functions;
 using Framework.Localization.Messages;
 using Framework.Security;
@@ -44,6 +43,10 @@ namespace Framework.Automations
 	public static class AutomationHelper
     {
         public const string AUTOMATION_EXTENSION = "msap";
+        /// <summary>
+        /// Name of the DataTable that holds aggregated records.
+        /// </summary>
+        public static string AggregationTableName => AutomationAggregation.TABLE_NAME;
 		public const int AUTOMATION_DEFAULT_INDEX = 10000;
 
 		/// <summary>

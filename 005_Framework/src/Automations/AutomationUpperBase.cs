@@ -139,7 +139,7 @@ namespace Framework.Automations
         protected virtual bool EvaluateAllVariables(object source, object result)
             => EvaluateVariables(Variables.Where(v => v.Enabled), source, result);
         
-        protected bool EvaluateNonResultVariables(object source, object result)
+        protected bool EvaluateNonResultVariables(object source, object result = null)
             => EvaluateVariables(
                 Variables.Where(v => v.Enabled && v.Type != AutomationInputType.ResultExpression),
                 source,

@@ -30,7 +30,11 @@ public enum AutomationValidityFailureAction
     /// <summary>
     /// Διακοπή της επεξεργασίας
     /// </summary>
-    Stop = 5
+    Stop = 5,
+    // Other names the callers use for the same decisions.
+    IgnoreRecord = Skip,
+    InformMessageAndContinue = Inform,
+    InformMessageAndContinueChoice = Warn
 }
 
 [Serializable]

@@ -8,5 +8,16 @@ public enum CaptionType
     Singular,
     Plural,
     GenitiveSingular,
-    GenitivePlural
+    GenitivePlural,
+    // Other names the callers use; Extensions.GetCaption reads each as one of the four above.
+    Single,
+    Short,
+    Object,
+    NewRecord,
+    LanguageDependant,
+    Title,
+    Collection,
+    GridView,
+    Extra,
+    Caption2
 }

@@ -7,5 +7,8 @@ public enum DatabaseBackupResultType
 {
     AlreadyExists,
     Success,
-    Failed
+    Failed,
+    None = -1,
+    Ok = Success,
+    Error = Failed
 }

@@ -21,5 +21,17 @@ public enum EmailStatus {
 	/// </summary>
 	[LocalizedDescription("EmailStatus_NotFound", typeof(Framework.Localization.Enums))]
 	[EnumProperties("SvgImages/Icon Builder/Security_WarningCircled1.svg")]
-	NotFound = 3
+	NotFound = 3,
+	[LocalizedDescription("EmailStatus_Untrusted", typeof(Framework.Localization.Enums))]
+	[EnumProperties("SvgImages/Icon Builder/Security_Warning.svg")]
+	Untrusted = 4,
+	// Other names the callers use for the same values.
+	[LocalizedDescription("EmailStatus_None", typeof(Framework.Localization.Enums))]
+	Unknown = None,
+	[LocalizedDescription("EmailStatus_None", typeof(Framework.Localization.Enums))]
+	NotValidated = None,
+	[LocalizedDescription("EmailStatus_InvalidSyntax", typeof(Framework.Localization.Enums))]
+	BadSyntax = InvalidSyntax,
+	[LocalizedDescription("EmailStatus_Valid", typeof(Framework.Localization.Enums))]
+	OK = Valid
 }

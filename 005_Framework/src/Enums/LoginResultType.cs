@@ -7,7 +7,7 @@ public enum LoginResultType
 {
     None,
     Success,
-    UserNotFound,
-    NoTransactor,
-    Exception = 99
+    InvalidUsernameOrPassword,
+    NoTransactorForUser,
+    Error = 99
 }

@@ -13,7 +13,7 @@ namespace Framework.Functions {
 				yield return (T)item;
 			}
 		}
-		public static string GetEnumDescription(Enum? value) {
+		public static string GetEnumDescription(this Enum? value) {
 			if (value is null)
 				return string.Empty;
 

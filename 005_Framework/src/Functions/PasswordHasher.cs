@@ -12,11 +12,18 @@ namespace Framework.Functions
         const int HASH_SIZE = 32;   // 256-bit output
         public const int ITERATIONS = 600_000;  // OWASP 2023 recommendation for SHA-256
 
+        // Rfc2898DeriveBytes.Pbkdf2 is not in .NET Framework; the instance form computes the same bytes.
+        static byte[] Pbkdf2(string password, byte[] salt, int iterations, HashAlgorithmName hashAlgorithm, int length)
+        {
+            using var pbkdf2 = new Rfc2898DeriveBytes(password, salt, iterations, hashAlgorithm);
+            return pbkdf2.GetBytes(length);
+        }
+
         public static string Hash(string password)
         {
             var salt = RandomNumberGenerator.GetBytes(SALT_SIZE);
             // A null password is hashed as the empty string, matching Verify.
-            var hash = Rfc2898DeriveBytes.Pbkdf2(
+            var hash = Pbkdf2(
                 password ?? string.Empty,
                 salt,
                 ITERATIONS,
@@ -35,7 +42,7 @@ namespace Framework.Functions
 
             // Uses the iteration count and hash length read from the stored string, so records
             // made with an older ITERATIONS still verify.
-            var actualHash = Rfc2898DeriveBytes.Pbkdf2(
+            var actualHash = Pbkdf2(
                 password ?? string.Empty,
                 salt,
                 iterations,

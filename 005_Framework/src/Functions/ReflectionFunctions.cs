@@ -65,7 +65,7 @@ namespace Framework.Functions
         {
             return GetLocalAssemblies();
         }
-        public static Type? GetTypeFromLocalAssemblies(string fullName)
+        public static Type? GetTypeFromLocalAssemblies(this string fullName)
             => GetTypeFromExactString(fullName);
 
         /// <summary>
@@ -93,7 +93,7 @@ namespace Framework.Functions
         /// <summary>
         /// Uses Header and falls back to ToString when Header is null or empty.
         /// </summary>
-        public static string GetLookupDisplayMemberValue(BaseDBItem item)
+        public static string GetLookupDisplayMemberValue(this BaseDBItem item)
         {
             if (item == null)
                 return string.Empty;
@@ -110,7 +110,7 @@ namespace Framework.Functions
         /// replaces an earlier one. Only then are other loaded assemblies tried, stopping at the
         /// first hit.
         /// </summary>
-        public static Type? GetTypeFromExactString(string value)
+        public static Type? GetTypeFromExactString(this string value)
         {
             if (string.IsNullOrEmpty(value))
                 return null;
@@ -160,7 +160,7 @@ namespace Framework.Functions
             return rtn;
         }
 
-        public static object? GetNestedValue(object source, string fieldNavigation, BindingFlags flags = BindingFlags.Default)
+        public static object? GetNestedValue(this object source, string fieldNavigation, BindingFlags flags = BindingFlags.Default)
         {
             var dummy = false;
             return GetNestedValue(source, fieldNavigation, out dummy, flags);
@@ -363,7 +363,7 @@ namespace Framework.Functions
         }
         public static Type? GetGenericType(Type type)
             => type?.GenericTypeArguments?.FirstOrDefault();
-        public static Type? GetActualType(Type type)
+        public static Type? GetActualType(this Type type)
         {
             if (type == null)
                 return null;

@@ -15,7 +15,7 @@ namespace Framework.Functions
         /// For a BaseDBItem, a converter gets a service provider that exposes the item's session as
         /// its UnitOfWork. In both branches, cycles are written as null rather than throwing.
         /// </summary>
-        public static string SerializeToJson(object obj)
+        public static string SerializeToJson(this object obj)
         {
             JsonSerializerOptions options;
             if (obj is BaseDBItem)
@@ -39,7 +39,7 @@ namespace Framework.Functions
             return JsonSerializer.Serialize(obj, options);
         }
 
-        public static T DeserializeFromJson<T>(string json)
+        public static T DeserializeFromJson<T>(this string json)
         {
             JsonSerializerOptions options = null;
             // Null options make the serializer use its defaults.

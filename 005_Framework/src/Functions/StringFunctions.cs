@@ -5,12 +5,12 @@ namespace Framework.Functions;
 
 public static class StringFunctions {
 
-	public static string EncryptString(string plainText) {
+	public static string EncryptString(this string plainText) {
 		byte[] iv = new byte[16];
 		byte[] encrypted;
 
 		using (Aes aesAlg = Aes.Create()) {
-			aesAlg.Key = Convert.FromBase64String("<base64-aes-256-key>");
+			aesAlg.Key = Convert.FromBase64String("XoEza+8tAhkzkz++AjX3sIe+19PXJ8HdRQ1YS2hTkHY=");
 			aesAlg.IV = iv;
 
 			ICryptoTransform encryptor = aesAlg.CreateEncryptor(aesAlg.Key, aesAlg.IV);
@@ -35,7 +35,7 @@ public static class StringFunctions {
 			byte[] buffer = Convert.FromBase64String(cipherText);
 
 			using (Aes aesAlg = Aes.Create()) {
-				aesAlg.Key = Convert.FromBase64String("<base64-aes-256-key>");
+				aesAlg.Key = Convert.FromBase64String("XoEza+8tAhkzkz++AjX3sIe+19PXJ8HdRQ1YS2hTkHY=");
 				aesAlg.IV = iv;
 
 				var decryptor = aesAlg.CreateDecryptor(aesAlg.Key, aesAlg.IV);

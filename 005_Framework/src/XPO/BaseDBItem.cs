@@ -586,6 +586,8 @@ namespace Framework.XPO
         /// </summary>
         /// <param name="propertyName"></param>
         /// <param name="value"></param>
+        protected void SetDBItemPropertyValue(object? value, [System.Runtime.CompilerServices.CallerMemberName] string propertyName = null) => SetDBItemPropertyValue(propertyName, value);
+
         protected void SetDBItemPropertyValue(string propertyName, object? value)
         {
             //Base the propertyValue

@@ -7,7 +7,6 @@ using Framework.Attributes;
 using Framework.ConfigurationSection;
 using Framework.Entities.Binaries;
 using Framework.Enums;
-using Framework.Extensions;
 using Framework.ServerCore;
 using Framework.XPO;
 using Microsoft.CodeAnalysis;

@@ -13,7 +13,7 @@ namespace Framework.Entities.Custom
         public AssemblyBuildErrors BuildError { get; set; }
         public byte[] Library { get; set; }
 
-        public CustomDBItemLibraryBuildResult(EmitResult result, AssemblyBuildErrors buildError, byte[] library)
+        public CustomDBItemLibraryBuildResult(EmitResult result, AssemblyBuildErrors buildError, byte[] library = null)
         {
             Result = result;
             BuildError = buildError;

@@ -7,7 +7,6 @@ using Framework.Functions;
 using Framework.Enums;
 using Newtonsoft.Json;
 using System.Xml.Serialization;
-using Framework.Constants;
 using System.Collections.Concurrent;
 
 namespace Framework.Entities.ExceptionHandling;

@@ -1,4 +1,3 @@
-using Framework.Constants;
 using Framework.Enums;
 using Framework.Functions;
 using Newtonsoft.Json;
@@ -81,7 +80,7 @@ public class ExceptionHandling
         DefaultInstance.DoHandleException(caption, ex, options, errorLogPath);
     }
 
-    public static void HandleException(Exception ex, HandlingOptions options)
+    public static void HandleException(Exception ex, HandlingOptions options = HandlingOptions.ShowErrorMessage)
     {
         if (DefaultInstance == null)
         {

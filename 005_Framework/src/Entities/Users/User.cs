@@ -76,7 +76,7 @@ public class User : StampedDBItem
             User user = ((Session)session).GetObjects(((Session)session).GetClassInfo<User>(), CriteriaOperator.Parse("[Email] = ?", email), null, 1, false, true).Cast<User>().FirstOrDefault();
             if (user == null || !UserPasswordStore.Verify(session, user, password))
             {
-                result.Type = LoginResultType.UserNotFound;
+                result.Type = LoginResultType.InvalidUsernameOrPassword;
                 return result;
             }
             List<CustomerUser> customerUsers = [.. ((Session)session).GetObjects(((Session)session).GetClassInfo<CustomerUser>(), CriteriaOperator.Parse("[UserId.UserId] = ?", user.UserId), null, 0, false, true).Cast<CustomerUser>()];
@@ -86,13 +86,13 @@ public class User : StampedDBItem
                 result.Type = LoginResultType.Success;
             }
             else
-                result.Type = LoginResultType.NoTransactor;
+                result.Type = LoginResultType.NoTransactorForUser;
         }
         catch (System.Exception exx)
         {
 
             result.CustomerUsers.Clear();
-            result.Type = LoginResultType.Exception;
+            result.Type = LoginResultType.Error;
             result.Exception = exx;
         }
         return result;

@@ -1282,5 +1282,32 @@ namespace Framework.Localization.Messages {
                 return ResourceManager.GetString("Yes", resourceCulture);
             }
         }
+            
+        /// <summary>
+        ///   Looks up a localized string similar to Apply to all.
+        /// </summary>
+        public static string ApplyToAll {
+            get {
+                return ResourceManager.GetString("ApplyToAll", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to {0} validation(s) failed. Continue?.
+        /// </summary>
+        public static string ValidationFailedMessage {
+            get {
+                return ResourceManager.GetString("ValidationFailedMessage", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Validation failed.
+        /// </summary>
+        public static string ValidationFailed {
+            get {
+                return ResourceManager.GetString("ValidationFailed", resourceCulture);
+            }
+        }
     }
 }

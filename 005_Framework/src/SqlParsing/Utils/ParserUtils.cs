@@ -11,7 +11,7 @@ namespace Framework.SqlParsing.Utils
         /// <summary>
         /// Χωρίζει τη συμβολοσειρά και επιστρέφει τα κομμάτια (με τους delimiters ως ξεχωριστά στοιχεία).
         /// </summary>
-        public static List<string> SplitAndKeepDelimiters(string input, string[] delimiters)
+        public static List<string> SplitAndKeepDelimiters(string input, params string[] delimiters)
         {
             var result = new List<string>();
             if (string.IsNullOrEmpty(input)) return result;

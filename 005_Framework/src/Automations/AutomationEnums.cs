@@ -1,0 +1,165 @@
+using Framework.Attributes;
+using Messages = Framework.Localization.Messages;
+
+namespace Framework.Automations;
+
+/// <summary>
+/// What an automation action does. The nine kinds the engine runs carry their text; the other
+/// names the editors use are the same kinds.
+/// </summary>
+public enum AutomationActionType
+{
+    [LocalizedDescription("AutomationActionType_ValueAssignment", typeof(Messages.Automation))]
+    ValueAssignment,
+    [LocalizedDescription("AutomationActionType_Command", typeof(Messages.Automation))]
+    Command,
+    [LocalizedDescription("AutomationActionType_CustomScript", typeof(Messages.Automation))]
+    CustomScript,
+    [LocalizedDescription("AutomationActionType_Automation", typeof(Messages.Automation))]
+    Automation,
+    [LocalizedDescription("AutomationActionType_FindById", typeof(Messages.Automation))]
+    FindById,
+    [LocalizedDescription("AutomationActionType_WebRequest", typeof(Messages.Automation))]
+    WebRequest,
+    [LocalizedDescription("AutomationActionType_ExternalLink", typeof(Messages.Automation))]
+    ExternalLink,
+    [LocalizedDescription("AutomationActionType_Print", typeof(Messages.Automation))]
+    Print,
+    [LocalizedDescription("AutomationActionType_DeleteSource", typeof(Messages.Automation))]
+    DeleteSource,
+    CopyToClipboard,
+    ShowMessage,
+    [LocalizedDescription("AutomationActionType_ValueAssignment", typeof(Messages.Automation))]
+    CopyProperties = ValueAssignment,
+    [LocalizedDescription("AutomationActionType_ValueAssignment", typeof(Messages.Automation))]
+    Edit = ValueAssignment,
+    [LocalizedDescription("AutomationActionType_Command", typeof(Messages.Automation))]
+    CommandInvokeStatic = Command,
+    [LocalizedDescription("AutomationActionType_Command", typeof(Messages.Automation))]
+    SQLCommand = Command,
+    [LocalizedDescription("AutomationActionType_CustomScript", typeof(Messages.Automation))]
+    Script = CustomScript,
+    [LocalizedDescription("AutomationActionType_CustomScript", typeof(Messages.Automation))]
+    Expression = CustomScript,
+    [LocalizedDescription("AutomationActionType_Automation", typeof(Messages.Automation))]
+    Call = Automation,
+    [LocalizedDescription("AutomationActionType_Automation", typeof(Messages.Automation))]
+    CallAutomation = Automation,
+    [LocalizedDescription("AutomationActionType_Automation", typeof(Messages.Automation))]
+    ExecuteAutomation = Automation,
+    [LocalizedDescription("AutomationActionType_Automation", typeof(Messages.Automation))]
+    Package = Automation,
+    [LocalizedDescription("AutomationActionType_FindById", typeof(Messages.Automation))]
+    Find = FindById,
+    [LocalizedDescription("AutomationActionType_FindById", typeof(Messages.Automation))]
+    RemoteRowAction = FindById,
+    [LocalizedDescription("AutomationActionType_ExternalLink", typeof(Messages.Automation))]
+    Link = ExternalLink,
+    [LocalizedDescription("AutomationActionType_ExternalLink", typeof(Messages.Automation))]
+    OpenUrl = ExternalLink,
+    [LocalizedDescription("AutomationActionType_Print", typeof(Messages.Automation))]
+    Export = Print
+}
+
+public enum AutomationOutcome
+{
+    Success,
+    Failure,
+    Succeeded = Success
+}
+
+public enum AutomationAggregationType { GroupBy, Count, Sum, Average, Min, Max }
+
+public enum AutomationPlacement
+{
+    [LocalizedDescription("AutomationPlacement_Nowhere", typeof(Messages.Automation))]
+    None,
+    [LocalizedDescription("AutomationPlacement_Event", typeof(Messages.Automation))]
+    Event,
+    [LocalizedDescription("AutomationPlacement_ValidationSave", typeof(Messages.Automation))]
+    Validation,
+    [LocalizedDescription("AutomationPlacement_Grid", typeof(Messages.Automation))]
+    Grid,
+    GridRow,
+    [LocalizedDescription("AutomationPlacement_EditForm", typeof(Messages.Automation))]
+    EditForm,
+    Form,
+    Edit,
+    Menu,
+    ComplementMenu,
+    ActionBar,
+    PostForm,
+    Popup,
+    [LocalizedDescription("AutomationPlacement_Scheduler", typeof(Messages.Automation))]
+    Scheduler
+}
+
+public enum AutomationType { Automation, BeforeSave, User, Notification }
+
+public enum AutomationEvent
+{
+    [LocalizedDescription("AutomationEvent_OnPropertyChange", typeof(Messages.Automation))]
+    OnPropertyChange,
+    [LocalizedDescription("AutomationEvent_BeforeSave", typeof(Messages.Automation))]
+    BeforeSave,
+    AfterLoad,
+    [LocalizedDescription("AutomationEvent_OnNew", typeof(Messages.Automation))]
+    OnNew,
+    [LocalizedDescription("AutomationEvent_AfterInitialization", typeof(Messages.Automation))]
+    AfterInitialization,
+    [LocalizedDescription("AutomationEvent_AfterSave", typeof(Messages.Automation))]
+    AfterSave,
+    [LocalizedDescription("AutomationEvent_AfterSaveNew", typeof(Messages.Automation))]
+    AfterSaveNew
+}
+
+public enum AutomationVariableValueType
+{
+    [LocalizedDescription("AutomationVariableValueType_Boolean", typeof(Messages.Automation))]
+    Boolean,
+    [LocalizedDescription("AutomationVariableValueType_DateTime", typeof(Messages.Automation))]
+    DateTime,
+    [LocalizedDescription("AutomationVariableValueType_Number", typeof(Messages.Automation))]
+    Number,
+    Integer,
+    [LocalizedDescription("AutomationVariableValueType_Select", typeof(Messages.Automation))]
+    Select,
+    [LocalizedDescription("AutomationVariableValueType_EnumSelect", typeof(Messages.Automation))]
+    EnumSelect,
+    [LocalizedDescription("AutomationVariableValueType_File", typeof(Messages.Automation))]
+    FileDialog,
+    [LocalizedDescription("AutomationVariableValueType_Printer", typeof(Messages.Automation))]
+    PrinterDialog,
+    [LocalizedDescription("AutomationVariableValueType_String", typeof(Messages.Automation))]
+    String,
+    [LocalizedDescription("AutomationVariableValueType_Object", typeof(Messages.Automation))]
+    Object
+}
+
+public enum AutomationUserInteractionType { Parameters, UserParameters }
+
+/// <summary>
+/// The file dialog a file variable opens.
+/// </summary>
+public enum FileDialogType
+{
+    [LocalizedDescription("FileDialogType_OpenFile", typeof(Messages.Automation))]
+    OPEN_FILE,
+    [LocalizedDescription("FileDialogType_SaveFile", typeof(Messages.Automation))]
+    SAVE_FILE,
+    [LocalizedDescription("FileDialogType_OpenFolder", typeof(Messages.Automation))]
+    SELECT_FOLDER
+}
+
+/// <summary>
+/// A request to the user interface; each is one of the AutomationAction.Commands.
+/// </summary>
+public enum UIActionType
+{
+    YesNoCancelDialog = AutomationAction.Commands.ValidateResults,
+    OpenEditForm = AutomationAction.Commands.OpenEditForm
+}
+
+public enum UIActionResult { None, Yes, No, Cancel, Cancelled, Continue, ContinueAndApplyToAll, Retry }
+
+public enum PropertyType { Key, ForeignKey, Enum, Boolean, Number, String, DateTime, Guid, List, Object, Type }

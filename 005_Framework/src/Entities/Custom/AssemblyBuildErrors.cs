@@ -1,0 +1,10 @@
+namespace Framework.Entities.Custom;
+
+public enum AssemblyBuildErrors
+{
+    NoErrors,
+    BuildFailed,
+    NETSdkNotInstalled,
+    NETSdkSpecificVersionNotInstalled,
+    RequiredAssemblyNotFound
+}
