@@ -1,0 +1,243 @@
+// Stand-in for DevExpress XtraGrid.GridControl: hosts its main view, holds the data source and repository, exports and prints the visible rows as text.
+using System.Collections.ObjectModel;
+using System.ComponentModel;
+using System.Drawing;
+using System.Drawing.Printing;
+using System.IO;
+using System.Net;
+using System.Text;
+using System.Windows.Forms;
+using DevExpress.Utils;
+using DevExpress.Utils.Menu;
+using DevExpress.XtraEditors;
+using DevExpress.XtraEditors.Repository;
+using DevExpress.XtraGrid.Views.Base;
+
+namespace DevExpress.XtraGrid
+{
+    public class GridLevelNode
+    {
+        public GridLevelNode() { Nodes = new GridLevelNodeCollection(); }
+        public BaseView LevelTemplate { get; set; }
+        public string RelationName { get; set; }
+        public GridLevelNodeCollection Nodes { get; }
+    }
+    public class GridLevelNodeCollection : Collection<GridLevelNode>
+    {
+        public void AddRange(GridLevelNode[] nodes) { foreach (var n in nodes) Add(n); }
+    }
+    public class GridLevelTree : GridLevelNode { }
+
+    public class ViewRepositoryCollection : Collection<BaseView>
+    {
+        readonly GridControl owner;
+        internal ViewRepositoryCollection(GridControl owner) { this.owner = owner; }
+        public void AddRange(BaseView[] views) { foreach (var v in views) Add(v); }
+        protected override void InsertItem(int index, BaseView item) { base.InsertItem(index, item); item.GridControl ??= owner; }
+    }
+
+    public class NavigatorButton { public bool Visible { get; set; } = true; public bool Enabled { get; set; } = true; public string Hint { get; set; } }
+    public class NavigatorButtons
+    {
+        public NavigatorButton First { get; } = new NavigatorButton();
+        public NavigatorButton PrevPage { get; } = new NavigatorButton();
+        public NavigatorButton Prev { get; } = new NavigatorButton();
+        public NavigatorButton Next { get; } = new NavigatorButton();
+        public NavigatorButton NextPage { get; } = new NavigatorButton();
+        public NavigatorButton Last { get; } = new NavigatorButton();
+        public NavigatorButton Append { get; } = new NavigatorButton();
+        public NavigatorButton Remove { get; } = new NavigatorButton();
+        public NavigatorButton Edit { get; } = new NavigatorButton();
+        public NavigatorButton EndEdit { get; } = new NavigatorButton();
+        public NavigatorButton CancelEdit { get; } = new NavigatorButton();
+    }
+
+    // The record counter under the grid.
+    public class GridControlNavigator : Label
+    {
+        public GridControlNavigator() { Dock = DockStyle.Bottom; Height = 20; TextAlign = ContentAlignment.MiddleLeft; Visible = false; }
+        public NavigatorButtons Buttons { get; } = new NavigatorButtons();
+        public DefaultBoolean AllowHtmlTextInToolTip { get; set; }
+        public NavigatorButtonsTextLocation TextLocation { get; set; }
+        public string ToolTip { get; set; }
+        public ToolTipIconType ToolTipIconType { get; set; }
+        public string ToolTipTitle { get; set; }
+        public string TextStringFormat { get; set; } = "Εγγραφή {0} από {1}";
+    }
+
+    [ToolboxItem(false)]
+    public class GridControl : Control, ISupportInitialize
+    {
+        public const int InvalidRowHandle = int.MinValue;
+        public const int NewItemRowHandle = int.MinValue + 1;
+        public const int AutoFilterRowHandle = int.MinValue + 2;
+        object dataSource;
+        string dataMember = "";
+        BaseView mainView;
+        bool useNavigator;
+        int initializing;
+
+        public GridControl()
+        {
+            ViewCollection = new ViewRepositoryCollection(this);
+            LevelTree = new GridLevelTree();
+            Controls.Add(EmbeddedNavigator);
+            Size = new Size(400, 200);
+        }
+        public object DataSource
+        {
+            get => dataSource;
+            set { if (ReferenceEquals(dataSource, value)) return; dataSource = value; OnDataSourceChanged(); }
+        }
+        public string DataMember { get => dataMember; set { dataMember = value ?? ""; OnDataSourceChanged(); } }
+        public BaseView MainView
+        {
+            get => mainView;
+            set
+            {
+                if (mainView == value) return;
+                if (mainView != null && mainView.ViewControl.Parent == this) Controls.Remove(mainView.ViewControl);
+                mainView = value;
+                if (mainView == null) return;
+                if (!ViewCollection.Contains(mainView)) ViewCollection.Add(mainView);
+                mainView.GridControl = this;
+                var c = mainView.ViewControl;
+                Controls.Add(c);
+                c.BringToFront();
+                if (initializing == 0) mainView.OnDataSourceChanged();
+            }
+        }
+        public BaseView DefaultView => mainView;
+        public BaseView FocusedView { get => mainView; set { } }
+        public ViewRepositoryCollection ViewCollection { get; }
+        public IEnumerable<BaseView> Views => ViewCollection;
+        public RepositoryItemCollection RepositoryItems { get; } = new RepositoryItemCollection();
+        public PersistentRepository ExternalRepository { get; set; }
+        public GridLevelTree LevelTree { get; }
+        public bool ShowOnlyPredefinedDetails { get; set; }
+        public GridControlNavigator EmbeddedNavigator { get; } = new GridControlNavigator();
+        public bool UseEmbeddedNavigator { get => useNavigator; set { useNavigator = value; EmbeddedNavigator.Visible = value; UpdateNavigator(); } }
+        public IDXMenuManager MenuManager { get; set; }
+        public event EventHandler DataSourceChanged;
+
+        void OnDataSourceChanged()
+        {
+            if (initializing > 0) return;
+            mainView?.OnDataSourceChanged();
+            DataSourceChanged?.Invoke(this, EventArgs.Empty);
+            UpdateNavigator();
+        }
+        internal void UpdateNavigator()
+        {
+            if (!useNavigator || mainView is not ColumnView v) return;
+            EmbeddedNavigator.Text = string.Format(EmbeddedNavigator.TextStringFormat, v.IsValidRowHandle(v.FocusedRowHandle) ? v.FocusedRowHandle + 1 : 0, v.RowCount);
+        }
+        public void BeginInit() => initializing++;
+        public void EndInit()
+        {
+            if (--initializing > 0) return;
+            initializing = 0;
+            if (mainView is ColumnView v)
+            {
+                v.FocusedRowChanged -= NavigatorChanged; v.FocusedRowChanged += NavigatorChanged;
+                v.RowCountChanged -= NavigatorCountChanged; v.RowCountChanged += NavigatorCountChanged;
+            }
+            if (dataSource != null) OnDataSourceChanged();
+        }
+        void NavigatorChanged(object sender, FocusedRowChangedEventArgs e) => UpdateNavigator();
+        void NavigatorCountChanged(object sender, EventArgs e) => UpdateNavigator();
+        public void BeginUpdate() => mainView?.BeginUpdate();
+        public void EndUpdate() => mainView?.EndUpdate();
+        public void RefreshDataSource() => mainView?.OnDataSourceChanged();
+        public void ForceInitialize() { }
+        public bool IsPrintingAvailable => true;
+
+        // The visible columns and rows as text.
+        (List<string> headers, List<List<string>> rows) Table()
+        {
+            var headers = new List<string>();
+            var rows = new List<List<string>>();
+            if (mainView is not ColumnView v) return (headers, rows);
+            var cols = v.VisibleColumns;
+            headers.AddRange(cols.Select(c => c.GetCaption()));
+            for (int i = 0; i < v.RowCount; i++) rows.Add(cols.Select(c => v.GetRowCellDisplayText(i, c)).ToList());
+            return (headers, rows);
+        }
+        static string Csv(string s) => s.IndexOfAny(new[] { ',', '"', '\n', '\r', ';' }) >= 0 ? "\"" + s.Replace("\"", "\"\"") + "\"" : s;
+        public void ExportToCsv(string filePath)
+        {
+            var (h, r) = Table();
+            File.WriteAllLines(filePath, new[] { string.Join(",", h.Select(Csv)) }.Concat(r.Select(x => string.Join(",", x.Select(Csv)))), new UTF8Encoding(true));
+        }
+        public void ExportToText(string filePath)
+        {
+            var (h, r) = Table();
+            File.WriteAllLines(filePath, new[] { string.Join("\t", h) }.Concat(r.Select(x => string.Join("\t", x))), new UTF8Encoding(true));
+        }
+        string Html()
+        {
+            var (h, r) = Table();
+            var sb = new StringBuilder("<html><head><meta charset=\"utf-8\"><title>").Append(WebUtility.HtmlEncode((mainView as BaseView)?.ViewCaption ?? "")).Append("</title></head><body><table border=\"1\" cellspacing=\"0\"><tr>");
+            foreach (var x in h) sb.Append("<th>").Append(WebUtility.HtmlEncode(x)).Append("</th>");
+            sb.Append("</tr>");
+            foreach (var row in r) { sb.Append("<tr>"); foreach (var x in row) sb.Append("<td>").Append(WebUtility.HtmlEncode(x)).Append("</td>"); sb.Append("</tr>"); }
+            return sb.Append("</table></body></html>").ToString();
+        }
+        public void ExportToHtml(string filePath) => File.WriteAllText(filePath, Html(), Encoding.UTF8);
+        public void ExportToMht(string filePath) => File.WriteAllText(filePath, "MIME-Version: 1.0\r\nContent-Type: text/html; charset=\"utf-8\"\r\n\r\n" + Html(), Encoding.UTF8);
+        // Spreadsheet formats as an HTML table, which spreadsheet programs open.
+        public void ExportToXls(string filePath) => ExportToHtml(filePath);
+        public void ExportToXlsx(string filePath) => ExportToHtml(filePath);
+        public void ExportToXlsx(string filePath, object options) => ExportToHtml(filePath);
+        public void ExportToXlsx(Stream stream) { var b = Encoding.UTF8.GetBytes(Html()); stream.Write(b, 0, b.Length); }
+        public void ExportToRtf(string filePath)
+        {
+            var (h, r) = Table();
+            var sb = new StringBuilder(@"{\rtf1\ansi\ansicpg1253\deff0{\fonttbl{\f0 Arial;}}\f0\fs18 ");
+            foreach (var line in new[] { h }.Concat(r)) sb.Append(Rtf(string.Join("\t", line))).Append(@"\par ");
+            File.WriteAllText(filePath, sb.Append("}").ToString(), Encoding.ASCII);
+        }
+        static string Rtf(string s)
+        {
+            var sb = new StringBuilder();
+            foreach (var ch in s) { if (ch == '\\' || ch == '{' || ch == '}') sb.Append('\\').Append(ch); else if (ch > 127) sb.Append(@"\u").Append((short)ch).Append('?'); else sb.Append(ch); }
+            return sb.ToString();
+        }
+        public void ExportToDocx(string filePath) => ExportToRtf(filePath);
+        public void ExportToPdf(string filePath) => PrintTo(filePath);
+
+        // Printing: the rows as text lines on the pages of a print document.
+        PrintDocument CreateDocument()
+        {
+            var (h, r) = Table();
+            var lines = new List<string> { (mainView as BaseView)?.ViewCaption ?? "", string.Join("  |  ", h) };
+            lines.AddRange(r.Select(x => string.Join("  |  ", x)));
+            int next = 0;
+            var doc = new PrintDocument();
+            doc.DefaultPageSettings.Landscape = true;
+            doc.BeginPrint += (s, e) => next = 0;
+            doc.PrintPage += (s, e) =>
+            {
+                using var font = new Font("Arial", 8);
+                float y = e.MarginBounds.Top, lh = font.GetHeight(e.Graphics);
+                while (next < lines.Count && y + lh <= e.MarginBounds.Bottom) { e.Graphics.DrawString(lines[next++], font, Brushes.Black, e.MarginBounds.Left, y); y += lh; }
+                e.HasMorePages = next < lines.Count;
+            };
+            return doc;
+        }
+        void PrintTo(string filePath)
+        {
+            var doc = CreateDocument();
+            doc.PrinterSettings.PrintToFile = true;
+            doc.PrinterSettings.PrintFileName = filePath;
+            doc.Print();
+        }
+        public void ShowPrintPreview()
+        {
+            using var dialog = new PrintPreviewDialog { Document = CreateDocument(), Width = 900, Height = 700 };
+            dialog.ShowDialog(FindForm());
+        }
+        public void ShowRibbonPrintPreview() => ShowPrintPreview();
+        public void Print() => CreateDocument().Print();
+    }
+}
