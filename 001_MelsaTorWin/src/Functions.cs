@@ -9,7 +9,6 @@ using MelsaTor.Core.Entities.Lawsuits;
 using MelsaTor.Core.Entities.Registries;
 using MelsaTor.Core.Entities.Requests;
 using MelsaTor.Core.Entities.Transactors;
-using MelsaTor.Core.Entities.Common;
 using MelsaTor.Core.Entities.Customers;
 using MelsaTor.Core.Entities.Messages;
 using MelsaTor.Core.Entities.Satellites;
@@ -17,14 +16,11 @@ using MelsaTor.Core.Services;
 using MelsaTor.Win.Controls;
 using MelsaTor.Win.Controls.Dialog;
 using MelsaTor.Win.Controls.Edit;
-using MelsaTor.Win.Controls.Grid;
 using MelsaTor.Win.Forms;
-using MelsaTor.Win.Objects;
 using DevExpress.XtraBars;
 using DevExpress.XtraBars.ToastNotifications;
 using DevExpress.XtraEditors;
 using Framework;
-using Framework.Constants;
 using Framework.Entities;
 using Framework.Entities.AppLogs;
 using Framework.Entities.Automations;
@@ -32,7 +28,6 @@ using Framework.Entities.ChangeLogs;
 using Framework.Entities.Custom;
 using Framework.Entities.Customers;
 using Framework.Entities.Users;
-using MelsaTor.Core.Verification;
 using Framework.Functions;
 using Framework.Objects;
 using Framework.Win;
@@ -50,7 +45,7 @@ using System.Linq;
 
 namespace MelsaTor.Win
 {
-    public static class Functions
+    public class Functions : Framework.Win.Functions
     {
         public static List<String> GetRuntimeParameters()
         {

@@ -12,7 +12,6 @@ using Framework.Win.Forms;
 using Framework.Win.Helpers;
 using Framework.XPO;
 using MelsaTor.Core.Entities.Satellites;
-using MelsaTor.Core.Objects;
 using MelsaTor.Core.Services;
 using MelsaTor.Win.Controls.Menus;
 using MelsaTor.Win.Forms;
@@ -32,7 +31,7 @@ namespace MelsaTor.Win
         private static System.Windows.Forms.Timer TranslationTimer;
         private static BackgroundWorker TranslationWorker;
 
-        public const string UserGuideAddress = "https://help.example/help/";
+        public static readonly string UserGuideAddress = System.Configuration.ConfigurationManager.AppSettings["UserGuideAddress"] ?? "https://help.example/help/";
 
         [STAThread]
         private static void Main(string[] args)

@@ -2,6 +2,7 @@ using System;
 using System.Drawing;
 using DevExpress.XtraBars.Navigation;
 using DevExpress.XtraEditors.Drawing;
+using Framework.Win.Objects;
 
 namespace MelsaTor.Win.Controls;
 
@@ -10,6 +11,55 @@ namespace MelsaTor.Win.Controls;
 /// </summary>
 public class AccordionControlWithLogo : AccordionControl {
     protected override BaseControlPainter CreatePainter() => new AccordionControlWithLogoPainter();
+
+    /// <summary>
+    /// Builds one root element per menu page (named "rp" + the page name), holding the page's groups
+    /// and then its items; each element carries its menu object in Tag, so a click reaches the item.
+    /// </summary>
+    public void CreateElementsFromMenu(List<MainMenuPage> pages) {
+        BeginUpdate();
+        try {
+            Elements.Clear();
+            foreach (MainMenuPage page in pages) {
+                AccordionControlElement root = new(ElementStyle.Group) { Name = "rp" + page.Name, Text = page.Text, Tag = page, Expanded = true };
+                root.ImageOptions.SvgImage = page.SvgImage;
+                AddPageElements(root, page);
+                Elements.Add(root);
+            }
+        } finally {
+            EndUpdate();
+        }
+    }
+
+    /// <summary>
+    /// Rebuilds the elements of the favourites page after its items changed.
+    /// </summary>
+    public void RefreshFavorites(MainMenuPage favoritesPage) {
+        AccordionControlElement root = Elements.FirstOrDefault(element => element.Name == "rp" + favoritesPage.Name);
+        if (root == null) return;
+        BeginUpdate();
+        try {
+            root.Elements.Clear();
+            AddPageElements(root, favoritesPage);
+        } finally {
+            EndUpdate();
+        }
+    }
+
+    static void AddPageElements(AccordionControlElement root, MainMenuPage page) {
+        page.Groups.ForEach(group => root.Elements.Add(CreateElement(group)));
+        page.Items.ForEach(item => root.Elements.Add(CreateElement(item)));
+    }
+
+    // Groups, and items that hold sub-items (such as the table categories), become group elements.
+    static AccordionControlElement CreateElement(MainMenuItemBase item) {
+        AccordionControlElement element = new(item is MainMenuGroup || item.Items.Count > 0 ? ElementStyle.Group : ElementStyle.Item) {
+            Name = "ace" + item.Name, Text = item.Text, Hint = item.Text, Tag = item
+        };
+        element.ImageOptions.SvgImage = item.SvgImage;
+        item.Items.ForEach(child => element.Elements.Add(CreateElement(child)));
+        return element;
+    }
 }
 
 public class AccordionControlWithLogoPainter : AccordionControlPainter {

@@ -562,7 +562,7 @@ namespace MelsaTor.Win.Controls
                 // week on the next refresh.
                 var (from, to) = DateFunctions.GetCurrentWeek(DateTime.Today);
                 var criteria = CriteriaOperator.Parse("[TransactionType] = ? AND [TransactionDate] >= ? AND [TransactionDate] <= ?",
-                    TransactionType.Installment, from, to);
+                    TransactionType.CashIn, from, to);
                 return new GridViewFilterItem(Localization.Generic.StartPaymentsThisWeek,
                                               string.Empty, criteria);
             }

@@ -17,9 +17,9 @@ using UpdateText = MelsaTor.Win.Localization.Update;
 namespace MelsaTor.Win.Helpers {
 
     public static partial class AppInstallation {
-        public const string ReleasesAddress = "https://downloads.example/releases/";
+        public static readonly string ReleasesAddress = System.Configuration.ConfigurationManager.AppSettings["ReleasesAddress"] ?? "https://downloads.example/releases/";
         public const string SetupFileName = "MelsaTor-Setup.exe";
-        public const string SetupAddress = "https://downloads.example/releases/MelsaTor-Setup.exe";
+        public static readonly string SetupAddress = ReleasesAddress + SetupFileName;
         public const string PackageId = "DORLEDEX.MelsaTor";
 
         public static string InstalledExecutable {

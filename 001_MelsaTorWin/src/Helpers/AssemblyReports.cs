@@ -67,7 +67,7 @@ namespace MelsaTor.Win.Helpers {
 		}
 
 		/// <summary>بند الاستدعاء</summary>
-		public static string CallCaption(int call, DateTime? date)
+		public static string CallCaption(int call, DateTime? date = null)
 			=> $"{(call switch { 2 => Localization.Generic.AssemblySecondCall, 3 => Localization.Generic.AssemblyThirdCall, _ => Localization.Generic.AssemblyFirstCall })}{(date is { } d ? $", {d:dd/MM/yyyy HH:mm}" : string.Empty)}";
 
 		/// <summary>نص الحضور والنصاب</summary>

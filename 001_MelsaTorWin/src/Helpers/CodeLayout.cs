@@ -105,7 +105,7 @@ namespace MelsaTor.Win.Helpers
         /// An integer spinner from min up to 100 000. When nullable, the editor can be cleared to
         /// no value instead of being forced to min.
         /// </summary>
-        public static SpinEdit Count(int min, bool nullable = true)
+        public static SpinEdit Count(int min = 0, bool nullable = true)
         {
             var spin = new SpinEdit { Properties = { IsFloatValue = false, MinValue = min, MaxValue = 100_000 } };
             spin.Properties.AllowNullInput = nullable ? DevExpress.Utils.DefaultBoolean.True : DevExpress.Utils.DefaultBoolean.False;

@@ -304,7 +304,7 @@ public static class MembershipCommands
             return null;
         }
         
-        if (application.Status != MemberChangeStatus.Requested)
+        if (application.Status != MemberChangeStatus.Waiting)
         {
             Functions.ShowMessage(new MembershipApplicationDecidedException().Message, Generic.JoinApprove, MessageBoxIcon.Warning);
             

@@ -19,7 +19,7 @@ public class xucBenefitBand : EditUserControl
         var layout = new CodeLayout(this, new System.Drawing.Size(560, 200), "layoutBenefitBand");
 
         layout.Row(("FromAge", CodeLayout.Count()), ("ToAge", CodeLayout.Count()));
-        layout.Row(("Amount", CodeLayout.Amount(required: false)));
+        layout.Row(("Amount", CodeLayout.Amount(nullable: true)));
         layout.Row(("Gift", CodeLayout.Text()));
 
         Initialize();

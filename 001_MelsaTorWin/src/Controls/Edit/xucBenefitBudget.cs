@@ -19,7 +19,7 @@ public class xucBenefitBudget : EditUserControl
         var layout = new CodeLayout(this, new System.Drawing.Size(560, 220), "layoutBenefitBudget");
 
         layout.Row(("Year", CodeLayout.Year()),
-            ("Amount", CodeLayout.Amount(required: false)));
+            ("Amount", CodeLayout.Amount(nullable: true)));
 
         layout.Fill("Notes", CodeLayout.Memo(), 50);
 

@@ -2,7 +2,6 @@ using MelsaTor.Core.Entities.Assemblies;
 using MelsaTor.Win;
 using MelsaTor.Win.Helpers;
 using Framework.Win.Controls.Base;
-using Framework.Win.Utilities;
 using System.Windows.Forms;
 
 namespace MelsaTor.Win.Controls.Edit

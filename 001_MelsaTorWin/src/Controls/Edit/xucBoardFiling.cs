@@ -3,7 +3,6 @@ using MelsaTor.Win;
 using MelsaTor.Win.Helpers;
 using Framework.Win.Controls.Base;
 using Framework.Win.Objects;
-using Framework.Win.Utilities;
 
 namespace MelsaTor.Win.Controls.Edit
 {

@@ -6,7 +6,6 @@ using Framework.Win.Controls.Base;
 using DevExpress.XtraEditors;
 using DevExpress.XtraLayout;
 using Framework.Win.Objects;
-using Framework.Win.Utilities;
 using System.Windows.Forms;
 
 namespace MelsaTor.Win.Controls.Edit

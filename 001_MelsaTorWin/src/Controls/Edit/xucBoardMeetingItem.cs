@@ -39,7 +39,7 @@ public class xucBoardMeetingItem : EditUserControl
         // The title box is sized by the text scale so a larger font keeps its height readable; the
         // decision box keeps a fixed height.
         CodeLayout layout = _layout = new CodeLayout(this, new Size(800, 640), "layoutBoardMeetingItem");
-        layout.Row(("Index", CodeLayout.Count(1, allowZero: false)), ("Result", CodeLayout.Choice()));
+        layout.Row(("Index", CodeLayout.Count(1, nullable: false)), ("Result", CodeLayout.Choice()));
         layout.Row(("DecisionNumber", CodeLayout.Count(1)), ("DecisionYear", CodeLayout.Year(true)));
         layout.Fill("Title", CodeLayout.Memo(), (int)(50f * UserConfiguration.TextScale)).MaxSize = new Size(0, (int)(80f * UserConfiguration.TextScale));
         layout.Fill("Decision", CodeLayout.Memo(), 150);

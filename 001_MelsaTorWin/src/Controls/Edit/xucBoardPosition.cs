@@ -16,7 +16,7 @@ public class xucBoardPosition : Framework.Win.Controls.Base.EditUserControl
         CodeLayout layout = new(this, new System.Drawing.Size(700, 340), "layoutBoardPosition");
         layout.Row(("TransactorId", CodeLayout.Lookup()));
         layout.Row(("Role", CodeLayout.Choice()), ("Title", CodeLayout.Text()));
-        layout.Row(("Index", CodeLayout.Count(1, allowZero: false)));
+        layout.Row(("Index", CodeLayout.Count(1, nullable: false)));
         layout.Row(("DateFrom", CodeLayout.Date()), ("DateTo", CodeLayout.Date()));
         layout.Fill("Notes", CodeLayout.Memo(), 50);
         Initialize();

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 
 using Framework.Enums;
-using Framework.Extensions;
+using static Framework.Extensions;
 using Framework.Win.Controls.Base;
 using Framework.Win.Controls.Editor;
 using Framework.Win.Objects;

@@ -50,12 +50,12 @@ namespace MelsaTor.Win.Controls.Edit
                 ("Seats", MelsaTor.Win.Helpers.CodeLayout.Count(1)),
                 ("Alternates", MelsaTor.Win.Helpers.CodeLayout.Count(0)));
             code.Row(
-                ("MaxCrosses", MelsaTor.Win.Helpers.CodeLayout.Count(1, zeroOK: true)),
+                ("MaxCrosses", MelsaTor.Win.Helpers.CodeLayout.Count(1, nullable: true)),
                 ("CandidateMonths", MelsaTor.Win.Helpers.CodeLayout.Count(0)));
             code.Row(
-                ("Voted", MelsaTor.Win.Helpers.CodeLayout.Count(0, zeroOK: true)),
-                ("Invalid", MelsaTor.Win.Helpers.CodeLayout.Count(0, zeroOK: true)));
-            var firstRow = code.Row(("Blank", MelsaTor.Win.Helpers.CodeLayout.Count(0, zeroOK: true)));
+                ("Voted", MelsaTor.Win.Helpers.CodeLayout.Count(0, nullable: true)),
+                ("Invalid", MelsaTor.Win.Helpers.CodeLayout.Count(0, nullable: true)));
+            var firstRow = code.Row(("Blank", MelsaTor.Win.Helpers.CodeLayout.Count(0, nullable: true)));
 
             _valid = new DevExpress.XtraEditors.LabelControl { Name = "labelValid" };
             // The valid-votes label sits to the right of the last item in the Blank row.
@@ -325,7 +325,7 @@ namespace MelsaTor.Win.Controls.Edit
             code.Row(("TransactorId", MelsaTor.Win.Helpers.CodeLayout.Lookup()));
             var list = code.Layout.Root.AddItem(Framework.Extensions.GetDBItemPropertyCaption(typeof(MelsaTor.Core.Entities.Assemblies.ElectionCandidate), "ElectionListId") + ":", _list);
             list.Name = "lciList";
-            code.Row(("Index", MelsaTor.Win.Helpers.CodeLayout.Count(1)), ("Crosses", MelsaTor.Win.Helpers.CodeLayout.Count(0, zeroOK: true)), ("TieBreak", MelsaTor.Win.Helpers.CodeLayout.Count(1, zeroOK: true)));
+            code.Row(("Index", MelsaTor.Win.Helpers.CodeLayout.Count(1)), ("Crosses", MelsaTor.Win.Helpers.CodeLayout.Count(0, nullable: true)), ("TieBreak", MelsaTor.Win.Helpers.CodeLayout.Count(1, nullable: true)));
             Initialize();
 
             var election = candidate.ElectionId;
@@ -361,7 +361,7 @@ namespace MelsaTor.Win.Controls.Edit
 
             var code = new MelsaTor.Win.Helpers.CodeLayout(this, new System.Drawing.Size(640, 220), "layoutElectionList");
             code.Row(("Index", MelsaTor.Win.Helpers.CodeLayout.Count(1)), ("Name", MelsaTor.Win.Helpers.CodeLayout.Text()));
-            code.Row(("Votes", MelsaTor.Win.Helpers.CodeLayout.Count(0, zeroOK: true)), ("TieBreak", MelsaTor.Win.Helpers.CodeLayout.Count(1, zeroOK: true)));
+            code.Row(("Votes", MelsaTor.Win.Helpers.CodeLayout.Count(0, nullable: true)), ("TieBreak", MelsaTor.Win.Helpers.CodeLayout.Count(1, nullable: true)));
             Initialize();
 
             // a row entered as 0 gets the next free index

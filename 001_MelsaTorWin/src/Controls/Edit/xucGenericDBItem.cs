@@ -1,16 +1,13 @@
 using Framework;
 using Framework.Attributes;
-using Framework.DevExpressControls.SearchInfos;
 using Framework.Enums;
 using Framework.Win.Controls;
 using Framework.Win.Controls.Base;
 using Framework.Win.Controls.Editor;
-using Framework.Win.Controls.Panel;
 using Framework.Win.Helpers;
 using Framework.Win.Objects;
 using Framework.XPO;
 using MelsaTor.Core.Entities.Customers;
-using MelsaTor.Core.SearchInfos;
 using MelsaTor.Win.Helpers;
 using System.ComponentModel;
 using System.Reflection;

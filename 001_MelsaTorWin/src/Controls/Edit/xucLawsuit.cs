@@ -2,7 +2,6 @@ using Framework;
 using Framework.Win.Controls;
 using Framework.Win.Controls.Base;
 using Framework.Win.Controls.Editor;
-using Framework.Win.Controls.Panel;
 using Framework.XPO;
 using MelsaTor.Core.Entities.Lawsuits;
 using MelsaTor.Win.Controls.Dialog;

@@ -1,6 +1,5 @@
 using Framework.Win.Controls;
 using Framework.Win.Controls.Base;
-using Framework.Win.Controls.Panel;
 using MelsaTor.Core.Entities.Lawsuits;
 using MelsaTor.Win.Helpers;
 

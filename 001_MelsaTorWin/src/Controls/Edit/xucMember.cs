@@ -540,8 +540,8 @@ namespace MelsaTor.Win.Controls.Edit
                 // Amount is bound to the amount allocated to this installment, not the full
                 // payment. Other fields go through the transaction, e.g.
                 // "TransactionId.InvoiceNo".
-                string fieldName = name == nameof(Transaction.Amount) ? nameof(AllocatedInstallment.AllocatedAmount) // --ΠΟΣΟ
-                    : nameof(AllocatedInstallment.TransactionId) + "." + name;
+                string fieldName = name == nameof(Transaction.Amount) ? nameof(InstallmentTransaction.AllocatedAmount) // --ΠΟΣΟ
+                    : nameof(InstallmentTransaction.TransactionId) + "." + name;
                 GridColumn gridPaymentColumn = gridViewPayments.Columns.AddVisible(fieldName, caption);
                 // The "colPayment" + name pattern is what the ColumnByName lookups below rely on.
                 gridPaymentColumn.Name = "colPayment" + name;

@@ -5,7 +5,7 @@ using DevExpress.Xpo;
 using Framework;
 using Framework.Entities.Transactors;
 using Framework.Enums;
-using Framework.Extensions;
+using static Framework.Extensions;
 using Framework.Functions;
 using Framework.XPO;
 using MelsaTor.Core.Entities.Messages;

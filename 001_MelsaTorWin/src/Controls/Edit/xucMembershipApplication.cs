@@ -84,7 +84,7 @@ public class xucMembershipApplication : EditUserControl
     private void ShowChecks()
     {
         MembershipApplication application = Application;
-        if (application == null || application.Status != MemberChangeStatus.New)
+        if (application == null || application.Status != MemberChangeStatus.Waiting)
         {
             _checks.Text = string.Empty;
             return;

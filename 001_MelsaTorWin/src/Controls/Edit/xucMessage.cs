@@ -12,7 +12,6 @@ using Framework.Win;
 using Framework.Win.Controls;
 using Framework.Win.Controls.Base;
 using Framework.Win.Extensions;
-using Framework.Win.Features.Bindings.Relations;
 using Framework.Win.Forms;
 using Framework.XPO;
 using MelsaTor.Core.Entities.Messages;

@@ -8,7 +8,6 @@ using MelsaTor.Core.Entities.Registries;
 using MelsaTor.Win.Controls.Menus;
 using DevExpress.XtraLayout;
 using Framework.Functions;
-using MelsaTor.Win.Controls.Grid;
 using MelsaTor.Win.Helpers;
 
 namespace MelsaTor.Win.Controls.Edit

@@ -3,7 +3,7 @@ using DevExpress.XtraLayout.Utils;
 using Framework.Win.Controls.Base;
 using MelsaTor.Core.Entities.Requests;
 using Framework.Enums;
-using Framework.Extensions;
+using static Framework.Extensions;
 using Framework.Win.Controls.Editor;
 using Framework.Win.Objects;
 using DevExpress.Data.Filtering;

@@ -5,7 +5,6 @@ using DevExpress.XtraDataLayout;
 using DevExpress.XtraEditors.DXErrorProvider;
 using DevExpress.XtraLayout;
 using Framework.Entities.Users;
-using Framework.Entities.Users.Base;
 using Framework.Validation;
 using Framework.Win.Controls.Base;
 using Framework.WebApi.Client;

@@ -2,7 +2,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using DevExpress.Xpo;
 using DevExpress.XtraLayout;
-using Framework.DBManager;
 using Framework.Entities.Users;
 using Framework.Enums;
 using Framework.Validation;

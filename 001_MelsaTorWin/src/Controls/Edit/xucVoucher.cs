@@ -2,11 +2,9 @@ using System;
 using System.Windows.Forms;
 using DevExpress.Data.Filtering;
 using DevExpress.XtraEditors;
-using Framework.Generic.Extensions;
 using Framework.Win;
 using Framework.Win.Controls.Base;
 using MelsaTor.Core.Entities.Accounting;
-using MelsaTor.Core.Entities.Programs;
 using MelsaTor.Core.Entities.Transactors;
 
 namespace MelsaTor.Win.Controls.Edit

@@ -400,7 +400,7 @@ namespace MelsaTor.Win.Controls.Menus
                 ImageOptions = { SvgImage = ImageFunctions.GetDevExpressSVGImage(@"SvgImages/Spreadsheet/InsertTableRowsBelow.svg") } };
             import.ItemClick += (s, e) => {
                 // Create form
-                var frmEdit = new frmImportTransaction();
+                var frmEdit = new frmBankImport();
                 frmEdit.Show();
             };
             returnList.Add(import);
@@ -537,7 +537,7 @@ namespace MelsaTor.Win.Controls.Menus
                 ImageOptions = { SvgImage = ImageFunctions.GetDevExpressSVGImage(@"SvgImages/Spreadsheet/InsertTableRowsBelow.svg") } };
             import.ItemClick += (s, e) => {
                 // Create form
-                var frmEdit = new frmImportTransaction();
+                var frmEdit = new frmBankImport();
                 frmEdit.Show();
             };
             returnList.Add(import);
@@ -1507,7 +1507,7 @@ namespace MelsaTor.Win.Controls.Menus
                 ImageOptions = { SvgImage = ImageFunctions.GetDevExpressSVGImage(typeof(Transaction).GetClassSettings().SvgImage) } };
             import.ItemClick += (s, e) => {
                 // Create form
-                var frmEdit = new frmImportTransaction();
+                var frmEdit = new frmBankImport();
                 frmEdit.Show();
             };
             returnList.Add(import);
@@ -1556,7 +1556,7 @@ namespace MelsaTor.Win.Controls.Menus
             }
             // Receipts exist only for payments; other transaction types get an information message
             // instead.
-            if (transaction.TransactionType != TransactionType.Payment)
+            if (transaction.TransactionType != TransactionType.CashIn)
             {
                 XtraMessageBox.Show(Generic.ReceiptOnlyForPayments, Generic.Receipt, MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return;
@@ -1578,7 +1578,7 @@ namespace MelsaTor.Win.Controls.Menus
         /// </summary>
         public static List<DXMenuItem> GetRowMenu_Transaction(xucGrid grid, BaseDBItem row)
         {
-            if (row is not Transaction transaction || transaction.TransactionType != TransactionType.Payment)
+            if (row is not Transaction transaction || transaction.TransactionType != TransactionType.CashIn)
             {
                 return new();
             }
@@ -1590,7 +1590,7 @@ namespace MelsaTor.Win.Controls.Menus
             // The property pattern takes the linked transaction. A null link makes the ?.
             // comparison false, so the row gets no menu.
             if (row is not InstallmentTransaction { TransactionId: var transaction } ||
-                transaction?.TransactionType != TransactionType.Payment)
+                transaction?.TransactionType != TransactionType.CashIn)
             {
                 return new();
             }

@@ -5,7 +5,6 @@ using DevExpress.Data.Filtering;
 using DevExpress.Xpo;
 using Framework.Attributes;
 using Framework.Enums;
-using Framework.Extensions;
 using Framework.XPO;
 using MelsaTor.Core.Common.Enums;
 using MelsaTor.Core.Entities.Transactors;
