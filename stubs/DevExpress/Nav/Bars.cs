@@ -74,6 +74,7 @@ namespace DevExpress.XtraBars
         public void AddRange(BarItem[] items) { foreach (var i in items) links.Add(new BarItemLink(i, this)); OnChanged(); }
         public void Remove(BarItemLink link) { if (links.Remove(link)) OnChanged(); }
         public void Clear() { links.Clear(); OnChanged(); }
+        public void ForEach(Action<BarItemLink> action) => links.ToList().ForEach(action);
         public IEnumerator<BarItemLink> GetEnumerator() => links.GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => links.GetEnumerator();
 

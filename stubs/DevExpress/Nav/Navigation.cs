@@ -361,8 +361,8 @@ namespace DevExpress.XtraBars.ToastNotifications
         public event ToastNotificationEventHandler Activated;
         public event ToastNotificationFailedEventHandler Failed;
         public event ToastNotificationEventHandler Hidden;
-        public IToastNotificationProperties GetNotificationByID(object id) => Notifications.FirstOrDefault(n => Equals(n.ID, id));
-        public void ShowNotification(object id) { var n = GetNotificationByID(id); if (n != null) ShowNotification(n); }
+        public ToastNotification GetNotificationByID(object id) => Notifications.OfType<ToastNotification>().FirstOrDefault(n => Equals(n.ID, id));
+        public void ShowNotification(object id) { var n = Notifications.FirstOrDefault(x => Equals(x.ID, id)); if (n != null) ShowNotification(n); }
         public void ShowNotification(IToastNotificationProperties notification)
         {
             try
