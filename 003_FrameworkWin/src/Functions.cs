@@ -36,7 +36,7 @@ using Framework.XPO;
 
 namespace Framework.Win;
 
-public static class Functions
+public class Functions
 {
     public static void InitializeApplication(string settingsPath)
     {
@@ -144,7 +144,7 @@ public static class Functions
         bool canCancelOperation = false, bool groupLogMessages = false, bool canPauseOperation = false, bool closeOnSuccess = false)
     {
         xucBatchOperations xuc = new(methodExecutor, autoStartOperation, showMessageOnFormClosing, canStartOperation, canCancelOperation, groupLogMessages, canPauseOperation, closeOnSuccess);
-        frmDialog frm = new(xuc) { Text = title };
+        frmDialog frm = new frmBatchOperations(xuc, title);
         xuc.Initialize();
         frm.Show();
 
@@ -214,6 +214,42 @@ public static class Functions
 
         XtraMessageBox.SmartTextWrap = true;
         return XtraMessageBox.Show(args);
+    }
+
+    /// <summary>
+    /// A message with a check box (checkText) that the user may tick to apply the answer to all
+    /// that follow; closes by itself after autoClose, if given. onClosed gets the message and
+    /// whether the message should be shown again (Visible is false when the box was ticked).
+    /// </summary>
+    public static Framework.Automations.UIActionResult MessageBoxShowEx(string text, string caption, string checkText, TimeSpan? autoClose, bool isChecked, Action<string, MessageBoxExClosedArgs> onClosed = null)
+    {
+        using Controls.MessageBoxes.MessageBoxBase frm = new(caption);
+        CheckEdit check = new() { Text = checkText, Checked = isChecked, Dock = DockStyle.Bottom };
+        LabelControl label = new() { Text = text, Dock = DockStyle.Fill, AutoSizeMode = LabelAutoSizeMode.Vertical };
+        frm.ContentArea.Controls.Add(label);
+        frm.ContentArea.Controls.Add(check);
+        frm.ClientSize = new Size(420, 180);
+        using System.Windows.Forms.Timer timer = new();
+        if (autoClose is { } wait && wait > TimeSpan.Zero)
+        {
+            timer.Interval = (int)wait.TotalMilliseconds;
+            timer.Tick += (s, e) => { timer.Stop(); frm.DialogResult = DialogResult.OK; };
+            timer.Start();
+        }
+
+        DialogResult result = frm.ShowDialog(GlobalVariablesWin.MainForm as Form);
+        onClosed?.Invoke(text, new MessageBoxExClosedArgs(!check.Checked));
+        if (result != DialogResult.OK)
+        {
+            return Framework.Automations.UIActionResult.Cancelled;
+        }
+
+        return check.Checked ? Framework.Automations.UIActionResult.ContinueAndApplyToAll : Framework.Automations.UIActionResult.Continue;
+    }
+
+    public sealed class MessageBoxExClosedArgs(bool visible)
+    {
+        public bool Visible { get; } = visible;
     }
 
     public static void SaveAppLog(string source, NotificationType type, string message)
@@ -487,7 +523,7 @@ public static class Functions
     /// Returns null whenever no standalone edit form was opened: automations, inline grid or tree
     /// editing, or failures. The row actually created or edited comes back through createdRow.
     /// </summary>
-    public static frmEdit OpenEditForm(DevExpress.Xpo.Metadata.XPClassInfo classInfo, BaseDBItem row, out BaseDBItem createdRow, object callerObject, Action loadData = null, BaseDBItem parentItem = null, object[] constructorParameters = null)
+    public static frmEdit OpenEditForm(DevExpress.Xpo.Metadata.XPClassInfo classInfo, BaseDBItem row, out BaseDBItem createdRow, object callerObject = null, Action loadData = null, BaseDBItem parentItem = null, object[] constructorParameters = null)
     {
         BaseDBItem localRow = null;
         frmEdit frm = null;

@@ -1,7 +1,6 @@
 using DevExpress.XtraPrinting;
 using DevExpress.XtraReports.UI;
 using Framework.Exceptions;
-using Framework.Security.Entities;
 using Framework.Win.Interfaces;
 using Framework.Win.Objects;
 using System;

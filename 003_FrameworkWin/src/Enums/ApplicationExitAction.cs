@@ -15,17 +15,17 @@ public enum ApplicationExitAction
     /// changes.
     /// </summary>
     [LocalizedDescription("ApplicationExitAction_ExitToWindowsNoDialog", typeof(Localization.Enums))]
-    ExitToWindowsNoDialog = 0,
+    None = 0,
 
     [LocalizedDescription("ApplicationExitAction_ExitToWindows", typeof(Localization.Enums))]
-    ExitToWindows = 1,
+    ExitOnly = 1,
 
     [LocalizedDescription("ApplicationExitAction_ShutdownComputer", typeof(Localization.Enums))]
     ShutdownComputer = 2,
 
     [LocalizedDescription("ApplicationExitAction_RestartApplication", typeof(Localization.Enums))]
-    RestartApplication = 3,
+    RestartComputer = 3,
 
     [LocalizedDescription("ApplicationExitAction_LockWorkstation", typeof(Localization.Enums))]
-    LockWorkstation = 4,
+    LockComputer = 4,
 }

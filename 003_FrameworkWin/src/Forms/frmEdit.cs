@@ -12,9 +12,7 @@ using Framework.Automations;
 using Framework.Enums;
 using Framework.Exceptions;
 using Framework.Functions;
-using Framework.Layouts;
 using Framework.Objects;
-using Framework.Utils;
 using Framework.Win.Controls.Base;
 using Framework.Win.Controls.Dialog;
 using Framework.Win.Controls.Editor;
@@ -68,7 +66,7 @@ namespace Framework.Win.Forms
             ? new HelpTopic("attachments")
             : UserGuide.TopicOf(documentManager.View.ActiveDocument?.Control ?? Control);
 
-        public frmEdit(EditUserControl control, Action loadData, BaseDBItem parentItem)
+        public frmEdit(EditUserControl control, Action loadData = null, BaseDBItem parentItem = null)
         {
             InitializeComponent();
             RibbonControlHelper.Init(ribbonControl);

@@ -29,11 +29,11 @@ public sealed class frmPasswordCode : XtraForm {
 	private DateTime _sentAt;
 	private UserSignIn _signedIn;
 
-	public static (UserSignIn SignIn, string Password)? Show(System.Windows.Forms.IWin32Window owner, Uri service,
-		string email, bool sendNow = false, string introduction = null) {
-		using var frm = new frmPasswordCode(service, email, introduction);
+	public static (UserSignIn User, string NewPassword)? Show(System.Windows.Forms.IWin32Window owner, Uri service,
+		string email, bool verification = false, string prompt = null) {
+		using var frm = new frmPasswordCode(service, email, prompt);
 		// The code is requested as soon as the dialog appears, using the email passed in.
-		if (sendNow)
+		if (verification)
 			frm.Shown += async (s, e) => await frm.SendAsync();
 		// Returns null unless the dialog closed with OK and the service returned a sign-in. A 403
 		// reply also ends up here as null, even though the password was changed.
@@ -189,10 +189,10 @@ static class PasswordDialogs {
 	};
 
 	// Αποτέλεσμα και ενέργεια στον χρήστη.
-	public static void Say(LabelControl label, string text, bool error = false) {
+	public static void Say(LabelControl label, string text, bool alert = false) {
 		label.Text = text;
 		// Color.Empty drops the error color and returns to the skin's default text color.
-		label.Appearance.ForeColor = error ? DXSkinColors.ForeColors.Critical : System.Drawing.Color.Empty;
+		label.Appearance.ForeColor = alert ? DXSkinColors.ForeColors.Critical : System.Drawing.Color.Empty;
 	}
 
 	// Τα κουμπιά σταθερού πλάτους δεξιά.

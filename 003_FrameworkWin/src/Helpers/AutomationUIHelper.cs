@@ -27,6 +27,7 @@ using System.Reflection;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 using static Framework.Win.Controls.Edit.Automations.DatasetVisualizer.xucDatasetVisualizer;
+using Messages = Framework.Localization.Messages;
 
 namespace Framework.Win.Helpers
 {
@@ -74,7 +75,7 @@ namespace Framework.Win.Helpers
             var reloadedAutomation = AutomationStore.Load(automation?.Filename);
             if (reloadedAutomation == null)
             {
-                XtraMessageBox.Show(string.Format(Localization.Messages.Automation.Automation_AutomationNotFound, automation?.FullFilename), Localization.Messages.Automation.Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                XtraMessageBox.Show(string.Format(Framework.Localization.Messages.Automation.Automation_AutomationNotFound, automation?.FullFilename), Framework.Localization.Messages.Automation.Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             return reloadedAutomation;
         }
@@ -126,7 +127,7 @@ namespace Framework.Win.Helpers
                 {
                     if (saveBeforeRun != null && !saveBeforeRun.Invoke())
                     {
-                        XtraMessageBox.Show(Localization.Messages.Automation.FailedToSaveBeforeAutomation, Localization.Messages.Automation.Error, MessageBoxButtons.OK);
+                        XtraMessageBox.Show(Framework.Localization.Messages.Automation.FailedToSaveBeforeAutomation, Framework.Localization.Messages.Automation.Error, MessageBoxButtons.OK);
                         return;
                     }
                 }
@@ -316,7 +317,7 @@ namespace Framework.Win.Helpers
                         // the message text and the caption.
                         TimeSpan? duration = e.Arguments.Length > 2 && e.Arguments[2] is TimeSpan ts ? ts : (TimeSpan?)null;
                         bool applyToAll = false;
-                        e.Result = Win.Functions.MessageBoxShowEx(e.Arguments[0].ToString(), e.Arguments[1]?.ToString(), Localization.Messages.Automation.ApplyToAll, duration, false,
+                        e.Result = Win.Functions.MessageBoxShowEx(e.Arguments[0].ToString(), e.Arguments[1]?.ToString(), Framework.Localization.Messages.Automation.ApplyToAll, duration, false,
                             (message, closedArgs) =>
                             {
                                 // applyToAll is captured from the closed dialog but is not used to
@@ -337,7 +338,7 @@ namespace Framework.Win.Helpers
                         // The count in the message is the number of distinct failure texts, not
                         // the number of failed items. For example, five failures sharing two texts
                         // report 2.
-                        var message = String.Format(Localization.Messages.Automation.ValidationFailedMessage, distinctValidationMessages.Count);
+                        var message = String.Format(Framework.Localization.Messages.Automation.ValidationFailedMessage, distinctValidationMessages.Count);
 
                         if (distinctValidationMessages.Count == 0)
                         {

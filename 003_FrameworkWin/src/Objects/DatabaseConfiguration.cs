@@ -1,7 +1,6 @@
 using Framework.BatchOperations;
 using Framework.Exceptions;
 using Framework.External;
-using Framework.Globalization;
 using Framework.Objects;
 using Microsoft.SqlServer.Dac;
 using Microsoft.SqlServer.Dac.Model;
@@ -48,14 +47,14 @@ namespace Framework.Win.Objects
                 string message = string.Empty;
                 switch (result.Type)
                 {
-                    case Enums.DatabaseBackupResultType.None: break;
-                    case Enums.DatabaseBackupResultType.Error:
+                    case Framework.Enums.DatabaseBackupResultType.None: break;
+                    case Framework.Enums.DatabaseBackupResultType.Error:
                         {
                             message = DatabaseBackupFailed + ":" + Environment.NewLine + result.Message;
                             gridLog?.Invoke(new OperationLogMessage(Enums.NotificationType.Error, message));
                             break;
                         };
-                    case Enums.DatabaseBackupResultType.Ok:
+                    case Framework.Enums.DatabaseBackupResultType.Ok:
                         {
                             message = DatabaseBackupCompleted;
                             break;
@@ -123,11 +122,11 @@ namespace Framework.Win.Objects
                 File.Delete(bacpacPath);
                 DeleteOldBackups(backupPath);
 
-                result.Type = Enums.DatabaseBackupResultType.Ok;
+                result.Type = Framework.Enums.DatabaseBackupResultType.Ok;
             }
             catch (Exception ex)
             {
-                result.Type = Enums.DatabaseBackupResultType.Error;
+                result.Type = Framework.Enums.DatabaseBackupResultType.Error;
                 result.Message = ex.Message;
                 // On failure the partial bacpac is always removed, and the zip only if it never
                 // finished.

@@ -43,6 +43,12 @@ namespace Framework.Win.Objects {
 		public ApplicationExitAction CloseAction { get; set; }
 		public int CloseActionVersion { get; set; }
 
+		/// <summary>
+		/// The favourites page of the main menu; it is kept in its own file (favorites.xml), not here.
+		/// </summary>
+		[XmlIgnore]
+		public MainMenuPage FavoritesPage { get; set; }
+
 		public string MachineId { get; set; } = FingerPrint.Value();
 
 		public UserConfiguration() { }
@@ -84,8 +90,8 @@ namespace Framework.Win.Objects {
 			this.StartupGrid = serialized.StartupGrid;
 			// For files written before version 1, ExitToWindows becomes ExitToWindowsNoDialog.
 			// Files at version 1 or later keep their stored action.
-			this.CloseAction = serialized.CloseActionVersion < 1 && serialized.CloseAction == ApplicationExitAction.ExitToWindows
-				? ApplicationExitAction.ExitToWindowsNoDialog
+			this.CloseAction = serialized.CloseActionVersion < 1 && serialized.CloseAction == ApplicationExitAction.ExitOnly
+				? ApplicationExitAction.None
 				: serialized.CloseAction;
 		}
 	}

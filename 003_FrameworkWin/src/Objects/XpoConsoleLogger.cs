@@ -1,6 +1,5 @@
 using DevExpress;
 using Framework.Objects;
-using Framework.Persistent;
 using Framework.Security;
 
 namespace Framework.Win.Objects {

@@ -27,7 +27,6 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Framework.Entities.Customers;
-using Framework.Win.Columns;
 using Framework.Win.Extensions;
 using Framework.Win.Forms;
 using Framework.Win.Localization;
@@ -58,6 +57,11 @@ namespace Framework.Win.Controls.Base {
 
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public virtual BaseDBItem LoadedObject { get; set; }
+
+        /// <summary>
+        /// The layout control the derived editor places its fields in.
+        /// </summary>
+        public LayoutControl LayoutControl => Controls.OfType<LayoutControl>().FirstOrDefault();
 
         public virtual bool ShowSaveMenuItem {
             get {

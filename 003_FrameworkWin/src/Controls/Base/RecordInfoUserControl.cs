@@ -30,7 +30,7 @@ namespace Framework.Win.Controls.Base {
 
             BaseDBItem loadedObject = LoadedObject;
             // A new record shows the localized new-record label instead of its number.
-            teRecordId.Text = loadedObject.IsNew() ? Localization.Generic.NewRecord : $"{loadedObject.RecordId}";
+            teRecordId.Text = loadedObject.IsNew() ? Framework.Localization.Generic.NewRecord : $"{loadedObject.RecordId}";
             teGuid.Text = $"{loadedObject.RowGuid}";
 
             // Stamped records fill the audit rows and return early, so the hides below run only

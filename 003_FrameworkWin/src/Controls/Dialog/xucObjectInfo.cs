@@ -12,7 +12,6 @@ using System.Windows.Forms;
 using LayoutGroup = DevExpress.XtraLayout.LayoutGroup;
 using Size = System.Drawing.Size;
 using System.Reflection;
-using Framework.Win.ORM;
 
 namespace Framework.Win.Controls.Dialog
 {

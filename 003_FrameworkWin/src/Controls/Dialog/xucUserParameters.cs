@@ -4,7 +4,6 @@ using Framework.Functions;
 using Framework.Localization;
 using Framework.Win.Controls.Editor;
 using Framework.Win.Controls.Editor.DateRangePicker;
-using Framework.Win.Controls.Panel;
 using Framework.XPO;
 using DevExpress.Data;
 using DevExpress.Data.Filtering;

@@ -95,7 +95,7 @@ public class AdvancedSearchLookupEdit : SearchLookUpEdit
                         addNewSimpleButton.ImageOptions.SvgImageSize = new Size(16, 16);
                         addNewSimpleButton.AutoWidthInLayoutControl = true;
                         addNewSimpleButton.Padding = new Padding(10, 0, 10, 0);
-                        addNewSimpleButton.Text = Localization.Generic.New;
+                        addNewSimpleButton.Text = Framework.Localization.Generic.New;
 
                         // Configure ClearSimpleButton
                         clearSimpleButton.ImageOptions.SvgImage = Framework.Functions.ImageFunctions.GetDevExpressSVGImage("SvgImages/Icon Builder/Actions_Clear.svg");
@@ -126,7 +126,7 @@ public class AdvancedSearchLookupEdit : SearchLookUpEdit
 
                         var editSimpleButton = new SimpleButton
                         {
-                            Text = Localization.Generic.Edit,
+                            Text = Framework.Localization.Generic.Edit,
                         };
                         editSimpleButton.ImageOptions.SvgImage = Framework.Functions.ImageFunctions.GetDevExpressSVGImage("SvgImages/Icon Builder/Actions_Edit.svg");
                         editSimpleButton.ImageOptions.SvgImageSize = new Size(16, 16);
@@ -183,7 +183,7 @@ public class AdvancedSearchLookupEdit : SearchLookUpEdit
 
                         var refreshSimpleButton = new SimpleButton
                         {
-                            Text = Localization.Generic.Refresh,
+                            Text = Framework.Localization.Generic.Refresh,
                         };
                         refreshSimpleButton.ImageOptions.SvgImage = Framework.Functions.ImageFunctions.GetDevExpressSVGImage("SvgImages/Icon Builder/Actions_Refresh.svg");
                         refreshSimpleButton.ImageOptions.SvgImageSize = new Size(16, 16);

@@ -1,13 +1,9 @@
 using DevExpress.Xpo;
 using DevExpress.XtraEditors;
 using Framework.Attributes;
-using Framework.Collections;
 using Framework.Entities;
-using Framework.EventArgs;
 using Framework.Functions;
-using Framework.Importer;
 using Framework.Objects;
-using Framework.Properties;
 using Framework.Win.Controls.Base;
 using Framework.Win.Forms;
 using Framework.Win.Objects;

@@ -71,6 +71,12 @@ public partial class SqlQueryBuilder
 		_allowedViews = allowedViews;
         _allowedStoredProcedures = allowedStoredProcedures;
     }
+	/// <summary>
+	/// The connection given to the builder, else the one of the current database.
+	/// </summary>
+	DevExpress.DataAccess.ConnectionParameters.DataConnectionParametersBase GetConnectionParameters() =>
+		new DevExpress.DataAccess.ConnectionParameters.CustomStringConnectionParameters(_sqlConnectionString ?? GlobalVariablesWin.DatabaseConfiguration.ConnectionString);
+
 	SqlDataSource ParseSqlDataSourceData(XElement sqlDataSourceData)
 	{
 		SqlDataSource sqlDataSource = new SqlDataSource();

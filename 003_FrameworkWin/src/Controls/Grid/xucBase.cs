@@ -37,6 +37,11 @@ namespace Framework.Win.Controls.Grid
     {
         protected const string DEFAULT_FILTERS_ELEMENT_NAME = "aceFiltersDefault";
         protected const string USER_FILTERS_ELEMENT_NAME = "aceFiltersUser";
+
+        /// <summary>
+        /// The accordion element that holds the default filters or the user's own.
+        /// </summary>
+        protected string GetFiltersElementName(bool usesDefaultFilters, bool isGlobal) => usesDefaultFilters ? DEFAULT_FILTERS_ELEMENT_NAME : USER_FILTERS_ELEMENT_NAME;
         protected AccordionControlElement _aceFiltersDefault;
         private List<BaseFilterItem> _filters;
         private BarSubItem _bsiPeriodSelect;

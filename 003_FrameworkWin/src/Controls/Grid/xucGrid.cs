@@ -272,7 +272,7 @@ namespace Framework.Win.Controls.Grid
                         kindItem.ItemClick += delegate (object? s, ItemClickEventArgs e)
                         {
                             Functions.OpenEditForm(Session.GetClassInfo(capturedKind), null, out var newItem, gridView,
-                                refreshAction: LoadData);
+                                loadData: LoadData);
                         };
                         _newKindsMenu.AddItem(kindItem);
                     }
@@ -286,7 +286,7 @@ namespace Framework.Win.Controls.Grid
             // LoadData is passed as the refresh action so the grid reloads after the edit form
             // does its work.
             Functions.OpenEditForm(Session.GetClassInfo(LoadedObjectType), null, out var newItem2, gridView,
-                refreshAction: LoadData);
+                loadData: LoadData);
         }
 
         /// <summary>
@@ -303,7 +303,7 @@ namespace Framework.Win.Controls.Grid
             // loaded type; the edit form is then not opened.
             if (itemToEdit == null) return;
             // Open edit form.
-            Functions.OpenEditForm(itemToEdit.ClassInfo, itemToEdit, out var _, gridView, refreshAction: LoadData);
+            Functions.OpenEditForm(itemToEdit.ClassInfo, itemToEdit, out var _, gridView, loadData: LoadData);
         }
 
         /// <summary>
@@ -876,7 +876,7 @@ namespace Framework.Win.Controls.Grid
                 BaseDBItem itemToEdit = gridView.GetDBItem(LoadedObjectType, Session);
                 if (itemToEdit == null) return;
                 // Open edit form.
-                Functions.OpenEditForm(itemToEdit.ClassInfo, itemToEdit, out var _, gridView, refreshAction: LoadData);
+                Functions.OpenEditForm(itemToEdit.ClassInfo, itemToEdit, out var _, gridView, loadData: LoadData);
             };
 
             // PopupMenuShowing.
@@ -945,6 +945,15 @@ namespace Framework.Win.Controls.Grid
             };
         }
 
+        /// <summary>
+        /// The selected data rows, or the focused row when none is selected.
+        /// </summary>
+        private IEnumerable<int> SelectedOrFocusedRowHandles()
+        {
+            int[] selected = gridView.GetSelectedRows().Where(gridView.IsDataRow).ToArray();
+            return selected.Length > 0 || !gridView.IsDataRow(gridView.FocusedRowHandle) ? selected : [gridView.FocusedRowHandle];
+        }
+
         protected override void InitializeRibbon()
         {
             base.InitializeRibbon();
@@ -1006,7 +1015,7 @@ namespace Framework.Win.Controls.Grid
             DXMenuItem editMenuItem = new DXMenuItem(Framework.Localization.Generic.Edit, delegate
             {
                 // Open edit form.
-                Functions.OpenEditForm(row.ClassInfo, row, out var _, gridView, refreshAction: LoadData);
+                Functions.OpenEditForm(row.ClassInfo, row, out var _, gridView, loadData: LoadData);
             });
             editMenuItem.ImageOptions.SvgImage = ImageFunctions.GetDevExpressSVGImage("SvgImages/Icon Builder/Actions_Edit.svg");
             items.Add(editMenuItem);

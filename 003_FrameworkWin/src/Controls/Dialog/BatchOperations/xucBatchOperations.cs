@@ -26,7 +26,6 @@ using Framework.Functions;
 using Framework.Localization;
 using Framework.Win.Controls.Base;
 using Framework.Win.Forms;
-using Framework.Win.Interface;
 using Framework.Win.Objects;
 using System;
 using System.Collections.Generic;
@@ -40,6 +39,7 @@ using System.Reflection;
 using System.Threading;
 using System.Threading.Tasks;
 using System.Windows.Forms;
+using Messages = Framework.Localization.Messages;
 
 namespace Framework.Win.Controls.Dialog.BatchOperations;
 /// <summary>
@@ -333,6 +333,15 @@ public class xucBatchOperations : DialogUserControl, INotifyPropertyChanged
     public bool CanPauseOperation
     {
         get { return _canPauseOperation; }
+    }
+
+    /// <summary>
+    /// Shows or hides the pause and continue buttons, whatever the operation was started with.
+    /// </summary>
+    public bool ShowPauseButton
+    {
+        get { return bbiPauseOperation.Visibility != BarItemVisibility.Never; }
+        set { bbiPauseOperation.Visibility = bbiContinueOperation.Visibility = value ? BarItemVisibility.Always : BarItemVisibility.Never; }
     }
 
     public XtraForm RootForm
@@ -1519,7 +1528,7 @@ public class xucBatchOperations : DialogUserControl, INotifyPropertyChanged
         this.dockManager = new DevExpress.XtraBars.Docking.DockManager(this.components);
         this.dpParameters = new DevExpress.XtraBars.Docking.DockPanel();
         this.dockPanel1_Container = new DevExpress.XtraBars.Docking.ControlContainer();
-        this.xucUserParameters = new Framework.Win.Controls.Dialog.BatchOperations.xucUserParameters();
+        this.xucUserParameters = new Framework.Win.Controls.Dialog.xucUserParameters();
         ((System.ComponentModel.ISupportInitialize)(this.ribbonControl1)).BeginInit();
         ((System.ComponentModel.ISupportInitialize)(this.repositoryItemCalcEdit1)).BeginInit();
         ((System.ComponentModel.ISupportInitialize)(this.layoutControl1)).BeginInit();

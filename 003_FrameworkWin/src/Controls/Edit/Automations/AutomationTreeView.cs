@@ -24,6 +24,7 @@ using Framework.Win;
 using Framework.Win.Forms;
 using Framework.XPO;
 using System.Linq;
+using Messages = Framework.Localization.Messages;
 
 namespace Framework.Win.Controls.Edit.Automations
 {
@@ -646,7 +647,7 @@ namespace Framework.Win.Controls.Edit.Automations
                 // swallowed.
                 try
                 {
-                    item.ImageOptions.SvgImage = Functions.ImageFunctions.GetDevExpressSVGImage(svgImageUri);
+                    item.ImageOptions.SvgImage = Framework.Functions.ImageFunctions.GetDevExpressSVGImage(svgImageUri);
                 }
                 catch (Exception) { }
             }
@@ -1168,7 +1169,7 @@ namespace Framework.Win.Controls.Edit.Automations
                 index = svgImageCollection.Keys.ToList().IndexOf(uri);
                 if (index < 0)
                 {
-                    svgImageCollection.Add(uri, Functions.ImageFunctions.GetDevExpressSVGImage(uri));
+                    svgImageCollection.Add(uri, Framework.Functions.ImageFunctions.GetDevExpressSVGImage(uri));
                     index = svgImageCollection.Keys.ToList().IndexOf(uri);
                 }
             }

@@ -98,7 +98,7 @@ public class GridAutomationRunner(
             // On failure Completed may never fire, so the handler is detached here.
             run.Completed -= Automation_Completed;
             XtraMessageBox.Show(_owner.FindForm(), ex.Message,
-                Localization.Messages.Automation.Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                Framework.Localization.Messages.Automation.Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
         finally
         {

@@ -15,6 +15,7 @@ using Framework.Automations;
 using Framework.Localization;
 using Framework.Win.Helpers;
 using Framework.Win.Objects;
+using Messages = Framework.Localization.Messages;
 
 namespace Framework.Win.Controls.Edit.Automations
 {

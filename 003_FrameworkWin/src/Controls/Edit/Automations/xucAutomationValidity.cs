@@ -7,7 +7,6 @@ using DevExpress.XtraEditors;
 using DevExpress.XtraLayout;
 using Framework.Automations;
 using Framework.Functions;
-using Framework.ObjectExpression;
 using Framework.Win.Controls.Editor.ScriptEditor;
 using Framework.Win.Controls.Editor.ExpressionEditor;
 using Framework.Win.Helpers;

@@ -12,7 +12,6 @@ using DevExpress.XtraGrid.Columns;
 using DevExpress.XtraGrid.Views.Grid;
 using Framework.Automations;
 using Framework.XPO;
-using Framework.Win.Forms.Automations;
 using Framework.Win.Helpers;
 using Framework.Win.Objects;
 using DevExpress.XtraEditors.DXErrorProvider;
@@ -20,10 +19,6 @@ using DevExpress.Xpo;
 using DevExpress.XtraLayout;
 using DevExpress.Utils;
 using System.Data;
-using Framework.Persistence;
-using Framework.Persistence.ServiceModel.DTO;
-using Framework.ApiClient.DataAccess;
-using Framework.Persistence.Script.DTO;
 
 namespace Framework.Win.Controls.Edit.Automations
 {

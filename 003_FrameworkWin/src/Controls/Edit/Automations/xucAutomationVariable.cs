@@ -18,6 +18,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Linq;
 using System.Windows.Forms;
+using Messages = Framework.Localization.Messages;
 
 namespace Framework.Win.Controls.Edit.Automations {
 	public partial class xucAutomationVariable : xucAutomationBase {

@@ -1,0 +1,11 @@
+using DevExpress.XtraLayout;
+
+namespace Framework.Win.Controls.Base
+{
+    /// <summary>
+    /// The layout control of the edit screens.
+    /// </summary>
+    public class LayoutControlEx : LayoutControl
+    {
+    }
+}
