@@ -22,7 +22,6 @@ namespace DevExpress.XtraEditors
         public BorderStyles BorderStyle { get; set; }
     }
 
-    public enum BorderStyles { Default, NoBorder, Simple, Flat, HotFlat, UltraFlat, Style3D, Office2003 }
 
     public class BaseControl : Control
     {
@@ -173,7 +172,9 @@ namespace DevExpress.XtraEditors
         public void CancelUpdateEditValueOnValidating() { }
 
         protected override void OnEnabledChanged(EventArgs e) { base.OnEnabledChanged(e); UpdateDisplay(); }
-        protected override void OnHandleCreated(EventArgs e) { base.OnHandleCreated(e); UpdateDisplay(); }
+        // Mono sizes a docked multi-line inner box as one line until laid out again once the handles exist.
+        protected override void OnHandleCreated(EventArgs e) { base.OnHandleCreated(e); PerformLayout(); UpdateDisplay(); }
+        protected override void OnVisibleChanged(EventArgs e) { base.OnVisibleChanged(e); if (Visible) PerformLayout(); }
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
@@ -202,6 +203,7 @@ namespace DevExpress.XtraEditors
 
 namespace DevExpress.XtraEditors.Controls
 {
+    public enum BorderStyles { Default, NoBorder, Simple, Flat, HotFlat, UltraFlat, Style3D, Office2003 }
     public enum ButtonPredefines { Glyph = 0, Down, Up, Left, Right, Ellipsis, Close, OK, Plus, Minus, Redo, Undo, Delete, Search, Clear, Separator, SpinUp, SpinDown, SpinLeft, SpinRight, Combo, DropDown }
     public enum TextEditStyles { Standard, DisableTextEditor, HideTextEditor }
     public enum EditValueChangedFiringMode { Default, Buffered }
@@ -404,7 +406,7 @@ namespace DevExpress.XtraEditors.Controls
 namespace DevExpress.XtraEditors.Repository
 {
     // The Properties of an editor; also the in-place editor of a grid column or tree cell (CreateEditor).
-    public class RepositoryItem : Component
+    public class RepositoryItem : Component, ISupportInitialize
     {
         BaseEdit ownerEdit;
         int updateCount;

@@ -12,6 +12,8 @@ namespace DevExpress.XtraEditors
 {
     public class BaseCheckEdit : BaseEdit
     {
+        public bool AutoSizeInLayoutControl { get; set; }
+        internal int AutoWidth => checkBox.PreferredSize.Width + 4;
         protected readonly CheckBox checkBox = new CheckBox { Dock = DockStyle.Fill, AutoCheck = true };
         bool showing;
         public BaseCheckEdit()

@@ -11,13 +11,30 @@ using DevExpress.XtraEditors.Repository;
 
 namespace DevExpress.XtraEditors
 {
+    // The text box inside a text editor.
+    public class TextBoxMaskBox : TextBox { }
+    // A find box: a text editor whose text is the search text.
+    public class SearchControl : TextEdit { }
+    public class DisplayTextHighlightRange : DevExpress.Utils.Text.DisplayTextHighlightRange { public DisplayTextHighlightRange(int start, int length) : base(start, length) { } }
+
+    // An editor button: draws its glyph itself, since a short plain button (under Mono) leaves its text out.
+    sealed class GlyphButton : Button
+    {
+        public string Glyph { get; set; }
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            if (!string.IsNullOrEmpty(Glyph)) TextRenderer.DrawText(e.Graphics, Glyph, Font, ClientRectangle, Enabled ? ForeColor : SystemColors.GrayText, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter | TextFormatFlags.NoPadding);
+        }
+    }
+
     public class TextEdit : BaseEdit
     {
         protected readonly TextBox textBox;
         bool typing, showing;
         public TextEdit()
         {
-            textBox = new TextBox { Dock = DockStyle.Fill, BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle };
+            textBox = new TextBoxMaskBox { Dock = DockStyle.Fill, BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle };
             Controls.Add(textBox);
             HookInner(textBox);
             textBox.TextChanged += (s, e) => { if (!showing) OnInnerTextChanged(); };
@@ -29,7 +46,7 @@ namespace DevExpress.XtraEditors
         }
         public override string EditorTypeName => "TextEdit";
         public new RepositoryItemTextEdit Properties => (RepositoryItemTextEdit)base.Properties;
-        public TextBoxMaskBox MaskBox => null;
+        public TextBoxMaskBox MaskBox => (TextBoxMaskBox)textBox;
         protected internal TextBox InnerTextBox => textBox;
         protected virtual bool CommitWhileTyping => true;
         protected virtual bool TextEditable => true;
@@ -79,6 +96,7 @@ namespace DevExpress.XtraEditors
             textBox.UseSystemPasswordChar = Properties.UseSystemPasswordChar;
             if (Properties.PasswordChar != '\0') textBox.PasswordChar = Properties.PasswordChar;
             textBox.CharacterCasing = Properties.CharacterCasing;
+            Padding = Properties.Padding;
             Properties.Appearance.ApplyTo(textBox);
             textBox.TextAlign = Properties.Appearance.TextOptions.HAlignment switch { HorzAlignment.Center => HorizontalAlignment.Center, HorzAlignment.Far => HorizontalAlignment.Right, _ => HorizontalAlignment.Left };
             UpdateDisplay();
@@ -134,10 +152,10 @@ namespace DevExpress.XtraEditors
                 if (!b.Visible || b.Kind == ButtonPredefines.Separator) continue;
                 var eb = b;
                 var text = b.GetText();
-                var btn = new Button { Text = text, Enabled = b.Enabled && Enabled, Margin = Padding.Empty, Height = Math.Max(18, Height - 2), FlatStyle = FlatStyle.System, Tag = b, TabStop = false };
+                var btn = new GlyphButton { Glyph = text, Enabled = b.Enabled && Enabled, Margin = Padding.Empty, Height = Math.Max(18, Height - 2), Tag = b, TabStop = false };
                 btn.Width = b.Width > 0 ? b.Width : Math.Max(22, TextRenderer.MeasureText(text, btn.Font).Width + 10);
                 var img = b.ImageOptions.GetImage();
-                if (img != null && string.IsNullOrEmpty(text)) { btn.Image = img; btn.FlatStyle = FlatStyle.Standard; }
+                if (img != null && string.IsNullOrEmpty(text)) btn.Image = img;
                 if (!string.IsNullOrEmpty(b.ToolTip)) new ToolTip().SetToolTip(btn, b.ToolTip);
                 btn.MouseDown += (s, e) => { if (e.Button == MouseButtons.Left) RaiseButtonPressed(eb); };
                 btn.Click += (s, e) => PerformClick(eb);
@@ -284,7 +302,7 @@ namespace DevExpress.XtraEditors
     {
         public MemoEdit()
         {
-            textBox.Multiline = true; textBox.AcceptsReturn = true; textBox.WordWrap = true; textBox.ScrollBars = ScrollBars.Vertical;
+            textBox.AutoSize = false; textBox.Multiline = true; textBox.AcceptsReturn = true; textBox.WordWrap = true; textBox.ScrollBars = ScrollBars.Vertical;
             Size = new Size(100, 96);
         }
         public override string EditorTypeName => "MemoEdit";
@@ -531,6 +549,8 @@ namespace DevExpress.XtraEditors.Repository
         public DefaultBoolean UseAdvancedMode { get; set; }
         public AdvancedModeOptions AdvancedModeOptions { get; } = new AdvancedModeOptions();
         public HorzAlignment TextAlign { get => Appearance.TextOptions.HAlignment; set => Appearance.TextOptions.HAlignment = value; }
+        Padding padding;
+        public Padding Padding { get => padding; set { padding = value; OnPropertiesChanged(); } }
         protected override string GetDisplayTextCore(FormatInfo format, object editValue)
         {
             if (editValue == null || editValue is DBNull) return NullText ?? "";
@@ -542,7 +562,7 @@ namespace DevExpress.XtraEditors.Repository
         {
             base.Assign(item);
             if (item is not RepositoryItemTextEdit t) return;
-            maxLength = t.maxLength; usePassword = t.usePassword; passwordChar = t.passwordChar; casing = t.casing; NullText = t.NullText; NullValuePrompt = t.NullValuePrompt;
+            padding = t.padding; maxLength = t.maxLength; usePassword = t.usePassword; passwordChar = t.passwordChar; casing = t.casing; NullText = t.NullText; NullValuePrompt = t.NullValuePrompt;
             AllowNullInput = t.AllowNullInput; Mask.Assign(t.Mask);
         }
     }
@@ -566,7 +586,7 @@ namespace DevExpress.XtraEditors.Repository
         public event ButtonPressedEventHandler ButtonPressed;
         internal void RaiseButtonClick(object sender, ButtonPressedEventArgs e) => ButtonClick?.Invoke(sender, e);
         internal void RaiseButtonPressed(object sender, ButtonPressedEventArgs e) => ButtonPressed?.Invoke(sender, e);
-        protected virtual void CreateDefaultButton() { if (GetType() == typeof(RepositoryItemButtonEdit)) Buttons.Add(new EditorButton()); }
+        public virtual void CreateDefaultButton() { if (GetType() == typeof(RepositoryItemButtonEdit)) Buttons.Add(new EditorButton()); }
         public override void Assign(RepositoryItem item)
         {
             base.Assign(item);
@@ -589,7 +609,7 @@ namespace DevExpress.XtraEditors.Repository
         public bool ShowPopupShadow { get; set; } = true;
         public bool CloseOnOuterMouseClick { get; set; } = true;
         public DefaultBoolean ShowPopupCloseButton { get; set; }
-        protected override void CreateDefaultButton() { }
+        public override void CreateDefaultButton() { }
         public event CancelEventHandler QueryPopUp;
         public event EventHandler BeforePopup;
         public event EventHandler Popup;
@@ -631,7 +651,7 @@ namespace DevExpress.XtraEditors.Repository
     public class RepositoryItemBaseSpinEdit : RepositoryItemButtonEdit
     {
         public override string EditorTypeName => "BaseSpinEdit";
-        protected override void CreateDefaultButton() { }
+        public override void CreateDefaultButton() { }
         public SpinStyles SpinStyle { get; set; }
     }
     public enum SpinStyles { Vertical, Horizontal }
@@ -675,7 +695,7 @@ namespace DevExpress.XtraEditors.Repository
         public int TimeEditWidth { get; set; }
         public int ColumnCount { get; set; } = 1;
         public int RowCount { get; set; } = 1;
-        public bool HighlightTodayCell { get; set; } = true;
+        public DefaultBoolean HighlightTodayCell { get; set; }
         public bool ShowClear { get; set; } = true;
         public bool ShowToday { get; set; } = true;
         public bool ShowOk { get; set; }
@@ -730,7 +750,7 @@ namespace DevExpress.XtraEditors.Repository
     public class RepositoryItemHyperLinkEdit : RepositoryItemButtonEdit
     {
         public override string EditorTypeName => "HyperLinkEdit";
-        protected override void CreateDefaultButton() { }
+        public override void CreateDefaultButton() { }
         public string Caption { get; set; }
         public bool SingleClick { get; set; }
         public Color LinkColor { get; set; } = Color.Blue;
@@ -788,8 +808,6 @@ namespace DevExpress.XtraEditors.Mask
         public CultureInfo Culture { get; set; }
         public void Assign(MaskProperties m) { MaskType = m.MaskType; EditMask = m.EditMask; UseMaskAsDisplayFormat = m.UseMaskAsDisplayFormat; }
     }
-    // The text box inside a text editor (the stand-in uses a plain TextBox, so no editor contains one).
-    public class TextBoxMaskBox : TextBox { }
 }
 
 namespace DevExpress.Data.Mask.Internal

@@ -222,8 +222,7 @@ namespace DevExpress.XtraEditors
         public static void SetDPIAware() { }
         public static void SetPerMonitorDpiAware() { }
         public static void ForceDirectXPaintMode() { }
-        public static bool GetRightToLeft(Control control) => RightToLeft == DefaultBoolean.True || (control?.RightToLeft == System.Windows.Forms.RightToLeft.Yes);
-        public static System.Windows.Forms.RightToLeft GetRightToLeft2(Control control) => GetRightToLeft(control) ? System.Windows.Forms.RightToLeft.Yes : System.Windows.Forms.RightToLeft.No;
+        public static System.Windows.Forms.RightToLeft GetRightToLeft(Control control) => RightToLeft == DefaultBoolean.True || control?.RightToLeft == System.Windows.Forms.RightToLeft.Yes ? System.Windows.Forms.RightToLeft.Yes : System.Windows.Forms.RightToLeft.No;
     }
 }
 
@@ -365,3 +364,17 @@ namespace DevExpress.Mvvm
     }
 }
 namespace DevExpress.Mvvm.Native { internal static class Placeholder { } }
+namespace DevExpress.Mvvm
+{
+    public static class BarItemCommandExtensions
+    {
+        // The item runs the command when clicked and is enabled while the command can run.
+        public static void BindCommand(this DevExpress.XtraBars.BarItem item, System.Windows.Input.ICommand command)
+        {
+            if (item == null || command == null) return;
+            item.ItemClick += (s, e) => { if (command.CanExecute(null)) command.Execute(null); };
+            item.Enabled = command.CanExecute(null);
+            command.CanExecuteChanged += (s, e) => item.Enabled = command.CanExecute(null);
+        }
+    }
+}

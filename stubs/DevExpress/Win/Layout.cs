@@ -38,7 +38,7 @@ namespace DevExpress.XtraLayout
     public enum ContentHorzAlignment { Default = 0 }
 
     public class OptionsToolTip { public string ToolTip { get; set; } public string ToolTipTitle { get; set; } public ToolTipIconType ToolTipIconType { get; set; } public SuperToolTip SuperTip { get; set; } }
-    public class OptionsCustomization { public bool AllowDrag { get; set; } = true; public bool AllowDrop { get; set; } = true; public ItemDragDropMode AllowDrag2 { get; set; } }
+    public class OptionsCustomization { public ItemDragDropMode AllowDrag { get; set; } public ItemDragDropMode AllowDrop { get; set; } }
     public class OptionsTableLayoutItem { public int RowIndex { get; set; } public int ColumnIndex { get; set; } public int RowSpan { get; set; } = 1; public int ColumnSpan { get; set; } = 1; }
     public class ColumnDefinition { public SizeType SizeType { get; set; } public double Width { get; set; } }
     public class RowDefinition { public SizeType SizeType { get; set; } public double Height { get; set; } }
@@ -47,7 +47,7 @@ namespace DevExpress.XtraLayout
     public class OptionsTableLayoutGroup { public ColumnDefinitions ColumnDefinitions { get; } = new ColumnDefinitions(); public RowDefinitions RowDefinitions { get; } = new RowDefinitions(); }
 
     // An item of a layout: caption, size wishes, visibility; bindable (DataBindings) like a control.
-    public class BaseLayoutItem : Component, IBindableComponent
+    public class BaseLayoutItem : Component, IBindableComponent, ISupportInitialize
     {
         string text; LayoutVisibility visibility; bool textVisible = true; Point location; Size size;
         internal bool locationSet;
@@ -89,7 +89,11 @@ namespace DevExpress.XtraLayout
         public OptionsToolTip OptionsToolTip { get; } = new OptionsToolTip();
         public OptionsCustomization OptionsCustomization { get; } = new OptionsCustomization();
         public OptionsTableLayoutItem OptionsTableLayoutItem { get; } = new OptionsTableLayoutItem();
-        public LayoutControlGroup Parent { get; internal set; }
+        LayoutControlGroup parent;
+        // Setting the parent moves the item into that group.
+        public LayoutControlGroup Parent { get => parent; set { if (value == parent) return; if (value == null) parent?.Items.Remove(this); else value.AddItem(this); } }
+        internal void SetParent(LayoutControlGroup group) => parent = group;
+        public bool Visible => Owner != null && ActualItemVisibility && Visibility != LayoutVisibility.OnlyInCustomization;
         internal LayoutControl ownerOverride;
         public LayoutControl Owner => ownerOverride ?? Parent?.Owner ?? (this as LayoutControlGroup)?.rootOwner;
         public bool IsGroup => this is LayoutGroup;
@@ -135,7 +139,7 @@ namespace DevExpress.XtraLayout
     public class EmptySpaceItem : BaseLayoutItem { public EmptySpaceItem() { TextVisible = false; } public bool AllowHotTrack { get; set; } }
     public class SimpleSeparator : BaseLayoutItem { public SimpleSeparator() { TextVisible = false; } }
     public class SplitterItem : BaseLayoutItem { public SplitterItem() { TextVisible = false; } public bool IsVertical { get; set; } public int SplitterWidth { get; set; } = 5; }
-    public class SimpleLabelItem : BaseLayoutItem { public AppearanceObject AppearanceItemCaption2 => AppearanceItemCaption; }
+    public class SimpleLabelItem : BaseLayoutItem { }
 
     public class BaseItemCollection : Collection<BaseLayoutItem>
     {
@@ -152,12 +156,13 @@ namespace DevExpress.XtraLayout
         protected override void InsertItem(int index, BaseLayoutItem item)
         {
             item.Parent?.Items.Remove(item);
-            item.Parent = owner as LayoutControlGroup;
+            item.SetParent(owner as LayoutControlGroup);
             base.InsertItem(index, item);
             owner.OnItemAdded(item);
         }
-        protected override void RemoveItem(int index) { var i = this[index]; base.RemoveItem(index); if (i.Parent == owner) i.Parent = null; owner.OnItemRemoved(i); }
-        protected override void ClearItems() { foreach (var i in this.ToList()) { i.Parent = null; owner.OnItemRemoved(i); } base.ClearItems(); }
+        public LayoutControlItem AddItem() => owner.AddItem();
+        protected override void RemoveItem(int index) { var i = this[index]; base.RemoveItem(index); if (i.Parent == owner) i.SetParent(null); owner.OnItemRemoved(i); }
+        protected override void ClearItems() { foreach (var i in this.ToList()) { i.SetParent(null); owner.OnItemRemoved(i); } base.ClearItems(); }
     }
 
     public class LayoutGroup : BaseLayoutItem
@@ -229,7 +234,7 @@ namespace DevExpress.XtraLayout
         public TabbedControlGroup AddTabbedGroup() { var t = new TabbedControlGroup(); AddItem(t); return t; }
         public TabbedControlGroup AddTabbedGroup(TabbedControlGroup group) { AddItem(group); return group; }
         public void Remove(BaseLayoutItem item) => Items.Remove(item);
-        public void Remove(BaseLayoutItem item, bool disposeItemAndControl) { Items.Remove(item); if (disposeItemAndControl) { (item as LayoutControlItem)?.Control?.Dispose(); item.Dispose(); } }
+        public void Remove(BaseLayoutItem item, bool destroyAfterRemove) { Items.Remove(item); if (destroyAfterRemove) { (item as LayoutControlItem)?.Control?.Dispose(); item.Dispose(); } }
         internal void MoveItem(BaseLayoutItem item, BaseLayoutItem baseItem, InsertType type)
         {
             if (baseItem?.Parent != null && baseItem.Parent != this) { Items.Remove(item); baseItem.Parent.AddItem(item, baseItem, type); return; }
@@ -281,7 +286,7 @@ namespace DevExpress.XtraLayout
             }
         }
         public int SelectedTabPageIndex { get => SelectedTabPage == null ? -1 : TabPages.IndexOf((LayoutControlGroup)SelectedTabPage); set => SelectedTabPage = value >= 0 && value < TabPages.Count ? TabPages[value] : null; }
-        public bool MultiLine { get; set; }
+        public DefaultBoolean MultiLine { get; set; }
         public DefaultBoolean ShowTabHeader { get; set; }
         public DevExpress.XtraTab.Buttons.CustomHeaderButtonCollection CustomHeaderButtons { get; } = new DevExpress.XtraTab.Buttons.CustomHeaderButtonCollection();
         public AppearanceObject AppearanceTabPage { get; } = new AppearanceObject();
@@ -356,7 +361,7 @@ namespace DevExpress.XtraLayout
 
     // Places the items of its root group: rows by item position (items on one row share its width by their sizes),
     // captions left or top, groups with a caption frame, tabbed groups with a header strip; hidden items and their controls are not shown.
-    public class LayoutControl : ContainerControl, IStyleController
+    public class LayoutControl : ContainerControl, IStyleController, ISupportInitialize
     {
         LayoutControlGroup root;
         int updateCount;
@@ -373,7 +378,7 @@ namespace DevExpress.XtraLayout
         public LayoutControlGroup Root
         {
             get => root;
-            set { if (root != null) root.rootOwner = null; root = value; if (root != null) { root.rootOwner = this; root.Parent = null; } RequestLayout(); }
+            set { if (root != null) root.rootOwner = null; root = value; if (root != null) { root.rootOwner = this; root.SetParent(null); } RequestLayout(); }
         }
         public ReadOnlyItemCollection Items { get { var c = new ReadOnlyItemCollection(); if (root != null) { c.Add(root); foreach (var i in root.Flatten()) c.Add(i); } foreach (var h in HiddenItems) if (!c.Contains(h)) c.Add(h); return c; } }
         public BaseItemCollection HiddenItems { get; } = new BaseItemCollection();
@@ -402,20 +407,39 @@ namespace DevExpress.XtraLayout
         public LayoutControlItem GetItemByControl(Control control) => Items.OfType<LayoutControlItem>().FirstOrDefault(i => i.Control == control);
         public LayoutControlItem GetItemByControl(Control control, LayoutControlGroup group) => group.Flatten().OfType<LayoutControlItem>().FirstOrDefault(i => i.Control == control);
         public void Remove(BaseLayoutItem item) => Remove(item, false);
-        public void Remove(BaseLayoutItem item, bool disposeItemAndControl)
+        public void Remove(BaseLayoutItem item, bool destroyAfterRemove)
         {
             if (item == null) return;
             HiddenItems.Remove(item);
-            if (item.Parent != null) item.Parent.Remove(item, disposeItemAndControl);
+            if (item.Parent != null) item.Parent.Remove(item, destroyAfterRemove);
+            else if (destroyAfterRemove) { (item as LayoutControlItem)?.Control?.Dispose(); item.Dispose(); }
             else if (item.ParentTabbedGroupOf() is TabbedGroup t) t.RemoveTabPage((LayoutControlGroup)item);
             ItemRemoved?.Invoke(item, EventArgs.Empty);
         }
         public void BeginUpdate() => updateCount++;
         public void EndUpdate() { if (--updateCount <= 0) { updateCount = 0; RequestLayout(); } }
+        public void BeginInit() => BeginUpdate();
+        public void EndInit() => EndUpdate();
+        public string LayoutVersion { get; set; }
+        public AutoSizeMode AutoSizeMode { get => GetAutoSizeMode(); set => SetAutoSizeMode(value); }
+        public void HideItem(BaseLayoutItem item) => item?.HideToCustomization();
         public void BestFit() => RequestLayout();
         public void Clear() { root?.Items.Clear(); HiddenItems.Clear(); }
-        public void ShowCustomizationForm() => ShowCustomization?.Invoke(this, EventArgs.Empty);
-        public void HideCustomizationForm() => HideCustomization?.Invoke(this, EventArgs.Empty);
+        // Opens the customization window (the registered type, else the plain one) beside the layout's form.
+        public void ShowCustomizationForm()
+        {
+            if (CustomizationForm != null) { CustomizationForm.Activate(); return; }
+            var f = (DevExpress.XtraLayout.Customization.CustomizationForm)Activator.CreateInstance(CustomizationFormType ?? typeof(DevExpress.XtraLayout.Customization.CustomizationForm));
+            f.OwnerControl = this;
+            CustomizationForm = f;
+            f.Register();
+            f.FormClosed += (s, e) => { CustomizationForm = null; RequestLayout(); HideCustomization?.Invoke(this, EventArgs.Empty); };
+            ShowCustomization?.Invoke(this, EventArgs.Empty);
+            f.Show(FindForm());
+        }
+        public void HideCustomizationForm() => CustomizationForm?.Close();
+        public DevExpress.XtraLayout.Customization.CustomizationForm CustomizationForm { get; private set; }
+        public bool IsCustomizationMode => CustomizationForm != null;
         public void RegisterUserCustomizationForm(Type customizationFormType) => CustomizationFormType = customizationFormType;
         public Type CustomizationFormType { get; private set; }
         public void SetDefaultLayout() { defaultLayout = SaveLayoutToXmlString(); }
@@ -457,6 +481,7 @@ namespace DevExpress.XtraLayout
             try
             {
                 captions.Clear();
+                itemRects.Clear();
                 var shown = new HashSet<Control>();
                 var usedHeaders = new HashSet<TabbedGroup>();
                 var width = ClientSize.Width - 4;
@@ -510,6 +535,7 @@ namespace DevExpress.XtraLayout
         static int FixedWidth(BaseLayoutItem i)
         {
             if (i.SizeConstraintsType == SizeConstraintsType.Custom && i.MaxSize.Width > 0 && i.MaxSize.Width == i.MinSize.Width) return i.MaxSize.Width;
+            if (i is LayoutControlItem ci && ci.Control is BaseCheckEdit ce && ce.AutoSizeInLayoutControl) return ce.AutoWidth + i.Padding.Width;
             if (i is LayoutControlItem li && li.Control is SimpleButton b && (b.AutoWidthInLayoutControl || i.SizeConstraintsType == SizeConstraintsType.Custom)) return Math.Max(b.Width, b.PreferredSize.Width) + 6;
             return 0;
         }
@@ -580,8 +606,11 @@ namespace DevExpress.XtraLayout
             }
             return total + rowMax;
         }
+        readonly List<(BaseLayoutItem item, Rectangle rect)> itemRects = new();
+        public LayoutHitInfo CalcHitInfo(Point p) => new LayoutHitInfo { HitPoint = p, Item = itemRects.LastOrDefault(x => x.rect.Contains(p)).item };
         void PlaceItem(BaseLayoutItem i, Rectangle r, HashSet<Control> shown, HashSet<TabbedGroup> headers)
         {
+            itemRects.Add((i, r));
             var inner = new Rectangle(r.X + i.Padding.Left, r.Y + i.Padding.Top, Math.Max(0, r.Width - i.Padding.Width), Math.Max(0, r.Height - i.Padding.Height));
             switch (i)
             {
@@ -640,10 +669,18 @@ namespace DevExpress.XtraLayout
                 Controls.Add(strip);
             }
             var pages = t.TabPages.Where(Visible).ToList();
-            var current = strip.Controls.Cast<RadioButton>().Select(b => (b.Tag, b.Text)).ToList();
-            if (current.Count != pages.Count || current.Zip(pages, (a, p) => a.Tag != p || a.Text != p.Text).Any(x => x))
+            var buttons = t.CustomHeaderButtons.Where(b => b.Visible && b.Kind != DevExpress.XtraEditors.Controls.ButtonPredefines.Separator && (!string.IsNullOrEmpty(b.Caption) || b.ImageOptions.HasImage)).ToList();
+            var current = strip.Controls.OfType<RadioButton>().Select(b => (b.Tag, b.Text)).ToList();
+            if (current.Count != pages.Count || current.Zip(pages, (a, p) => a.Tag != p || a.Text != p.Text).Any(x => x) || strip.Controls.OfType<Button>().Count() != buttons.Count)
             {
                 strip.Controls.Clear();
+                foreach (var hb in buttons)
+                {
+                    var headerButton = hb;
+                    var b = new Button { Text = hb.Caption ?? "", Image = hb.ImageOptions.GetImage(), TextImageRelation = TextImageRelation.ImageBeforeText, AutoSize = true, Enabled = hb.Enabled, Margin = new System.Windows.Forms.Padding(0, 0, 2, 0) };
+                    b.Click += (s, e) => headerButton.RaiseClick();
+                    strip.Controls.Add(b);
+                }
                 foreach (var p in pages)
                 {
                     var page = p;
@@ -652,7 +689,7 @@ namespace DevExpress.XtraLayout
                     strip.Controls.Add(b);
                 }
             }
-            foreach (RadioButton b in strip.Controls) b.Checked = b.Tag == t.SelectedTabPage;
+            foreach (var b in strip.Controls.OfType<RadioButton>()) b.Checked = b.Tag == t.SelectedTabPage;
             return strip;
         }
         protected override void OnPaint(PaintEventArgs e)
@@ -680,11 +717,24 @@ namespace DevExpress.XtraLayout
         protected override void OnMouseUp(MouseEventArgs e)
         {
             base.OnMouseUp(e);
-            if (e.Button != MouseButtons.Right || PopupMenuShowing == null) return;
+            if (e.Button != MouseButtons.Right) return;
             var menu = new DevExpress.Utils.Menu.DXPopupMenu();
-            var args = new PopupMenuShowingEventArgs(menu, new LayoutHitInfo { HitPoint = e.Location, Item = null }, e.Location);
-            PopupMenuShowing(this, args);
-            if (!args.Cancel) menu.ShowPopup(this, e.Location);
+            var hit = CalcHitInfo(e.Location);
+            if (AllowCustomization && AllowCustomizationMenu)
+            {
+                if (IsCustomizationMode && hit.Item != null && hit.Item != root)
+                {
+                    var hide = new DevExpress.Utils.Menu.DXMenuItem("Απόκρυψη στοιχείου");
+                    hide.Click += (s, a) => hit.Item.HideToCustomization();
+                    menu.Items.Add(hide);
+                }
+                var customize = new DevExpress.Utils.Menu.DXMenuItem(IsCustomizationMode ? "Τέλος προσαρμογής" : "Προσαρμογή διάταξης");
+                customize.Click += (s, a) => { if (IsCustomizationMode) HideCustomizationForm(); else ShowCustomizationForm(); };
+                menu.Items.Add(customize);
+            }
+            var args = new PopupMenuShowingEventArgs(menu, hit, e.Location);
+            PopupMenuShowing?.Invoke(this, args);
+            if (!args.Cancel && menu.Items.Count > 0) menu.ShowPopup(this, e.Location);
         }
         public override void Refresh() { RequestLayout(); base.Refresh(); }
     }
@@ -697,15 +747,148 @@ namespace DevExpress.XtraLayout
 
 namespace DevExpress.XtraLayout.Customization
 {
-    // The layout customization window (the stand-in shows the layout's items by name, with their visibility).
+    public class HiddenItemsList : ListBox, ISupportInitialize { public void BeginInit() { } public void EndInit() { } }
+    public class TemplateList : ListBox, ISupportInitialize { public void BeginInit() { } public void EndInit() { } }
+    public class LayoutTreeView : TreeView { }
+    public class CustomizationPropertyGrid : PropertyGrid { }
+
+    // The layout customization window: hidden items (double-click puts one back into the layout), the layout's items as a tree
+    // (Delete hides the selected one) with their properties, and a toolbox of new items (double-click adds one).
     public class CustomizationForm : XtraForm
     {
-        public CustomizationForm() { }
+        protected LayoutControl layoutControl1;
+        protected LayoutControlGroup layoutControlGroup1, hiddenItemsGroup, layoutTreeViewGroup, templateListGroup, toolboxListGroup;
+        protected TabbedControlGroup tabbedControlGroup1;
+        protected HiddenItemsList hiddenItemsList1;
+        protected TemplateList templateList;
+        protected LayoutTreeView toolboxTreeView;
+        protected LayoutTreeView layoutTreeView;
+        protected CustomizationPropertyGrid customizationPropertyGrid1;
+        protected PanelControl panelTemplate;
+        protected SearchControl searchControlForHiddenItems, searchControlForLayoutTreeView, searchControlForTemplateList, searchControlForToolbox;
+        protected LayoutControlItem hiddenItemsListItem, searchControlForHiddenItemsItem, layoutTreeViewItem, searchControlForLayoutTreeViewItem, propertyGridItem,
+            templatesListLCI, searchControlForTemplateListItem, panelTemplateItem, toolboxTreeViewItem, searchControlForToolboxItem;
+        protected SplitterItem splitterItem1, panelTemplateItemSplitterItem;
+        public CustomizationForm()
+        {
+            Text = "Προσαρμογή";
+            StartPosition = FormStartPosition.CenterParent;
+            ShowInTaskbar = false;
+            layoutControl1 = new LayoutControl { Dock = DockStyle.Fill, AllowCustomization = false, Name = "layoutControl1" };
+            layoutControlGroup1 = layoutControl1.Root;
+            hiddenItemsList1 = new HiddenItemsList { Height = 300, IntegralHeight = false };
+            templateList = new TemplateList { Height = 300, IntegralHeight = false };
+            toolboxTreeView = new LayoutTreeView { Height = 300 };
+            layoutTreeView = new LayoutTreeView { Height = 300, HideSelection = false };
+            customizationPropertyGrid1 = new CustomizationPropertyGrid { Height = 300, ToolbarVisible = false };
+            panelTemplate = new PanelControl { Height = 300 };
+            searchControlForHiddenItems = new SearchControl(); searchControlForLayoutTreeView = new SearchControl(); searchControlForTemplateList = new SearchControl(); searchControlForToolbox = new SearchControl();
+            tabbedControlGroup1 = new TabbedControlGroup();
+            layoutControl1.AddItem(tabbedControlGroup1);
+            hiddenItemsGroup = tabbedControlGroup1.AddTabPage("Κρυφά στοιχεία");
+            searchControlForHiddenItemsItem = hiddenItemsGroup.AddItem("", searchControlForHiddenItems);
+            hiddenItemsListItem = hiddenItemsGroup.AddItem("", hiddenItemsList1);
+            layoutTreeViewGroup = tabbedControlGroup1.AddTabPage("Διάταξη");
+            searchControlForLayoutTreeViewItem = layoutTreeViewGroup.AddItem("", searchControlForLayoutTreeView);
+            layoutTreeViewItem = layoutTreeViewGroup.AddItem("", layoutTreeView);
+            splitterItem1 = new SplitterItem(); layoutTreeViewGroup.AddItem(splitterItem1);
+            propertyGridItem = layoutTreeViewGroup.AddItem("", customizationPropertyGrid1);
+            toolboxListGroup = tabbedControlGroup1.AddTabPage("Εργαλειοθήκη");
+            searchControlForToolboxItem = toolboxListGroup.AddItem("", searchControlForToolbox);
+            toolboxTreeViewItem = toolboxListGroup.AddItem("", toolboxTreeView);
+            templateListGroup = tabbedControlGroup1.AddTabPage("Πρότυπα");
+            templateListGroup.Visibility = DevExpress.XtraLayout.Utils.LayoutVisibility.Never;
+            searchControlForTemplateListItem = templateListGroup.AddItem("", searchControlForTemplateList);
+            templatesListLCI = templateListGroup.AddItem("", templateList);
+            panelTemplateItemSplitterItem = new SplitterItem(); templateListGroup.AddItem(panelTemplateItemSplitterItem);
+            panelTemplateItem = templateListGroup.AddItem("", panelTemplate);
+            foreach (var n in new[] { "Κενός χώρος", "Ετικέτα", "Διαχωριστικό", "Ομάδα", "Ομάδα καρτελών" }) toolboxTreeView.Nodes.Add(n);
+            Controls.Add(layoutControl1);
+            ClientSize = new Size(420, 480);
+            hiddenItemsList1.DoubleClick += (s, e) => RestoreHiddenItem(hiddenItemsList1.SelectedItem as BaseLayoutItem);
+            toolboxTreeView.NodeMouseDoubleClick += (s, e) => AddNewItem(e.Node.Index);
+            layoutTreeView.AfterSelect += (s, e) => customizationPropertyGrid1.SelectedObject = e.Node?.Tag;
+            layoutTreeView.KeyDown += (s, e) => { if (e.KeyCode == Keys.Delete && layoutTreeView.SelectedNode?.Tag is BaseLayoutItem i && i != OwnerControl?.Root) { i.HideToCustomization(); FillLists(); } };
+            searchControlForHiddenItems.EditValueChanged += (s, e) => FillLists();
+            searchControlForLayoutTreeView.EditValueChanged += (s, e) => FillLists();
+        }
         public LayoutControl OwnerControl { get; set; }
-        protected virtual DevExpress.XtraTab.Buttons.CustomHeaderButton CreateSaveButton() => new DevExpress.XtraTab.Buttons.CustomHeaderButton(DevExpress.XtraEditors.Controls.ButtonPredefines.Glyph) { Caption = "Save" };
-        protected virtual DevExpress.XtraTab.Buttons.CustomHeaderButton CreateLoadButton() => new DevExpress.XtraTab.Buttons.CustomHeaderButton(DevExpress.XtraEditors.Controls.ButtonPredefines.Glyph) { Caption = "Load" };
-        protected virtual void RegisterCore() { }
-        public void Register() => RegisterCore();
+        protected virtual DevExpress.XtraTab.Buttons.CustomHeaderButton CreateSaveButton()
+        {
+            var b = new DevExpress.XtraTab.Buttons.CustomHeaderButton(DevExpress.XtraEditors.Controls.ButtonPredefines.Glyph) { Caption = "Αποθήκευση" };
+            b.Click += (s, e) => { using var d = new SaveFileDialog { Filter = "XML|*.xml" }; if (d.ShowDialog(this) == DialogResult.OK) OwnerControl?.SaveLayoutToXml(d.FileName); };
+            return b;
+        }
+        protected virtual DevExpress.XtraTab.Buttons.CustomHeaderButton CreateLoadButton()
+        {
+            var b = new DevExpress.XtraTab.Buttons.CustomHeaderButton(DevExpress.XtraEditors.Controls.ButtonPredefines.Glyph) { Caption = "Φόρτωση" };
+            b.Click += (s, e) => { using var d = new OpenFileDialog { Filter = "XML|*.xml" }; if (d.ShowDialog(this) == DialogResult.OK) { OwnerControl?.RestoreLayoutFromXml(d.FileName); FillLists(); } };
+            return b;
+        }
+        protected virtual void RegisterCore()
+        {
+            tabbedControlGroup1.CustomHeaderButtons.Add(CreateSaveButton());
+            tabbedControlGroup1.CustomHeaderButtons.Add(CreateLoadButton());
+            if (OwnerControl == null) return;
+            OwnerControl.ItemAdded += (s, e) => { if (!IsDisposed) FillLists(); };
+            OwnerControl.ItemRemoved += (s, e) => { if (!IsDisposed) FillLists(); };
+        }
+        public void Register() { RegisterCore(); FillLists(); }
+        protected override void OnShown(EventArgs e) { base.OnShown(e); FillLists(); }
+        void RestoreHiddenItem(BaseLayoutItem item)
+        {
+            var owner = OwnerControl;
+            if (item == null || owner == null) return;
+            owner.HiddenItems.Remove(item);
+            if (item.Parent == null && item != owner.Root) owner.Root.AddItem(item);
+            else item.RestoreFromCustomization();
+            FillLists();
+        }
+        void AddNewItem(int kind)
+        {
+            var owner = OwnerControl;
+            if (owner == null) return;
+            BaseLayoutItem item = kind switch
+            {
+                0 => new EmptySpaceItem(),
+                1 => new SimpleLabelItem { Text = "Ετικέτα" },
+                2 => new SimpleSeparator(),
+                3 => new LayoutControlGroup { Text = "Ομάδα" },
+                _ => new TabbedControlGroup(),
+            };
+            if (item is TabbedControlGroup t) t.AddTabPage("Καρτέλα");
+            item.Name = item.GetType().Name + Guid.NewGuid().ToString("N").Substring(0, 6);
+            owner.Root.AddItem(item);
+            FillLists();
+        }
+        // Shows the owner's hidden items and its layout tree, filtered by the search texts.
+        protected void FillLists()
+        {
+            var owner = OwnerControl;
+            if (owner == null) return;
+            var find = searchControlForHiddenItems.Text ?? "";
+            hiddenItemsList1.BeginUpdate();
+            hiddenItemsList1.Items.Clear();
+            foreach (var h in owner.HiddenItems.Where(h => h.ShowInCustomizationForm && h.ToString().IndexOf(find, StringComparison.CurrentCultureIgnoreCase) >= 0)) hiddenItemsList1.Items.Add(h);
+            hiddenItemsList1.EndUpdate();
+            var findTree = searchControlForLayoutTreeView.Text ?? "";
+            layoutTreeView.BeginUpdate();
+            layoutTreeView.Nodes.Clear();
+            if (owner.Root != null) layoutTreeView.Nodes.Add(TreeNodeOf(owner.Root, findTree));
+            layoutTreeView.ExpandAll();
+            layoutTreeView.EndUpdate();
+        }
+        static TreeNode TreeNodeOf(BaseLayoutItem item, string find)
+        {
+            var node = new TreeNode(string.IsNullOrEmpty(item.Text) ? item.Name ?? item.TypeName : item.Text) { Tag = item };
+            IEnumerable<BaseLayoutItem> children = item is LayoutGroup g ? g.Items : item is TabbedGroup t ? t.TabPages : Enumerable.Empty<BaseLayoutItem>();
+            foreach (var c in children.Where(c => !c.IsHidden))
+            {
+                var n = TreeNodeOf(c, find);
+                if (find.Length == 0 || n.Nodes.Count > 0 || n.Text.IndexOf(find, StringComparison.CurrentCultureIgnoreCase) >= 0) node.Nodes.Add(n);
+            }
+            return node;
+        }
     }
 }
 

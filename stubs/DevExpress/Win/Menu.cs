@@ -131,11 +131,13 @@ namespace DevExpress.XtraEditors.DXErrorProvider
     }
 
     // Marks controls with an error text and an icon per error type.
-    public class DXErrorProvider : Component
+    public class DXErrorProvider : Component, ISupportInitialize
     {
         readonly Dictionary<Control, ErrorInfo> errors = new();
         readonly Dictionary<ErrorType, ErrorProvider> providers = new();
         public DXErrorProvider() { }
+        public void BeginInit() { }
+        public void EndInit() { }
         public DXErrorProvider(IContainer container) { container?.Add(this); }
         public DXErrorProvider(ContainerControl parentControl) { ContainerControl = parentControl; }
         public ContainerControl ContainerControl { get; set; }

@@ -138,40 +138,6 @@ namespace DevExpress.XtraEditors
         }
         protected override void OnResize(EventArgs eventargs) { base.OnResize(eventargs); foreach (var row in Controls.OfType<FlowLayoutPanel>()) row.MaximumSize = new Size(Math.Max(ItemSize * 2, ClientSize.Width - Padding.Horizontal - 20), 0); }
     }
-
-    public class CalendarControlBase : Control
-    {
-        public DateTime DateTime { get; set; } = DateTime.Today;
-        public object EditValue { get; set; }
-    }
-    public class CalendarControl : CalendarControlBase
-    {
-        public DevExpress.XtraEditors.Controls.DateRangeCollection SelectedRanges { get; }
-        public CalendarControl() { SelectedRanges = CreateSelectedRanges(); }
-        protected virtual DevExpress.XtraEditors.Controls.DateRangeCollection CreateSelectedRanges() => new DevExpress.XtraEditors.Controls.DateRangeCollection(this);
-        public bool SyncSelectionWithEditValue { get; set; } = true;
-        public DevExpress.XtraEditors.Repository.CalendarSelectionMode SelectionMode { get; set; }
-    }
-}
-
-namespace DevExpress.XtraEditors.Controls
-{
-    public class DateRange
-    {
-        public DateRange(DateTime startDate, DateTime endDate) { StartDate = startDate; EndDate = endDate; }
-        public DateTime StartDate { get; set; }
-        public DateTime EndDate { get; set; }
-        public bool Contains(DateTime date) => date >= StartDate && date < EndDate;
-        public override string ToString() => $"{StartDate:d} - {EndDate:d}";
-    }
-    public class DateRangeCollection : Collection<DateRange>
-    {
-        public DateRangeCollection(CalendarControlBase owner) { Owner = owner; }
-        protected CalendarControlBase Owner { get; }
-        public void BeginUpdate() { }
-        public void EndUpdate() { }
-        public virtual bool IsDateSelected(DateTime date) => this.Any(r => r.Contains(date));
-    }
 }
 
 namespace DevExpress.Utils.DragDrop

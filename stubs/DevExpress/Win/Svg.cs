@@ -51,18 +51,22 @@ namespace DevExpress.Utils.Svg
 
 namespace DevExpress.Utils
 {
-    public class SvgImageCollection : Component, IEnumerable<SvgImage>
+    public class SvgImageCollection : Component, IEnumerable<SvgImage>, ISupportInitialize
     {
         readonly List<KeyValuePair<string, SvgImage>> items = new();
         public SvgImageCollection() { }
         public SvgImageCollection(IContainer container) { container?.Add(this); }
         public Size ImageSize { get; set; } = new Size(16, 16);
+        public void BeginInit() { }
+        public void EndInit() { }
         public int Count => items.Count;
         public IEnumerable<string> Keys => items.Select(i => i.Key);
         public SvgImage this[int index] => items[index].Value;
         public SvgImage this[string key] => items.FirstOrDefault(i => i.Key == key).Value;
         public void Add(string key, SvgImage image) => items.Add(new KeyValuePair<string, SvgImage>(key, image));
         public void Add(SvgImage image) => Add(image?.Name ?? items.Count.ToString(), image);
+        // Adds an image of the image library by its uri ("image://svgimages/...").
+        public void Add(string key, string uri) => Add(key, DevExpress.Images.ImageResourceCache.Default.GetSvgImage(System.Text.RegularExpressions.Regex.Replace(uri ?? "", "^image://", "", System.Text.RegularExpressions.RegexOptions.IgnoreCase)));
         public bool ContainsKey(string key) => items.Any(i => i.Key == key);
         public int IndexOf(string key) => items.FindIndex(i => i.Key == key);
         public void Remove(string key) => items.RemoveAll(i => i.Key == key);

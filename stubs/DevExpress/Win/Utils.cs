@@ -443,7 +443,14 @@ namespace DevExpress.Utils.Text
     }
 }
 
-namespace DevExpress.Utils.Extensions { internal static class Placeholder { } }
+namespace DevExpress.Utils.Extensions
+{
+    public static class EnumerableExtensions
+    {
+        // The items whose type is exactly T (not a subclass).
+        public static IEnumerable<T> OfExactType<T>(this System.Collections.IEnumerable source) => source.Cast<object>().Where(o => o != null && o.GetType() == typeof(T)).Cast<T>();
+    }
+}
 namespace DevExpress.Utils.Win { internal static class Placeholder { } }
 namespace DevExpress.Utils.Design
 {
