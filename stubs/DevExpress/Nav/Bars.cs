@@ -71,7 +71,7 @@ namespace DevExpress.XtraBars
             OnChanged();
             return link;
         }
-        public void AddRange(BarItem[] items) { foreach (var i in items) links.Add(new BarItemLink(i, this)); OnChanged(); }
+        public void AddRange(IEnumerable<BarItem> items) { foreach (var i in items) links.Add(new BarItemLink(i, this)); OnChanged(); }
         public void Remove(BarItemLink link) { if (links.Remove(link)) OnChanged(); }
         public void Clear() { links.Clear(); OnChanged(); }
         public void ForEach(Action<BarItemLink> action) => links.ToList().ForEach(action);
@@ -304,7 +304,7 @@ namespace DevExpress.XtraBars
         public int EditWidth { get; set; }
         public int EditHeight { get; set; }
         public bool AutoFillWidth { get; set; }
-        public bool AutoFillWidthInMenu { get; set; }
+        public DefaultBoolean AutoFillWidthInMenu { get; set; }
         public event EventHandler EditValueChanged;
         protected override ToolStripItem CreateViewCore(bool inMenu) => new ToolStripLabel();
         protected override void UpdateView(ToolStripItem view)
@@ -458,7 +458,7 @@ namespace DevExpress.XtraBars
     public class StandaloneBarDockControl : BarDockControl { }
 
     [ToolboxItem(false)]
-    public class BarManager : Component, ISupportInitialize
+    public class BarManager : Component, ISupportInitialize, DevExpress.Utils.Menu.IDXMenuManager
     {
         Control form;
         int initializing;

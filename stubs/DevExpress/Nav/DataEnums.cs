@@ -6,7 +6,6 @@ namespace DevExpress.Data
     public enum SummaryItemType { Sum, Min, Max, Count, Average, Custom, None }
     public enum SummaryMode { Mixed, AllRows, Selection }
     public enum CustomSummaryProcess { Start, Calculate, Finalize }
-    public enum ColumnSortMode { Default, Value, DisplayText, Custom }
     public enum ColumnGroupInterval { Default, Value, Date, DateMonth, DateYear, DateRange, Alphabetical, DisplayText }
     public enum UnboundExpressionMode { Default, UseDisplayText }
 

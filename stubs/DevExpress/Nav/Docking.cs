@@ -247,15 +247,15 @@ namespace DevExpress.XtraBars.Docking2010.Views
     {
         readonly Func<TabControl> tabs;
         internal DocumentGroupProperties(Func<TabControl> tabs) { this.tabs = tabs; }
-        DefaultBoolean showTabHeader;
-        public DefaultBoolean ShowTabHeader
+        bool showTabHeader = true;
+        public bool ShowTabHeader
         {
             get => showTabHeader;
             set
             {
                 showTabHeader = value;
                 var t = tabs();
-                if (value == DefaultBoolean.False) { t.Appearance = TabAppearance.FlatButtons; t.ItemSize = new Size(0, 1); t.SizeMode = TabSizeMode.Fixed; }
+                if (!value) { t.Appearance = TabAppearance.FlatButtons; t.ItemSize = new Size(0, 1); t.SizeMode = TabSizeMode.Fixed; }
             }
         }
         public DefaultBoolean ShowDocumentSelectorButton { get; set; }

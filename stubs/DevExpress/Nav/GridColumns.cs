@@ -16,8 +16,7 @@ namespace DevExpress.XtraGrid.Columns
     {
         public bool AllowEdit { get; set; } = true;
         public bool ReadOnly { get; set; }
-        public bool AllowSort { get; set; } = true;
-        public DefaultBoolean AllowSortDefault { get; set; }
+        public DefaultBoolean AllowSort { get; set; }
         public bool AllowGroup { get; set; } = true;
         public bool AllowMove { get; set; } = true;
         public bool AllowSize { get; set; } = true;
@@ -191,6 +190,8 @@ namespace DevExpress.XtraGrid.Columns
 namespace DevExpress.XtraGrid
 {
     using DevExpress.XtraGrid.Columns;
+
+    public enum ColumnSortMode { Default, Value, DisplayText, Custom }
 
     public class GridSummaryItem
     {

@@ -12,6 +12,8 @@ using DevExpress.Utils.Menu;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid.Views.Base;
+using DevExpress.XtraPrinting;
+using DevExpress.XtraPrinting.Native;
 
 namespace DevExpress.XtraGrid
 {
@@ -63,6 +65,38 @@ namespace DevExpress.XtraGrid
         public ToolTipIconType ToolTipIconType { get; set; }
         public string ToolTipTitle { get; set; }
         public string TextStringFormat { get; set; } = "Εγγραφή {0} από {1}";
+    }
+
+    // Table exports shared by the grid and the tree list.
+    internal static class TableExport
+    {
+        internal static object Cell(object value, string text, RepositoryItem edit)
+        {
+            bool plain = edit == null || edit is RepositoryItemSpinEdit || edit is RepositoryItemDateEdit || edit is RepositoryItemCheckEdit || edit.GetType() == typeof(RepositoryItemTextEdit);
+            return plain && value is byte or short or int or long or float or double or decimal or DateTime or bool ? value : text ?? "";
+        }
+        static string Text(object cell) => cell switch { DateTime d => d.TimeOfDay == TimeSpan.Zero ? d.ToShortDateString() : d.ToString("g"), _ => Convert.ToString(cell) ?? "" };
+        internal static string DocxTable(string title, List<object[]> rows)
+        {
+            var sb = new StringBuilder();
+            if (!string.IsNullOrEmpty(title)) sb.Append(DocumentWriter.DocxParagraph(title, true, 12));
+            sb.Append("<w:tbl><w:tblPr><w:tblW w:w=\"0\" w:type=\"auto\"/><w:tblBorders><w:top w:val=\"single\" w:sz=\"4\"/><w:left w:val=\"single\" w:sz=\"4\"/><w:bottom w:val=\"single\" w:sz=\"4\"/><w:right w:val=\"single\" w:sz=\"4\"/><w:insideH w:val=\"single\" w:sz=\"4\"/><w:insideV w:val=\"single\" w:sz=\"4\"/></w:tblBorders></w:tblPr>");
+            for (int r = 0; r < rows.Count; r++)
+            {
+                sb.Append("<w:tr>");
+                foreach (var cell in rows[r]) sb.Append("<w:tc>").Append(DocumentWriter.DocxParagraph(Text(cell), r == 0)).Append("</w:tc>");
+                sb.Append("</w:tr>");
+            }
+            return sb.Append("</w:tbl>").Append(DocumentWriter.DocxParagraph("")).ToString();
+        }
+        // Rows as text lines, each column padded to its widest cell.
+        internal static List<string> TextLines(List<object[]> rows)
+        {
+            var text = rows.Select(r => r.Select(Text).ToArray()).ToList();
+            int n = text.Count == 0 ? 0 : text.Max(r => r.Length);
+            var widths = Enumerable.Range(0, n).Select(i => text.Max(r => i < r.Length ? r[i].Length : 0)).ToArray();
+            return text.Select(r => string.Join("  ", r.Select((t, i) => t.PadRight(widths[i]))).TrimEnd()).ToList();
+        }
     }
 
     [ToolboxItem(false)]
@@ -185,11 +219,24 @@ namespace DevExpress.XtraGrid
         }
         public void ExportToHtml(string filePath) => File.WriteAllText(filePath, Html(), Encoding.UTF8);
         public void ExportToMht(string filePath) => File.WriteAllText(filePath, "MIME-Version: 1.0\r\nContent-Type: text/html; charset=\"utf-8\"\r\n\r\n" + Html(), Encoding.UTF8);
-        // Spreadsheet formats as an HTML table, which spreadsheet programs open.
+        // The header row, then per row its cells: numbers, dates and flags as values, the rest as shown.
+        List<object[]> Cells()
+        {
+            var rows = new List<object[]>();
+            if (mainView is not ColumnView v) return rows;
+            var cols = v.VisibleColumns;
+            rows.Add(cols.Select(c => (object)c.GetCaption()).ToArray());
+            for (int i = 0; i < v.RowCount; i++)
+                rows.Add(cols.Select(c => TableExport.Cell(v.GetRowCellValue(i, c), v.GetRowCellDisplayText(i, c), c.ColumnEdit)).ToArray());
+            return rows;
+        }
+        string SheetName => string.IsNullOrEmpty((mainView as BaseView)?.ViewCaption) ? "Sheet1" : mainView.ViewCaption;
+        // The old binary format has no writer here: an HTML table, which spreadsheet programs open.
         public void ExportToXls(string filePath) => ExportToHtml(filePath);
-        public void ExportToXlsx(string filePath) => ExportToHtml(filePath);
-        public void ExportToXlsx(string filePath, object options) => ExportToHtml(filePath);
-        public void ExportToXlsx(Stream stream) { var b = Encoding.UTF8.GetBytes(Html()); stream.Write(b, 0, b.Length); }
+        public void ExportToXlsx(string filePath) { using var s = File.Create(filePath); ExportToXlsx(s); }
+        public void ExportToXlsx(string filePath, XlsxExportOptions options) { using var s = File.Create(filePath); ExportToXlsx(s, options); }
+        public void ExportToXlsx(Stream stream) => DocumentWriter.WriteXlsx(stream, Cells(), SheetName);
+        public void ExportToXlsx(Stream stream, XlsxExportOptions options) => DocumentWriter.WriteXlsx(stream, Cells(), options?.SheetName is { Length: > 0 } n && n != "Sheet1" ? n : SheetName);
         public void ExportToRtf(string filePath)
         {
             var (h, r) = Table();
@@ -203,8 +250,8 @@ namespace DevExpress.XtraGrid
             foreach (var ch in s) { if (ch == '\\' || ch == '{' || ch == '}') sb.Append('\\').Append(ch); else if (ch > 127) sb.Append(@"\u").Append((short)ch).Append('?'); else sb.Append(ch); }
             return sb.ToString();
         }
-        public void ExportToDocx(string filePath) => ExportToRtf(filePath);
-        public void ExportToPdf(string filePath) => PrintTo(filePath);
+        public void ExportToDocx(string filePath) { using var s = File.Create(filePath); DocumentWriter.WriteDocx(s, TableExport.DocxTable((mainView as BaseView)?.ViewCaption, Cells())); }
+        public void ExportToPdf(string filePath) { using var s = File.Create(filePath); DocumentWriter.WritePdf(s, TableExport.TextLines(Cells()), (mainView as BaseView)?.ViewCaption); }
 
         // Printing: the rows as text lines on the pages of a print document.
         PrintDocument CreateDocument()
@@ -224,13 +271,6 @@ namespace DevExpress.XtraGrid
                 e.HasMorePages = next < lines.Count;
             };
             return doc;
-        }
-        void PrintTo(string filePath)
-        {
-            var doc = CreateDocument();
-            doc.PrinterSettings.PrintToFile = true;
-            doc.PrinterSettings.PrintFileName = filePath;
-            doc.Print();
         }
         public void ShowPrintPreview()
         {

@@ -462,7 +462,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             grid.ColumnHeaderMouseClick += (s, e) =>
             {
                 var column = ColumnAt(e.ColumnIndex);
-                if (e.Button != MouseButtons.Left || column == null || !column.OptionsColumn.AllowSort || !OptionsCustomization.AllowSort) return;
+                if (e.Button != MouseButtons.Left || column == null || column.OptionsColumn.AllowSort == DefaultBoolean.False || !OptionsCustomization.AllowSort) return;
                 var order = column.SortOrder == ColumnSortOrder.Ascending ? ColumnSortOrder.Descending : ColumnSortOrder.Ascending;
                 BeginSort();
                 if ((Control.ModifierKeys & Keys.Control) == 0) foreach (var c in Columns.Where(c => c != column && c.GroupIndex < 0)) c.SortOrder = ColumnSortOrder.None;
@@ -608,7 +608,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                 var item = new DXMenuItem(caption, (s, e) => action()) { Tag = id, BeginGroup = beginGroup };
                 menu.Items.Add(item);
             }
-            if (column.OptionsColumn.AllowSort)
+            if (column.OptionsColumn.AllowSort != DefaultBoolean.False)
             {
                 Add(GridLocalizer.GetString(GridStringId.MenuColumnSortAscending), GridStringId.MenuColumnSortAscending, () => { ClearSortingExceptGroups(); column.SortOrder = ColumnSortOrder.Ascending; });
                 Add(GridLocalizer.GetString(GridStringId.MenuColumnSortDescending), GridStringId.MenuColumnSortDescending, () => { ClearSortingExceptGroups(); column.SortOrder = ColumnSortOrder.Descending; });

@@ -110,7 +110,7 @@ namespace DevExpress.XtraBars.Ribbon
     public class RibbonOptionsExpandCollapseMenu
     {
         public DefaultBoolean EnableExpandCollapseMenu { get; set; }
-        public bool ShowQuickAccessToolbarItem { get; set; }
+        public DefaultBoolean ShowQuickAccessToolbarItem { get; set; }
     }
     public class RibbonOptionsSearchMenu { public SearchItemPosition SearchItemPosition { get; set; } }
 
@@ -118,6 +118,13 @@ namespace DevExpress.XtraBars.Ribbon
     {
         public string Text { get; set; }
         public string Caption { get; set; }
+        public MessageBoxIcon Icon { get; set; }
+    }
+    public class RibbonMessageArgs
+    {
+        public string Text { get; set; }
+        public string Caption { get; set; }
+        public MessageBoxIcon Icon { get; set; }
     }
     public class RibbonMessageCollection : Collection<RibbonMessage>
     {
@@ -128,7 +135,7 @@ namespace DevExpress.XtraBars.Ribbon
     }
 
     // Page headers (when several pages are shown) over a toolbar with the selected page's groups.
-    public class RibbonControl : Control, ISupportInitialize
+    public class RibbonControl : Control, ISupportInitialize, DevExpress.Utils.Menu.IDXMenuManager
     {
         readonly ToolStrip headers = new ToolStrip { GripStyle = ToolStripGripStyle.Hidden, Dock = DockStyle.Top };
         readonly ToolStrip commands = new ToolStrip { GripStyle = ToolStripGripStyle.Hidden, Dock = DockStyle.Top, ImageScalingSize = new Size(16, 16) };
@@ -147,6 +154,7 @@ namespace DevExpress.XtraBars.Ribbon
             Items.Add(ExpandCollapseItem);
             Dock = DockStyle.Top;
             Controls.Add(message);
+            message.Click += (s, e) => Messages.Clear();
             Controls.Add(commands);
             Controls.Add(headers);
             Height = commands.PreferredSize.Height;
@@ -175,9 +183,9 @@ namespace DevExpress.XtraBars.Ribbon
         public RibbonOptionsSearchMenu OptionsSearchMenu { get; } = new RibbonOptionsSearchMenu();
         public DefaultBoolean ShowDisplayOptionsMenuButton { get; set; }
         public DefaultBoolean ShowExpandCollapseButton { get; set; }
-        public DefaultBoolean ShowItemCaptionsInPageHeader { get; set; }
-        public bool ShowPageHeadersInFormCaption { get; set; }
-        public DefaultBoolean ShowQatLocationSelector { get; set; }
+        public bool ShowItemCaptionsInPageHeader { get; set; }
+        public DefaultBoolean ShowPageHeadersInFormCaption { get; set; }
+        public bool ShowQatLocationSelector { get; set; }
         public bool ShowSearchItem { get; set; }
         public RibbonControlColorScheme ColorScheme { get; set; }
         public RibbonMdiMergeStyle MdiMergeStyle { get; set; }
@@ -196,6 +204,11 @@ namespace DevExpress.XtraBars.Ribbon
         {
             Messages.Clear();
             Messages.Add(new RibbonMessage { Text = text, Caption = caption });
+        }
+        public void ShowMessage(RibbonMessageArgs args)
+        {
+            Messages.Clear();
+            Messages.Add(new RibbonMessage { Text = args.Text, Caption = args.Caption, Icon = args.Icon });
         }
 
         public void BeginInit() => initializing++;
@@ -229,7 +242,8 @@ namespace DevExpress.XtraBars.Ribbon
                     group.ItemLinks.Fill(commands.Items, false);
                 }
             var msg = Messages.LastOrDefault();
-            message.Text = msg?.Text ?? "";
+            message.Text = msg == null ? "" : string.IsNullOrEmpty(msg.Caption) ? msg.Text : msg.Caption + ": " + msg.Text;
+            message.BackColor = msg?.Icon is MessageBoxIcon.Error ? Color.MistyRose : msg?.Icon is MessageBoxIcon.Warning ? Color.LemonChiffon : SystemColors.Info;
             message.Visible = msg != null;
             if (msg != null) message.Height = message.PreferredHeight + 4;
             ResumeLayout(true);

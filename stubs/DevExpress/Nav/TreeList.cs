@@ -14,12 +14,15 @@ using DevExpress.Utils.Menu;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid.Views.Grid;
+using DevExpress.XtraPrinting;
+using DevExpress.XtraPrinting.Native;
 using DevExpress.XtraTreeList.Columns;
 using DevExpress.XtraTreeList.Nodes;
 using DevExpress.XtraTreeList.Nodes.Operations;
 
 namespace DevExpress.XtraTreeList
 {
+    public enum DrawFocusRectStyle { None, CellFocus, RowFocus, RowFullFocus }
     public enum TreeListViewStyle { Default, TreeList, TreeView }
     public enum RowImagesShowMode { Default, InIndent, InCell }
     public enum TreeListEditingMode { Default, Inplace, EditForm, EditFormInplace }
@@ -446,9 +449,31 @@ namespace DevExpress.XtraTreeList
             }
             finally { view.EndUpdate(); syncing = false; }
         }
+        // Sibling nodes in the order of the sorted columns (by SortIndex), else as added.
+        IEnumerable<TreeListNode> Sorted(TreeListNodes nodes)
+        {
+            var sorts = Columns.Where(c => c.SortOrder != SortOrder.None).OrderBy(c => c.SortIndex < 0 ? int.MaxValue : c.SortIndex).ToList();
+            if (sorts.Count == 0) return nodes;
+            IOrderedEnumerable<TreeListNode> q = null;
+            foreach (var c in sorts)
+            {
+                Func<TreeListNode, object> key = n => GetNodeValue(n, c) is object v && !(v is DBNull) ? v : null;
+                var cmp = Comparer<object>.Create(CompareValues);
+                q = q == null ? (c.SortOrder == SortOrder.Ascending ? nodes.OrderBy(key, cmp) : nodes.OrderByDescending(key, cmp))
+                    : (c.SortOrder == SortOrder.Ascending ? q.ThenBy(key, cmp) : q.ThenByDescending(key, cmp));
+            }
+            return q;
+        }
+        static int CompareValues(object a, object b)
+        {
+            if (a == null || b == null) return a == null ? (b == null ? 0 : -1) : 1;
+            if (a is string sa) return string.Compare(sa, Convert.ToString(b), StringComparison.CurrentCultureIgnoreCase);
+            try { return Comparer<object>.Default.Compare(a, a.GetType() == b.GetType() ? b : Convert.ChangeType(b, a.GetType())); }
+            catch { return string.Compare(Convert.ToString(a), Convert.ToString(b), StringComparison.CurrentCultureIgnoreCase); }
+        }
         void AddViewNodes(TreeNodeCollection target, TreeListNodes nodes)
         {
-            foreach (var node in nodes)
+            foreach (var node in Sorted(nodes))
             {
                 if (shown != null && !shown.Contains(node)) continue;
                 if (!node.Visible) continue;
@@ -588,7 +613,7 @@ namespace DevExpress.XtraTreeList
                 col.Width = (int?)e.Attribute("Width") ?? col.Width;
                 col.VisibleIndex = (int?)e.Attribute("VisibleIndex") ?? col.VisibleIndex;
                 col.Visible = (bool?)e.Attribute("Visible") ?? col.Visible;
-                if (Enum.TryParse((string)e.Attribute("SortOrder"), out ColumnSortOrder so)) col.SortOrder = so;
+                if (Enum.TryParse((string)e.Attribute("SortOrder"), out SortOrder so)) col.SortOrder = so;
             }
             var f = (string)xml.Element("Filter");
             try { filter = string.IsNullOrEmpty(f) ? null : CriteriaOperator.Parse(f); } catch { }
@@ -605,14 +630,25 @@ namespace DevExpress.XtraTreeList
         }
         public void ExportToCsv(string path) => File.WriteAllLines(path, Lines(","), new UTF8Encoding(true));
         public void ExportToText(string path) => File.WriteAllLines(path, Lines("\t"), new UTF8Encoding(true));
-        public void ExportToHtml(string path) => File.WriteAllText(path, "<html><head><meta charset=\"utf-8\"></head><body><pre>" + System.Net.WebUtility.HtmlEncode(string.Join("\n", Lines("\t"))) + "</pre></body></html>", Encoding.UTF8);
-        public void ExportToMht(string path) => ExportToHtml(path);
-        public void ExportToMht(string path, string encoding) => ExportToHtml(path);
+        string Html() => "<html><head><meta charset=\"utf-8\"></head><body><pre>" + System.Net.WebUtility.HtmlEncode(string.Join("\n", Lines("\t"))) + "</pre></body></html>";
+        public void ExportToHtml(string path) => File.WriteAllText(path, Html(), Encoding.UTF8);
+        public void ExportToMht(string path) => File.WriteAllText(path, "MIME-Version: 1.0\r\nContent-Type: text/html; charset=\"utf-8\"\r\n\r\n" + Html(), Encoding.UTF8);
+        public void ExportToMht(string path, MhtExportOptions options) => ExportToMht(path);
+        // The header row, then the shown nodes (the first column indented by level): numbers, dates and flags as values, the rest as shown.
+        List<object[]> Cells()
+        {
+            var cols = Columns.Where(c => c.Visible).OrderBy(c => c.VisibleIndex).ToList();
+            var rows = new List<object[]> { cols.Select(c => (object)c.GetCaption()).ToArray() };
+            foreach (var n in NodesIterator.All)
+                rows.Add(cols.Select((c, i) => i == 0 && n.Level > 0 ? new string(' ', n.Level * 2) + GetDisplayText(n, c) : DevExpress.XtraGrid.TableExport.Cell(GetNodeValue(n, c), GetDisplayText(n, c), c.ColumnEdit)).ToArray());
+            return rows;
+        }
+        // The old binary format has no writer here: an HTML page, which spreadsheet programs open.
         public void ExportToXls(string path) => ExportToHtml(path);
-        public void ExportToXlsx(string path) => ExportToHtml(path);
+        public void ExportToXlsx(string path) { using var s = File.Create(path); DocumentWriter.WriteXlsx(s, Cells(), string.IsNullOrEmpty(Caption) ? "Sheet1" : Caption); }
         public void ExportToRtf(string path) => File.WriteAllText(path, @"{\rtf1\ansi " + string.Concat(Lines("\t").Select(l => string.Concat(l.Select(ch => ch > 127 ? @"\u" + (short)ch + "?" : ch == '\\' || ch == '{' || ch == '}' ? "\\" + ch : ch.ToString())) + @"\par ")) + "}", Encoding.ASCII);
-        public void ExportToDocx(string path) => ExportToRtf(path);
-        public void ExportToPdf(string path) => ExportToText(path);
+        public void ExportToDocx(string path) { using var s = File.Create(path); DocumentWriter.WriteDocx(s, DevExpress.XtraGrid.TableExport.DocxTable(Caption, Cells())); }
+        public void ExportToPdf(string path) { using var s = File.Create(path); DocumentWriter.WritePdf(s, DevExpress.XtraGrid.TableExport.TextLines(Cells()), Caption); }
         public void ShowPrintPreview()
         {
             var lines = Lines("   ");
@@ -652,7 +688,8 @@ namespace DevExpress.XtraTreeList.Columns
         public int Width { get; set; } = 75;
         public int MinWidth { get; set; }
         public int SortIndex { get; set; } = -1;
-        public ColumnSortOrder SortOrder { get; set; }
+        public SortOrder SortOrder { get => sortOrder; set { sortOrder = value; tree?.RefreshView(); } }
+        SortOrder sortOrder;
         public RepositoryItem ColumnEdit { get; set; }
         public FormatInfo Format { get; } = new FormatInfo();
         public TreeListOptionsColumn OptionsColumn { get; } = new TreeListOptionsColumn();
@@ -735,6 +772,7 @@ namespace DevExpress.XtraTreeList.Nodes
         public TreeListNode NextNode { get { var s = ParentNode?.Nodes ?? TreeList.Nodes; var i = s.IndexOf(this); return i >= 0 && i + 1 < s.Count ? s[i + 1] : null; } }
         public TreeListNode PrevNode { get { var s = ParentNode?.Nodes ?? TreeList.Nodes; var i = s.IndexOf(this); return i > 0 ? s[i - 1] : null; } }
         public void Expand() => Expanded = true;
+        public void Expand(bool recursive) { if (recursive) ExpandAll(); else Expanded = true; }
         public void Collapse() => Expanded = false;
         public void ExpandAll() { foreach (var n in new[] { this }.Concat(TreeList.NodesIterator.All.Where(x => IsAncestorOf(x)))) n.expanded = true; TreeList.RefreshView(); }
         bool IsAncestorOf(TreeListNode node) { for (var p = node.ParentNode; p != null; p = p.ParentNode) if (p == this) return true; return false; }
