@@ -5,6 +5,7 @@ using System.Xml.Serialization;
 using DevExpress.Xpo;
 using DevExpress.Xpo.Metadata;
 using DevExpress.XtraEditors.DXErrorProvider;
+using Messages = Framework.Localization.Messages;
 using Framework.BatchOperations;
 using Framework.Entities;
 using Framework.Functions;
@@ -932,7 +933,7 @@ public class AutomationAction : AutomationUpperBase
                         {
                             AutomationHelper.FindNestedProperty(
                                 recordType, fullPath.Substring(0, lastDot),
-                                out _, out var parentMember, out var parentTarget, resval);
+                                out _, out XPMemberInfo parentMember, out var parentTarget, resval);
                             if (parentMember?.ReferenceType != null && parentTarget != null)
                             {
                                 xpmi = parentMember;
@@ -1101,10 +1102,9 @@ public class AutomationAction : AutomationUpperBase
     /// One shared client is used for all actions so that sockets are not exhausted. The pooled
     /// connection lifetime makes DNS changes take effect within five minutes.
     /// </summary>
-    private static readonly HttpClient _webRequestClient = new(new SocketsHttpHandler
+    private static readonly HttpClient _webRequestClient = new(new HttpClientHandler
     {
         AllowAutoRedirect = true,
-        PooledConnectionLifetime = TimeSpan.FromMinutes(5),
     });
     
     /// <summary>

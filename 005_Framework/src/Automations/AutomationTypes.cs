@@ -198,4 +198,5 @@ public class UIActionEventArgs(UIActionType type, object[] arguments) : EventArg
     public AutomationAction.Commands Command => (AutomationAction.Commands)(int)Type;
     public object[] Arguments { get; } = arguments ?? [];
     public UIActionResult? Result { get; set; }
+    public bool ApplyToAll { get; set; }
 }

@@ -1,9 +1,7 @@
-using Framework.ActionTracking;
+using Messages = Framework.Localization.Messages;
 using Framework.BatchOperations;
 using Framework.Enums;
 using Framework.Localization;
-using Framework.ProgressReporting;
-using Framework.Utility;
 using Framework.XPO;
 using Newtonsoft.Json;
 using System;
@@ -230,7 +228,7 @@ namespace Framework.Automations
                 return;
             }
 
-            var args = RaiseRequestUIAction(this, new(UIActionType.YesNoCancelDialog, warningValiditiesNoAnswer.ToArray()));
+            var args = RaiseRequestUIAction(this, new UIActionEventArgs(UIActionType.YesNoCancelDialog, warningValiditiesNoAnswer.ToArray()));
             // A null result, such as a closed dialog, logs an empty answer and keeps the warnings
             // as Warn, so they neither stop nor skip the run.
             ApplyWarningAnswer(warningValiditiesNoAnswer, args.Result);

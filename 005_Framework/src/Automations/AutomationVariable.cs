@@ -8,7 +8,6 @@ using DevExpress.XtraEditors.Filtering;
 using Framework.Entities;
 using Framework.Enums;
 using Framework.Functions;
-using Framework.Printing.Automations;
 using Framework.SqlFilters;
 using Newtonsoft.Json;
 

@@ -12,11 +12,11 @@ public static class GoogleTranslate {
 		try {
 			string iso = cultureInfo.TwoLetterISOLanguageName;
 			string requestText =
-				$"https://translate.googleapis.com/translate_a/single?client=gtx" +
+				(System.Configuration.ConfigurationManager.AppSettings["TranslateAddress"] ?? "https://translate.googleapis.com/") + "translate_a/single?client=gtx" +
 				$"&sl={"en"}&tl={iso}&dt=t" +
 				$"&q={Uri.EscapeDataString(input)}";
 			string Json = WebApi.GetString(requestText);
-			dynamic result = SerializationFunctions.DeserializeFromJson<List<object>>(Json)[0];
+			dynamic result = SerializationFunctions.DeserializeFromJson<List<System.Text.Json.Nodes.JsonNode>>(Json)[0];
 			foreach (object iList in result) {
 				var j = (iList as System.Collections.IEnumerable).GetEnumerator();
 				j.MoveNext();

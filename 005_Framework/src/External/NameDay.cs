@@ -42,7 +42,7 @@ public static class GreekNameDays {
 	private static List<NameDay> Load() {
 		List<NameDay> rtn = new List<NameDay>();
 		try {
-			var req = _httpClient.GetStringAsync("https://www.greeknamedays.gr/tools/eortologiorssfeed/index.php?langid=gr&daydisplay=3");
+			var req = _httpClient.GetStringAsync(System.Configuration.ConfigurationManager.AppSettings["NameDaysAddress"] ?? "https://www.greeknamedays.gr/tools/eortologiorssfeed/index.php?langid=gr&daydisplay=3");
 			using XmlReader reader = XmlReader.Create(new StringReader(req.GetAwaiter().GetResult()));
 			SyndicationFeed feeds = SyndicationFeed.Load(reader);
 			reader.Close();

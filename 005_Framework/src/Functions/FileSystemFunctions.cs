@@ -126,7 +126,7 @@ namespace Framework.Functions {
 				HasHeader = hasHeader,
 				Separator = string.IsNullOrEmpty(delimiter) ? DetectCsvSeparator(text) : delimiter[0],
 				TrimWhitespace = true,
-				MissingField = CsvHelper.CsvMissingFieldHandling.ReadAsNull,
+				MissingField = CsvHelper.CsvMissingFieldHandling.ReturnEmpty,
 				TrackLineNumbers = true
 			};
 			using (CsvReader csvReader = CsvReader.FromText(text, config)) {

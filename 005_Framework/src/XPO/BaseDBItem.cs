@@ -14,7 +14,6 @@ using Framework.Enums;
 using Framework.Functions;
 using Framework.Import;
 using Framework.Localization;
-using Framework.Logging;
 using Framework.Validation;
 using Framework.Validation.Rules;
 using Framework.XPO;

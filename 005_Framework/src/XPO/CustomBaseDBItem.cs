@@ -1,9 +1,7 @@
 using Framework.Attributes;
 using Framework.Entities.Customers;
-using Framework.Entities.Network;
 using String = System.String;
 using DevExpress.Xpo;
-using Framework.Entities.Commons;
 
 namespace Framework.XPO
 {

@@ -2,11 +2,7 @@ using DevExpress.Xpo;
 using DevExpress.Xpo.DB;
 using DevExpress.Xpo.Metadata;
 using Framework.Entities.Users;
-using Framework.Extension;
 using Framework.Localization.XPO;
-using Framework.SettingsStorages;
-using Framework.Utilities;
-using FReport;
 using Framework.Attributes;
 
 namespace Framework.XPO

@@ -5,11 +5,7 @@ using DevExpress.Xpo.DB;
 using DevExpress.Xpo.DB.Exceptions;
 using DevExpress.Xpo.Metadata;
 using Framework.Entities.Users;
-using Framework.Extension;
 using Framework.Localization.XPO;
-using Framework.SettingsStorages;
-using Framework.Utilities;
-using FReport;
 using Framework.Attributes;
 
 namespace Framework.XPO

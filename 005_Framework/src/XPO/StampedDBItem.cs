@@ -6,7 +6,6 @@ using DevExpress.Xpo.Metadata;
 using Framework.Attributes;
 using Framework.Entities.Users;
 using Framework.Localization.XPO;
-using Framework.Utilities;
 
 namespace Framework.XPO
 {

@@ -8,9 +8,7 @@ using DevExpress.Xpo.Helpers;
 using DevExpress.Xpo.Metadata;
 using DevExpress.Xpo.Metadata.Helpers;
 using Framework.Attributes;
-using Framework.Entities.Classes;
 using Framework.Entities.Custom;
-using Framework.Entities.Interfaces;
 using Framework.Enums;
 using Framework.Functions;
 using Framework.Localization;
@@ -82,19 +80,19 @@ public static class XPOHelper
     {
         string rtn = "";
         if (exception is DevExpress.Xpo.DB.Exceptions.ConstraintViolationException)
-            rtn = Exceptions.ConstraintViolationException;
+            rtn = Localization.Exceptions.ConstraintViolationException;
         else if (exception is DevExpress.Xpo.DB.Exceptions.LockingException)
-            rtn = Exceptions.LockingException;
+            rtn = Localization.Exceptions.LockingException;
         else if (exception is DevExpress.Xpo.DB.Exceptions.PropertyTypeMappingMissingException)
-            rtn = Exceptions.PropertyTypeMappingMissingException;
+            rtn = Localization.Exceptions.PropertyTypeMappingMissingException;
         else if (exception is DevExpress.Xpo.DB.Exceptions.SchemaCorrectionNeededException)
-            rtn = Exceptions.SchemaCorrectionNeededException;
+            rtn = Localization.Exceptions.SchemaCorrectionNeededException;
         else if (exception is DevExpress.Xpo.DB.Exceptions.SqlExecutionErrorException)
-            rtn = Exceptions.SqlExecutionErrorException;
+            rtn = Localization.Exceptions.SqlExecutionErrorException;
         else if (exception is DevExpress.Xpo.DB.Exceptions.UnableToCreateDBObjectException)
-            rtn = Exceptions.UnableToCreateDBObjectException;
+            rtn = Localization.Exceptions.UnableToCreateDBObjectException;
         else if (exception is DevExpress.Xpo.DB.Exceptions.UnableToOpenDatabaseException)
-            rtn = Exceptions.UnableToOpenDatabaseException;
+            rtn = Localization.Exceptions.UnableToOpenDatabaseException;
         else
             return exception.Message;
 

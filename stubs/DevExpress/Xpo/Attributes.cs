@@ -77,6 +77,13 @@ namespace DevExpress.Xpo
     }
 
     [AttributeUsage(AttributeTargets.Property | AttributeTargets.Field)]
+    public sealed class NullableAttribute : Attribute
+    {
+        public NullableAttribute(bool isNullable) { IsNullable = isNullable; }
+        public bool IsNullable { get; }
+    }
+
+    [AttributeUsage(AttributeTargets.Property | AttributeTargets.Field)]
     public sealed class DbTypeAttribute : Attribute
     {
         public DbTypeAttribute(string dbColumnTypeName) { DbColumnTypeName = dbColumnTypeName; }

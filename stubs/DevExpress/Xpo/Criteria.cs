@@ -46,6 +46,14 @@ namespace DevExpress.Data.Filtering
             return new CriteriaParser(criteria, parameters ?? new object[] { null }).ParseAll();
         }
 
+        public static CriteriaOperator Parse(string criteria, out OperandValue[] criteriaParametersList)
+        {
+            var parser = new CriteriaParser(criteria, null) { Placeholders = new List<OperandValue>() };
+            var result = string.IsNullOrWhiteSpace(criteria) ? null : parser.ParseAll();
+            criteriaParametersList = parser.Placeholders.ToArray();
+            return result;
+        }
+
         public static CriteriaOperator And(params CriteriaOperator[] operands) => GroupOperator.Combine(GroupOperatorType.And, operands);
         public static CriteriaOperator And(IEnumerable<CriteriaOperator> operands) => GroupOperator.Combine(GroupOperatorType.And, operands);
         public static CriteriaOperator Or(params CriteriaOperator[] operands) => GroupOperator.Combine(GroupOperatorType.Or, operands);
@@ -496,8 +504,11 @@ namespace DevExpress.Data.Filtering
             return _pos > start ? _s.Substring(start, _pos - start) : null;
         }
 
+        public List<OperandValue> Placeholders;
+
         object NextParam()
         {
+            if (Placeholders != null) { var v = new OperandValue(); Placeholders.Add(v); return v; }
             if (_paramIndex >= _params.Length) throw Error("Not enough parameters");
             return _params[_paramIndex++];
         }

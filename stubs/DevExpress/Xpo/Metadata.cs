@@ -138,7 +138,7 @@ namespace DevExpress.Xpo.Metadata
         }
 
         public IList<XPMemberInfo> OwnMembers => Own;
-        public ICollection Members
+        public ICollection<XPMemberInfo> Members
         {
             get
             {
@@ -147,7 +147,7 @@ namespace DevExpress.Xpo.Metadata
                 return list;
             }
         }
-        public ICollection PersistentProperties => Members.Cast<XPMemberInfo>().Where(m => m.IsPersistent).ToList();
+        public ICollection<XPMemberInfo> PersistentProperties => Members.Cast<XPMemberInfo>().Where(m => m.IsPersistent).ToList();
         public ICollection ObjectProperties => Members.Cast<XPMemberInfo>().Where(m => m.IsPersistent && m.ReferenceType != null).ToList();
         public ICollection CollectionProperties => Members.Cast<XPMemberInfo>().Where(m => m.IsCollection).ToList();
         public IEnumerable<XPMemberInfo> AssociationListProperties => Members.Cast<XPMemberInfo>().Where(m => m.IsAssociationList).ToList();

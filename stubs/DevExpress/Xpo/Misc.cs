@@ -75,10 +75,50 @@ namespace DevExpress.Xpo.Helpers
         }
     }
 
-    public class PersistentBaseConverterFactory
+    // Writes a persistent object as its persistent members (a reference as its key); reads one into the UnitOfWork the services give.
+    public class PersistentBaseConverterFactory : System.Text.Json.Serialization.JsonConverterFactory
     {
-        public PersistentBaseConverterFactory(Session session) { Session = session; }
-        public Session Session { get; }
+        readonly IServiceProvider _services;
+        public PersistentBaseConverterFactory(IServiceProvider serviceProvider) { _services = serviceProvider; }
+        public override bool CanConvert(Type typeToConvert) => typeof(PersistentBase).IsAssignableFrom(typeToConvert);
+        public override System.Text.Json.Serialization.JsonConverter CreateConverter(Type typeToConvert, System.Text.Json.JsonSerializerOptions options)
+            => (System.Text.Json.Serialization.JsonConverter)Activator.CreateInstance(typeof(Converter<>).MakeGenericType(typeToConvert), this);
+
+        class Converter<T> : System.Text.Json.Serialization.JsonConverter<T> where T : PersistentBase
+        {
+            readonly PersistentBaseConverterFactory _f;
+            public Converter(PersistentBaseConverterFactory f) { _f = f; }
+            static IEnumerable<XPMemberInfo> Members(XPClassInfo ci) => ci.PersistentProperties.Where(m => m.IsPersistent && !m.IsCollection);
+
+            public override void Write(System.Text.Json.Utf8JsonWriter writer, T value, System.Text.Json.JsonSerializerOptions options)
+            {
+                writer.WriteStartObject();
+                foreach (var m in Members(value.ClassInfo))
+                {
+                    object v = m.GetValue(value);
+                    if (m.ReferenceType != null && v != null) v = m.ReferenceType.KeyProperty.GetValue(v);
+                    writer.WritePropertyName(m.Name);
+                    System.Text.Json.JsonSerializer.Serialize(writer, v, v?.GetType() ?? typeof(object), options);
+                }
+                writer.WriteEndObject();
+            }
+
+            public override T Read(ref System.Text.Json.Utf8JsonReader reader, Type typeToConvert, System.Text.Json.JsonSerializerOptions options)
+            {
+                var session = (Session)_f._services.GetService(typeof(UnitOfWork));
+                var ci = session.GetClassInfo(typeToConvert);
+                var values = System.Text.Json.JsonSerializer.Deserialize<Dictionary<string, System.Text.Json.JsonElement>>(ref reader, options);
+                object key = values.TryGetValue(ci.KeyProperty.Name, out var k) ? System.Text.Json.JsonSerializer.Deserialize(k, ci.KeyProperty.MemberType, options) : null;
+                var obj = (key != null ? session.GetObjectByKey(ci, key) : null) ?? ci.CreateNewObject(session);
+                foreach (var m in Members(ci).Where(m => !m.IsKey && values.ContainsKey(m.Name)))
+                {
+                    var e = values[m.Name];
+                    m.SetValue(obj, m.ReferenceType == null ? System.Text.Json.JsonSerializer.Deserialize(e, m.MemberType, options)
+                        : e.ValueKind == System.Text.Json.JsonValueKind.Null ? null : session.GetObjectByKey(m.ReferenceType, System.Text.Json.JsonSerializer.Deserialize(e, m.ReferenceType.KeyProperty.MemberType, options)));
+                }
+                return (T)obj;
+            }
+        }
     }
 }
 

@@ -7,17 +7,14 @@ using DevExpress.Data.Filtering.Helpers;
 using DevExpress.Xpo.Helpers;
 using DevExpress.Xpo.Metadata;
 
-namespace DevExpress.Xpo.Helpers
+namespace DevExpress.Xpo
 {
     public interface IXPModificationsStore
     {
         bool GetPropertyModified(XPMemberInfo property);
         object GetPropertyOldValue(XPMemberInfo property);
     }
-}
 
-namespace DevExpress.Xpo
-{
     public interface IXPSimpleObject
     {
         Session Session { get; }

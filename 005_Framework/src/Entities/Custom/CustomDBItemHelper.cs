@@ -4,10 +4,8 @@ using DevExpress.Xpo;
 using DevExpress.Xpo.DB;
 using DevExpress.Xpo.Metadata;
 using Framework.Attributes;
-using Framework.ConfigurationSection;
 using Framework.Entities.Binaries;
 using Framework.Enums;
-using Framework.ServerCore;
 using Framework.XPO;
 using Microsoft.CodeAnalysis;
 using Microsoft.CodeAnalysis.CSharp;
@@ -36,9 +34,9 @@ namespace Framework.Entities.Custom {
             = new(StringComparer.OrdinalIgnoreCase);
         private static readonly Dictionary<XPClassInfo, XPClassInfo> _extensionOwners = [];
         private static readonly ConcurrentDictionary<XPClassInfo, XPClassInfo> _extensionByClass = [];
-        private static readonly ConditionalWeakTable<XPBaseObject, ExtensionEntry> _extensionObjects = [];
+        private static readonly ConditionalWeakTable<XPBaseObject, ExtensionEntry> _extensionObjects = new();
         private static readonly ConditionalWeakTable<Session,
-            Dictionary<XPClassInfo, List<WeakReference<XPBaseObject>>>> _pendingRecords = [];
+            Dictionary<XPClassInfo, List<WeakReference<XPBaseObject>>>> _pendingRecords = new();
 
         private sealed class ExtensionEntry(Session session, XPBaseObject row) {
             public Session Session => session;
