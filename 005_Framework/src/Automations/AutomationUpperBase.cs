@@ -368,6 +368,7 @@ namespace Framework.Automations
                 action.Result = new AutomationUpperBaseResult();
                 action.Result.Skip();
 
+                RegisterActionEvents(action);
                 var actionSource = action.GetSource();
 
                 // A failed source makes the whole run fail, but the loop goes on to the next

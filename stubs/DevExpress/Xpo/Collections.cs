@@ -40,7 +40,7 @@ namespace DevExpress.Xpo
         readonly PersistentBase _owner;
         readonly XPMemberInfo _ownerMember;
         List<object> _items;
-        CriteriaOperator _criteria;
+        CriteriaOperator _criteria, _filter;
 
         protected XPBaseCollection(Session session, XPClassInfo classInfo, CriteriaOperator criteria, SortProperty[] sorting)
         {
@@ -53,8 +53,8 @@ namespace DevExpress.Xpo
         public Session Session => _session;
         public XPClassInfo GetObjectClassInfo() => _classInfo;
         public XPClassInfo ObjectClassInfo => _classInfo;
-        public CriteriaOperator Criteria { get => _criteria; set { _criteria = value; Reset(); } }
-        public CriteriaOperator Filter { get; set; }
+        public CriteriaOperator Criteria { get => _criteria; set { _criteria = value; ResetAndNotify(); } }
+        public CriteriaOperator Filter { get => _filter; set { _filter = value; ResetAndNotify(); } }
         public SortingCollection Sorting { get; set; }
         public int TopReturnedObjects { get; set; }
         public int SkipReturnedObjects { get; set; }
@@ -67,6 +67,7 @@ namespace DevExpress.Xpo
         public event ListChangedEventHandler ListChanged;
 
         internal void Reset() { _items = null; }
+        void ResetAndNotify() { Reset(); ListChanged?.Invoke(this, new ListChangedEventArgs(ListChangedType.Reset, -1)); }
         public void Load() { _ = Items; }
         public void Reload() { Reset(); Load(); ListChanged?.Invoke(this, new ListChangedEventArgs(ListChangedType.Reset, -1)); }
 
