@@ -402,7 +402,7 @@ public class Functions
     /// exact runtime argument types wins. Type arguments are matched as typeof(Type), because their
     /// runtime type is a derived type.
     /// </summary>
-    public static ConstructorInfo FindControlConstructor(Type controlType, object[] parameters)
+    public static ConstructorInfo FindControlConstructor(Type controlType, params object[] parameters)
     {
         ConstructorInfo rtn = null;
         List<Type> editControlTypes = Framework.Functions.ReflectionFunctions.GetLocalAssemblies()
@@ -561,7 +561,7 @@ public class Functions
             localRow = classInfo.CreateNewObject(uow) as BaseDBItem;
             // User automations run only on newly created rows, before the editor opens, so their
             // defaults appear in the form.
-            Framework.Automations.AutomationHelper.ExecuteAutomations(Framework.Automations.AutomationType.User, localRow);
+            Framework.Automations.AutomationHelper.ExecuteAutomations(Framework.Automations.AutomationType.User, localRow, Framework.Automations.AutomationEvent.OnNew);
         }
         else
         {

@@ -1,4 +1,6 @@
 using DevExpress.Utils;
+using DevExpress.Utils.Svg;
+using Framework.Functions;
 using Framework.XPO;
 
 namespace Framework.Win.Extensions;
@@ -13,4 +15,8 @@ public static class FunctionsExtensions
     public static void SaveAppLog(this Exception e) => Functions.SaveAppLog(e);
 
     public static FlyoutPanel GetFlyoutPanel(this BaseDBItem row) => Functions.GetFlyoutPanel(row);
+
+    public static Color ContrastColor(this Color color) => ImageFunctions.ContrastColor(color);
+
+    public static SvgImage GetDevExpressSVGImage(this string url) => ImageFunctions.GetDevExpressSVGImage(url);
 }

@@ -179,7 +179,7 @@ namespace Framework.Win.Helpers
                 if (m.Msg != WM_KEYDOWN || (int)m.WParam != (int)Keys.F1 || Control.ModifierKeys != Keys.None)
                     return false;
 
-                if ((m.LParam & KeyWasDown) == 0)
+                if (((long)m.LParam & KeyWasDown) == 0)
                 {
                     // Opening is posted rather than done here so the help window is not shown from
                     // inside message filtering; with no synchronization context it opens at once.

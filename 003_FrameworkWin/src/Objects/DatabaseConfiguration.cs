@@ -51,7 +51,7 @@ namespace Framework.Win.Objects
                     case Framework.Enums.DatabaseBackupResultType.Error:
                         {
                             message = DatabaseBackupFailed + ":" + Environment.NewLine + result.Message;
-                            gridLog?.Invoke(new OperationLogMessage(Enums.NotificationType.Error, message));
+                            gridLog?.Invoke(new OperationLogMessage(Framework.Enums.NotificationType.Error, message));
                             break;
                         };
                     case Framework.Enums.DatabaseBackupResultType.Ok:

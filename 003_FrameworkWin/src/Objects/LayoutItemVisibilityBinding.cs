@@ -63,6 +63,10 @@ namespace Framework.Win.Objects {
 					break;
 				}
 			}
+			// A bar item's visibility is its own enum with the same values: .NET sets it from the
+			// LayoutVisibility by number, Mono's binding does not, so the number is handed over here.
+			if(e.Value is LayoutVisibility value && e.DesiredType.IsEnum && e.DesiredType != typeof(LayoutVisibility))
+				e.Value = Enum.ToObject(e.DesiredType, (int)value);
 		}
 	}
 }

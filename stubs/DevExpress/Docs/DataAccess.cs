@@ -73,7 +73,7 @@ namespace DevExpress.DataAccess.Sql
 {
     public interface IDBSchemaProvider
     {
-        DBSchema GetSchema(SqlDataConnection connection);
+        DBSchema GetSchema(SqlDataConnection connection, List<string> allowedTables = null, List<string> allowedViews = null, List<string> allowedStoredProcedures = null);
         void LoadColumns(SqlDataConnection connection, params DBTable[] tables);
     }
 

@@ -9,6 +9,8 @@ using DevExpress.DataAccess.UI.Native;
 using DevExpress.LookAndFeel;
 using DevExpress.XtraLayout;
 
+namespace DevExpress.Data.Filtering.Exceptions { internal static class Placeholder { } }
+
 namespace DevExpress.Data.Browsing
 {
     public class DataContext : IDisposable
@@ -164,20 +166,7 @@ namespace DevExpress.DataAccess.ExpressionEditor
     }
 }
 
-namespace DevExpress.DataAccess.UI.Native
-{
-    public class ExpressionDocumentationControl : UserControl
-    {
-        readonly TextBox _text = new() { Multiline = true, ReadOnly = true, Dock = DockStyle.Fill, ScrollBars = ScrollBars.Vertical };
-        public ExpressionDocumentationControl(IExpressionEditorColorProvider colorProvider)
-        {
-            ColorProvider = colorProvider;
-            Controls.Add(_text);
-        }
-        public IExpressionEditorColorProvider ColorProvider { get; }
-        public virtual void ShowDescription(string title, string description) => _text.Text = title + Environment.NewLine + description;
-    }
-}
+namespace DevExpress.DataAccess.UI.Native { internal static class Placeholder { } }
 
 namespace DevExpress.DataAccess.UI.Native.ExpressionEditor
 {
@@ -191,6 +180,18 @@ namespace DevExpress.DataAccess.UI.Native.ExpressionEditor
 
 namespace DevExpress.DataAccess.UI.ExpressionEditor
 {
+    public class ExpressionDocumentationControl : UserControl
+    {
+        readonly TextBox _text = new() { Multiline = true, ReadOnly = true, Dock = DockStyle.Fill, ScrollBars = ScrollBars.Vertical };
+        public ExpressionDocumentationControl(IExpressionEditorColorProvider colorProvider)
+        {
+            ColorProvider = colorProvider;
+            Controls.Add(_text);
+        }
+        public IExpressionEditorColorProvider ColorProvider { get; }
+        public virtual void ShowDescription(string title, string description) => _text.Text = title + Environment.NewLine + description;
+    }
+
     public class ExpressionEditorControl : DevExpress.Data.Controls.ExpressionEditor.ExpressionEditor.ExpressionEditorControlBase
     {
         readonly TextBox _text = new() { Multiline = true, Dock = DockStyle.Top, Height = 90, ScrollBars = ScrollBars.Vertical, Font = new Font(FontFamily.GenericMonospace, 10f) };

@@ -17,6 +17,7 @@ using Framework.Automations;
 using Framework.Entities.Custom;
 using Framework.Entities.Users;
 using Framework.Enums;
+using Framework.Functions;
 using Framework.Localization;
 using Framework.Validation;
 using System;

@@ -678,7 +678,7 @@ namespace Framework.Win.Controls.Dialog
 
                 GridView findView = s as GridView;
                 if(findView == null) return;
-                CriteriaOperator op = global::Functions.CreateNewCriteriaWithUnifiedCharacters(findView);
+                CriteriaOperator op = Framework.Win.Functions.CreateNewCriteriaWithUnifiedCharacters(findView);
                 e.SetFindCriteriaAndHighlightedRangesGetterFromDisplayTextAndFieldName(op, (displayText, fieldName) =>
                 {
                     if(string.IsNullOrEmpty(displayText))

@@ -15,6 +15,7 @@ using DevExpress.DataAccess.UI.Wizard;
 using DevExpress.DataAccess.UI.Wizard.Services;
 using DevExpress.DataAccess.Wizard.Services;
 using DevExpress.Utils;
+using DevExpress.Xpo.DB;
 using DevExpress.XtraLayout;
 using Framework.Attributes;
 using Microsoft.Data.SqlClient;

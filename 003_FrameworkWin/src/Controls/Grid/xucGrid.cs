@@ -623,7 +623,7 @@ namespace Framework.Win.Controls.Grid
         {
             // True when any persistent member carries a PropertySettingsAttribute whose SortOrder
             // is not None.
-            Session session = Session;
+            Session session = (Session)Session;
             return session.GetClassInfo(LoadedObjectType).Members.Cast<DevExpress.Xpo.Metadata.XPMemberInfo>().Any(m =>
             {
                 PropertySettingsAttribute settings = m.FindAttributeInfo(typeof(PropertySettingsAttribute)) as PropertySettingsAttribute;
@@ -981,7 +981,7 @@ namespace Framework.Win.Controls.Grid
             if (type == null) type = LoadedObjectType;
 
             // Session
-            Session session = Session;
+            Session session = (Session)Session;
 
             // Get the first persistent parent.
             Type baseType = session.GetClassInfo(type).PersistentBaseClass?.ClassType;

@@ -684,7 +684,7 @@ namespace Framework.Win.Controls.Edit.Automations
 
             int? index = null;
             AutomationUpperBase owner;
-            if (focus is AutomationBase item && focus is not Automation && focus.GetType() == itemType
+            if (focus is AutomationBase item && focus is not Framework.Automations.Automation && focus.GetType() == itemType
                     && item.Parent is not null)
             {
                 owner = item.Parent;

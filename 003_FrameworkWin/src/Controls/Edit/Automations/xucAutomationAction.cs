@@ -194,7 +194,7 @@ namespace Framework.Win.Controls.Edit.Automations
             lueResult.DataBindings.Add(new System.Windows.Forms.Binding("EditValue", Action, "ResultType", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
             ceOpenEditForm.DataBindings.Add(new System.Windows.Forms.Binding("Checked", Action, "OpenEditForm", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
             lueAutomation.DataBindings.Add(new System.Windows.Forms.Binding("EditValue", Action, "Automation", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
-			eeFindById.DataBindings.Add(nameof(Controls.Editor.ExpressionEditor.ExpressionEdit.EditValue), Action, nameof(AutomationAction.FindById), true,
+			eeFindById.DataBindings.Add(nameof(Framework.Win.Controls.Editor.ExpressionEditor.ExpressionEdit.EditValue), Action, nameof(AutomationAction.FindById), true,
 				System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged);
 			ceCommitChanges.DataBindings.Add(new System.Windows.Forms.Binding("Checked", Action, "CommitChanges", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
 
@@ -204,7 +204,7 @@ namespace Framework.Win.Controls.Edit.Automations
 			lueDatasetTable.DataBindings.Add("Text", Action, "DatasetTable", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged);
 			beDatasetSampleFilename.DataBindings.Add("EditValue", Action, "DatasetSampleFilename", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged);
 
-			eeExternalLink.DataBindings.Add(nameof(Controls.Editor.ExpressionEditor.ExpressionEdit.EditValue), Action, nameof(AutomationAction.ExternalLink), true,
+			eeExternalLink.DataBindings.Add(nameof(Framework.Win.Controls.Editor.ExpressionEditor.ExpressionEdit.EditValue), Action, nameof(AutomationAction.ExternalLink), true,
 				System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged);
 			ecbSourceType.DataBindings.Add(new System.Windows.Forms.Binding("EditValue", Action.Source, "SourceType", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
 			lueApplyAt.DataBindings.Add(new System.Windows.Forms.Binding("EditValue", Action.Source, "ApplyAt", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
@@ -215,23 +215,23 @@ namespace Framework.Win.Controls.Edit.Automations
 			lueVariable.DataBindings.Add(new System.Windows.Forms.Binding("EditValue", Action.Source, "VariableGuid", true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
 
 			// layout control item's visibility binding
-			lciApplyAt.DataBindings.Add(new LayoutItemVisibilityBinding("Visibility", Action.Source, nameof(AutomationBase.IsAutomationSourceOrActionResultOrActionSource), true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
-			lciErrorOnNullList.DataBindings.Add(new LayoutItemVisibilityBinding("Visibility", Action.Source, nameof(AutomationBase.IsAutomationSourceOrActionResultOrActionSource), true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
-			lciExpression.DataBindings.Add(new LayoutItemVisibilityBinding("Visibility", Action.Source, nameof(AutomationBase.IsExpression), true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
-			lciActionIndex.DataBindings.Add(new LayoutItemVisibilityBinding("Visibility", Action.Source, nameof(AutomationBase.IsActionResult), true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
-			lciVariable.DataBindings.Add(new LayoutItemVisibilityBinding("Visibility", Action.Source, nameof(AutomationBase.IsVariable), true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
-			lciCommand.DataBindings.Add(new LayoutItemVisibilityBinding("Visibility", Action, nameof(AutomationBase.IsCommand), true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
-			lciScript.DataBindings.Add(new LayoutItemVisibilityBinding("Visibility", Action, nameof(AutomationBase.IsScript), true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
-			lciAutomation.DataBindings.Add(new LayoutItemVisibilityBinding("Visibility", Action, nameof(AutomationBase.IsAutomation), true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
-			lciFindById.DataBindings.Add(new LayoutItemVisibilityBinding("Visibility", Action, nameof(AutomationBase.IsFindById), true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
+			lciApplyAt.DataBindings.Add(new LayoutItemVisibilityBinding("Visibility", Action.Source, nameof(AutomationSource.IsAutomationSourceOrActionResultOrActionSource), true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
+			lciErrorOnNullList.DataBindings.Add(new LayoutItemVisibilityBinding("Visibility", Action.Source, nameof(AutomationSource.IsAutomationSourceOrActionResultOrActionSource), true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
+			lciExpression.DataBindings.Add(new LayoutItemVisibilityBinding("Visibility", Action.Source, nameof(AutomationSource.IsExpression), true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
+			lciActionIndex.DataBindings.Add(new LayoutItemVisibilityBinding("Visibility", Action.Source, nameof(AutomationSource.IsActionResult), true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
+			lciVariable.DataBindings.Add(new LayoutItemVisibilityBinding("Visibility", Action.Source, nameof(AutomationSource.IsVariable), true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
+			lciCommand.DataBindings.Add(new LayoutItemVisibilityBinding("Visibility", Action, nameof(AutomationAction.IsCommand), true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
+			lciScript.DataBindings.Add(new LayoutItemVisibilityBinding("Visibility", Action, nameof(AutomationAction.IsScript), true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
+			lciAutomation.DataBindings.Add(new LayoutItemVisibilityBinding("Visibility", Action, nameof(AutomationAction.IsAutomation), true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
+			lciFindById.DataBindings.Add(new LayoutItemVisibilityBinding("Visibility", Action, nameof(AutomationAction.IsFindById), true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
             
-			lcgWebRequestParameters.DataBindings.Add(new LayoutItemVisibilityBinding("Visibility", Action, nameof(AutomationBase.IsWebRequest), true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
+			lcgWebRequestParameters.DataBindings.Add(new LayoutItemVisibilityBinding("Visibility", Action, nameof(AutomationAction.IsWebRequest), true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
 
-			lciExternalLink.DataBindings.Add(new LayoutItemVisibilityBinding("Visibility", Action, nameof(AutomationBase.IsExternalLink), true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
-			lciResultCreate.DataBindings.Add(new LayoutItemVisibilityBinding("Visibility", Action, nameof(AutomationBase.IsValueAssignment), true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
-			lciOpenEditForm.DataBindings.Add(new LayoutItemVisibilityBinding("Visibility", Action, nameof(AutomationBase.IsValueAssignment), true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
+			lciExternalLink.DataBindings.Add(new LayoutItemVisibilityBinding("Visibility", Action, nameof(AutomationAction.IsExternalLink), true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
+			lciResultCreate.DataBindings.Add(new LayoutItemVisibilityBinding("Visibility", Action, nameof(AutomationAction.IsValueAssignment), true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
+			lciOpenEditForm.DataBindings.Add(new LayoutItemVisibilityBinding("Visibility", Action, nameof(AutomationAction.IsValueAssignment), true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
 			// The result type picker is shown only while ResultCreate is true.
-			lciResult.DataBindings.Add(new LayoutItemVisibilityBinding("Visibility", Action, nameof(AutomationBase.ResultCreate), true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
+			lciResult.DataBindings.Add(new LayoutItemVisibilityBinding("Visibility", Action, nameof(AutomationAction.ResultCreate), true, System.Windows.Forms.DataSourceUpdateMode.OnPropertyChanged));
 		}
 
 		private void InitializeLookupEdits()

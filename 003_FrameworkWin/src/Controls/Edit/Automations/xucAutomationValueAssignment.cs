@@ -17,6 +17,7 @@ using Framework.Win.Objects;
 using DevExpress.XtraEditors.DXErrorProvider;
 using DevExpress.Xpo;
 using DevExpress.XtraLayout;
+using DevExpress.XtraLayout.Utils;
 using DevExpress.Utils;
 using System.Data;
 
@@ -63,7 +64,7 @@ namespace Framework.Win.Controls.Edit.Automations
                 {
                     // BaseDBItem types are resolved through XPO member metadata, so nested paths
                     // and non-CLR members also resolve.
-                    AutomationHelper.FindNestedProperty(resultType, ValueAssignment.Property, out var _, out var xpMemberInfo, out var _);
+                    AutomationHelper.FindNestedProperty(resultType, ValueAssignment.Property, out var _, out DevExpress.Xpo.Metadata.XPMemberInfo xpMemberInfo, out var _);
                     propertyType = xpMemberInfo?.MemberType;
                 }
                 else
@@ -71,7 +72,7 @@ namespace Framework.Win.Controls.Edit.Automations
                     // The type needs a parameterless constructor, because an instance is created
                     // only to walk the nested property path.
                     object obj = Activator.CreateInstance(resultType);
-                    AutomationHelper.FindNestedProperty(resultType, ValueAssignment.Property, out var _, out var propertyInfo, out _, obj);
+                    AutomationHelper.FindNestedProperty(resultType, ValueAssignment.Property, out var _, out PropertyInfo propertyInfo, out _, obj);
                     propertyType = propertyInfo?.PropertyType;
                 }
 

@@ -102,7 +102,7 @@ namespace Framework.Win.Controls.Editor.ExpressionEditor
             string conversion = string.Empty;
             // The delimiters are kept as separate items, which is what lets the loop tell bracket
             // tokens from the text between them.
-            var splitted = Utils.SplitAndKeepDelimiters(expression, '[', ']');
+            var splitted = Framework.Functions.StringFunctions.SplitAndKeepDelimiters(expression, ['[', ']']);
 
             bool found = false;
             foreach (string s in splitted)

@@ -10,6 +10,7 @@ namespace Framework.Win.Controls.Editor.ScriptEditor {
     using System.Text.RegularExpressions;
     using System.Threading;
     using System.Threading.Tasks;
+    using System.Reflection.Metadata;
 
     internal static class ScriptSqlTools {
         /// <summary>
@@ -224,11 +225,11 @@ namespace Framework.Win.Controls.Editor.ScriptEditor {
             // GO is a client batch separator, not T-SQL, so it is stripped to send everything as
             // one batch.
             sql = _goLines.Replace(sql, string.Empty);
-            var declared = new HashSet<string>(_declared.Matches(sql).Select(m => m.Groups[1].Value), StringComparer.OrdinalIgnoreCase);
+            var declared = new HashSet<string>(_declared.Matches(sql).Cast<Match>().Select(m => m.Groups[1].Value), StringComparer.OrdinalIgnoreCase);
             // Every referenced but undeclared variable gets a DECLARE, e.g. "WHERE Id = @id" gains
             // "DECLARE @id NVARCHAR(4000); " in front. The prefix contains no newline, so line
             // numbers are unchanged.
-            var variables = _variables.Matches(sql).Select(m => m.Groups[1].Value).Where(v => !declared.Contains(v)).Distinct(StringComparer.OrdinalIgnoreCase).ToList();
+            var variables = _variables.Matches(sql).Cast<Match>().Select(m => m.Groups[1].Value).Where(v => !declared.Contains(v)).Distinct(StringComparer.OrdinalIgnoreCase).ToList();
             var builder = new StringBuilder();
             foreach(var name in variables)
                 builder.Append($"DECLARE @{name} NVARCHAR(4000); ");
