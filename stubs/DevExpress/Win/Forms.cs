@@ -129,7 +129,7 @@ namespace DevExpress.XtraEditors
         {
             var editor = args.Editor ?? new TextEdit();
             editor.EditValue = args.DefaultResponse;
-            using var form = new XtraForm { Text = args.Caption ?? "", FormBorderStyle = FormBorderStyle.FixedDialog, MinimizeBox = false, MaximizeBox = false, ShowInTaskbar = false, StartPosition = FormStartPosition.CenterParent, ClientSize = new Size(380, 130), Padding = new Padding(10) };
+            using var form = new XtraInputBoxForm { Text = args.Caption ?? "", FormBorderStyle = FormBorderStyle.FixedDialog, MinimizeBox = false, MaximizeBox = false, ShowInTaskbar = false, StartPosition = FormStartPosition.CenterParent, ClientSize = new Size(380, 130), Padding = new Padding(10) };
             var prompt = new Label { Text = args.Prompt ?? "", Dock = DockStyle.Top, AutoSize = false, Height = 40 };
             editor.Dock = DockStyle.Top;
             var ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Width = 80 };
@@ -151,7 +151,7 @@ namespace DevExpress.XtraEditors
     {
         public static DialogResult Show(IWin32Window owner, Control content, string caption, MessageBoxButtons buttons)
         {
-            using var form = new XtraForm { Text = caption ?? "", FormBorderStyle = FormBorderStyle.FixedDialog, MinimizeBox = false, MaximizeBox = false, ShowInTaskbar = false, StartPosition = FormStartPosition.CenterParent };
+            using var form = new XtraDialogForm { Text = caption ?? "", FormBorderStyle = FormBorderStyle.FixedDialog, MinimizeBox = false, MaximizeBox = false, ShowInTaskbar = false, StartPosition = FormStartPosition.CenterParent };
             var bar = new FlowLayoutPanel { Dock = DockStyle.Bottom, FlowDirection = FlowDirection.RightToLeft, Height = 36 };
             void Add(string text, DialogResult r) { var b = new Button { Text = text, DialogResult = r, Width = 80 }; bar.Controls.Add(b); if (r == DialogResult.OK || r == DialogResult.Yes) form.AcceptButton = b; if (r == DialogResult.Cancel || r == DialogResult.No) form.CancelButton = b; }
             var L = DevExpress.XtraEditors.Controls.Localizer.Active;
@@ -174,6 +174,11 @@ namespace DevExpress.XtraEditors
             return result;
         }
     }
+
+    // The windows of the message box, the input box and the dialog (a message box shows as a plain WinForms one).
+    public class XtraMessageBoxForm : XtraForm { }
+    public class XtraInputBoxForm : XtraForm { }
+    public class XtraDialogForm : XtraForm { }
 
     public class XtraOpenFileDialog : DevExpress.XtraEditors.Base.XtraCommonDialog
     {
