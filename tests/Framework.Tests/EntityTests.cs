@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using DevExpress.Data.Filtering;
 using DevExpress.Xpo;
 using Framework.Entities.ChangeLogs;
@@ -39,6 +40,28 @@ public class EntityTests(ClubDatabase database)
         var customerUser = Assert.Single(new XPCollection<CustomerUser>(reload, CriteriaOperator.Parse("[UserId.UserId] = ?", saved.UserId)));
         Assert.Equal("123456789", customerUser.TransactorId.TaxNumber);
         Assert.Same(customerUser, Assert.Single(saved.CustomerUsers));
+    }
+
+    [Fact]
+    public void EditThroughPropertyDescriptorIsSaved()
+    {
+        int id;
+        using (var session = XPOHelper.CreateSession())
+        {
+            var role = new UserRole(session) { Name = "Ταμίες" };
+            session.CommitChanges();
+            id = role.UserRoleId;
+        }
+        using (var session = XPOHelper.CreateSession())
+        {
+            // The edit form's editors and the grid write through the object's property descriptors; UserRole's properties are plain.
+            var role = session.GetObjectByKey<UserRole>(id);
+            TypeDescriptor.GetProperties(role)[nameof(UserRole.Name)].SetValue(role, "Ταμείο");
+            Assert.True(role.HasChanges);
+            session.CommitChanges();
+        }
+        using var reload = XPOHelper.CreateSession();
+        Assert.Equal("Ταμείο", reload.GetObjectByKey<UserRole>(id).Name);
     }
 
     [Fact]

@@ -47,8 +47,8 @@ namespace Framework.Functions {
 
 		public static void PrintPDFFile(string filePath, string printerName = null) {
 			// PDF printing is limited to Windows 7 and later, and throws there first, before
-			// loading.
-			if (!OperatingSystem.IsWindowsVersionAtLeast(6, 1))
+			// loading (under Mono, printing runs on every platform).
+			if (!OperatingSystem.IsWindowsVersionAtLeast(6, 1) && Type.GetType("Mono.Runtime") is null)
 				throw new PlatformNotSupportedException();
 
 			using (PdfDocumentProcessor processor = new PdfDocumentProcessor()) {

@@ -91,6 +91,7 @@ namespace DevExpress.Data.Filtering
         public OperandValue() { }
         public OperandValue(object value) { Value = value; }
         public virtual object Value { get; set; }
+        public static implicit operator OperandValue(DateTime value) => new(value);
         internal override void Write(StringBuilder sb) => sb.Append(FormatValue(Value));
 
         internal static string FormatValue(object v)

@@ -40,6 +40,7 @@ namespace DevExpress.Xpo
     public delegate void ObjectChangeEventHandler(object sender, ObjectChangeEventArgs e);
 
     [NonPersistent]
+    [TypeDescriptionProvider(typeof(XPTypeDescriptionProvider))]
     public abstract class PersistentBase : IXPSimpleObject, INotifyPropertyChanged, IXPModificationsStore, IXPReceiveOnChangedFromArbitrarySource
     {
         readonly Dictionary<string, object> _values = new();
@@ -49,6 +50,7 @@ namespace DevExpress.Xpo
         XPClassInfo _classInfo;
         internal bool isLoading;
         internal bool isDeleted;
+        int changeCount;
 
         protected PersistentBase() : this(XpoDefault.Session) { }
         protected PersistentBase(Session session) : this(session, null) { }
@@ -89,6 +91,7 @@ namespace DevExpress.Xpo
 
         protected virtual void OnChanged(string propertyName, object oldValue, object newValue)
         {
+            changeCount++;
             if (!isLoading && _session != null)
             {
                 var member = ClassInfo.FindMember(propertyName);
@@ -113,6 +116,15 @@ namespace DevExpress.Xpo
 
         protected void RaisePropertyChangedEvent(string propertyName) => PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         public void FireChanged(string propertyName) => OnChanged(propertyName, null, null);
+
+        // A value set through a property descriptor (data binding, grids) is reported as a change even when the setter does not report it.
+        internal void SetThroughDescriptor(PropertyDescriptor pd, object value)
+        {
+            var old = pd.GetValue(this); var count = changeCount;
+            pd.SetValue(this, value);
+            var now = pd.GetValue(this);
+            if (count == changeCount && !Equals(old, now)) OnChanged(pd.Name, old, now);
+        }
 
         internal object GetStoredValue(string name) => _values.TryGetValue(name, out var v) ? v : null;
         internal void SetStoredValue(string name, object value)
@@ -249,5 +261,39 @@ namespace DevExpress.Xpo
         [Key(true)] public int Oid { get => _oid; set => SetPropertyValue(nameof(Oid), ref _oid, value); }
         [Size(254)] public string TypeName { get => GetPropertyValue<string>(); set => SetPropertyValue(nameof(TypeName), value); }
         [Size(254)] public string AssemblyName { get => GetPropertyValue<string>(); set => SetPropertyValue(nameof(AssemblyName), value); }
+    }
+
+    sealed class XPTypeDescriptionProvider : TypeDescriptionProvider
+    {
+        public XPTypeDescriptionProvider() : base(TypeDescriptor.GetProvider(typeof(object))) { }
+        public override ICustomTypeDescriptor GetTypeDescriptor(Type objectType, object instance) => new Descriptor(base.GetTypeDescriptor(objectType, instance));
+
+        sealed class Descriptor(ICustomTypeDescriptor parent) : CustomTypeDescriptor(parent)
+        {
+            public override PropertyDescriptorCollection GetProperties() => Wrap(base.GetProperties());
+            public override PropertyDescriptorCollection GetProperties(Attribute[] attributes) => Wrap(base.GetProperties(attributes));
+            static readonly ConditionalWeakTable<PropertyDescriptorCollection, PropertyDescriptorCollection> wrapped = new();
+            static PropertyDescriptorCollection Wrap(PropertyDescriptorCollection pds)
+                => wrapped.GetValue(pds, c => new(c.Cast<PropertyDescriptor>().Select(pd => pd.IsReadOnly ? pd : new ChangeReportingDescriptor(pd)).ToArray(), true));
+        }
+
+        sealed class ChangeReportingDescriptor(PropertyDescriptor pd) : PropertyDescriptor(pd)
+        {
+            public override Type ComponentType => pd.ComponentType;
+            public override bool IsReadOnly => pd.IsReadOnly;
+            public override Type PropertyType => pd.PropertyType;
+            public override TypeConverter Converter => pd.Converter;
+            public override bool SupportsChangeEvents => pd.SupportsChangeEvents;
+            public override bool CanResetValue(object component) => pd.CanResetValue(component);
+            public override object GetValue(object component) => pd.GetValue(component);
+            public override void ResetValue(object component) => pd.ResetValue(component);
+            public override bool ShouldSerializeValue(object component) => pd.ShouldSerializeValue(component);
+            public override void AddValueChanged(object component, EventHandler handler) => pd.AddValueChanged(component, handler);
+            public override void RemoveValueChanged(object component, EventHandler handler) => pd.RemoveValueChanged(component, handler);
+            public override void SetValue(object component, object value)
+            {
+                if (component is PersistentBase p) p.SetThroughDescriptor(pd, value); else pd.SetValue(component, value);
+            }
+        }
     }
 }

@@ -6,6 +6,9 @@ namespace Framework.Win.Controls.Base
     /// </summary>
     public class DialogUserControl : BaseUserControl
     {
+        /// <summary>The layout of the dialog's own controls, which its subclass hands in.</summary>
+        public DevExpress.XtraLayout.LayoutControl LayoutControl { get; set; }
+
         public override void Initialize()
         {
             base.Initialize();

@@ -152,8 +152,8 @@ namespace Framework.Entities.Binaries
 		private void SetImageContent(Bitmap value)
 		{
 			// The image conversion uses System.Drawing, so it is only allowed on Windows 7 (6.1)
-			// or later.
-			if (!OperatingSystem.IsWindowsVersionAtLeast(6, 1))
+			// or later, or under Mono, whose System.Drawing runs on every platform.
+			if (!OperatingSystem.IsWindowsVersionAtLeast(6, 1) && Type.GetType("Mono.Runtime") is null)
 			{
 				throw new PlatformNotSupportedException();
 			}
@@ -175,7 +175,7 @@ namespace Framework.Entities.Binaries
 
 		private Bitmap GetImageContent()
 		{
-			if (!OperatingSystem.IsWindowsVersionAtLeast(6, 1))
+			if (!OperatingSystem.IsWindowsVersionAtLeast(6, 1) && Type.GetType("Mono.Runtime") is null)
 			{
 				throw new PlatformNotSupportedException();
 			}
