@@ -2,8 +2,10 @@
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Drawing.Printing;
+using System.IO.Compression;
 using System.Security;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 
 namespace DevExpress.XtraPrinting.Native
@@ -58,7 +60,7 @@ namespace DevExpress.XtraPrinting.Native
 
         public static void WriteDocx(Stream stream, string bodyXml)
         {
-            using ZipPackage zip = new(stream, ZipMode.Create, true);
+            using ZipArchive zip = new(stream, ZipArchiveMode.Create, true);
             Entry(zip, "[Content_Types].xml", "<?xml version=\"1.0\" encoding=\"UTF-8\" standalone=\"yes\"?><Types xmlns=\"http://schemas.openxmlformats.org/package/2006/content-types\"><Default Extension=\"rels\" ContentType=\"application/vnd.openxmlformats-package.relationships+xml\"/><Default Extension=\"xml\" ContentType=\"application/xml\"/><Override PartName=\"/word/document.xml\" ContentType=\"application/vnd.openxmlformats-officedocument.wordprocessingml.document.main+xml\"/></Types>");
             Entry(zip, "_rels/.rels", "<?xml version=\"1.0\" encoding=\"UTF-8\" standalone=\"yes\"?><Relationships xmlns=\"http://schemas.openxmlformats.org/package/2006/relationships\"><Relationship Id=\"rId1\" Type=\"http://schemas.openxmlformats.org/officeDocument/2006/relationships/officeDocument\" Target=\"word/document.xml\"/></Relationships>");
             Entry(zip, "word/document.xml", "<?xml version=\"1.0\" encoding=\"UTF-8\" standalone=\"yes\"?><w:document xmlns:w=\"http://schemas.openxmlformats.org/wordprocessingml/2006/main\"><w:body>" + bodyXml + "<w:sectPr><w:pgSz w:w=\"11906\" w:h=\"16838\"/><w:pgMar w:top=\"1134\" w:right=\"1134\" w:bottom=\"1134\" w:left=\"1134\" w:header=\"567\" w:footer=\"567\" w:gutter=\"0\"/></w:sectPr></w:body></w:document>");
@@ -66,7 +68,7 @@ namespace DevExpress.XtraPrinting.Native
 
         public static void WriteDocx(Stream stream, IEnumerable<string> lines) => WriteDocx(stream, string.Concat(lines.Select(l => DocxParagraph(l))));
 
-        internal static void Entry(ZipPackage zip, string name, string text)
+        internal static void Entry(ZipArchive zip, string name, string text)
         {
             using Stream s = zip.CreateEntry(name).Open();
             byte[] bytes = new UTF8Encoding(false).GetBytes(text);
@@ -78,7 +80,7 @@ namespace DevExpress.XtraPrinting.Native
 
         public static void WriteXlsx(Stream stream, IEnumerable<(string Name, IEnumerable<object[]> Rows)> sheets)
         {
-            using ZipPackage zip = new(stream, ZipMode.Create, true);
+            using ZipArchive zip = new(stream, ZipArchiveMode.Create, true);
             var list = sheets.ToList();
             StringBuilder types = new(), wbSheets = new(), wbRels = new();
             for (int i = 1; i <= list.Count; i++)
@@ -123,32 +125,46 @@ namespace DevExpress.XtraPrinting.Native
             return letters + row;
         }
 
-        // PDF: text lines on A4 pages, Helvetica with WinAnsi text (characters outside it print as '?').
+        // PDF: text lines on A4 pages in a TrueType font of the machine (embedded subset, Identity-H glyph ids, ToUnicode map for text extraction).
         public static void WritePdf(Stream stream, IEnumerable<string> lines, string title = null)
         {
             const int perPage = 60;
-            List<string> all = lines.SelectMany(l => (l ?? string.Empty).Replace("\r", "").Split('\n')).ToList();
+            List<string> all = lines.SelectMany(l => (l ?? string.Empty).Replace("\r", "").Replace("\t", "    ").Split('\n')).ToList();
             List<List<string>> pages = [];
             for (int i = 0; i < all.Count || pages.Count == 0; i += perPage) pages.Add(all.Skip(i).Take(perPage).ToList());
-            Encoding latin = Encoding.GetEncoding(1252, new EncoderReplacementFallback("?"), DecoderFallback.ReplacementFallback);
+            PdfFont font = PdfFont.Default;
+            SortedDictionary<ushort, char> used = [];
+            foreach (char c in all.SelectMany(l => l)) if (font.Glyph(c) != 0) used[font.Glyph(c)] = c;
+            Encoding ascii = Encoding.ASCII;
             List<byte[]> objects = [];
-            int pageBase = 4;
-            objects.Add(latin.GetBytes("<< /Type /Catalog /Pages 2 0 R >>"));
-            objects.Add(latin.GetBytes("<< /Type /Pages /Kids [" + string.Join(" ", pages.Select((_, i) => $"{pageBase + i * 2} 0 R")) + $"] /Count {pages.Count} >>"));
-            objects.Add(latin.GetBytes("<< /Type /Font /Subtype /Type1 /BaseFont /Helvetica /Encoding /WinAnsiEncoding >>"));
+            int pageBase = 8;
+            string name = "/MTSUBS+" + font.Name;
+            objects.Add(ascii.GetBytes("<< /Type /Catalog /Pages 2 0 R >>"));
+            objects.Add(ascii.GetBytes("<< /Type /Pages /Kids [" + string.Join(" ", pages.Select((_, i) => $"{pageBase + i * 2} 0 R")) + $"] /Count {pages.Count} >>"));
+            objects.Add(ascii.GetBytes($"<< /Type /Font /Subtype /Type0 /BaseFont {name} /Encoding /Identity-H /DescendantFonts [4 0 R] /ToUnicode 7 0 R >>"));
+            objects.Add(ascii.GetBytes($"<< /Type /Font /Subtype /CIDFontType2 /BaseFont {name} /CIDSystemInfo << /Registry (Adobe) /Ordering (Identity) /Supplement 0 >> /FontDescriptor 5 0 R /CIDToGIDMap /Identity /DW {font.Width(0)} /W [" +
+                string.Concat(used.Keys.Select(g => $"{g} [{font.Width(g)}] ")) + "] >>"));
+            objects.Add(ascii.GetBytes($"<< /Type /FontDescriptor /FontName {name} /Flags 32 /FontBBox [{font.Scale(font.XMin)} {font.Scale(font.YMin)} {font.Scale(font.XMax)} {font.Scale(font.YMax)}] /ItalicAngle 0 /Ascent {font.Scale(font.Ascent)} /Descent {font.Scale(font.Descent)} /CapHeight {font.Scale(font.Ascent)} /StemV 80 /FontFile2 6 0 R >>"));
+            byte[] file = font.Subset(used.Keys);
+            objects.Add([.. ascii.GetBytes($"<< /Length {file.Length} /Filter /FlateDecode >>\nstream\n"), .. file, .. ascii.GetBytes("\nendstream")]);
+            StringBuilder cmap = new("/CIDInit /ProcSet findresource begin 12 dict begin begincmap /CIDSystemInfo << /Registry (Adobe) /Ordering (UCS) /Supplement 0 >> def /CMapName /Adobe-Identity-UCS def /CMapType 2 def 1 begincodespacerange <0000> <FFFF> endcodespacerange\n");
+            foreach (var chunk in used.Select((u, i) => (u, i)).GroupBy(x => x.i / 100))
+                cmap.Append($"{chunk.Count()} beginbfchar\n").Append(string.Concat(chunk.Select(x => $"<{x.u.Key:X4}> <{(int)x.u.Value:X4}>\n"))).Append("endbfchar\n");
+            byte[] map = ascii.GetBytes(cmap.Append("endcmap CMapName currentdict /CMap defineresource pop end end").ToString());
+            objects.Add([.. ascii.GetBytes($"<< /Length {map.Length} >>\nstream\n"), .. map, .. ascii.GetBytes("\nendstream")]);
             foreach (List<string> page in pages)
             {
                 StringBuilder content = new("BT /F1 10 Tf 12 TL 50 800 Td ");
                 foreach (string line in page)
-                    content.Append('(').Append(line.Replace("\\", "\\\\").Replace("(", "\\(").Replace(")", "\\)")).Append(") Tj T* ");
+                    content.Append('<').Append(string.Concat(line.Select(c => font.Glyph(c).ToString("X4")))).Append("> Tj T* ");
                 content.Append("ET");
-                byte[] body = latin.GetBytes(content.ToString());
-                objects.Add(latin.GetBytes($"<< /Type /Page /Parent 2 0 R /MediaBox [0 0 595 842] /Resources << /Font << /F1 3 0 R >> >> /Contents {objects.Count + 2} 0 R >>"));
-                objects.Add([.. latin.GetBytes($"<< /Length {body.Length} >>\nstream\n"), .. body, .. latin.GetBytes("\nendstream")]);
+                byte[] body = ascii.GetBytes(content.ToString());
+                objects.Add(ascii.GetBytes($"<< /Type /Page /Parent 2 0 R /MediaBox [0 0 595 842] /Resources << /Font << /F1 3 0 R >> >> /Contents {objects.Count + 2} 0 R >>"));
+                objects.Add([.. ascii.GetBytes($"<< /Length {body.Length} >>\nstream\n"), .. body, .. ascii.GetBytes("\nendstream")]);
             }
-            if (title != null) objects.Add(latin.GetBytes("<< /Title (" + title.Replace("\\", "\\\\").Replace("(", "\\(").Replace(")", "\\)") + ") >>"));
+            if (title != null) objects.Add(ascii.GetBytes("<< /Title <FEFF" + string.Concat(title.Select(c => ((int)c).ToString("X4"))) + "> >>"));
             MemoryStream ms = new();
-            void Write(string s) { byte[] b = latin.GetBytes(s); ms.Write(b, 0, b.Length); }
+            void Write(string s) { byte[] b = ascii.GetBytes(s); ms.Write(b, 0, b.Length); }
             Write("%PDF-1.4\n");
             List<long> offsets = [];
             for (int i = 0; i < objects.Count; i++)
@@ -165,13 +181,22 @@ namespace DevExpress.XtraPrinting.Native
             ms.CopyTo(stream);
         }
 
-        // Text lines of a PDF written above (or of any PDF whose text shows in plain strings).
+        // Text lines of a PDF written above (hex glyph strings read through the ToUnicode map) or of any PDF whose text shows in plain strings.
         public static List<string> ReadPdfText(Stream stream)
         {
             string text = Encoding.GetEncoding(1252).GetString(ReadAll(stream));
+            Dictionary<string, char> map = [];
+            foreach (Match block in Regex.Matches(text, @"beginbfchar(.*?)endbfchar", RegexOptions.Singleline))
+                foreach (Match m in Regex.Matches(block.Groups[1].Value, @"<([0-9A-Fa-f]+)>\s*<([0-9A-Fa-f]{4})"))
+                    map[m.Groups[1].Value.ToUpperInvariant()] = (char)Convert.ToInt32(m.Groups[2].Value, 16);
             List<string> lines = [];
-            foreach (System.Text.RegularExpressions.Match m in System.Text.RegularExpressions.Regex.Matches(text, @"\(((?:\\.|[^\\)])*)\)\s*Tj"))
-                lines.Add(System.Text.RegularExpressions.Regex.Replace(m.Groups[1].Value, @"\\(.)", "$1"));
+            foreach (Match m in Regex.Matches(text, @"(?:\(((?:\\.|[^\\)])*)\)|<([0-9A-Fa-f\s]*)>)\s*Tj"))
+            {
+                string hex = Regex.Replace(m.Groups[2].Value, @"\s", "").ToUpperInvariant();
+                lines.Add(m.Groups[2].Success
+                    ? string.Concat(Enumerable.Range(0, hex.Length / 4).Select(i => map.TryGetValue(hex.Substring(i * 4, 4), out char c) ? c : map.Count == 0 ? (char)Convert.ToInt32(hex.Substring(i * 4, 4), 16) : '?'))
+                    : Regex.Replace(m.Groups[1].Value, @"\\(.)", "$1"));
+            }
             return lines;
         }
 

@@ -218,7 +218,7 @@ namespace DevExpress.XtraReports.UI
         public static List<string> Render(XtraReport report)
         {
             List<string> lines = [];
-            List<object> rows = Rows(report.DataSource, report.DataMember);
+            List<object> rows = report.DataSource == null ? [null] : Rows(report.DataSource, report.DataMember); // no data source: the detail prints once
             object first = rows.FirstOrDefault(), last = rows.LastOrDefault();
             Emit<TopMarginBand>(report, first, lines);
             Emit<PageHeaderBand>(report, first, lines);
@@ -256,7 +256,7 @@ namespace DevExpress.XtraReports.UI
                 if (newGroup && i > 0) foreach (GroupFooterBand footer in owner.Bands.OfType<GroupFooterBand>()) Band(footer, list[i - 1], lines);
                 if (newGroup) foreach (GroupHeaderBand header in groups) Band(header, row, lines);
                 previous = key;
-                if (row == null) break;
+                if (list.Count == 0) break;
                 foreach (Band band in owner.Bands)
                 {
                     if (band is DetailBand) Band(band, row, lines);

@@ -1,6 +1,7 @@
 // Stand-in for DevExpress RichEdit: a document of paragraphs, runs and tables that loads and saves DOCX (minimal WordprocessingML), plain text and RTF text, and prints
 using System.ComponentModel;
 using System.Globalization;
+using System.IO.Compression;
 using System.Security;
 using System.Text;
 using System.Xml.Linq;
@@ -179,8 +180,8 @@ namespace DevExpress.XtraRichEdit
 
         public static void Read(Document document, byte[] bytes)
         {
-            using ZipPackage zip = new(new MemoryStream(bytes), ZipMode.Read);
-            ZipItem entry = zip.GetEntry("word/document.xml") ?? throw new InvalidDataException("The file is not a DOCX document.");
+            using ZipArchive zip = new(new MemoryStream(bytes), ZipArchiveMode.Read);
+            ZipArchiveEntry entry = zip.GetEntry("word/document.xml") ?? throw new InvalidDataException("The file is not a DOCX document.");
             XDocument xml;
             using (Stream s = entry.Open()) xml = XDocument.Load(s);
             XElement body = xml.Root.Element(W + "body");

@@ -2,6 +2,7 @@
 using System.Collections;
 using System.Data;
 using System.Globalization;
+using System.IO.Compression;
 using System.Xml.Linq;
 using DevExpress.Drawing.Printing;
 using DevExpress.Spreadsheet.Export;
@@ -279,9 +280,9 @@ namespace DevExpress.Spreadsheet
         static readonly XNamespace Rel = "http://schemas.openxmlformats.org/officeDocument/2006/relationships";
         static readonly XNamespace PackageRel = "http://schemas.openxmlformats.org/package/2006/relationships";
 
-        static XDocument Load(ZipPackage zip, string path)
+        static XDocument Load(ZipArchive zip, string path)
         {
-            ZipItem entry = zip.GetEntry(path) ?? zip.Entries.FirstOrDefault(e => string.Equals(e.FullName, path, StringComparison.OrdinalIgnoreCase));
+            ZipArchiveEntry entry = zip.GetEntry(path) ?? zip.Entries.FirstOrDefault(e => string.Equals(e.FullName, path, StringComparison.OrdinalIgnoreCase));
             if (entry == null) return null;
             using Stream s = entry.Open();
             return XDocument.Load(s);
@@ -291,7 +292,7 @@ namespace DevExpress.Spreadsheet
 
         public static void Read(Workbook workbook, byte[] bytes)
         {
-            using ZipPackage zip = new(new MemoryStream(bytes), ZipMode.Read);
+            using ZipArchive zip = new(new MemoryStream(bytes), ZipArchiveMode.Read);
             XDocument wb = Load(zip, "xl/workbook.xml") ?? throw new InvalidDataException("The file is not an XLSX workbook.");
             Dictionary<string, string> rels = Load(zip, "xl/_rels/workbook.xml.rels")?.Root.Elements(PackageRel + "Relationship")
                 .ToDictionary(r => (string)r.Attribute("Id"), r => (string)r.Attribute("Target")) ?? [];
