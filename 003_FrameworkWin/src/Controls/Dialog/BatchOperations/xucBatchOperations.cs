@@ -1657,11 +1657,13 @@ public class xucBatchOperations : DialogUserControl, INotifyPropertyChanged
         // 
         this.bbiPauseOperation.Id = 9;
         this.bbiPauseOperation.Name = "bbiPauseOperation";
+        resources.ApplyResources(this.bbiPauseOperation, "bbiPauseOperation");
         // 
         // bbiContinueOperation
         // 
         this.bbiContinueOperation.Id = 10;
         this.bbiContinueOperation.Name = "bbiContinueOperation";
+        resources.ApplyResources(this.bbiContinueOperation, "bbiContinueOperation");
         // 
         // rpActions
         // 
