@@ -2,11 +2,8 @@ using Framework.Enums;
 using MelsaTor.Core.Common.Enums;
 using MelsaTor.Core.Entities.Accounting;
 using MelsaTor.Core.Entities.Messages;
-using MelsaTor.Core.Entities.Registry;
 using MelsaTor.Core.Entities.Requests;
 using MelsaTor.Core.Entities.Transactors;
-using MelsaTor.Core.Entities.Vouchering;
-using MelsaTor.Core.Entities.Workflows;
 using System.Data;
 using System.Text.Json;
 

@@ -256,7 +256,7 @@ public static class BankImport
                     pending.TryGetValue(member.TransactorId, out var debts);
                     var (transactions, settlements, notes) = member.CalculatePayment(
                         line.Amount, line.Date, Cut(line.Reference, 100) ?? string.Empty, session,
-                        debts ?? new(), Cut(line.Text, 4000), refundIsFromDebit: true, bank: bank);
+                        debts ?? new(), Cut(line.Text, 4000), keepUnallocated: true, bank: bank);
 
                     // Every transaction and settlement from the calculation is saved; its notes
                     // join the problems so the operator sees them.

@@ -58,9 +58,9 @@ public sealed class BankMatcher
     private static string? Digits(string? text)
         => text == null ? null : new string(text.Where(char.IsDigit).ToArray()) is { Length: > 0 } d ? d : null;
 
-    /// <summary>Upper case without accents, so ΠΑΠΑΔΟΠΟΥΛΟΣ matches Παπαδόπουλος.</summary>
+    /// <summary>Upper case without accents, so ΠΑΠΑΔΟΠΟΥΛΟΣ matches Παπαδόπουλος (the final sigma made plain first: Mono leaves ς as it is).</summary>
     private static string Plain(string? text)
         => new string((text ?? string.Empty).Trim().Normalize(NormalizationForm.FormD)
             .Where(c => CharUnicodeInfo.GetUnicodeCategory(c) != UnicodeCategory.NonSpacingMark).ToArray())
-            .ToUpperInvariant();
+            .Replace('ς', 'σ').ToUpperInvariant();
 }

@@ -2,7 +2,6 @@ using DevExpress.Xpo;
 using DevExpress.XtraRichEdit.API.Native;
 using MelsaTor.Core.Common.Enums;
 using MelsaTor.Core.Entities.Accounting;
-using MelsaTor.Core.Entities.Common.Lookups.MembershipApplicationLookups;
 using MelsaTor.Core.Entities.Registries;
 using MelsaTor.Core.Entities.Transactors;
 using MembershipApplicationText = MelsaTor.Core.Localization.Entities.Transactors.MembershipApplication;

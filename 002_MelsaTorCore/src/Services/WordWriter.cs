@@ -15,6 +15,7 @@ public sealed class WordWriter
 {
     private const float Twips = 566.93f;
     private readonly StringBuilder _body = new();
+    private readonly List<byte[]> _pictures = [];
 
     private WordWriter() { }
 
@@ -73,6 +74,29 @@ public sealed class WordWriter
         _body.Append("</w:p>");
     }
 
+    /// <summary>A picture (png) of the given width on the left, and beside it the lines in small print.</summary>
+    public void PictureBeside(byte[] picture, float width, params string[] lines)
+    {
+        _pictures.Add(picture);
+        var (cx, cy) = ((long)(width * 360000), (long)(width * 360000));
+        if (picture.Length > 24 && picture[1] == 'P' && picture[2] == 'N' && picture[3] == 'G')
+            cy = cx * ((picture[20] << 24) | (picture[21] << 16) | (picture[22] << 8) | picture[23]) / Math.Max(1, (picture[16] << 24) | (picture[17] << 16) | (picture[18] << 8) | picture[19]);
+        _body.Append("<w:tbl><w:tblPr><w:tblW w:w=\"").Append(Measure(16)).Append("\" w:type=\"dxa\"/><w:tblLayout w:type=\"fixed\"/></w:tblPr><w:tblGrid><w:gridCol w:w=\"")
+            .Append(Measure(width + .4f)).Append("\"/><w:gridCol w:w=\"").Append(Measure(15.6f - width)).Append("\"/></w:tblGrid><w:tr><w:tc><w:tcPr><w:tcW w:w=\"").Append(Measure(width + .4f))
+            .Append("\" w:type=\"dxa\"/></w:tcPr><w:p><w:r><w:drawing><wp:inline><wp:extent cx=\"").Append(cx).Append("\" cy=\"").Append(cy).Append("\"/><wp:docPr id=\"").Append(_pictures.Count)
+            .Append("\" name=\"Picture ").Append(_pictures.Count).Append("\"/><a:graphic><a:graphicData uri=\"http://schemas.openxmlformats.org/drawingml/2006/picture\"><pic:pic><pic:nvPicPr><pic:cNvPr id=\"0\" name=\"image")
+            .Append(_pictures.Count).Append(".png\"/><pic:cNvPicPr/></pic:nvPicPr><pic:blipFill><a:blip r:embed=\"rIdImage").Append(_pictures.Count).Append("\"/><a:stretch><a:fillRect/></a:stretch></pic:blipFill>")
+            .Append("<pic:spPr><a:xfrm><a:off x=\"0\" y=\"0\"/><a:ext cx=\"").Append(cx).Append("\" cy=\"").Append(cy).Append("\"/></a:xfrm><a:prstGeom prst=\"rect\"><a:avLst/></a:prstGeom></pic:spPr></pic:pic></a:graphicData></a:graphic></wp:inline></w:drawing></w:r></w:p></w:tc>")
+            .Append("<w:tc><w:tcPr><w:tcW w:w=\"").Append(Measure(15.6f - width)).Append("\" w:type=\"dxa\"/><w:vAlign w:val=\"center\"/></w:tcPr>");
+        foreach (var line in lines.DefaultIfEmpty(string.Empty))
+        {
+            _body.Append("<w:p><w:pPr><w:spacing w:before=\"0\" w:after=\"0\"/></w:pPr>");
+            Runs(line, false, false, 9);
+            _body.Append("</w:p>");
+        }
+        _body.Append("</w:tc></w:tr></w:tbl>");
+    }
+
     private void Row(string[] cells, float[] widths, bool header)
     {
         _body.Append("<w:tr>");
@@ -122,7 +146,8 @@ public sealed class WordWriter
     private byte[] Package()
     {
         const string main = "http://schemas.openxmlformats.org/wordprocessingml/2006/main";
-        var document = "<?xml version=\"1.0\" encoding=\"UTF-8\" standalone=\"yes\"?><w:document xmlns:w=\"" + main + "\"><w:body>" + _body +
+        var document = "<?xml version=\"1.0\" encoding=\"UTF-8\" standalone=\"yes\"?><w:document xmlns:w=\"" + main + "\" xmlns:wp=\"http://schemas.openxmlformats.org/drawingml/2006/wordprocessingDrawing\"" +
+            " xmlns:a=\"http://schemas.openxmlformats.org/drawingml/2006/main\" xmlns:pic=\"http://schemas.openxmlformats.org/drawingml/2006/picture\" xmlns:r=\"http://schemas.openxmlformats.org/officeDocument/2006/relationships\"><w:body>" + _body +
             "<w:sectPr><w:pgSz w:w=\"11906\" w:h=\"16838\"/><w:pgMar w:top=\"1417\" w:right=\"1417\" w:bottom=\"1417\" w:left=\"1417\" w:header=\"708\" w:footer=\"708\" w:gutter=\"0\"/></w:sectPr></w:body></w:document>";
         var styles = "<?xml version=\"1.0\" encoding=\"UTF-8\" standalone=\"yes\"?><w:styles xmlns:w=\"" + main + "\"><w:docDefaults><w:rPrDefault><w:rPr>" +
             "<w:rFonts w:ascii=\"Calibri\" w:hAnsi=\"Calibri\" w:cs=\"Calibri\" w:eastAsia=\"Calibri\"/><w:sz w:val=\"22\"/><w:lang w:val=\"el-GR\"/></w:rPr></w:rPrDefault>" +
@@ -131,15 +156,18 @@ public sealed class WordWriter
         using (var zip = new ZipArchive(stream, ZipArchiveMode.Create, true))
         {
             Entry(zip, "[Content_Types].xml", "<?xml version=\"1.0\" encoding=\"UTF-8\" standalone=\"yes\"?><Types xmlns=\"http://schemas.openxmlformats.org/package/2006/content-types\">" +
-                "<Default Extension=\"rels\" ContentType=\"application/vnd.openxmlformats-package.relationships+xml\"/><Default Extension=\"xml\" ContentType=\"application/xml\"/>" +
+                "<Default Extension=\"rels\" ContentType=\"application/vnd.openxmlformats-package.relationships+xml\"/><Default Extension=\"xml\" ContentType=\"application/xml\"/><Default Extension=\"png\" ContentType=\"image/png\"/>" +
                 "<Override PartName=\"/word/document.xml\" ContentType=\"application/vnd.openxmlformats-officedocument.wordprocessingml.document.main+xml\"/>" +
                 "<Override PartName=\"/word/styles.xml\" ContentType=\"application/vnd.openxmlformats-officedocument.wordprocessingml.styles+xml\"/></Types>");
             Entry(zip, "_rels/.rels", "<?xml version=\"1.0\" encoding=\"UTF-8\" standalone=\"yes\"?><Relationships xmlns=\"http://schemas.openxmlformats.org/package/2006/relationships\">" +
                 "<Relationship Id=\"rId1\" Type=\"http://schemas.openxmlformats.org/officeDocument/2006/relationships/officeDocument\" Target=\"word/document.xml\"/></Relationships>");
             Entry(zip, "word/_rels/document.xml.rels", "<?xml version=\"1.0\" encoding=\"UTF-8\" standalone=\"yes\"?><Relationships xmlns=\"http://schemas.openxmlformats.org/package/2006/relationships\">" +
-                "<Relationship Id=\"rId1\" Type=\"http://schemas.openxmlformats.org/officeDocument/2006/relationships/styles\" Target=\"styles.xml\"/></Relationships>");
+                "<Relationship Id=\"rId1\" Type=\"http://schemas.openxmlformats.org/officeDocument/2006/relationships/styles\" Target=\"styles.xml\"/>" +
+                string.Concat(_pictures.Select((_, i) => $"<Relationship Id=\"rIdImage{i + 1}\" Type=\"http://schemas.openxmlformats.org/officeDocument/2006/relationships/image\" Target=\"media/image{i + 1}.png\"/>")) + "</Relationships>");
             Entry(zip, "word/document.xml", document);
             Entry(zip, "word/styles.xml", styles);
+            for (var i = 0; i < _pictures.Count; i++)
+                using (var part = zip.CreateEntry($"word/media/image{i + 1}.png").Open()) part.Write(_pictures[i], 0, _pictures[i].Length);
         }
         return stream.ToArray();
     }

@@ -14,7 +14,7 @@ public static class AccountingPosting
 {
     /// <summary>Session → the default accounts found or created during its running save;
     /// dropped when the save's transaction ends.</summary>
-    private static readonly ConditionalWeakTable<Session, Dictionary<AccountKind, AccountingCategory>> _accountsOfSaves = [];
+    private static readonly ConditionalWeakTable<Session, Dictionary<AccountKind, AccountingCategory>> _accountsOfSaves = new();
 
     /// <summary>Creates or updates the automatic article of a saved cash transaction so that it matches
     /// the transaction's date, invoice, description, accounts and amount. Articles that were not created

@@ -24,7 +24,7 @@ public class SubscriptionBatch: StampedDBItem {
 	/// Keyed by Session so each session gets its own figures and the entry can be collected along
 	/// with its session. One load computes the statistics for every batch at once.
 	/// </summary>
-	private static readonly ConditionalWeakTable<Session, StatisticsCacheEntry> _statisticsCache = new();
+	private static ConditionalWeakTable<Session, StatisticsCacheEntry> _statisticsCache = new();
 	private static readonly TimeSpan StatisticsCacheLifetime = TimeSpan.FromSeconds(30);
 	private sealed record BatchStatistics(int Count, decimal Sum, decimal Paid, bool IncorrectCount, bool InvalidSubscriptions, bool MissingMembers) {
 		public static readonly BatchStatistics Empty = new(0, 0, 0, false, false, false);
@@ -227,7 +227,7 @@ public class SubscriptionBatch: StampedDBItem {
 	internal static void StatisticsChanged() {
 		// Clears the entries for all sessions, not only the caller's, so no session keeps stale
 		// totals after a change.
-		_statisticsCache.Clear();
+		_statisticsCache = new();
 		Interlocked.Increment(ref _currentStatisticsVersion);
 	}
 

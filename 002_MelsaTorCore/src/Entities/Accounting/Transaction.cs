@@ -3,6 +3,7 @@ using System.Linq;
 using DevExpress.Data;
 using DevExpress.Data.Filtering;
 using DevExpress.Xpo;
+using Framework;
 using Framework.Attributes;
 using Framework.Enums;
 using Framework.XPO;

@@ -57,8 +57,7 @@ public class AssemblyVoter : StampedDBItem
     /// Read-only in the form and shown with two decimals. A value above 0 adds an "owed" reason
     /// when the voter cannot vote.
     /// </summary>
-    [LocalizedDescription(nameof(Owed), typeof(Localization.Entities.Assemblies.AssemblyVoter)), PropertySettings(VisibleInListView = true, VisibleOnFirstOpen = true, VisibleIndex = 3, AllowEdit = false)]
-    [DisplayFormat(@"n2", FormatType.Numeric)]
+    [LocalizedDescription(nameof(Owed), typeof(Localization.Entities.Assemblies.AssemblyVoter)), PropertySettings(VisibleInListView = true, VisibleOnFirstOpen = true, VisibleIndex = 3, AllowEdit = false, Format = "n2")]
     public decimal Owed
     {
         get { return GetPropertyValue<decimal>(nameof(Owed)); }

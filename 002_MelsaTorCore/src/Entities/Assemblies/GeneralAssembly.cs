@@ -99,7 +99,7 @@ namespace MelsaTor.Core.Entities.Assemblies
         public string SecretaryName { get => GetPropertyValue<string>(); set => SetPropertyValue(value); }
 
 
-        [LocalizedDescription(nameof(MinutesRegistryId), typeof(Localization.Entities.Assemblies.GeneralAssembly)), Lookup(DisplayProperty = nameof(Framework.XPO.DBItem.Subject)), PropertySettings(MemberName = nameof(MinutesRegistryRowId), DisplayName = nameof(MinutesRegistryName), IsReadOnly = true, GridIndex = 21), System.Xml.Serialization.XmlIgnore]
+        [LocalizedDescription(nameof(MinutesRegistryId), typeof(Localization.Entities.Assemblies.GeneralAssembly)), Lookup(DisplayProperty = nameof(Registry.Subject)), PropertySettings(MemberName = nameof(MinutesRegistryRowId), DisplayName = nameof(MinutesRegistryName), IsReadOnly = true, GridIndex = 21), System.Xml.Serialization.XmlIgnore]
         public Registry MinutesRegistryId { get => GetPropertyValue<Registry>(); set => SetPropertyValue(value); }
 
 

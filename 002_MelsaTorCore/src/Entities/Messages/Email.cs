@@ -306,7 +306,7 @@ public class Email : Message
   {
     // Null or blank input gives an empty sequence. Entries are trimmed and empty entries are
     // dropped, so "a, ,b" gives "a" and "b".
-    return (ids ?? string.Empty).Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
+    return (ids ?? string.Empty).Split(',').Select(id => id.Trim()).Where(id => id.Length > 0);
   }
 
   private static bool IsValidEmailAddress(string address)
@@ -335,7 +335,7 @@ public class Email : Message
     Dictionary<string, EmailStatus> source = new Dictionary<string, EmailStatus>((IEqualityComparer<string>) StringComparer.OrdinalIgnoreCase);
     decimal num1 = 0.0M;
     int num2 = 0;
-    foreach (string[] addresses in Enumerable.Chunk<string>((IEnumerable<string>) list2, 100))
+    foreach (string[] addresses in ((IEnumerable<string>) list2).Chunk(100))
     {
       // Cancellation or a service failure stops the remaining batches. Results already gathered
       // are still written to the database below.

@@ -394,6 +394,6 @@ public class SMS : Message
     private static IEnumerable<string> SplitIds(string ids)
     {
         // Empty or null input yields no ids, and blanks left by separators are dropped.
-        return (ids ?? string.Empty).Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
+        return (ids ?? string.Empty).Split(',').Select(id => id.Trim()).Where(id => id.Length > 0);
     }
 }

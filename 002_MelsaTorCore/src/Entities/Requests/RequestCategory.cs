@@ -7,9 +7,7 @@ using Framework.XPO;
 using MelsaTor.Core.Common;
 using MelsaTor.Core.Common.CustomAttributes;
 using MelsaTor.Core.Common.Enums;
-using MelsaTor.Core.Entities.Organizational;
 using MelsaTor.Core.Entities.Registries;
-using MelsaTor.Core.Entities.Tasks;
 using MelsaTor.Core.Entities.Transactors;
 using MelsaTor.Core.Localization.Entities;
 

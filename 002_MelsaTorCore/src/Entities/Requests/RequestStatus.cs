@@ -7,9 +7,7 @@ using Framework.XPO;
 using MelsaTor.Core.Common;
 using MelsaTor.Core.Common.CustomAttributes;
 using MelsaTor.Core.Common.Enums;
-using MelsaTor.Core.Entities.Organizational;
 using MelsaTor.Core.Entities.Registries;
-using MelsaTor.Core.Entities.Tasks;
 using MelsaTor.Core.Entities.Transactors;
 using MelsaTor.Core.Localization.Entities;
 using System;
@@ -65,7 +63,7 @@ namespace MelsaTor.Core.Entities.Requests
         {
             // Both stage and request references are checked, since either can hold a status.
             string uses = Functions.DescribeUses(this, 
-                (typeof(RequestHistory), nameof(RequestHistory.RequestStatusId)),
+                (typeof(RequestHistory), nameof(Requests.RequestHistory.RequestStatusId)),
                 (typeof(Request), nameof(Request.RequestStatusId)));
             // Throwing before base.OnDeleting stops the delete and shows the status name with its
             // uses.

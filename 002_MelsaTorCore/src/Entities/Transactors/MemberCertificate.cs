@@ -1,4 +1,5 @@
 using DevExpress.Data;
+using DevExpress.Utils;
 using DevExpress.Xpo;
 using Framework;
 using Framework.Attributes;

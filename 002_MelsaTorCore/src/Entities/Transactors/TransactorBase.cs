@@ -9,11 +9,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Framework.Attributes;
 using MelsaTor.Core.Common.Enums;
-using MelsaTor.Core.Entities.Execution;
-using MelsaTor.Core.Entities.Marketing;
-using MelsaTor.Core.Entities.Memberships;
-using MelsaTor.Core.Entities.Services;
-using MelsaTor.Core.Entities.Telephony;
 
 namespace MelsaTor.Core.Entities.Transactors {
 

@@ -5,7 +5,7 @@ using System.ComponentModel;
 using System.CodeDom.Compiler;
 
 [GeneratedCode("System.Resources.Tools.StronglyTypedResourceBuilder", "18.0.0.0")]
-internal class Voucher {
+public class Voucher {
 
     private static ResourceManager resourceMan;
 
@@ -15,7 +15,7 @@ internal class Voucher {
     }
 
     [EditorBrowsable(EditorBrowsableState.Advanced)]
-    internal static ResourceManager ResourceManager {
+    public static ResourceManager ResourceManager {
         get {
             if (object.ReferenceEquals(resourceMan, null)) {
                 resourceMan = new ResourceManager("MelsaTor.Core.Localization.Entities.Accounting.Voucher", typeof(Voucher).Assembly);
@@ -25,7 +25,7 @@ internal class Voucher {
     }
 
     [EditorBrowsable(EditorBrowsableState.Advanced)]
-    internal static CultureInfo Culture {
+    public static CultureInfo Culture {
         get {
             return resourceCulture;
         }
@@ -34,205 +34,205 @@ internal class Voucher {
         }
     }
 
-    internal static string AmountIssued {
+    public static string AmountIssued {
         get {
             return ResourceManager.GetString("AmountIssued", resourceCulture);
         }
     }
 
-    internal static string AmountIssuedExceedsLimit {
+    public static string AmountIssuedExceedsLimit {
         get {
             return ResourceManager.GetString("AmountIssuedExceedsLimit", resourceCulture);
         }
     }
 
-    internal static string AmountIssuedMustBePositive {
+    public static string AmountIssuedMustBePositive {
         get {
             return ResourceManager.GetString("AmountIssuedMustBePositive", resourceCulture);
         }
     }
 
-    internal static string AmountUsed {
+    public static string AmountUsed {
         get {
             return ResourceManager.GetString("AmountUsed", resourceCulture);
         }
     }
 
-    internal static string AmountUsedExceedsLimit {
+    public static string AmountUsedExceedsLimit {
         get {
             return ResourceManager.GetString("AmountUsedExceedsLimit", resourceCulture);
         }
     }
 
-    internal static string AmountUsedMustBePositive {
+    public static string AmountUsedMustBePositive {
         get {
             return ResourceManager.GetString("AmountUsedMustBePositive", resourceCulture);
         }
     }
 
-    internal static string ApprovalGSecretary {
+    public static string ApprovalGSecretary {
         get {
             return ResourceManager.GetString("ApprovalGSecretary", resourceCulture);
         }
     }
 
-    internal static string ApprovalGSecretaryDate {
+    public static string ApprovalGSecretaryDate {
         get {
             return ResourceManager.GetString("ApprovalGSecretaryDate", resourceCulture);
         }
     }
 
-    internal static string ApprovalMember {
+    public static string ApprovalMember {
         get {
             return ResourceManager.GetString("ApprovalMember", resourceCulture);
         }
     }
 
-    internal static string ApprovalPresident {
+    public static string ApprovalPresident {
         get {
             return ResourceManager.GetString("ApprovalPresident", resourceCulture);
         }
     }
 
-    internal static string ApprovalPresidentDate {
+    public static string ApprovalPresidentDate {
         get {
             return ResourceManager.GetString("ApprovalPresidentDate", resourceCulture);
         }
     }
 
-    internal static string CannotDeleteInstallmentsDueToPayment {
+    public static string CannotDeleteInstallmentsDueToPayment {
         get {
             return ResourceManager.GetString("CannotDeleteInstallmentsDueToPayment", resourceCulture);
         }
     }
 
-    internal static string DateIssued {
+    public static string DateIssued {
         get {
             return ResourceManager.GetString("DateIssued", resourceCulture);
         }
     }
 
-    internal static string DateUsed {
+    public static string DateUsed {
         get {
             return ResourceManager.GetString("DateUsed", resourceCulture);
         }
     }
 
-    internal static string DeletingInstallment {
+    public static string DeletingInstallment {
         get {
             return ResourceManager.GetString("DeletingInstallment", resourceCulture);
         }
     }
 
-    internal static string ExpirationDate {
+    public static string ExpirationDate {
         get {
             return ResourceManager.GetString("ExpirationDate", resourceCulture);
         }
     }
 
-    internal static string InvoiceNo {
+    public static string InvoiceNo {
         get {
             return ResourceManager.GetString("InvoiceNo", resourceCulture);
         }
     }
 
-    internal static string MaxAmount {
+    public static string MaxAmount {
         get {
             return ResourceManager.GetString("MaxAmount", resourceCulture);
         }
     }
 
-    internal static string MemberHasNoPayroll {
+    public static string MemberHasNoPayroll {
         get {
             return ResourceManager.GetString("MemberHasNoPayroll", resourceCulture);
         }
     }
 
-    internal static string MemberRequired {
+    public static string MemberRequired {
         get {
             return ResourceManager.GetString("MemberRequired", resourceCulture);
         }
     }
 
-    internal static string PayrollAmount {
+    public static string PayrollAmount {
         get {
             return ResourceManager.GetString("PayrollAmount", resourceCulture);
         }
     }
 
-    internal static string Remain {
+    public static string Remain {
         get {
             return ResourceManager.GetString("Remain", resourceCulture);
         }
     }
 
-    internal static string Total {
+    public static string Total {
         get {
             return ResourceManager.GetString("Total", resourceCulture);
         }
     }
 
-    internal static string Unused {
+    public static string Unused {
         get {
             return ResourceManager.GetString("Unused", resourceCulture);
         }
     }
 
-    internal static string VoucherHasInstallments {
+    public static string VoucherHasInstallments {
         get {
             return ResourceManager.GetString("VoucherHasInstallments", resourceCulture);
         }
     }
 
-    internal static string VoucherNotPrinted {
+    public static string VoucherNotPrinted {
         get {
             return ResourceManager.GetString("VoucherNotPrinted", resourceCulture);
         }
     }
 
-    internal static string VoucherPacketName {
+    public static string VoucherPacketName {
         get {
             return ResourceManager.GetString("VoucherPacketName", resourceCulture);
         }
     }
 
-    internal static string VoucherUsedAfterExpiration {
+    public static string VoucherUsedAfterExpiration {
         get {
             return ResourceManager.GetString("VoucherUsedAfterExpiration", resourceCulture);
         }
     }
 
-    internal static string VoucherUsedBeforeIssue {
+    public static string VoucherUsedBeforeIssue {
         get {
             return ResourceManager.GetString("VoucherUsedBeforeIssue", resourceCulture);
         }
     }
 
-    internal static string ApprovalRefused {
+    public static string ApprovalRefused {
         get {
             return ResourceManager.GetString("ApprovalRefused", resourceCulture);
         }
     }
 
-    internal static string CaptionType_Singular {
+    public static string CaptionType_Singular {
         get {
             return ResourceManager.GetString("CaptionType_Singular", resourceCulture);
         }
     }
 
-    internal static string CaptionType_Plural {
+    public static string CaptionType_Plural {
         get {
             return ResourceManager.GetString("CaptionType_Plural", resourceCulture);
         }
     }
 
-    internal static string CaptionType_GenitiveSingular {
+    public static string CaptionType_GenitiveSingular {
         get {
             return ResourceManager.GetString("CaptionType_GenitiveSingular", resourceCulture);
         }
     }
 
-    internal static string CaptionType_GenitivePlural {
+    public static string CaptionType_GenitivePlural {
         get {
             return ResourceManager.GetString("CaptionType_GenitivePlural", resourceCulture);
         }

@@ -5,7 +5,7 @@ using System.ComponentModel;
 using System.CodeDom.Compiler;
 
 [GeneratedCode("System.Resources.Tools.StronglyTypedResourceBuilder", "18.0.0.0")]
-internal class Message {
+public class Message {
 
     private static ResourceManager resourceMan;
 
@@ -15,7 +15,7 @@ internal class Message {
     }
 
     [EditorBrowsable(EditorBrowsableState.Advanced)]
-    internal static ResourceManager ResourceManager {
+    public static ResourceManager ResourceManager {
         get {
             if (object.ReferenceEquals(resourceMan, null)) {
                 resourceMan = new ResourceManager("MelsaTor.Core.Localization.Entities.Messages.Message", typeof(Message).Assembly);
@@ -25,7 +25,7 @@ internal class Message {
     }
 
     [EditorBrowsable(EditorBrowsableState.Advanced)]
-    internal static CultureInfo Culture {
+    public static CultureInfo Culture {
         get {
             return resourceCulture;
         }
@@ -34,91 +34,91 @@ internal class Message {
         }
     }
 
-    internal static string Cost {
+    public static string Cost {
         get {
             return ResourceManager.GetString("Cost", resourceCulture);
         }
     }
 
-    internal static string DateSent {
+    public static string DateSent {
         get {
             return ResourceManager.GetString("DateSent", resourceCulture);
         }
     }
 
-    internal static string Error_LowBalance {
+    public static string Error_LowBalance {
         get {
             return ResourceManager.GetString("Error_LowBalance", resourceCulture);
         }
     }
 
-    internal static string ExternalId {
+    public static string ExternalId {
         get {
             return ResourceManager.GetString("ExternalId", resourceCulture);
         }
     }
 
-    internal static string LeftOutEmail {
+    public static string LeftOutEmail {
         get {
             return ResourceManager.GetString("LeftOutEmail", resourceCulture);
         }
     }
 
-    internal static string LeftOutEmailCount {
+    public static string LeftOutEmailCount {
         get {
             return ResourceManager.GetString("LeftOutEmailCount", resourceCulture);
         }
     }
 
-    internal static string LeftOutSms {
+    public static string LeftOutSms {
         get {
             return ResourceManager.GetString("LeftOutSms", resourceCulture);
         }
     }
 
-    internal static string LeftOutSmsCount {
+    public static string LeftOutSmsCount {
         get {
             return ResourceManager.GetString("LeftOutSmsCount", resourceCulture);
         }
     }
 
-    internal static string MessageCost {
+    public static string MessageCost {
         get {
             return ResourceManager.GetString("MessageCost", resourceCulture);
         }
     }
 
-    internal static string NewBalance {
+    public static string NewBalance {
         get {
             return ResourceManager.GetString("NewBalance", resourceCulture);
         }
     }
 
-    internal static string Subject {
+    public static string Subject {
         get {
             return ResourceManager.GetString("Subject", resourceCulture);
         }
     }
 
-    internal static string CaptionType_Singular {
+    public static string CaptionType_Singular {
         get {
             return ResourceManager.GetString("CaptionType_Singular", resourceCulture);
         }
     }
 
-    internal static string CaptionType_Plural {
+    public static string CaptionType_Plural {
         get {
             return ResourceManager.GetString("CaptionType_Plural", resourceCulture);
         }
     }
 
-    internal static string CaptionType_GenitiveSingular {
+    public static string CaptionType_GenitiveSingular {
         get {
             return ResourceManager.GetString("CaptionType_GenitiveSingular", resourceCulture);
         }
     }
 
-    internal static string CaptionType_GenitivePlural {
+    public static string CaptionType_GenitivePlural {
         get {
             return ResourceManager.GetString("CaptionType_GenitivePlural", resourceCulture);
         }
