@@ -199,11 +199,10 @@ namespace DevExpress.XtraBars.Ribbon
             set { selectedPage = value; RefreshView(); SelectedPageChanged?.Invoke(this, EventArgs.Empty); }
         }
 
-        public void ShowMessage(string text) => ShowMessage(text, null, null);
-        public void ShowMessage(string text, string caption, object image)
+        public void ShowMessage(string caption, string text, object icon)
         {
             Messages.Clear();
-            Messages.Add(new RibbonMessage { Text = text, Caption = caption });
+            Messages.Add(new RibbonMessage { Caption = caption, Text = text, Icon = icon is MessageBoxIcon i ? i : MessageBoxIcon.None });
         }
         public void ShowMessage(RibbonMessageArgs args)
         {

@@ -178,7 +178,8 @@ namespace DevExpress.XtraEditors
     {
         public void BeginInit() => BeginUpdate();
         public void EndInit() => EndUpdate();
-        public BaseListBoxControl() { IntegralHeight = false; Appearance.Changed += (s, e) => Appearance.ApplyTo(this); }
+        // A binding context of its own, so that a data source fills the list before the control sits on a form.
+        public BaseListBoxControl() { IntegralHeight = false; BindingContext = new BindingContext(); Appearance.Changed += (s, e) => Appearance.ApplyTo(this); }
         public AppearanceObject Appearance { get; } = new AppearanceObject();
         public IStyleController StyleController { get; set; }
         public bool HotTrackItems { get; set; }

@@ -60,6 +60,7 @@ namespace DevExpress.XtraEditors
                     properties.SetOwnerEdit(this);
                     properties.PropertiesChanged += (s, e) => OnPropertiesChanged();
                     InitializeDefaultProperties();
+                    if (properties is RepositoryItemButtonEdit buttons) buttons.Buttons.HoldsDefaults = true;
                 }
                 return properties;
             }
@@ -156,7 +157,7 @@ namespace DevExpress.XtraEditors
             if (FormatEditValue != null) { var e = new ConvertEditValueEventArgs(value); FormatEditValue(this, e); value = e.Value; }
             return Properties.GetDisplayText(value);
         }
-        public override string Text { get => DisplayText; set => EditValue = value; }
+        public override string Text { get => DisplayText ?? ""; set => EditValue = value; }
 
         // Shows the value in the inner control.
         protected virtual void UpdateDisplay() => Invalidate();
@@ -369,7 +370,9 @@ namespace DevExpress.XtraEditors.Controls
     {
         public event EventHandler CollectionChanged;
         internal void RaiseChanged() => CollectionChanged?.Invoke(this, EventArgs.Empty);
-        public void AddRange(EditorButton[] buttons) { foreach (var b in buttons) Add(b); }
+        // True while the collection holds only the editor's own default buttons: a full list added at once (as designers write it) takes their place.
+        internal bool HoldsDefaults;
+        public void AddRange(EditorButton[] buttons) { if (HoldsDefaults) Clear(); foreach (var b in buttons) Add(b); }
         public EditorButton this[string caption] => this.FirstOrDefault(b => b.Caption == caption);
         public int VisibleCount => this.Count(b => b.Visible);
         public void Assign(EditorButtonCollection source)
@@ -382,9 +385,9 @@ namespace DevExpress.XtraEditors.Controls
                 Add(n);
             }
         }
-        protected override void InsertItem(int index, EditorButton item) { item.Collection = this; base.InsertItem(index, item); RaiseChanged(); }
+        protected override void InsertItem(int index, EditorButton item) { HoldsDefaults = false; item.Collection = this; base.InsertItem(index, item); RaiseChanged(); }
         protected override void SetItem(int index, EditorButton item) { item.Collection = this; base.SetItem(index, item); RaiseChanged(); }
-        protected override void RemoveItem(int index) { this[index].Collection = null; base.RemoveItem(index); RaiseChanged(); }
+        protected override void RemoveItem(int index) { HoldsDefaults = false; this[index].Collection = null; base.RemoveItem(index); RaiseChanged(); }
         protected override void ClearItems() { foreach (var b in this) b.Collection = null; base.ClearItems(); RaiseChanged(); }
     }
 

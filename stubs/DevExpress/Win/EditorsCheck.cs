@@ -54,7 +54,7 @@ namespace DevExpress.XtraEditors
         }
         public event EventHandler CheckedChanged;
         public event EventHandler CheckStateChanged;
-        public override string Text { get => Properties.Caption; set => Properties.Caption = value; }
+        public override string Text { get => Properties.Caption ?? ""; set => Properties.Caption = value; }
         protected override void OnGotFocus(EventArgs e) { base.OnGotFocus(e); checkBox.Focus(); }
     }
 

@@ -86,7 +86,7 @@ namespace DevExpress.XtraEditors
         }
         protected override void UpdateDisplay()
         {
-            if (typing) return;
+            if (typing || textBox == null) return;
             ShowText(textBox.Focused && TextEditable ? GetEditText() : (EditValue == null || EditValue is DBNull) && TextEditable ? "" : DisplayText);
         }
         protected virtual void ApplyProperties()
@@ -576,7 +576,7 @@ namespace DevExpress.XtraEditors.Repository
 
     public class RepositoryItemButtonEdit : RepositoryItemTextEdit
     {
-        public RepositoryItemButtonEdit() { Buttons.CollectionChanged += (s, e) => OnPropertiesChanged(); CreateDefaultButton(); }
+        public RepositoryItemButtonEdit() { Buttons.CollectionChanged += (s, e) => OnPropertiesChanged(); CreateDefaultButton(); Buttons.HoldsDefaults = true; }
         public override string EditorTypeName => "ButtonEdit";
         public EditorButtonCollection Buttons { get; } = new EditorButtonCollection();
         TextEditStyles textEditStyle;

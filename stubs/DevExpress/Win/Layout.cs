@@ -783,6 +783,8 @@ namespace DevExpress.XtraLayout.Customization
             customizationPropertyGrid1 = new CustomizationPropertyGrid { Height = 300, ToolbarVisible = false };
             panelTemplate = new PanelControl { Height = 300 };
             searchControlForHiddenItems = new SearchControl(); searchControlForLayoutTreeView = new SearchControl(); searchControlForTemplateList = new SearchControl(); searchControlForToolbox = new SearchControl();
+            layoutControl1.Controls.AddRange(new Control[] { hiddenItemsList1, templateList, toolboxTreeView, layoutTreeView, customizationPropertyGrid1, panelTemplate,
+                searchControlForHiddenItems, searchControlForLayoutTreeView, searchControlForTemplateList, searchControlForToolbox });
             tabbedControlGroup1 = new TabbedControlGroup();
             layoutControl1.AddItem(tabbedControlGroup1);
             hiddenItemsGroup = tabbedControlGroup1.AddTabPage("Κρυφά στοιχεία");

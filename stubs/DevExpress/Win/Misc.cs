@@ -202,8 +202,10 @@ namespace DevExpress.Utils.DragDrop
 
 namespace DevExpress.Utils.Behaviors
 {
-    public class BehaviorManager : Component
+    public class BehaviorManager : Component, ISupportInitialize
     {
+        public void BeginInit() { }
+        public void EndInit() { }
         public BehaviorManager() { }
         public BehaviorManager(IContainer container) { container?.Add(this); }
         public void Attach<T>(Control control, Action<T> setup) where T : DevExpress.Utils.DragDrop.IBehavior, new()
