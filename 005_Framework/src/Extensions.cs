@@ -113,13 +113,6 @@ public static class Extensions
     public static string GetCaption(this Type type, CaptionType captionType = CaptionType.Singular)
     {
         if (type == null || type == typeof(UserLayout) || type == typeof(LegacyImportKey)) return type?.Name;
-        captionType = captionType switch
-        {
-            CaptionType.Single or CaptionType.Short or CaptionType.Object or CaptionType.NewRecord or CaptionType.LanguageDependant => CaptionType.Singular,
-            CaptionType.Title or CaptionType.Collection or CaptionType.GridView or CaptionType.Extra => CaptionType.Plural,
-            CaptionType.Caption2 => CaptionType.GenitivePlural,
-            _ => captionType
-        };
         
         // For a collection type, the caption is taken from its first generic argument, meaning the
         // item type.

@@ -23,7 +23,7 @@ public class BatchTests(Club club)
                 await Task.Delay(10, ct);
                 done.Add(step);
                 await progressBar(step, 3);
-                await gridLog(new OperationLogMessage(NotificationType.Info, $"Βήμα {step}"));
+                await gridLog(new OperationLogMessage(NotificationType.Information, $"Βήμα {step}"));
             }
         }, showMessageOnFormClosing: false);
         var log = Ui.Field<BindingSource>(Assert.IsType<xucBatchOperations>(form.Control), "_logBindingSource");

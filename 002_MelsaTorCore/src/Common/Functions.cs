@@ -193,7 +193,7 @@ namespace MelsaTor.Core.Common
                 {
                     // One use takes the singular caption and more take the plural, e.g. "1
                     // payment, 3 members".
-                    string name = type.GetCaption(count == 1 ? CaptionType.LanguageDependant : CaptionType.Plural).ToLower(culture);
+                    string name = type.GetCaption(count == 1 ? CaptionType.Singular : CaptionType.Plural).ToLower(culture);
                     parts.Add($"{count} {name}");
                 }
             }

@@ -74,7 +74,7 @@ public sealed class LegacyImporter {
                 for (var i = 0; i < selected.Count; i++) {
                     if (_context.IsCancellationRequested)
                         throw new OperationCanceledException();
-                    _context.ReportProgress(i + 1, selected.Count, selected[i].Caption, ProgressBarEnum.Progress);
+                    _context.ReportProgress(i + 1, selected.Count, selected[i].Caption, ProgressBarEnum.Master);
                     var step = selected[i];
                     if (!sourceTables.Contains(step.SourceTable)) {
                         Log(NotificationType.Warning, step.Caption + ": ο πίνακας " + step.SourceTable +
@@ -184,7 +184,7 @@ public sealed class LegacyImporter {
             // Progress and cancellation are checked every 100 rows only, to keep reporting cheap
             // on large tables.
             if (processed % 100 == 0) {
-                _context.ReportProgress(processed, rows.Count, step.Caption, ProgressBarEnum.ProgressIndeterminate);
+                _context.ReportProgress(processed, rows.Count, step.Caption, ProgressBarEnum.Detail1);
                 if (_context.IsCancellationRequested) throw new OperationCanceledException();
             }
             if (step.Filter != null && !step.Filter(row)) continue;
@@ -368,7 +368,7 @@ public sealed class LegacyImporter {
             Log(NotificationType.Warning, "Λογιστικά άρθρα: η βάση προορισμού δεν έχει ενημερωθεί (tblAccountingArticleLine), δεν δημιουργήθηκαν.");
             return;
         }
-        _context.ReportProgress(0, 0, "Λογιστικά άρθρα", ProgressBarEnum.ProgressUndetermined);
+        _context.ReportProgress(0, 0, "Λογιστικά άρθρα", ProgressBarEnum.Detail1);
         var (created, updated) = AccountingPosting.CreateMissingArticles(_target!, _transaction!, CreatedBy());
         Log(NotificationType.Information, $"Λογιστικά άρθρα: {created} νέα άρθρα κινήσεων, {updated} άρθρα συμπληρώθηκαν με γραμμές.");
     }

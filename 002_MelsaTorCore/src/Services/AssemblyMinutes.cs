@@ -83,7 +83,7 @@ public static class AssemblyMinutes
     {
         var assembly = session.GetObjectByKey<GeneralAssembly>(assemblyId, true) ?? throw new AssemblyRollException(Texts.NotFound);
         Registry registry = new(session) { RegistryType = RegistryType.Outbound, Subject = Subject(assembly) };
-        new Framework.Entities.Binaries.Binary(session, registry) { ContentType = Framework.Enums.BinaryContentType.Docx }.SetContent(document, FileName(assembly));
+        new Framework.Entities.Binaries.Binary(session, registry) { ContentType = Framework.Enums.BinaryContentType.WordDocX }.SetContent(document, FileName(assembly));
         return registry;
     }
 

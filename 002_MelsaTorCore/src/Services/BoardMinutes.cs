@@ -371,7 +371,7 @@ public static class BoardMinutes {
 
         // The attachment is created in the same session as the registry entry, so it is saved or
         // discarded together with it.
-        new Framework.Entities.Binaries.Binary(session, registry) { ContentType = Framework.Enums.BinaryContentType.Docx }.SetContent(document, MinutesFileName(meeting));
+        new Framework.Entities.Binaries.Binary(session, registry) { ContentType = Framework.Enums.BinaryContentType.WordDocX }.SetContent(document, MinutesFileName(meeting));
 
         return registry;
     }

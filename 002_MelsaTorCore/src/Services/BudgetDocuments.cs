@@ -298,7 +298,7 @@ public static class BudgetDocuments
         var registry = new Registry(session) { RegistryType = RegistryType.Outbound, Subject = Subject(budget, kind) };
         // The Word file is made as a child of the registry entry and filed under the subject-based
         // file name.
-        var binary = new Binary(session, registry) { ContentType = BinaryContentType.Word };
+        var binary = new Binary(session, registry) { ContentType = BinaryContentType.WordDocX };
         binary.SetContent(Document(session, budget, kind, clubName), FileName(budget, kind));
         return registry;
     }

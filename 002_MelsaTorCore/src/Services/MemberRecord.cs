@@ -69,56 +69,56 @@ public static class MemberRecord
                 Fields(writer, string.Format(LocMember.RecordChild, NameOf(child)), child);
             }
 
-            Table(writer, typeof(MembershipPeriod).GetCaption(CaptionType.Collection), member.EarlierPeriods.OrderBy(p => p.DateFrom),
+            Table(writer, typeof(MembershipPeriod).GetCaption(CaptionType.Plural), member.EarlierPeriods.OrderBy(p => p.DateFrom),
                 nameof(MembershipPeriod.DateFrom), nameof(MembershipPeriod.DateTo), nameof(MembershipPeriod.Notes));
 
-            Table(writer, typeof(Installment).GetCaption(CaptionType.Collection), member.Installments.OrderBy(i => i.DateDue),
+            Table(writer, typeof(Installment).GetCaption(CaptionType.Plural), member.Installments.OrderBy(i => i.DateDue),
                 nameof(Installment.DateDue), nameof(Installment.Notes), nameof(Installment.Amount), nameof(Installment.Payments), nameof(Installment.Remain));
 
-            Table(writer, typeof(Transaction).GetCaption(CaptionType.Collection), new XPCollection<Transaction>(session, criteria).OrderBy(t => t.TransactionDate),
+            Table(writer, typeof(Transaction).GetCaption(CaptionType.Plural), new XPCollection<Transaction>(session, criteria).OrderBy(t => t.TransactionDate),
                 nameof(Transaction.TransactionDate), nameof(Transaction.TransactionType), nameof(Transaction.Amount), nameof(Transaction.InvoiceNo), nameof(Transaction.Notes));
 
-            Table(writer, typeof(Voucher).GetCaption(CaptionType.Collection), member.Vouchers.OrderBy(v => v.DateIssued),
+            Table(writer, typeof(Voucher).GetCaption(CaptionType.Plural), member.Vouchers.OrderBy(v => v.DateIssued),
                 nameof(Voucher.RegCode), nameof(Voucher.DateIssued), nameof(Voucher.AmountIssued), nameof(Voucher.Status), nameof(Voucher.DateUsed), nameof(Voucher.AmountUsed));
 
-            Table(writer, typeof(Request).GetCaption(CaptionType.Collection), new XPCollection<Request>(session, criteria).OrderBy(r => r.Date),
+            Table(writer, typeof(Request).GetCaption(CaptionType.Plural), new XPCollection<Request>(session, criteria).OrderBy(r => r.Date),
                 nameof(Request.Date), nameof(Request.RequestCategoryId), nameof(Request.Title), nameof(Request.RequestStatusId));
 
-            Table(writer, typeof(Benefit).GetCaption(CaptionType.Collection), Benefit.OfMember(session, memberId).OrderBy(b => b.ApplicationDate),
+            Table(writer, typeof(Benefit).GetCaption(CaptionType.Plural), Benefit.OfMember(session, memberId).OrderBy(b => b.ApplicationDate),
                 nameof(Benefit.ApplicationDate), nameof(Benefit.BenefitKindId), nameof(Benefit.ChildId), nameof(Benefit.Amount), nameof(Benefit.Status), nameof(Benefit.PaidDate));
 
-            Table(writer, typeof(LawsuitApplication).GetCaption(CaptionType.Collection), member.LawsuitApplications.OrderBy(a => a.Date),
+            Table(writer, typeof(LawsuitApplication).GetCaption(CaptionType.Plural), member.LawsuitApplications.OrderBy(a => a.Date),
                 nameof(LawsuitApplication.Date), nameof(LawsuitApplication.LawsuitTypeId), nameof(LawsuitApplication.ApplicationNumber), nameof(LawsuitApplication.HearingDate), nameof(LawsuitApplication.Result));
 
-            Table(writer, typeof(Event).GetCaption(CaptionType.Collection), new XPCollection<MelsaTor.Core.Entities.Events.EventParticipant>(session, criteria),
+            Table(writer, typeof(Event).GetCaption(CaptionType.Plural), new XPCollection<MelsaTor.Core.Entities.Events.EventParticipant>(session, criteria),
                 nameof(MelsaTor.Core.Entities.Events.EventParticipant.EventId), nameof(MelsaTor.Core.Entities.Events.EventParticipant.Seats), nameof(MelsaTor.Core.Entities.Events.EventParticipant.Notes));
 
-            Table(writer, typeof(GeneralAssembly).GetCaption(CaptionType.Collection), new XPCollection<AssemblyVoter>(session, criteria),
+            Table(writer, typeof(GeneralAssembly).GetCaption(CaptionType.Plural), new XPCollection<AssemblyVoter>(session, criteria),
                 nameof(AssemblyVoter.GeneralAssemblyId), nameof(AssemblyVoter.CanVote), nameof(AssemblyVoter.Reason));
 
-            Table(writer, typeof(Election).GetCaption(CaptionType.Collection), new XPCollection<ElectionCandidate>(session, criteria),
+            Table(writer, typeof(Election).GetCaption(CaptionType.Plural), new XPCollection<ElectionCandidate>(session, criteria),
                 nameof(ElectionCandidate.ElectionId), nameof(ElectionCandidate.Crosses), nameof(ElectionCandidate.Outcome));
 
-            Table(writer, typeof(BoardPosition).GetCaption(CaptionType.Collection), BoardPosition.OfMember(session, memberId),
+            Table(writer, typeof(BoardPosition).GetCaption(CaptionType.Plural), BoardPosition.OfMember(session, memberId),
                 nameof(BoardPosition.BoardTermId), nameof(BoardPosition.RoleName), nameof(BoardPosition.From), nameof(BoardPosition.Until));
 
             // Attendances without a meeting sort first, since a null key orders before any date.
-            Table(writer, typeof(BoardMeeting).GetCaption(CaptionType.Collection), new XPCollection<BoardAttendance>(session, criteria).OrderBy(a => a.BoardMeetingId?.Date),
+            Table(writer, typeof(BoardMeeting).GetCaption(CaptionType.Plural), new XPCollection<BoardAttendance>(session, criteria).OrderBy(a => a.BoardMeetingId?.Date),
                 nameof(BoardAttendance.BoardMeetingId), nameof(BoardAttendance.RoleName), nameof(BoardAttendance.Present));
 
-            Table(writer, typeof(Registry).GetCaption(CaptionType.Collection),
+            Table(writer, typeof(Registry).GetCaption(CaptionType.Plural),
                 new XPCollection<Registry>(session, CriteriaOperator.Parse("[SenderTransactorId.TransactorId] = ? Or [RecipientTransactorId.TransactorId] = ?", memberId, memberId)).OrderBy(r => r.Date),
                 nameof(Registry.RegCode), nameof(Registry.Date), nameof(Registry.RegistryType), nameof(Registry.Subject));
 
             Messages(writer, new XPCollection<MessageRecipient>(session, criteria));
 
-            Table(writer, typeof(MemberChange).GetCaption(CaptionType.Collection), new XPCollection<MemberChange>(session, criteria).OrderBy(c => c.Date),
+            Table(writer, typeof(MemberChange).GetCaption(CaptionType.Plural), new XPCollection<MemberChange>(session, criteria).OrderBy(c => c.Date),
                 nameof(MemberChange.Date), nameof(MemberChange.Status), nameof(MemberChange.Changes), nameof(MemberChange.Reason));
 
-            Table(writer, typeof(MembershipApplication).GetCaption(CaptionType.Collection), new XPCollection<MembershipApplication>(session, criteria).OrderBy(a => a.Date),
+            Table(writer, typeof(MembershipApplication).GetCaption(CaptionType.Plural), new XPCollection<MembershipApplication>(session, criteria).OrderBy(a => a.Date),
                 nameof(MembershipApplication.Date), nameof(MembershipApplication.Status), nameof(MembershipApplication.FullName));
 
-            Table(writer, typeof(MemberCertificate).GetCaption(CaptionType.Collection), new XPCollection<MemberCertificate>(session, criteria).OrderBy(c => c.Date),
+            Table(writer, typeof(MemberCertificate).GetCaption(CaptionType.Plural), new XPCollection<MemberCertificate>(session, criteria).OrderBy(c => c.Date),
                 nameof(MemberCertificate.Date), nameof(MemberCertificate.Code), nameof(MemberCertificate.PaidUp), nameof(MemberCertificate.Purpose), nameof(MemberCertificate.FromPortal));
 
             // The closing paragraph is always written, even when every table above was empty.
@@ -228,7 +228,7 @@ public static class MemberRecord
         // A recipient row without a message has no send date or subject to show and is left out;
         // the null-forgiving operators rely on this filter.
         List<string[]> rows = recipients.Where(r => r.MessageId is not null).OrderBy(r => r.MessageId!.DateSent)
-            .Select(r => new[] { Format(r.MessageId!.DateSent, true) ?? string.Empty, r.MessageId!.GetType().GetCaption(Framework.Enums.CaptionType.Object),
+            .Select(r => new[] { Format(r.MessageId!.DateSent, true) ?? string.Empty, r.MessageId!.GetType().GetCaption(Framework.Enums.CaptionType.Singular),
                 r.MessageId!.Subject ?? string.Empty, r.Recipient ?? string.Empty, r.Result ?? string.Empty }).ToList();
 
         if (rows.Count == 0)

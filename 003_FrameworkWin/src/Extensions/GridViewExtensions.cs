@@ -71,7 +71,7 @@ namespace Framework.Win.Extensions
             };
 
             gridView.OptionsDetail.EnableMasterViewMode = false;
-            gridView.ViewCaption = objectType.GetCaption(CaptionType.GridView);
+            gridView.ViewCaption = objectType.GetCaption(CaptionType.Plural);
 
             var isInactiveProperty = objectType.GetProperty("IsInactive", typeof(bool));
             if (isInactiveProperty != null)

@@ -397,7 +397,7 @@ namespace Framework.Win.Forms
             {
                 attachmentsTab = new CollectionEditUserControl()
                 {
-                    Mode = CollectionEditMode.View,
+                    Mode = CollectionEditMode.None,
                     ParentItem = Control.LoadedObject,
                     DataSource = Control.LoadedObject.Binaries
                 };

@@ -242,7 +242,7 @@ namespace Framework.Win.Forms
 						{
 							GlobalVariables.Customer = GenericFunctions.GetCustomer(XPOHelper.CreateSession());
 
-							Functions.SaveAppLog(GetType().Name, NotificationType.Info, Localization.Generic.UserLogin);
+							Functions.SaveAppLog(GetType().Name, NotificationType.Information, Localization.Generic.UserLogin);
 
 							Close();
 						}

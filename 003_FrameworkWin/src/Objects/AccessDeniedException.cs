@@ -12,7 +12,7 @@ namespace Framework.Win.Objects
         /// marks this as an expected denial.
         /// </summary>
         public AccessDeniedException(Type type, string action)
-            : base(string.Format(Localization.Exceptions.AccessDenied, action, type.GetCaption(Framework.Enums.CaptionType.Caption2).ToLower()))
+            : base(string.Format(Localization.Exceptions.AccessDenied, action, type.GetCaption(Framework.Enums.CaptionType.GenitivePlural).ToLower()))
         {
         }
     }

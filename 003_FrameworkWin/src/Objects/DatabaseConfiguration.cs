@@ -48,13 +48,13 @@ namespace Framework.Win.Objects
                 switch (result.Type)
                 {
                     case Framework.Enums.DatabaseBackupResultType.None: break;
-                    case Framework.Enums.DatabaseBackupResultType.Error:
+                    case Framework.Enums.DatabaseBackupResultType.Failed:
                         {
                             message = DatabaseBackupFailed + ":" + Environment.NewLine + result.Message;
                             gridLog?.Invoke(new OperationLogMessage(Framework.Enums.NotificationType.Error, message));
                             break;
                         };
-                    case Framework.Enums.DatabaseBackupResultType.Ok:
+                    case Framework.Enums.DatabaseBackupResultType.Success:
                         {
                             message = DatabaseBackupCompleted;
                             break;
@@ -122,11 +122,11 @@ namespace Framework.Win.Objects
                 File.Delete(bacpacPath);
                 DeleteOldBackups(backupPath);
 
-                result.Type = Framework.Enums.DatabaseBackupResultType.Ok;
+                result.Type = Framework.Enums.DatabaseBackupResultType.Success;
             }
             catch (Exception ex)
             {
-                result.Type = Framework.Enums.DatabaseBackupResultType.Error;
+                result.Type = Framework.Enums.DatabaseBackupResultType.Failed;
                 result.Message = ex.Message;
                 // On failure the partial bacpac is always removed, and the zip only if it never
                 // finished.

@@ -655,7 +655,7 @@ namespace Framework.Automations {
                 }
                 currentSource++;
                 if (ProgressBarUpdateDelegate is not null)
-                    await ProgressBarUpdateDelegate(currentSource, sources.Count, AutomationText.AutomationSources, ProgressBarEnum.MasterProgressBar);
+                    await ProgressBarUpdateDelegate(currentSource, sources.Count, AutomationText.AutomationSources, ProgressBarEnum.Master);
                 await Execute(source);
                 if (CancelExecution) {
                     FinishRun();
@@ -696,7 +696,7 @@ namespace Framework.Automations {
             }
             // Only outputs of enabled actions that succeeded are collected, and only after all
             // sources have run.
-            ResultObjects.AddRange(Actions.Where(a => a.Enabled && a.Result.Outcome == AutomationOutcome.Succeeded).Select(a => a.ResultObject).ToList());
+            ResultObjects.AddRange(Actions.Where(a => a.Enabled && a.Result.Outcome == AutomationOutcome.Success).Select(a => a.ResultObject).ToList());
             FinishRun();
         }
 
@@ -921,7 +921,7 @@ namespace Framework.Automations {
             }
             EvaluateValidities(null);
             Result.Outcome = GetResultSuccess().Outcome;
-            return Result.Outcome == AutomationOutcome.Succeeded;
+            return Result.Outcome == AutomationOutcome.Success;
         }
         /// <summary>
         /// A null source is skipped, not failed, so it does not count as a failed source.

@@ -4,8 +4,7 @@ using Messages = Framework.Localization.Messages;
 namespace Framework.Automations;
 
 /// <summary>
-/// What an automation action does. The nine kinds the engine runs carry their text; the other
-/// names the editors use are the same kinds.
+/// What an automation action does. The nine kinds the engine runs carry their text.
 /// </summary>
 public enum AutomationActionType
 {
@@ -28,44 +27,13 @@ public enum AutomationActionType
     [LocalizedDescription("AutomationActionType_DeleteSource", typeof(Messages.Automation))]
     DeleteSource,
     CopyToClipboard,
-    ShowMessage,
-    [LocalizedDescription("AutomationActionType_ValueAssignment", typeof(Messages.Automation))]
-    CopyProperties = ValueAssignment,
-    [LocalizedDescription("AutomationActionType_ValueAssignment", typeof(Messages.Automation))]
-    Edit = ValueAssignment,
-    [LocalizedDescription("AutomationActionType_Command", typeof(Messages.Automation))]
-    CommandInvokeStatic = Command,
-    [LocalizedDescription("AutomationActionType_Command", typeof(Messages.Automation))]
-    SQLCommand = Command,
-    [LocalizedDescription("AutomationActionType_CustomScript", typeof(Messages.Automation))]
-    Script = CustomScript,
-    [LocalizedDescription("AutomationActionType_CustomScript", typeof(Messages.Automation))]
-    Expression = CustomScript,
-    [LocalizedDescription("AutomationActionType_Automation", typeof(Messages.Automation))]
-    Call = Automation,
-    [LocalizedDescription("AutomationActionType_Automation", typeof(Messages.Automation))]
-    CallAutomation = Automation,
-    [LocalizedDescription("AutomationActionType_Automation", typeof(Messages.Automation))]
-    ExecuteAutomation = Automation,
-    [LocalizedDescription("AutomationActionType_Automation", typeof(Messages.Automation))]
-    Package = Automation,
-    [LocalizedDescription("AutomationActionType_FindById", typeof(Messages.Automation))]
-    Find = FindById,
-    [LocalizedDescription("AutomationActionType_FindById", typeof(Messages.Automation))]
-    RemoteRowAction = FindById,
-    [LocalizedDescription("AutomationActionType_ExternalLink", typeof(Messages.Automation))]
-    Link = ExternalLink,
-    [LocalizedDescription("AutomationActionType_ExternalLink", typeof(Messages.Automation))]
-    OpenUrl = ExternalLink,
-    [LocalizedDescription("AutomationActionType_Print", typeof(Messages.Automation))]
-    Export = Print
+    ShowMessage
 }
 
 public enum AutomationOutcome
 {
     Success,
-    Failure,
-    Succeeded = Success
+    Failure
 }
 
 public enum AutomationAggregationType { GroupBy, Count, Sum, Average, Min, Max }

@@ -382,7 +382,7 @@ namespace Framework.Automations
 
                 // Progress counts only enabled actions. For example, the 2nd of 3 enabled actions
                 // reports 2 of 3, even if disabled actions sit between them.
-                ProgressBarUpdateDelegate?.Invoke(currentAction, enabledActions.Count, action.DisplayText, ProgressBarEnum.Detail1ProgressBar);
+                ProgressBarUpdateDelegate?.Invoke(currentAction, enabledActions.Count, action.DisplayText, ProgressBarEnum.Detail1);
                 
                 // Strings and dictionaries are enumerable but count as one record here, so they
                 // fall through and the action runs once on them as a whole. Any other enumerable

@@ -30,11 +30,7 @@ public enum AutomationValidityFailureAction
     /// <summary>
     /// Διακοπή της επεξεργασίας
     /// </summary>
-    Stop = 5,
-    // Other names the callers use for the same decisions.
-    IgnoreRecord = Skip,
-    InformMessageAndContinue = Inform,
-    InformMessageAndContinueChoice = Warn
+    Stop = 5
 }
 
 [Serializable]

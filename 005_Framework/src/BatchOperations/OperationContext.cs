@@ -34,7 +34,7 @@ public sealed class OperationContext
     
     public bool IsCancellationRequested => CancellationToken.IsCancellationRequested;
 
-    public void ReportProgress(int currentPosition, int maxPosition, string name = "", ProgressBarEnum progressBar = ProgressBarEnum.MasterProgressBar)
+    public void ReportProgress(int currentPosition, int maxPosition, string name = "", ProgressBarEnum progressBar = ProgressBarEnum.Master)
     {
         // Silently does nothing when no progress callback was supplied.
         ProgressBarUpdate?.Invoke(currentPosition, maxPosition, name, progressBar);

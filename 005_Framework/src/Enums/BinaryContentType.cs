@@ -1,8 +1,7 @@
 namespace Framework.Enums;
 
 /// <summary>
-/// Kind of content in a Binary row. Callers name a Word document and a report layout in several
-/// ways; each set of names is one value.
+/// Kind of content in a Binary row.
 /// </summary>
 public enum BinaryContentType
 {
@@ -11,11 +10,7 @@ public enum BinaryContentType
     Document,
     PDF,
     WordDocX,
-    Word = WordDocX,
-    Docx = WordDocX,
     Report,
-    ReportDesign = Report,
-    DevExpressReport = Report,
     CustomFieldDll,
     ExternalLibrary,
     GenericFile

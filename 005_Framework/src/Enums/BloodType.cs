@@ -45,32 +45,5 @@ public enum BloodType {
 	[LocalizedDescription("BloodType_BPlus", typeof(Framework.Localization.Enums))]
 	BPlus = 15,
 	[LocalizedDescription("BloodType_BMinus", typeof(Framework.Localization.Enums))]
-	BMinus = 16,
-	// Other names the callers use for the same values.
-	[LocalizedDescription("BloodType_None", typeof(Framework.Localization.Enums))]
-	Unknown = None,
-	[LocalizedDescription("BloodType_OPlus", typeof(Framework.Localization.Enums))]
-	OPositive = OPlus,
-	[LocalizedDescription("BloodType_A1Plus", typeof(Framework.Localization.Enums))]
-	A1Positive = A1Plus,
-	[LocalizedDescription("BloodType_A1BPlus", typeof(Framework.Localization.Enums))]
-	A1BPositive = A1BPlus,
-	[LocalizedDescription("BloodType_A2Plus", typeof(Framework.Localization.Enums))]
-	A2Positive = A2Plus,
-	[LocalizedDescription("BloodType_A2BPlus", typeof(Framework.Localization.Enums))]
-	A2BPositive = A2BPlus,
-	[LocalizedDescription("BloodType_BPlus", typeof(Framework.Localization.Enums))]
-	BPositive = BPlus,
-	[LocalizedDescription("BloodType_OMinus", typeof(Framework.Localization.Enums))]
-	ONegative = OMinus,
-	[LocalizedDescription("BloodType_A1Minus", typeof(Framework.Localization.Enums))]
-	A1Negative = A1Minus,
-	[LocalizedDescription("BloodType_A1BMinus", typeof(Framework.Localization.Enums))]
-	A1BNegative = A1BMinus,
-	[LocalizedDescription("BloodType_A2Minus", typeof(Framework.Localization.Enums))]
-	A2Negative = A2Minus,
-	[LocalizedDescription("BloodType_A2BMinus", typeof(Framework.Localization.Enums))]
-	A2BNegative = A2BMinus,
-	[LocalizedDescription("BloodType_BMinus", typeof(Framework.Localization.Enums))]
-	BNegative = BMinus
+	BMinus = 16
 }

@@ -8,16 +8,5 @@ public enum CaptionType
     Singular,
     Plural,
     GenitiveSingular,
-    GenitivePlural,
-    // Other names the callers use; Extensions.GetCaption reads each as one of the four above.
-    Single,
-    Short,
-    Object,
-    NewRecord,
-    LanguageDependant,
-    Title,
-    Collection,
-    GridView,
-    Extra,
-    Caption2
+    GenitivePlural
 }

@@ -25,14 +25,5 @@ public enum CustomColumnType
     /// DBItem is last; adding a member before it would change its number.
     /// </summary>
     [LocalizedDescription("CustomColumnType_DBItem", typeof(Framework.Localization.Enums))]
-    DBItem,
-    // Other names the callers use for the same values.
-    [LocalizedDescription("CustomColumnType_Boolean", typeof(Framework.Localization.Enums))]
-    Bool = Boolean,
-    [LocalizedDescription("CustomColumnType_Decimal", typeof(Framework.Localization.Enums))]
-    Double = Decimal,
-    [LocalizedDescription("CustomColumnType_TextMax", typeof(Framework.Localization.Enums))]
-    Memo = TextMax,
-    [LocalizedDescription("CustomColumnType_TextSmall", typeof(Framework.Localization.Enums))]
-    Text = TextSmall
+    DBItem
 }

@@ -8,7 +8,5 @@ public enum DatabaseBackupResultType
     AlreadyExists,
     Success,
     Failed,
-    None = -1,
-    Ok = Success,
-    Error = Failed
+    None = -1
 }

@@ -17,8 +17,5 @@ public enum DomainStatus {
 	Valid = 1,
 	[LocalizedDescription("DomainStatus_Invalid", typeof(Framework.Localization.Enums))]
 	[EnumProperties("SvgImages/Icon Builder/Security_Warning.svg")]
-	Invalid = 2,
-	// Other names the callers use for the same values.
-	[LocalizedDescription("DomainStatus_None", typeof(Framework.Localization.Enums))]
-	Unknown = None
+	Invalid = 2
 }

@@ -24,14 +24,5 @@ public enum EmailStatus {
 	NotFound = 3,
 	[LocalizedDescription("EmailStatus_Untrusted", typeof(Framework.Localization.Enums))]
 	[EnumProperties("SvgImages/Icon Builder/Security_Warning.svg")]
-	Untrusted = 4,
-	// Other names the callers use for the same values.
-	[LocalizedDescription("EmailStatus_None", typeof(Framework.Localization.Enums))]
-	Unknown = None,
-	[LocalizedDescription("EmailStatus_None", typeof(Framework.Localization.Enums))]
-	NotValidated = None,
-	[LocalizedDescription("EmailStatus_InvalidSyntax", typeof(Framework.Localization.Enums))]
-	BadSyntax = InvalidSyntax,
-	[LocalizedDescription("EmailStatus_Valid", typeof(Framework.Localization.Enums))]
-	OK = Valid
+	Untrusted = 4
 }

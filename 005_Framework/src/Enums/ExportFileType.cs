@@ -39,8 +39,5 @@ public enum ExportFileType {
 	XLS = 7,
 	[LocalizedDescription("ExportFileType_XLSX", typeof(Framework.Localization.Enums))]
 	[EnumProperties("SvgImages/Export/ExportToXLSX.svg")]
-	XLSX = 8,
-	// Other names the callers use for the same values.
-	[LocalizedDescription("ExportFileType_Text", typeof(Framework.Localization.Enums))]
-	TXT = Text
+	XLSX = 8
 }

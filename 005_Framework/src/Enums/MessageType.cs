@@ -12,8 +12,5 @@ public enum MessageType {
 	Email = 0,
 	[LocalizedDescription("MessageType_SMS", typeof(Framework.Localization.Enums))]
 	[EnumProperties("SvgImages/Icon Builder/Electronics_PhoneAndroid.svg")]
-	SMS = 1,
-	// Other names the callers use for the same values.
-	[LocalizedDescription("MessageType_SMS", typeof(Framework.Localization.Enums))]
-	Sms = SMS
+	SMS = 1
 }

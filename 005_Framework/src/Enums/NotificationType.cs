@@ -36,22 +36,5 @@ public enum NotificationType {
 	/// </summary>
 	[LocalizedDescription("NotificationType_Debug", typeof(Framework.Localization.Enums))]
 	[EnumProperties("SvgImages/Icon Builder/Security_Bug.svg")]
-	Debug = 7,
-	// Other names the callers use for the same values.
-	[LocalizedDescription("NotificationType_Information", typeof(Framework.Localization.Enums))]
-	Info = Information,
-	[LocalizedDescription("NotificationType_Warning", typeof(Framework.Localization.Enums))]
-	Problem = Warning,
-	[LocalizedDescription("NotificationType_Warning", typeof(Framework.Localization.Enums))]
-	WarningMessage = Warning,
-	[LocalizedDescription("NotificationType_Success", typeof(Framework.Localization.Enums))]
-	Pleasure = Success,
-	[LocalizedDescription("NotificationType_Information", typeof(Framework.Localization.Enums))]
-	In_Progres = Information,
-	[LocalizedDescription("NotificationType_Information", typeof(Framework.Localization.Enums))]
-	Change = Information,
-	[LocalizedDescription("NotificationType_Error", typeof(Framework.Localization.Enums))]
-	ActivityError = Error,
-	[LocalizedDescription("NotificationType_Information", typeof(Framework.Localization.Enums))]
-	OpenActivity = Information
+	Debug = 7
 }

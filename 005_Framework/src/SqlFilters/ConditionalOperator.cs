@@ -17,8 +17,5 @@ public enum ConditionalOperator
     IN,
     NOT_IN,
     IS_NULL,
-    IS_NOT_NULL,
-    // Other names the callers use for the same values.
-    Equal = EQUAL,
-    Between = BETWEEN
+    IS_NOT_NULL
 }

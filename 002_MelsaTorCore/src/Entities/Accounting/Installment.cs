@@ -91,7 +91,7 @@ public class Installment : StampedDBItem
     public override string Header => $"{DateDueString} {Amount}";
 
     [LocalizedDescription(nameof(BaseHeader), typeof(Core.Localization.Entities.Accounting.Installment))]
-    public virtual string BaseHeader => Framework.Extensions.GetCaption(GetType(), CaptionType.Short) ?? string.Empty;
+    public virtual string BaseHeader => Framework.Extensions.GetCaption(GetType(), CaptionType.Singular) ?? string.Empty;
 
     [NonPersistent, LocalizedDescription(nameof(Installment.Details), typeof(Core.Localization.Entities.Accounting.Installment))]
     public virtual string Details => null;

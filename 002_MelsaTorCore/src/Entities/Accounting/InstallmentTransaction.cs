@@ -176,15 +176,15 @@ namespace MelsaTor.Core.Entities.Accounting {
 
                 var payers = codes.Find(codeValue);
                 if (payers.Count == 0) {
-                    context.Log(new OperationLogMessage(NotificationType.Problem, $"Δεν βρέθηκε μέλος με κωδικό μισθοδοσίας: {codeValue}"), @"");
+                    context.Log(new OperationLogMessage(NotificationType.Warning, $"Δεν βρέθηκε μέλος με κωδικό μισθοδοσίας: {codeValue}"), @"");
                 } else if (payers.Count > 1) {
-                    context.Log(new OperationLogMessage(NotificationType.Problem, $"Βρέθηκαν {payers.Count} μέλη με κωδικό μισθοδοσίας: {codeValue}"), @"");
+                    context.Log(new OperationLogMessage(NotificationType.Warning, $"Βρέθηκαν {payers.Count} μέλη με κωδικό μισθοδοσίας: {codeValue}"), @"");
                 } else {
                     var payer = payers.First();
 
                     var amount = ParseAmount(row[amountFieldName]);
                     if (!amount.HasValue) {
-                        context.Log(new OperationLogMessage(NotificationType.Problem, $"Το ποσό '{row[amountFieldName]}' δεν είναι σωστό"), @"");
+                        context.Log(new OperationLogMessage(NotificationType.Warning, $"Το ποσό '{row[amountFieldName]}' δεν είναι σωστό"), @"");
                         continue;
                     }
                     // A zero amount creates nothing and counts as neither a duplicate nor a
@@ -196,7 +196,7 @@ namespace MelsaTor.Core.Entities.Accounting {
 
                     var date = ReflectionFunctions.TryParse<DateTime?>(row[dateFieldName]);
                     if (!date.HasValue) {
-                        context.Log(new OperationLogMessage(NotificationType.Problem, $"Η ημερομηνία '{row[dateFieldName]}' δεν είναι σωστή"), @"");
+                        context.Log(new OperationLogMessage(NotificationType.Warning, $"Η ημερομηνία '{row[dateFieldName]}' δεν είναι σωστή"), @"");
                         continue;
                     }
                     var invoiceNo = string.IsNullOrEmpty(invoiceNoFieldName) ? string.Empty : row[invoiceNoFieldName]?.ToString()?.Trim() ?? string.Empty;
@@ -204,7 +204,7 @@ namespace MelsaTor.Core.Entities.Accounting {
                     var onInvoice = invoiceNo.Length > 0 ? " και αριθμό τιμολογίου " + invoiceNo : string.Empty;
                     var (alreadyImported, repeated) = payments.Find(payer.TransactorId, paidOn, invoiceNo);
                     if (alreadyImported) {
-                        context.Log(new OperationLogMessage(NotificationType.Problem, $"Υπάρχει ήδη συναλλαγή για το μέλος {payer.Header} με ημερομηνία {paidOn:dd/MM/yyyy}{onInvoice}"), @"");
+                        context.Log(new OperationLogMessage(NotificationType.Warning, $"Υπάρχει ήδη συναλλαγή για το μέλος {payer.Header} με ημερομηνία {paidOn:dd/MM/yyyy}{onInvoice}"), @"");
                         continue;
                     }
                     if (repeated) {
@@ -225,7 +225,7 @@ namespace MelsaTor.Core.Entities.Accounting {
                         // already in the database.
                         var applied = payer.ApplyCredit();
                         if (applied > decimal.Zero) {
-                            context.Log(new OperationLogMessage(NotificationType.Pleasure, string.Format(Localization.Generic.CreditApplied, payer.Header, applied.ToString("N2"))), @"");
+                            context.Log(new OperationLogMessage(NotificationType.Success, string.Format(Localization.Generic.CreditApplied, payer.Header, applied.ToString("N2"))), @"");
                         }
                     }
 
@@ -247,9 +247,9 @@ namespace MelsaTor.Core.Entities.Accounting {
                             item.Save();
                         });
                     }
-                    if (messages != null) { messages.ForEach(item => { context.Log(new OperationLogMessage(NotificationType.Problem, item), @""); }); }
+                    if (messages != null) { messages.ForEach(item => { context.Log(new OperationLogMessage(NotificationType.Warning, item), @""); }); }
                     if (transactions?.Any() == true) {
-                        context.Log(new OperationLogMessage(NotificationType.Pleasure, "Δημιουργήθηκε συναλλαγή για το μέλος " + payer.Header), @"");
+                        context.Log(new OperationLogMessage(NotificationType.Success, "Δημιουργήθηκε συναλλαγή για το μέλος " + payer.Header), @"");
                     }
 
                     // The surplus is kept as credit.

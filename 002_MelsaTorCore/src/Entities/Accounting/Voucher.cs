@@ -535,7 +535,7 @@ public class Voucher : NumberedDBItem
         Installments.ToList().ForEach(installment =>
         {
             if (context.IsCancellationRequested) return;
-            context.ReportProgress(++currentItem, totalItems, "", ProgressBarEnum.Primary);
+            context.ReportProgress(++currentItem, totalItems, "", ProgressBarEnum.Master);
             context.Log(
                 new OperationLogMessage(NotificationType.Information,
                     string.Format(Localization.Entities.Accounting.Voucher.DeletingInstallment, installment.Header)));

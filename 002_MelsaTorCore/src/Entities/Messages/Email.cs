@@ -360,7 +360,7 @@ public class Email : Message
           "Valid" => EmailStatus.Valid,
           "InvalidSyntax" => EmailStatus.InvalidSyntax,
           "NotFound" => EmailStatus.NotFound,
-          _ => EmailStatus.Unknown
+          _ => EmailStatus.None
         };
       num2 += addresses.Length;
       context.ReportProgress(num2, list2.Count, "");
@@ -373,7 +373,7 @@ public class Email : Message
       {
         EmailStatus emailStatus;
         // Unknown results are never stored, so a transactor's existing status is left as it was.
-        if (source.TryGetValue(transactorBase.Email.Trim(), out emailStatus) && emailStatus != EmailStatus.Unknown)
+        if (source.TryGetValue(transactorBase.Email.Trim(), out emailStatus) && emailStatus != EmailStatus.None)
         {
           TransactorBase objectByKey = ((Session) dbItemSession).GetObjectByKey<TransactorBase>((object) transactorBase.TransactorId);
           if ((object) objectByKey != null)
@@ -388,7 +388,7 @@ public class Email : Message
     }
     // The total counts distinct addresses with a definite result, not transactors, and reports the
     // charges summed across all batches.
-    context.Log(new OperationLogMessage(NotificationType.Information, string.Format(Localization.Entities.Messages.Email.ValidatedTotal, (object) Enumerable.Count<KeyValuePair<string, EmailStatus>>((IEnumerable<KeyValuePair<string, EmailStatus>>) source, (Func<KeyValuePair<string, EmailStatus>, bool>) (s => s.Value != EmailStatus.Unknown)), (object) num1)));
+    context.Log(new OperationLogMessage(NotificationType.Information, string.Format(Localization.Entities.Messages.Email.ValidatedTotal, (object) Enumerable.Count<KeyValuePair<string, EmailStatus>>((IEnumerable<KeyValuePair<string, EmailStatus>>) source, (Func<KeyValuePair<string, EmailStatus>, bool>) (s => s.Value != EmailStatus.None)), (object) num1)));
     return dictionary;
   }
 }

@@ -158,10 +158,10 @@ namespace MelsaTor.Core.Entities.Messages
 			// Up to ten refusals are logged one by one, naming each recipient; above that a single
 			// warning with the count keeps the log short.
 			if (left.Count <= 10)
-				left.ForEach(recipient => context.Log(new OperationLogMessage(NotificationType.WarningMessage, 
+				left.ForEach(recipient => context.Log(new OperationLogMessage(NotificationType.Warning, 
 					string.Format(text, recipient))));
 			else
-				context.Log(new OperationLogMessage(NotificationType.WarningMessage,
+				context.Log(new OperationLogMessage(NotificationType.Warning,
 					string.Format(Kind == MessageType.SMS ? MessageRes.LeftOutSmsCount :MessageRes.LeftOutEmailCount, left.Count)));
 			// Except removes duplicates too, so a recipient listed twice in the input appears once
 			// in the result.
@@ -214,10 +214,10 @@ namespace MelsaTor.Core.Entities.Messages
 				return;
 			}
 			ServiceConnection.StoreBalance(tenant, balance);
-			context.Log(new OperationLogMessage(NotificationType.Change, $"{MessageRes.MessageCost}: {charged}"));
+			context.Log(new OperationLogMessage(NotificationType.Information, $"{MessageRes.MessageCost}: {charged}"));
 			// The new balance is read back from the customer after storing, so it shows what was
 			// actually kept.
-			context.Log(new OperationLogMessage(NotificationType.Change, $"{MessageRes.NewBalance}: {tenant.Balance}"));
+			context.Log(new OperationLogMessage(NotificationType.Information, $"{MessageRes.NewBalance}: {tenant.Balance}"));
 		}
 
 		/// <summary>

@@ -100,7 +100,7 @@ public class SMS : Message
         // reach the database.
         var setup = (uow as DBItemNestedSession)?.Parent as DBItemSession;
 
-        context.Log(new OperationLogMessage(NotificationType.In_Progres, Generic.Saving));
+        context.Log(new OperationLogMessage(NotificationType.Information, Generic.Saving));
         // The message and its recipients are saved before calling the service, so a failed send
         // still leaves them stored.
         uow.CommitChanges();
@@ -197,7 +197,7 @@ public class SMS : Message
             }
 
             var recipient = pendingRecipients[key].Dequeue();
-            context.Log(new OperationLogMessage(NotificationType.In_Progres, Generic.Updating + " " + recipient.Recipient));
+            context.Log(new OperationLogMessage(NotificationType.Information, Generic.Updating + " " + recipient.Recipient));
             recipient.Result = detail.Status;
             recipient.ResultJson = detail.SerializeToJson();
             recipient.ExternalId = detail.MessageId;
@@ -214,7 +214,7 @@ public class SMS : Message
 
         // Save everything before the status lookup below - should it fail the
         // already sent SMS must not be lost.
-        context.Log(new OperationLogMessage(NotificationType.In_Progres, Generic.Saving));
+        context.Log(new OperationLogMessage(NotificationType.Information, Generic.Saving));
         uow.CommitChanges();
 
         // The charge of the whole batch, together with the deduction of each message when available
@@ -324,7 +324,7 @@ public class SMS : Message
                 return;
             }
 
-            context.Log(new OperationLogMessage(NotificationType.In_Progres, $"{Generic.Updating} {recipient.Recipient}: {log.Status}"));
+            context.Log(new OperationLogMessage(NotificationType.Information, $"{Generic.Updating} {recipient.Recipient}: {log.Status}"));
             // The difference is taken before Cost is overwritten; the caller adds it to the
             // message total.
             difference += charge - recipient.Cost;

@@ -297,7 +297,7 @@ public class Member : Person {
 	public bool RefusesMessages(MessageType messageType) =>
 		messageType switch {
 			MessageType.Email => NoEmail,
-			MessageType.Sms => NoSms,
+			MessageType.SMS => NoSms,
 			_ => false
 		};
 

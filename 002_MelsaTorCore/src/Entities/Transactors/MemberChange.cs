@@ -256,7 +256,7 @@ namespace MelsaTor.Core.Entities.Transactors
                 field.Set(member, Clean(field.New(this)));
                 // A new email address has not been checked yet, so its validation status is reset
                 // on the member.
-                if (field.Name == nameof(Email)) member.EmailStatus = EmailStatus.NotValidated;
+                if (field.Name == nameof(Email)) member.EmailStatus = EmailStatus.None;
             }
             // The member is saved before the request is marked Approved. If that save throws, the
             // request stays Waiting and can be decided again.

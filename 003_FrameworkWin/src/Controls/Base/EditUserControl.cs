@@ -603,7 +603,7 @@ namespace Framework.Win.Controls.Base {
                 propertyName = "EditValue";
                 customColumnName = customColumn.Name;
                 break;
-            case CustomColumnType.Double:
+            case CustomColumnType.Decimal:
                 newEditor = new SpinEdit();
                 (newEditor as SpinEdit).Properties.IsFloatValue = true;
                 (newEditor as SpinEdit).Properties.DisplayFormat.FormatType = FormatType.Numeric;
@@ -613,17 +613,17 @@ namespace Framework.Win.Controls.Base {
                 propertyName = "EditValue";
                 customColumnName = customColumn.Name;
                 break;
-            case CustomColumnType.Text:
+            case CustomColumnType.TextSmall:
                 newEditor = new TextEdit();
                 propertyName = "EditValue";
                 customColumnName = customColumn.Name;
                 break;
-            case CustomColumnType.Memo:
+            case CustomColumnType.TextMax:
                 newEditor = new MemoEdit();
                 propertyName = "EditValue";
                 customColumnName = customColumn.Name;
                 break;
-            case CustomColumnType.Bool:
+            case CustomColumnType.Boolean:
                 newEditor = new ToggleSwitch();
                 (newEditor as ToggleSwitch).Properties.ShowText = false;
                 propertyName = "IsOn";

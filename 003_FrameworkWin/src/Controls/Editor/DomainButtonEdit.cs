@@ -76,7 +76,7 @@ public class DomainButtonEdit : ButtonEdit
             if (e is not DevExpress.XtraEditors.Controls.ChangingEventArgs ce) return;
             // Typing by the user makes any earlier result stale, so the icon is reset to Unknown.
             if (ce.ModifiedByUser)
-                SetStatus(DomainStatus.Unknown);
+                SetStatus(DomainStatus.None);
             else
             {
                 (s as EmailButtonEdit)?.FindForm();
@@ -119,7 +119,7 @@ public class DomainButtonEdit : ButtonEdit
     private void SetStatus(DomainStatus? status)
     {
         // A null status is shown and reported as Unknown, so subscribers always receive a value.
-        status ??= DomainStatus.Unknown;
+        status ??= DomainStatus.None;
 
         EditorButton statusButton = GetStatusButton();
         statusButton.ImageOptions.SvgImage = status.GetSVGImage();

@@ -76,7 +76,7 @@ public class EmailButtonEdit : ButtonEdit
     /// </summary>
     private void SetStatus(EmailStatus? status)
     {
-        status ??= EmailStatus.Unknown;
+        status ??= EmailStatus.None;
 
         EditorButton statusButton = GetStatusButton();
         statusButton.ImageOptions.SvgImage = EnumExtensions.GetSVGImage(status);
@@ -92,7 +92,7 @@ public class EmailButtonEdit : ButtonEdit
     private EmailStatus CheckAddress(string address)
     {
         if (string.IsNullOrWhiteSpace(address))
-            return EmailStatus.Unknown;
+            return EmailStatus.None;
         
         try
         {
@@ -110,13 +110,13 @@ public class EmailButtonEdit : ButtonEdit
                     status0 = EmailStatus.Valid;
                     break;
                 case "InvalidSyntax":
-                    status0 = EmailStatus.BadSyntax;
+                    status0 = EmailStatus.InvalidSyntax;
                     break;
                 case "NotFound":
                     status0 = EmailStatus.NotFound;
                     break;
                 default:
-                    status0 = EmailStatus.Unknown;
+                    status0 = EmailStatus.None;
                     break;
             }
 
@@ -126,7 +126,7 @@ public class EmailButtonEdit : ButtonEdit
         {
             DevExpress.XtraEditors.XtraMessageBox.Show(this.FindForm(), ServiceErrors.Describe(ex), Framework.Localization.Generic.Error,
                 MessageBoxButtons.OK, MessageBoxIcon.Error);
-            return EmailStatus.Unknown;
+            return EmailStatus.None;
         }
     }
 
@@ -135,7 +135,7 @@ public class EmailButtonEdit : ButtonEdit
         if (e is not DevExpress.XtraEditors.Controls.ChangingEventArgs ce) return;
         // A user edit invalidates the last check, so the icon drops back to Unknown.
         if (ce.ModifiedByUser)
-            SetStatus(EmailStatus.Unknown);
+            SetStatus(EmailStatus.None);
         else
         {
             // A change made by code shows the status stored on the record loaded into the owning

@@ -49,8 +49,8 @@ namespace Framework.Win.Controls.Grid
 
         public virtual RibbonControl Ribbon { get; }
         public virtual RibbonStatusBar RibbonStatusBar { get; }
-        protected virtual string MainRibbonPageCaption => LoadedObjectType.GetCaption(CaptionType.Title);
-        protected virtual string ExtraRibbonPageCaption => LoadedObjectType.GetCaption(CaptionType.Extra);
+        protected virtual string MainRibbonPageCaption => LoadedObjectType.GetCaption(CaptionType.Plural);
+        protected virtual string ExtraRibbonPageCaption => LoadedObjectType.GetCaption(CaptionType.Plural);
 
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
         public AccordionControl Accordion { get; set; }

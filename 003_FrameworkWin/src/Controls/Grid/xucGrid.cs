@@ -265,7 +265,7 @@ namespace Framework.Win.Controls.Grid
                     {
                         // Capture kind for the closure below.
                         Type capturedKind = kind;
-                        BarButtonItem kindItem = new BarButtonItem(Ribbon.Manager, capturedKind.GetCaption(CaptionType.NewRecord));
+                        BarButtonItem kindItem = new BarButtonItem(Ribbon.Manager, capturedKind.GetCaption(CaptionType.Singular));
                         string svgImage = capturedKind.GetCustomAttribute<ClassSettingsAttribute>()?.SvgImage;
                         if (!string.IsNullOrEmpty(svgImage))
                             kindItem.ImageOptions.SvgImage = ImageFunctions.GetDevExpressSVGImage(svgImage);
@@ -559,7 +559,7 @@ namespace Framework.Win.Controls.Grid
                 case ExportFileType.RTF:
                     gridControl.ExportToRtf(dialog.FileName.EndsWith(".rtf") ? dialog.FileName : dialog.FileName + ".rtf");
                     break;
-                case ExportFileType.TXT:
+                case ExportFileType.Text:
                     gridControl.ExportToText(dialog.FileName.EndsWith(".txt") ? dialog.FileName : dialog.FileName + ".txt");
                     break;
                 case ExportFileType.XLS:

@@ -485,7 +485,7 @@ namespace Framework.Win.Controls.Grid
                 case ExportFileType.RTF:
                     this.treeList.ExportToRtf(dialog.FileName.EndsWith(".rtf") ? dialog.FileName : dialog.FileName + ".rtf");
                     break;
-                case ExportFileType.TXT:
+                case ExportFileType.Text:
                     this.treeList.ExportToText(dialog.FileName.EndsWith(".txt") ? dialog.FileName : dialog.FileName + ".txt");
                     break;
                 case ExportFileType.XLS:

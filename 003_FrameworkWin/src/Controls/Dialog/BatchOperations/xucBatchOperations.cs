@@ -286,7 +286,7 @@ public class xucBatchOperations : DialogUserControl, INotifyPropertyChanged
             // run fail.
             return _logBindingSource is null || _logBindingSource.List.Cast<DataRowView>().Any(drv =>
             {
-                return drv.Row["LogLevel"] is NotificationType type && type == NotificationType.ActivityError;
+                return drv.Row["LogLevel"] is NotificationType type && type == NotificationType.Error;
             }) is false;
         }
     }
@@ -839,7 +839,7 @@ public class xucBatchOperations : DialogUserControl, INotifyPropertyChanged
             // An AggregateException is unwrapped to its first inner exception, so the log shows
             // the real message instead of the wrapper text.
             Exception reportedException = exception is AggregateException aggregateException && aggregateException.InnerException is not null ? aggregateException.InnerException : exception;
-            await UpdateOperationLogGrid(new OperationLogMessage(NotificationType.ActivityError, reportedException.Message));
+            await UpdateOperationLogGrid(new OperationLogMessage(NotificationType.Error, reportedException.Message));
         }
         finally
         {
@@ -866,7 +866,7 @@ public class xucBatchOperations : DialogUserControl, INotifyPropertyChanged
         ElapsedCaption = stopWatch.Elapsed.ToString(@"hh\:mm\:ss");
         elapsedTimer.Change(Timeout.Infinite, Timeout.Infinite);
         // The elapsed time is written to the log as a row of its own, so it is kept in exports.
-        await UpdateOperationLogGrid(new OperationLogMessage(NotificationType.OpenActivity, Messages.BatchOperation.TimeElapsed + ": " + ElapsedCaption));
+        await UpdateOperationLogGrid(new OperationLogMessage(NotificationType.Information, Messages.BatchOperation.TimeElapsed + ": " + ElapsedCaption));
 
         // Auto-close happens only for an error-free run outside developer mode. A docked document
         // is closed through its manager, and anything else closes the root form.
@@ -1116,7 +1116,7 @@ public class xucBatchOperations : DialogUserControl, INotifyPropertyChanged
             }
             catch (OperationCanceledException)
             {
-                UpdateOperationLogGrid(new OperationLogMessage(NotificationType.OpenActivity, Messages.BatchOperation.UserCancel), Generic.Cancel);
+                UpdateOperationLogGrid(new OperationLogMessage(NotificationType.Information, Messages.BatchOperation.UserCancel), Generic.Cancel);
             }
             finally
             {

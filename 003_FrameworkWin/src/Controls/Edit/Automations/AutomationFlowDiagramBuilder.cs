@@ -201,13 +201,13 @@ class AutomationFlowDiagramBuilder {
             outlets = Out(decision, Yes);
             var label = $"{No}: {validity.FailureAction.GetDescription()}";
             switch (validity.FailureAction) {
-                case AutomationValidityFailureAction.IgnoreRecord:
+                case AutomationValidityFailureAction.Skip:
                     skipped.Add(new Outlet(decision, label));
                     break;
                 case AutomationValidityFailureAction.Stop:
                     Connect(decision, stopTarget(), label);
                     break;
-                case AutomationValidityFailureAction.InformMessageAndContinue: {
+                case AutomationValidityFailureAction.Inform: {
                         var message = AddNode(BasicFlowchartShapes.Process,
                             Text("Diagram_InformMessage", "Show the message and continue"), NodeKind.Warning, validity);
                         Connect(decision, message, label);
@@ -216,7 +216,7 @@ class AutomationFlowDiagramBuilder {
                         outlets.Add(new Outlet(message));
                         break;
                     }
-                case AutomationValidityFailureAction.InformMessageAndContinueChoice: {
+                case AutomationValidityFailureAction.Warn: {
                         var ask = AddNode(BasicFlowchartShapes.Decision, Text("Diagram_AskContinue", "Ask the user: continue?"),
                             NodeKind.Warning, validity);
                         Connect(decision, ask, label);
@@ -245,11 +245,11 @@ class AutomationFlowDiagramBuilder {
 
     static ShapeDescription ShapeOf(AutomationAction action) {
         switch (action.AutomationActionType) {
-            case AutomationActionType.CallAutomation:
+            case AutomationActionType.Automation:
                 return BasicFlowchartShapes.Subprocess;
             case AutomationActionType.CopyToClipboard:
                 return BasicFlowchartShapes.Data;
-            case AutomationActionType.Export:
+            case AutomationActionType.Print:
                 return BasicFlowchartShapes.Document;
             default:
                 return BasicFlowchartShapes.Process;
@@ -258,7 +258,7 @@ class AutomationFlowDiagramBuilder {
 
     static NodeKind KindOf(AutomationAction action) {
         switch (action.AutomationActionType) {
-            case AutomationActionType.CallAutomation:
+            case AutomationActionType.Automation:
                 return NodeKind.Call;
             case AutomationActionType.ShowMessage:
                 return NodeKind.Warning;
@@ -270,20 +270,20 @@ class AutomationFlowDiagramBuilder {
     static string TextOf(AutomationAction action) {
         string detail;
         switch (action.AutomationActionType) {
-            case AutomationActionType.SQLCommand:
+            case AutomationActionType.Command:
                 detail = action.CommandString;
                 break;
-            case AutomationActionType.CallAutomation:
+            case AutomationActionType.Automation:
                 // Only the file name is shown so a long path doesn't widen the node.
                 detail = string.IsNullOrEmpty(action.Automation) ? null : Path.GetFileName(action.Automation);
                 break;
-            case AutomationActionType.RemoteRowAction:
+            case AutomationActionType.FindById:
                 detail = action.FindById;
                 break;
-            case AutomationActionType.OpenUrl:
+            case AutomationActionType.ExternalLink:
                 detail = action.ExternalLink;
                 break;
-            case AutomationActionType.CopyProperties:
+            case AutomationActionType.ValueAssignment:
                 // Lists at most four property names, adding an ellipsis when there are more.
                 detail = action.ValueAssignments.Any()
                     ? string.Join(", ", action.ValueAssignments.Take(MaxListedNames).Select(va => va.Property)) +

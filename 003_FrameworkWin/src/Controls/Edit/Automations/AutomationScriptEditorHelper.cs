@@ -230,7 +230,7 @@ namespace Framework.Win.Controls.Edit.Automations
 			{
 				var kind = AutomationHelper.GetSqlTemplateDataType(variable);
 				var shortcut = TemplateShortcutBuilder.ForParameter(variable.Name, kind, variable.IsSelect, true,
-					ConditionalOperator.Equal, AutomationVariable.GetCompatibleOperators(kind, variable.IsSelect), null);
+					ConditionalOperator.EQUAL, AutomationVariable.GetCompatibleOperators(kind, variable.IsSelect), null);
 				return ToScriptShortcut(shortcut);
 			}).ToList();
 		}

@@ -40,7 +40,7 @@ namespace Framework.Win.Controls.Edit.Automations {
                 default:
                     // Only call actions have value assignments; any other owner gives an empty
                     // folder rather than null.
-                    items = (Owner as AutomationAction)?.AutomationActionType == AutomationActionType.Call
+                    items = (Owner as AutomationAction)?.AutomationActionType == AutomationActionType.ValueAssignment
                         ? ((AutomationAction)Owner).ValueAssignments
                         : Enumerable.Empty<AutomationBase>();
                     break;

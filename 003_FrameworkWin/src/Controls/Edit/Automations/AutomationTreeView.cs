@@ -392,7 +392,7 @@ namespace Framework.Win.Controls.Edit.Automations
 
             // Value assignments may become children only of Expression actions.
             if (row is AutomationValueAssignment && insertType == InsertType.AsChild
-                    && targetRow is AutomationAction targetAction && targetAction.AutomationActionType != AutomationActionType.Expression)
+                    && targetRow is AutomationAction targetAction && targetAction.AutomationActionType != AutomationActionType.ValueAssignment)
                 return isValidDragDropItem;
 
             // An upper base may not be dropped onto itself or onto anything under it. That would
@@ -699,7 +699,7 @@ namespace Framework.Win.Controls.Edit.Automations
             // Value assignments need an Expression action as owner. Any other owner returns no
             // target, which Paste reports as not allowed.
             if (itemType == typeof(AutomationValueAssignment)
-                    && (owner as AutomationAction)?.AutomationActionType != AutomationActionType.Expression)
+                    && (owner as AutomationAction)?.AutomationActionType != AutomationActionType.ValueAssignment)
                 return (null, null);
             return (owner, index);
         }
@@ -782,7 +782,7 @@ namespace Framework.Win.Controls.Edit.Automations
 
             // Only package actions with a referenced automation open on double click.
             if (tlPreview.GetRow(info.Node.Id) is AutomationAction action
-                && action.AutomationActionType == AutomationActionType.Package
+                && action.AutomationActionType == AutomationActionType.Automation
                 && !string.IsNullOrEmpty(action.Automation))
             {
                 OpenAutomation(action.Automation);
@@ -879,7 +879,7 @@ namespace Framework.Win.Controls.Edit.Automations
 
         public bool CanAddValueAssignments
         {
-            get { return TargetUpperBase is AutomationAction action && action.AutomationActionType == AutomationActionType.Expression; }
+            get { return TargetUpperBase is AutomationAction action && action.AutomationActionType == AutomationActionType.ValueAssignment; }
         }
 
         public bool CanMoveUp
@@ -1155,11 +1155,11 @@ namespace Framework.Win.Controls.Edit.Automations
                     index = 8;
                 else if (item.Name.Equals(AutomationActionType.Command.GetDescription()))
                     index = 9;
-                else if (item.Name.Equals(AutomationActionType.Package.GetDescription()))
+                else if (item.Name.Equals(AutomationActionType.Automation.GetDescription()))
                     index = 11;
-                else if (item.Name.Equals(AutomationActionType.Script.GetDescription()))
+                else if (item.Name.Equals(AutomationActionType.CustomScript.GetDescription()))
                     index = 10;
-                else if (item.Name.Equals(AutomationActionType.Find.GetDescription()))
+                else if (item.Name.Equals(AutomationActionType.FindById.GetDescription()))
                     index = 12;
             }
             else
@@ -1534,11 +1534,11 @@ namespace Framework.Win.Controls.Edit.Automations
         {
             string detail = action.AutomationActionType switch
             {
-                AutomationActionType.Expression => string.IsNullOrEmpty(action.ResultTypeDisplayString) ? null : "→ " + action.ResultTypeDisplayString,
+                AutomationActionType.ValueAssignment => string.IsNullOrEmpty(action.ResultTypeDisplayString) ? null : "→ " + action.ResultTypeDisplayString,
                 AutomationActionType.Command => action.CommandString,
-                AutomationActionType.Package => string.IsNullOrEmpty(action.Automation) ? null : Path.GetFileNameWithoutExtension(action.Automation),
-                AutomationActionType.Find => action.FindById,
-                AutomationActionType.Link => action.ExternalLink,
+                AutomationActionType.Automation => string.IsNullOrEmpty(action.Automation) ? null : Path.GetFileNameWithoutExtension(action.Automation),
+                AutomationActionType.FindById => action.FindById,
+                AutomationActionType.ExternalLink => action.ExternalLink,
                 _ => null
             };
             // Source and ApplyAt are appended with a middle dot separator when they are present.

@@ -493,7 +493,7 @@ namespace Framework.Win.Controls.Edit.Automations
                 // there is no ApplyAt target. Assigning to any selected event parameter property
                 // is refused.
                 if (Automation.Actions
-                    .Where(a => a.AutomationActionType == Framework.Automations.AutomationActionType.Edit && !a.ResultCreate
+                    .Where(a => a.AutomationActionType == Framework.Automations.AutomationActionType.ValueAssignment && !a.ResultCreate
                         && a.Source.SourceType == Framework.Automations.AutomationInputType.Source && string.IsNullOrEmpty(a.Source.ApplyAt))
                     .SelectMany(a => a.ValueAssignments)
                     .Any(va => !string.IsNullOrEmpty(va.Property) && Automation.EventParameter.Contains(va.Property)))
@@ -580,7 +580,7 @@ namespace Framework.Win.Controls.Edit.Automations
         {
             foreach (var action in actions)
             {
-                if (action.AutomationActionType == Framework.Automations.AutomationActionType.ExecuteAutomation && !string.IsNullOrEmpty(action.Automation))
+                if (action.AutomationActionType == Framework.Automations.AutomationActionType.Automation && !string.IsNullOrEmpty(action.Automation))
                     yield return action.Automation;
 
                 foreach (var nested in GetCalledAutomations(action.Actions))

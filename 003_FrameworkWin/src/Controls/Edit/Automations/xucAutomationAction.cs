@@ -316,7 +316,7 @@ namespace Framework.Win.Controls.Edit.Automations
 		private void CreateCommandParameters(System.Reflection.MethodInfo methodInfo)
 		{
 			// Parameters are created only for static command invocations.
-			if (Action.AutomationActionType != AutomationActionType.CommandInvokeStatic)
+			if (Action.AutomationActionType != AutomationActionType.Command)
 				return;
 
 			var methodAutomationAttribute = methodInfo.GetCustomAttribute<AutomationCommandAttribute>();

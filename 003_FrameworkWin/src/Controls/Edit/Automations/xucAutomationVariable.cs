@@ -196,7 +196,7 @@ namespace Framework.Win.Controls.Edit.Automations {
 			lciAllowedOperators.Enabled = Variable.IsDynamic;
 			// A second default value is shown for a range (Between) or when the operator is
 			// dynamic.
-			lciDefaultValueTo.Visibility = ToLayoutVisibility(Variable.IsDynamic || Variable.DefaultOperator == ConditionalOperator.Between);
+			lciDefaultValueTo.Visibility = ToLayoutVisibility(Variable.IsDynamic || Variable.DefaultOperator == ConditionalOperator.BETWEEN);
 		}
 
 		static DevExpress.XtraLayout.Utils.LayoutVisibility ToLayoutVisibility(bool visible) {
