@@ -37,17 +37,8 @@ public class BudgetTests : DbTest
         s.CommitChanges();
 
         var next = new Budget(s) { Year = 2026 };
-        BudgetReport.Result report;
-        try { report = BudgetReport.For(s, budget, new DateTime(2025, 6, 30)); }
-        catch (DevExpress.Xpo.DB.Exceptions.SqlExecutionErrorException e) when (e.Message.Contains("MONTH"))
-        {
-            // The report's own SQL uses SQL Server's MONTH(); where the store cannot run it, the error reaches the caller
-            // (the report and the fill from actuals alike), and the fill from the previous budget still works.
-            Assert.Throws<DevExpress.Xpo.DB.Exceptions.SqlExecutionErrorException>(() => BudgetFill.Fill(next, BudgetFill.Source.LastActual));
-            Assert.Equal(2, BudgetFill.Fill(next, BudgetFill.Source.PreviousBudget));
-            Assert.Equal([1000m, 500m], next.CurrentLines.Select(l => l.Amount));
-            return;
-        }
+        // The report's own SQL (MONTH() per posting) runs on the store as written.
+        var report = BudgetReport.For(s, budget, new DateTime(2025, 6, 30));
 
         Assert.Equal([("71.00", 1000m, 320.4m, false), ("62.00", 500m, 600m, true)], report.Rows.Select(r => (r.Code, r.Budget, r.Actual, r.Overrun)));
         Assert.Equal(320.4m, report.Rows[0].Months[2]);

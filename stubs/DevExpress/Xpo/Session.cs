@@ -209,9 +209,9 @@ namespace DevExpress.Xpo
             _inTransaction = KeepsTransaction;
             AfterRollbackTransaction?.Invoke(this, new SessionManipulationEventArgs(this));
         }
-        public void ExplicitBeginTransaction() => BeginTransaction();
-        public void ExplicitCommitTransaction() => CommitTransaction();
-        public void ExplicitRollbackTransaction() => RollbackTransaction();
+        public void ExplicitBeginTransaction() { BeginTransaction(); Store.BeginExplicit(); }
+        public void ExplicitCommitTransaction() { CommitTransaction(); Store.EndExplicit(true); }
+        public void ExplicitRollbackTransaction() { RollbackTransaction(); Store.EndExplicit(false); }
         internal virtual bool KeepsTransaction => false;
         internal void SetInTransaction(bool value) => _inTransaction = value;
 

@@ -371,6 +371,18 @@ namespace DevExpress.Xpo.DB
             }
         }
 
+        // Session.ExplicitBeginTransaction: the SQL the code sends itself until the matching commit or rollback is one transaction.
+        internal void BeginExplicit() { lock (this) { if (_txDepth == 0) Exec("BEGIN"); _txDepth++; } }
+        internal void EndExplicit(bool commit)
+        {
+            lock (this)
+            {
+                if (_txDepth == 0 || --_txDepth > 0) return;
+                try { Exec(commit ? "COMMIT" : "ROLLBACK"); }
+                catch (SqliteException) when (commit) { try { Exec("ROLLBACK"); } catch (SqliteException) { } throw; }
+            }
+        }
+
         static object DbValue(object v)
         {
             switch (v)
@@ -547,7 +559,39 @@ namespace DevExpress.Xpo.DB
             return list;
         }
 
-        static string Normalize(string sql) => Regex.Replace(sql, @"\(\s*max\s*\)", "(2147483647)", RegexOptions.IgnoreCase);
+        // SQL Server's plain scalar syntax that SQLite reads otherwise, rewritten outside literals, quoted names and comments:
+        // N'..' literals, (max) sizes, CONVERT's type argument, LEFT(..) and ISNULL(..) (keywords in SQLite), SCOPE_IDENTITY().
+        static readonly Regex ConvertRx = new(@"\bCONVERT(\s*\(\s*)([a-z]\w*(?:\s*\([^()]*\))?)(\s*,)", RegexOptions.IgnoreCase);
+        static readonly Regex KeywordFunctionRx = new(@"\b(LEFT|ISNULL)(?=\s*\()", RegexOptions.IgnoreCase);
+        static readonly Regex ScopeIdentityRx = new(@"\bSCOPE_IDENTITY\s*\(\s*\)", RegexOptions.IgnoreCase);
+        static readonly Regex UnicodePrefixRx = new(@"(?<![\w@#$.\]])N$", RegexOptions.IgnoreCase);
+
+        static string Normalize(string sql)
+        {
+            static string Code(string s)
+            {
+                s = Regex.Replace(s, @"\(\s*max\s*\)", "(2147483647)", RegexOptions.IgnoreCase);
+                s = ConvertRx.Replace(s, m => "CONVERT" + m.Groups[1].Value + "'" + m.Groups[2].Value + "'" + m.Groups[3].Value);
+                s = KeywordFunctionRx.Replace(s, "[$1]");
+                return ScopeIdentityRx.Replace(s, "last_insert_rowid()");
+            }
+            static int Close(string s, int i, string close) { int j = s.IndexOf(close, i + 1, StringComparison.Ordinal); return j < 0 ? s.Length : j + close.Length; }
+            var sb = new StringBuilder(sql.Length);
+            int start = 0, i = 0;
+            while (i < sql.Length)
+            {
+                char c = sql[i], next = i + 1 < sql.Length ? sql[i + 1] : '\0';
+                int end = c is '\'' or '[' or '"' ? Close(sql, i, c == '[' ? "]" : c.ToString())
+                    : c == '-' && next == '-' ? Close(sql, i, "\n") : c == '/' && next == '*' ? Close(sql, i, "*/") : -1;
+                if (end < 0) { i++; continue; }
+                // a doubled quote inside a literal or name goes on with it
+                while (c is '\'' or '[' or '"' && end < sql.Length && sql[end] == sql[end - 1]) end = Close(sql, end, c == '[' ? "]" : c.ToString());
+                var code = Code(sql.Substring(start, i - start));
+                sb.Append(c == '\'' ? UnicodePrefixRx.Replace(code, "") : code).Append(sql, i, end - i);
+                start = i = end;
+            }
+            return sb.Append(Code(sql.Substring(start))).ToString();
+        }
 
         (string, object)[] Bind(string[] names, object[] values)
         {
@@ -617,6 +661,8 @@ namespace DevExpress.Xpo.DB
 
         static readonly Regex CastRx = new(@"^\s*CAST\s*\(.*\s+AS\s+(\w+)(\s*\(.*\))?\s*\)\s*$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
 
+        static readonly Regex DateShapeRx = new(@"^\d{4}-\d{2}-\d{2}[ T]\d{2}:\d{2}:\d{2}(\.\d{1,7})?$");
+
         static object ResultValue(SqliteDataReader r, int i)
         {
             var v = r.GetValue(i);
@@ -637,6 +683,8 @@ namespace DevExpress.Xpo.DB
                 }
             }
             if (v is long l && (decl.Length == 0 || decl.Equals("INTEGER", StringComparison.OrdinalIgnoreCase)) && l >= int.MinValue && l <= int.MaxValue) return (int)l;
+            // a computed date (GETDATE, CONVERT, MAX of a date column) comes back as SQL Server gives it: a DateTime
+            if (decl.Length == 0 && v is string s && DateShapeRx.IsMatch(s)) return DateTime.Parse(s, CultureInfo.InvariantCulture);
             return v;
         }
 
@@ -652,7 +700,8 @@ namespace DevExpress.Xpo.DB
             lock (RegisterLock)
             {
                 if (_functionsRegistered) return;
-                foreach (var t in new[] { typeof(IsNullFunction), typeof(GetDateFunction), typeof(LenFunction), typeof(ColLengthFunction), typeof(ObjectIdFunction), typeof(ObjectIdFunction1), typeof(NewIdFunction) })
+                foreach (var t in new[] { typeof(IsNullFunction), typeof(GetDateFunction), typeof(LenFunction), typeof(ColLengthFunction), typeof(ObjectIdFunction), typeof(ObjectIdFunction1), typeof(NewIdFunction),
+                    typeof(YearFunction), typeof(MonthFunction), typeof(DayFunction), typeof(ConcatFunction), typeof(LeftFunction), typeof(ConvertFunction), typeof(ConvertFunction3) })
                     SqliteFunction.RegisterFunction(t);
                 _functionsRegistered = true;
             }
@@ -666,6 +715,74 @@ namespace DevExpress.Xpo.DB
         sealed class NewIdFunction : SqliteFunction { public override object Invoke(object[] args) => Guid.NewGuid().ToString(); }
         [SqliteFunction(Name = "LEN", Arguments = 1, FuncType = FunctionType.Scalar)]
         sealed class LenFunction : SqliteFunction { public override object Invoke(object[] args) => args[0] is null or DBNull ? null : (object)args[0].ToString().TrimEnd().Length; }
+        [SqliteFunction(Name = "YEAR", Arguments = 1, FuncType = FunctionType.Scalar)]
+        sealed class YearFunction : SqliteFunction { public override object Invoke(object[] args) => ToDate(args[0])?.Year; }
+        [SqliteFunction(Name = "MONTH", Arguments = 1, FuncType = FunctionType.Scalar)]
+        sealed class MonthFunction : SqliteFunction { public override object Invoke(object[] args) => ToDate(args[0])?.Month; }
+        [SqliteFunction(Name = "DAY", Arguments = 1, FuncType = FunctionType.Scalar)]
+        sealed class DayFunction : SqliteFunction { public override object Invoke(object[] args) => ToDate(args[0])?.Day; }
+        [SqliteFunction(Name = "CONCAT", Arguments = -1, FuncType = FunctionType.Scalar)]
+        sealed class ConcatFunction : SqliteFunction
+        {
+            public override object Invoke(object[] args) => args.Length < 2
+                ? throw new SqliteException("The concat function requires 2 to 254 arguments.")
+                : string.Concat(args.Select(a => a is null or DBNull ? "" : Convert.ToString(a, CultureInfo.InvariantCulture)));
+        }
+        [SqliteFunction(Name = "LEFT", Arguments = 2, FuncType = FunctionType.Scalar)]
+        sealed class LeftFunction : SqliteFunction
+        {
+            public override object Invoke(object[] args)
+            {
+                if (args[0] is null or DBNull || args[1] is null or DBNull) return null;
+                var text = Convert.ToString(args[0], CultureInfo.InvariantCulture); var n = Convert.ToInt64(args[1], CultureInfo.InvariantCulture);
+                if (n < 0) throw new SqliteException("Invalid length parameter passed to the left function.");
+                return n >= text.Length ? text : text.Substring(0, (int)n);
+            }
+        }
+        [SqliteFunction(Name = "CONVERT", Arguments = 2, FuncType = FunctionType.Scalar)]
+        sealed class ConvertFunction : SqliteFunction { public override object Invoke(object[] args) => ConvertTo(args[0]?.ToString(), args[1]); }
+        [SqliteFunction(Name = "CONVERT", Arguments = 3, FuncType = FunctionType.Scalar)]
+        sealed class ConvertFunction3 : SqliteFunction { public override object Invoke(object[] args) => ConvertTo(args[0]?.ToString(), args[1]); }
+
+        static Exception ConversionFailed(object value, string type) => new SqliteException($"Conversion failed when converting the value '{value}' to data type {type}.");
+
+        /// <summary>A value as SQL Server reads it as a date: a date text (ISO or yyyyMMdd), or a number of days since 1900-01-01.</summary>
+        static DateTime? ToDate(object value) => value switch
+        {
+            null or DBNull => null,
+            DateTime d => d,
+            long or double => new DateTime(1900, 1, 1).AddDays(Convert.ToDouble(value, CultureInfo.InvariantCulture)),
+            string s when DateTime.TryParseExact(s.Trim(), "yyyyMMdd", CultureInfo.InvariantCulture, DateTimeStyles.None, out var d) => d,
+            string s when DateTime.TryParse(s, CultureInfo.InvariantCulture, DateTimeStyles.AllowWhiteSpaces, out var d) => d,
+            _ => throw ConversionFailed(value, "datetime"),
+        };
+
+        static object ConvertTo(string type, object value)
+        {
+            if (value is null or DBNull) return null;
+            var m = Regex.Match(type ?? "", @"^\s*(\w+)\s*(?:\(\s*(\d+)[^)]*\))?\s*$");
+            var name = m.Groups[1].Value.ToLowerInvariant();
+            try
+            {
+                switch (name)
+                {
+                    case "date": return ToDate(value).Value.Date;
+                    case "datetime": case "datetime2": case "smalldatetime": return ToDate(value).Value;
+                    case "bit": return value is string b ? (b.Equals("true", StringComparison.OrdinalIgnoreCase) ? 1L : b.Equals("false", StringComparison.OrdinalIgnoreCase) ? 0L : decimal.Parse(b, CultureInfo.InvariantCulture) != 0 ? 1L : 0L) : Convert.ToDouble(value, CultureInfo.InvariantCulture) != 0 ? 1L : 0L;
+                    case "int": case "bigint": case "smallint": case "tinyint":
+                        return value is string t ? long.Parse(t.Trim(), NumberStyles.AllowLeadingSign | NumberStyles.AllowLeadingWhite | NumberStyles.AllowTrailingWhite, CultureInfo.InvariantCulture) : (long)Math.Truncate(Convert.ToDouble(value, CultureInfo.InvariantCulture));
+                    case "decimal": case "numeric": case "money": case "smallmoney": case "float": case "real":
+                        return Convert.ToDouble(value is string f ? decimal.Parse(f.Trim(), NumberStyles.Float, CultureInfo.InvariantCulture) : value, CultureInfo.InvariantCulture);
+                    case "uniqueidentifier": return Guid.Parse(value.ToString()).ToString();
+                    case "nvarchar": case "varchar": case "nchar": case "char":
+                        var text = Convert.ToString(value, CultureInfo.InvariantCulture);
+                        return m.Groups[2].Success && int.TryParse(m.Groups[2].Value, out var size) && size < text.Length ? text.Substring(0, size) : text;
+                }
+            }
+            catch (Exception e) when (e is FormatException or OverflowException or InvalidCastException) { throw ConversionFailed(value, name); }
+            throw new SqliteException($"Type {type} is not a defined system type.");
+        }
+
         [SqliteFunction(Name = "COL_LENGTH", Arguments = 2, FuncType = FunctionType.Scalar)]
         sealed class ColLengthFunction : SqliteFunction
         {
