@@ -1,3 +1,4 @@
+using Message = MelsaTor.Core.Entities.Messages.Message;
 using DevExpress.Xpo;
 using MelsaTor.Core.Common.Enums;
 using MelsaTor.Core.Entities.Accounting;

@@ -585,7 +585,7 @@ namespace MelsaTor.Win.Controls
         /// <summary>Γρήγορη καταχώρηση νέου μέλους· μετά ξαναφορτώνονται τα νούμερα και τα πρώτα βήματα</summary>
         void NewMember()
         {
-            Controls.Edit.xucMemberQuick.Open(() =>
+            Edit.xucMemberQuick.Open(() =>
             {
                 if (IsDisposed) return;
                 // Posted with BeginInvoke so the refresh runs after the quick-entry callback has

@@ -223,13 +223,13 @@ namespace MelsaTor.Win.Forms
 			var accounts = new XPCollection<AccountingCategory>(_session).Where(a => !cash.Contains(a.AccountingCategoryId)).Select(a => new Choice(a.AccountingCategoryId, a.Header)).OrderBy(c => c.Name, StringComparer.CurrentCulture).ToList();
 
 			var LKPMember = new RepositoryItemSearchLookUpEdit { DataSource = members, ValueMember = nameof(Choice.Id), DisplayMember = nameof(Choice.Name), NullText = string.Empty };
-			LKPMember.PopupView.Columns.AddVisible(nameof(Choice.Name), Framework.Extensions.GetCaption(typeof(Member), CaptionType.Short));
+			LKPMember.PopupView.Columns.AddVisible(nameof(Choice.Name), Framework.Extensions.GetCaption(typeof(Member), CaptionType.Singular));
 
 			var LKPAccount = new RepositoryItemSearchLookUpEdit { DataSource = accounts, ValueMember = nameof(Choice.Id), DisplayMember = nameof(Choice.Name), NullText = string.Empty };
-			LKPAccount.PopupView.Columns.AddVisible(nameof(Choice.Name), Framework.Extensions.GetCaption(typeof(AccountingCategory), CaptionType.Short));
+			LKPAccount.PopupView.Columns.AddVisible(nameof(Choice.Name), Framework.Extensions.GetCaption(typeof(AccountingCategory), CaptionType.Singular));
 
 			var actions = new RepositoryItemImageComboBox();
-			foreach (BankImport.Action action in Enum.GetValues<BankImport.Action>()) actions.Items.Add(new ImageComboBoxItem(ActionCaption(action), action));
+			foreach (BankImport.Action kind in Enum.GetValues<BankImport.Action>()) actions.Items.Add(new ImageComboBoxItem(ActionCaption(kind), kind));
 			var CHKDone = new RepositoryItemCheckEdit();
 			_grid.RepositoryItems.AddRange(new RepositoryItem[] { LKPMember, LKPAccount, actions, CHKDone });
 
@@ -253,9 +253,9 @@ namespace MelsaTor.Win.Forms
 
 			var action = AddColumn(nameof(Entry.Action), Generic.BankImportAction, 140, editable: true);
 			action.ColumnEdit = actions;
-			var pickMember = AddColumn(nameof(Entry.MemberId), Framework.Extensions.GetCaption(typeof(Member), CaptionType.Short), 220, editable: true);
+			var pickMember = AddColumn(nameof(Entry.MemberId), Framework.Extensions.GetCaption(typeof(Member), CaptionType.Singular), 220, editable: true);
 			pickMember.ColumnEdit = LKPMember;
-			var pickAccount = AddColumn(nameof(Entry.AccountId), Framework.Extensions.GetCaption(typeof(AccountingCategory), CaptionType.Short), 200, editable: true);
+			var pickAccount = AddColumn(nameof(Entry.AccountId), Framework.Extensions.GetCaption(typeof(AccountingCategory), CaptionType.Singular), 200, editable: true);
 			pickAccount.ColumnEdit = LKPAccount;
 
 			AddColumn(nameof(Entry.Note), Generic.BankImportNote, 300);

@@ -1,3 +1,5 @@
+using Framework;
+
 namespace MelsaTor.Win.Forms;
 
 /// <summary>Creates the monthly dues package for a chosen month.</summary>

@@ -236,14 +236,14 @@ namespace MelsaTor.Win.Helpers {
             // leave the assembly pointing at the wrong one.
             if (assembly.MinutesRegistryId is { } existing) {
                 Functions.OpenEditForm(existing.ClassInfo, existing, out _,
-                    afterSave: () => filed?.Invoke(existing.RegistryId));
+                    loadData: () => filed?.Invoke(existing.RegistryId));
                 return;
             }
 
             var document = AssemblyMinutes.ToDocx(AssemblyMinutes.Build(session, assemblyId, GlobalVariables.Customer?.Name));
             var entry = AssemblyMinutes.ForRegistry(session, assemblyId, document);
 
-            Functions.OpenEditForm(entry.ClassInfo, entry, out _, afterSave: () => {
+            Functions.OpenEditForm(entry.ClassInfo, entry, out _, loadData: () => {
                 // The link is written in a fresh session because the callback runs after the form
                 // has saved, and the entry's key is only known then.
                 using var trailing = XPOHelper.CreateSession();

@@ -1,3 +1,4 @@
+using Padding = System.Windows.Forms.Padding;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -284,11 +285,11 @@ namespace MelsaTor.Win.Helpers
 
             // With no bank chosen the bank id is null.
             var paid = BenefitPayments.Pay(session, ids, day, bank?.EditValue as int?);
-            ShowMessage(string.Format(Generic.BenefitPayDone, paid.Count, paid.Sum), title,
+            ShowMessage(string.Format(Generic.BenefitPayDone, paid.Paid, paid.Total), title,
                 MessageBoxIcon.Information);
             // The result is true only if at least one benefit was actually paid. The count can be
             // lower than the number of ticked rows.
-            return paid.Count > 0;
+            return paid.Paid > 0;
         }
 
         sealed class Row

@@ -150,7 +150,7 @@ namespace MelsaTor.Win.Helpers
 
                 var (grid, view) = BenefitCommands.TickGrid();
                 BenefitCommands.Column(view, "Name",
-                    typeof(Core.Entities.Transactors.Member).GetCaption(CaptionType.Single));
+                    typeof(Core.Entities.Transactors.Member).GetCaption(CaptionType.Singular));
                 BenefitCommands.Column(view, "RegCode",
                     typeof(Core.Entities.Transactors.Member).GetDBItemPropertyCaption("RegCode"));
                 BenefitCommands.DateColumn(view, "LeftOn",

@@ -51,7 +51,7 @@ public static class ReceiptReport
     {
         // A missing customer, a missing design or a design without content all fall through to the
         // built-in layout.
-        Binary design = GlobalVariables.Customer?.GetBinary(BinaryContentType.ReportDesign, nameof(Receipt));
+        Binary design = GlobalVariables.Customer?.GetBinary(BinaryContentType.Report, nameof(Receipt));
 
         if (design?.Content != null)
         {

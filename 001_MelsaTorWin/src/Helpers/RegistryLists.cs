@@ -7,7 +7,7 @@ namespace MelsaTor.Win.Helpers;
 public static class RegistryLists
 {
     /// <summary>Shows only the code, type, date and subject columns of a registry list, also after its grid is set up again.</summary>
-    public static void ShowEssentialColumns(CollectionEditUserControl list)
+    public static void ShowEssentialColumns(this CollectionEditUserControl list)
     {
         void ShowEssential()
         {

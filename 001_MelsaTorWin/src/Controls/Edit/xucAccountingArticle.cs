@@ -47,9 +47,9 @@ public class xucAccountingArticle : EditUserControl {
         if (accountingArticle.IsAutomatic) {
             // Read-only is set after Initialize so the binding step cannot reset it; the lines
             // grid and the five header editors are locked together.
-            ceLines.Mode = CollectionEditMode.ReadOnly;
+            ceLines.Mode = CollectionEditMode.None;
             // automatic entries cannot be edited
-            foreach (DevExpress.XtraEditors.BaseEdit control in [deDate, teInvoiceNo, teDescription, tePurchaseDescription, lueAccountingArticleType]) {
+            foreach (DevExpress.XtraEditors.BaseEdit control in new DevExpress.XtraEditors.BaseEdit[] { deDate, teInvoiceNo, teDescription, tePurchaseDescription, lueAccountingArticleType }) {
                 control.Properties.ReadOnly = true;
             }
         }
@@ -277,7 +277,7 @@ public class xucAccountingArticle : EditUserControl {
         // 
         ceLines.DataSource = null;
         ceLines.Location = new System.Drawing.Point(12, 216);
-        ceLines.Mode = CollectionEditMode.Full;
+        ceLines.Mode = CollectionEditMode.Insert;
         ceLines.Name = "ceLines";
         ceLines.ParentItem = null;
         ceLines.SelectCriteria = null;

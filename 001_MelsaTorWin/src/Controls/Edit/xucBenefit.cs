@@ -287,7 +287,7 @@ namespace MelsaTor.Win.Controls.Edit
                 benefit.Save();
                 (benefit.Session as DevExpress.Xpo.UnitOfWork)?.CommitChanges();
             }
-            if (!BenefitCommands.Pay(FindForm()!, benefit.BenefitId))
+            if (!BenefitCommands.Pay(FindForm()!, [benefit.BenefitId]))
             {
                 return;
             }

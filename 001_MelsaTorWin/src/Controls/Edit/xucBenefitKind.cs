@@ -72,10 +72,10 @@ public class xucBenefitKind : EditUserControl
         bandsHintItem.Name = "lciBandsHint";
         bandsHintItem.TextVisible = false;
 
-        _bands = new CollectionEditUserControl { Mode = Framework.Enums.CollectionEditMode.Add };
+        _bands = new CollectionEditUserControl { Mode = Framework.Enums.CollectionEditMode.Insert };
         var bandsItem = layout.Fill(tabs[0], "Bands", _bands, 140);
 
-        _budgets = new CollectionEditUserControl { Mode = Framework.Enums.CollectionEditMode.Add };
+        _budgets = new CollectionEditUserControl { Mode = Framework.Enums.CollectionEditMode.Insert };
         var budgetsItem = layout.Fill(tabs[1], "Budgets", _budgets, 140);
 
         _thisYear = new DevExpress.XtraEditors.LabelControl

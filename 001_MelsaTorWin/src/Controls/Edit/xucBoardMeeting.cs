@@ -50,11 +50,11 @@ namespace MelsaTor.Win.Controls.Edit
 			var tabs = code.Tabs(("Items", typeof(BoardMeeting).GetDBItemPropertyCaption(nameof(BoardMeeting.Items))),
 				                  ("Attendance", typeof(BoardMeeting).GetDBItemPropertyCaption(nameof(BoardMeeting.Attendance))));
 
-			_items = new CollectionEditUserControl() { Mode = CollectionEditMode.Active };
+			_items = new CollectionEditUserControl() { Mode = CollectionEditMode.Insert };
 			var itemsItem = code.Fill(tabs[0], "Items", _items, 220);
 			_minutes = AddLabel(tabs[0], "labelMinutes");
 
-			_attendance = new CollectionEditUserControl() { Mode = CollectionEditMode.Active };
+			_attendance = new CollectionEditUserControl() { Mode = CollectionEditMode.Insert };
 			var attendanceItem = code.Fill(tabs[1], "Attendance", _attendance, 220);
 			_quorum = AddLabel(tabs[1], "labelQuorum");
 

@@ -46,9 +46,9 @@ public class xucBoardTerm : EditUserControl
         LayoutControlGroup[] tabs = l.Tabs(
             ("Positions", Framework.Extensions.GetDBItemPropertyCaption(typeof(BoardTerm), nameof(BoardTerm.Positions))),
             ("Filings", Framework.Extensions.GetDBItemPropertyCaption(typeof(BoardTerm), nameof(BoardTerm.Filings))));
-        _positions = new CollectionEditUserControl { Mode = CollectionEditMode.Input };
+        _positions = new CollectionEditUserControl { Mode = CollectionEditMode.Insert };
         LayoutControlItem positionsRow = l.Fill(tabs[0], "Positions", _positions, 240);
-        _filings = new CollectionEditUserControl { Mode = CollectionEditMode.Input };
+        _filings = new CollectionEditUserControl { Mode = CollectionEditMode.Insert };
         LayoutControlItem filingsRow = l.Fill(tabs[1], "Filings", _filings, 200);
         LabelControl hint = new()
         {

@@ -64,7 +64,7 @@ namespace MelsaTor.Win.Controls.Edit
             _tabs = layout.Tabs(("Lines", typeof(Budget).GetDBItemPropertyCaption("Lines")),
                 ("Compare", Generic.BudgetCompareTab), ("Cash", Generic.BudgetCashTab));
 
-            _lines = new CollectionEditUserControl { Mode = CollectionEditMode.Complex };
+            _lines = new CollectionEditUserControl { Mode = CollectionEditMode.Insert };
             var linesItem = layout.Fill(_tabs[0], "Lines", _lines, 260);
 
             _totals = AddLabel(_tabs[0], "labelTotals");

@@ -169,7 +169,7 @@ namespace MelsaTor.Win.Controls.Edit {
             collectionEditUserControl.CreateColumns = true;
             collectionEditUserControl.DataSource = null;
             collectionEditUserControl.Location = new Point(12, 190);
-            collectionEditUserControl.Mode = Framework.Enums.CollectionEditMode.MultipleRow;
+            collectionEditUserControl.Mode = Framework.Enums.CollectionEditMode.Insert;
             collectionEditUserControl.Name = "collectionEditUserControl";
             collectionEditUserControl.ParentItem = null;
             collectionEditUserControl.SelectCriteria = null;

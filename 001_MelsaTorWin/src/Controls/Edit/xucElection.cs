@@ -70,7 +70,7 @@ namespace MelsaTor.Win.Controls.Edit
             var tabs = code.Tabs(("Candidates", Framework.Extensions.GetDBItemPropertyCaption(typeof(MelsaTor.Core.Entities.Assemblies.Election), "Candidates")),
                 ("Lists", Framework.Extensions.GetDBItemPropertyCaption(typeof(MelsaTor.Core.Entities.Assemblies.Election), "Lists")));
 
-            _candidates = new Framework.Win.Controls.Editor.CollectionEditUserControl { Mode = Framework.Enums.CollectionEditMode.Editing };
+            _candidates = new Framework.Win.Controls.Editor.CollectionEditUserControl { Mode = Framework.Enums.CollectionEditMode.Insert };
             var candidatesItem = code.Fill(tabs[0], "Candidates", _candidates, 220);
 
             _listsHint = new DevExpress.XtraEditors.LabelControl { Name = "labelListsHint", AutoSizeMode = DevExpress.XtraEditors.LabelAutoSizeMode.Vertical };
@@ -79,7 +79,7 @@ namespace MelsaTor.Win.Controls.Edit
             hintItem.Name = "lciListsHint";
             hintItem.TextVisible = false;
 
-            _lists = new Framework.Win.Controls.Editor.CollectionEditUserControl { Mode = Framework.Enums.CollectionEditMode.Editing };
+            _lists = new Framework.Win.Controls.Editor.CollectionEditUserControl { Mode = Framework.Enums.CollectionEditMode.Insert };
             var listsItem = code.Fill(tabs[1], "Lists", _lists, 160);
 
             _warnings = new DevExpress.XtraEditors.LabelControl { Name = "labelWarnings", AutoSizeMode = DevExpress.XtraEditors.LabelAutoSizeMode.Vertical };

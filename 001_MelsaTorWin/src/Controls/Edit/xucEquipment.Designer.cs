@@ -385,7 +385,7 @@ namespace MelsaTor.Win.Controls.Edit
             this.ceAssignments.CreateColumns = true;
             this.ceAssignments.DataSource = null;
             this.ceAssignments.Location = new System.Drawing.Point(24, 185);
-            this.ceAssignments.Mode = Framework.Enums.CollectionEditMode.Edit;
+            this.ceAssignments.Mode = Framework.Enums.CollectionEditMode.Insert;
             this.ceAssignments.Name = "ceAssignments";
             this.ceAssignments.ParentItem = null;
             this.ceAssignments.SelectCriteria = null;
@@ -406,7 +406,7 @@ namespace MelsaTor.Win.Controls.Edit
             this.ceMaintenance.CreateColumns = true;
             this.ceMaintenance.DataSource = null;
             this.ceMaintenance.Location = new System.Drawing.Point(24, 185);
-            this.ceMaintenance.Mode = Framework.Enums.CollectionEditMode.Edit;
+            this.ceMaintenance.Mode = Framework.Enums.CollectionEditMode.Insert;
             this.ceMaintenance.Name = "ceMaintenance";
             this.ceMaintenance.ParentItem = null;
             this.ceMaintenance.SelectCriteria = null;

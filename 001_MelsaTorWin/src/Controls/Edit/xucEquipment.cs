@@ -18,8 +18,8 @@ namespace MelsaTor.Win.Controls.Edit
             // exist when it runs.
             Initialize();
 
-            ceAssignments.Mode = CollectionEditMode.Edit;
-            ceMaintenance.Mode = CollectionEditMode.Edit;
+            ceAssignments.Mode = CollectionEditMode.Insert;
+            ceMaintenance.Mode = CollectionEditMode.Insert;
         }
     }
 }

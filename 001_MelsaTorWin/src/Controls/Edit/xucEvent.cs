@@ -75,7 +75,7 @@ namespace MelsaTor.Win.Controls.Edit;
 			layout.Layout.Root.AddItem(Generic.PortalAddress + ": ", _address).Name = "lciPortalAddress";
 			AddHint(layout, "labelPortalHint", "lciPortalHint", Generic.EventPortalHint);
 
-			_participants = new CollectionEditUserControl {Mode = CollectionEditMode.MasterSimple};
+			_participants = new CollectionEditUserControl {Mode = CollectionEditMode.Insert};
 			layout.Fill("EventParticipants", _participants, 260);
 
 			_totals = new LabelControl {Name = "labelTotals"};

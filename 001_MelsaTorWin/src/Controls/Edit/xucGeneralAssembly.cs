@@ -76,13 +76,13 @@ namespace MelsaTor.Win.Controls.Edit
                 ("Elections", typeof(GeneralAssembly).GetDBItemPropertyCaption(nameof(GeneralAssembly.Elections))));
             layout.Row(tabs[0], ("ChairName", CodeLayout.Text()), ("SecretaryName", CodeLayout.Text()));
 
-            _items = new CollectionEditUserControl { Mode = CollectionEditMode.Fixed };
+            _items = new CollectionEditUserControl { Mode = CollectionEditMode.Insert };
             LayoutControlItem items = layout.Fill(tabs[0], nameof(GeneralAssembly.Items), _items, 220);
             _minutes = AddLabel(tabs[0], "labelMinutes");
-            _voters = new CollectionEditUserControl { Mode = CollectionEditMode.Locked };
+            _voters = new CollectionEditUserControl { Mode = CollectionEditMode.None };
             LayoutControlItem voters = layout.Fill(tabs[1], nameof(GeneralAssembly.Voters), _voters, 260);
             _totals = AddLabel(tabs[1], "labelTotals");
-            _elections = new CollectionEditUserControl { Mode = CollectionEditMode.Fixed };
+            _elections = new CollectionEditUserControl { Mode = CollectionEditMode.Insert };
             LayoutControlItem elections = layout.Fill(tabs[2], nameof(GeneralAssembly.Elections), _elections, 200);
             Initialize();
 
@@ -160,7 +160,7 @@ namespace MelsaTor.Win.Controls.Edit
                         ? column.Name["col".Length..] : column.FieldName;
                     // Qualified and every present column hold a moment of check-in, shown as day
                     // and time only, e.g. "05/03 18:40".
-                    if (name == nameof(AssemblyVoter.Qualified) || name.StartsWith(nameof(AssemblyVoter.Present),
+                    if (name == nameof(AssemblyVoter.Qualified) || name.StartsWith("Present",
                         StringComparison.Ordinal))
                     {
                         column.DisplayFormat.FormatType = FormatType.DateTime;

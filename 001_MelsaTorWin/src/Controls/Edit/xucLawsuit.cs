@@ -31,7 +31,7 @@ namespace MelsaTor.Win.Controls.Edit
             layout.Row(("HearingDate", CodeLayout.Date()), ("LawsuitResultId", CodeLayout.Lookup()));
             layout.Row(("WebCode", CodeLayout.Text()));
 
-            _applications = new CollectionEditUserControl { Mode = Framework.Enums.CollectionEditMode.Editable };
+            _applications = new CollectionEditUserControl { Mode = Framework.Enums.CollectionEditMode.Select };
             layout.Fill("Applications", _applications, 220);
 
             layout.Fill("Notes", CodeLayout.Memo(), 60);

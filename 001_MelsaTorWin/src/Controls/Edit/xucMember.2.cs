@@ -93,7 +93,7 @@ namespace MelsaTor.Win.Controls.Edit {
 			if (!GlobalVariables.IsLicensed(typeof(Core.Entities.Registries.Registry)) || member.IsNew())
 				return;
 
-			_ceRegistry						= new CollectionEditUserControl	{ Name   = "ceRegistry", Mode   = CollectionEditMode.Read };
+			_ceRegistry						= new CollectionEditUserControl	{ Name   = "ceRegistry", Mode   = CollectionEditMode.None };
 			_lcgRegistry					= _runtimeItems.AddTab(tcgDetails, "lcgRegistry", typeof(Core.Entities.Registries.Registry).GetCaption(CaptionType.Plural), _ceRegistry);
 			RegistryLists					.ShowEssentialColumns(_ceRegistry);
 
@@ -103,7 +103,7 @@ namespace MelsaTor.Win.Controls.Edit {
 		}
 
 		private void AddPeriodsTab(Core.Entities.Transactors.Member member) {
-			CollectionEditUserControl		ceEarlierPeriods		= new CollectionEditUserControl	{ Name   = "ceEarlierPeriods",  Mode   = CollectionEditMode.Create, Dock = DockStyle.Fill };
+			CollectionEditUserControl		ceEarlierPeriods		= new CollectionEditUserControl	{ Name   = "ceEarlierPeriods",  Mode   = CollectionEditMode.Insert, Dock = DockStyle.Fill };
 			PanelControl panel								= new PanelControl				{ Name   = "pnlEarlierPeriods", BorderStyle = BorderStyles.NoBorder };
 			LabelControl hint								= BenefitCommands.Hint(Localization.Generic.MembershipPeriodsHint);
 			hint.Appearance.ForeColor						= SystemColors.GrayText;
@@ -125,7 +125,7 @@ namespace MelsaTor.Win.Controls.Edit {
 			if (!GlobalVariables.IsLicensed(typeof(Core.Entities.Lawsuits.LawsuitApplication)))
 				return;
 
-			CollectionEditUserControl		ceLawsuitApplications	= new CollectionEditUserControl	{ Name   = "ceLawsuitApplications", Mode   = CollectionEditMode.Create };
+			CollectionEditUserControl		ceLawsuitApplications	= new CollectionEditUserControl	{ Name   = "ceLawsuitApplications", Mode   = CollectionEditMode.Insert };
 			_runtimeItems.AddTab							(tcgDetails, "lcgLawsuits", typeof(Core.Entities.Lawsuits.Lawsuit).GetCaption(CaptionType.Plural), ceLawsuitApplications);
 			ceLawsuitApplications.DataSource				= member.LawsuitApplications;
 			ceLawsuitApplications.ParentItem				= member;
@@ -151,7 +151,7 @@ namespace MelsaTor.Win.Controls.Edit {
 			if (positions.Count == 0)
 				return;
 
-			CollectionEditUserControl		ceBoardPositions		= new CollectionEditUserControl	{ Name   = "ceBoardPositions", Mode   = CollectionEditMode.Read };
+			CollectionEditUserControl		ceBoardPositions		= new CollectionEditUserControl	{ Name   = "ceBoardPositions", Mode   = CollectionEditMode.None };
 			_runtimeItems.AddTab							(tcgDetails, "lcgBoardPositions", typeof(Core.Entities.Assemblies.BoardPosition).GetCaption(CaptionType.Plural), ceBoardPositions);
 			ceBoardPositions.DataSource						= positions;
 			ListColumns.Show								(ceBoardPositions, ColumnSortOrder.Descending, nameof(Core.Entities.Assemblies.BoardPosition.From),
@@ -169,7 +169,7 @@ namespace MelsaTor.Win.Controls.Edit {
 			if (benefits.Count == 0)
 				return;
 
-			CollectionEditUserControl		ceBenefits				= new CollectionEditUserControl	{ Name   = "ceBenefits", Mode   = CollectionEditMode.Read };
+			CollectionEditUserControl		ceBenefits				= new CollectionEditUserControl	{ Name   = "ceBenefits", Mode   = CollectionEditMode.None };
 			_runtimeItems.AddTab							(tcgDetails, "lcgBenefits", typeof(Core.Entities.Benefits.Benefit).GetCaption(CaptionType.Plural), ceBenefits);
 			ceBenefits.DataSource							= benefits;
 			ListColumns.Show								(ceBenefits, ColumnSortOrder.Descending, nameof(Core.Entities.Benefits.Benefit.ApplicationDate),

@@ -251,8 +251,8 @@ namespace MelsaTor.Win.Controls.Edit
             AddBoardTab(member);
             AddBenefitsTab(member);
 
-            ceTransactions.Mode = CollectionEditMode.View;
-            ceRequests.Mode = CollectionEditMode.Edit;
+            ceTransactions.Mode = CollectionEditMode.None;
+            ceRequests.Mode = CollectionEditMode.Insert;
 
             if (!GlobalVariables.IsLicensed(typeof(Core.Entities.Requests.Request)))
             {
@@ -260,8 +260,8 @@ namespace MelsaTor.Win.Controls.Edit
                 lcgRequests.Visibility = LayoutVisibility.Never;
             }
 
-            ceChildren.Mode = CollectionEditMode.Edit;
-            ceMessages.Mode = CollectionEditMode.View;
+            ceChildren.Mode = CollectionEditMode.Insert;
+            ceMessages.Mode = CollectionEditMode.None;
 
             CreateTransactionsColumns();
             CreatePaymentsDetail();

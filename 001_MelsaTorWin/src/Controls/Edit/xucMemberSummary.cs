@@ -79,10 +79,10 @@ namespace MelsaTor.Win.Controls.Edit
 
             Button(_payment, Generic.Payment, "SvgImages/Icon Builder/Business_Cash.svg",
                    recordPayment);
-            Button(_email, typeof(Email).GetCaption(CaptionType.Short),
+            Button(_email, typeof(Email).GetCaption(CaptionType.Singular),
                    "SvgImages/Outlook Inspired/Glyph_Mail.svg",
                    () => sendMessage(MessageType.Email));
-            Button(_sms, typeof(SMS).GetCaption(CaptionType.Short),
+            Button(_sms, typeof(SMS).GetCaption(CaptionType.Singular),
                    "SvgImages/Icon Builder/Electronics_PhoneAndroid.svg",
                    () => sendMessage(MessageType.SMS));
 

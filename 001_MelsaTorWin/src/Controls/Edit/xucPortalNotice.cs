@@ -37,7 +37,7 @@ namespace MelsaTor.Win.Controls.Edit {
             var check = l.Row(("Published", CodeLayout.Check()),
                               ("Pinned", CodeLayout.Check()));
             l.Fill("Text", CodeLayout.Memo(), (int)(110f * UserConfiguration.TextScale)).MaxSize = new System.Drawing.Size(0, (int)(200f * UserConfiguration.TextScale));
-            _files = new CollectionEditUserControl { Name = "ceFiles", Mode = CollectionEditMode.Full };
+            _files = new CollectionEditUserControl { Name = "ceFiles", Mode = CollectionEditMode.Insert };
             var files = l.Fill("Binaries", _files, (int)(170f * UserConfiguration.TextScale));
             _shown = new LabelControl { Name = "labelShown", AutoSizeMode = LabelAutoSizeMode.Vertical };
             var shown = l.Layout.Root.AddItem(string.Empty, _shown);

@@ -309,7 +309,7 @@ namespace MelsaTor.Win.Controls.Edit
             // 
             ceRelated.DataSource = null;
             ceRelated.Location = new System.Drawing.Point(168, 252);
-            ceRelated.Mode = Framework.Enums.CollectionEditMode.Remote;
+            ceRelated.Mode = Framework.Enums.CollectionEditMode.Select;
             ceRelated.Name = "ceRelated";
             ceRelated.ParentItem = null;
             ceRelated.SelectCriteria = null;

@@ -198,7 +198,7 @@ namespace MelsaTor.Win.Controls.Edit
             // 
             ceRequestHistory.DataSource = null;
             ceRequestHistory.Location = new System.Drawing.Point(12, 262);
-            ceRequestHistory.Mode = Framework.Enums.CollectionEditMode.ReadOnly;
+            ceRequestHistory.Mode = Framework.Enums.CollectionEditMode.None;
             ceRequestHistory.Name = "ceRequestHistory";
             ceRequestHistory.SelectCriteria = null;
             ceRequestHistory.Size = new System.Drawing.Size(869, 342);

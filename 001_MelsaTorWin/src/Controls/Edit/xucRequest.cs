@@ -28,7 +28,7 @@ namespace MelsaTor.Win.Controls.Edit
             _runtimeItems = new(this, layoutControl);
 
             Initialize();
-            ceRequestHistory.Mode = CollectionEditMode.ReadOnly;
+            ceRequestHistory.Mode = CollectionEditMode.None;
 
             AddRegistryEntries();
         }
@@ -38,7 +38,7 @@ namespace MelsaTor.Win.Controls.Edit
             var ceRegistryEntries = new CollectionEditUserControl
             {
                 Name = "ceRegistryEntries",
-                Mode = CollectionEditMode.ShowGridWithEditor,
+                Mode = CollectionEditMode.Select,
                 ParentItem = Request,
             };
 

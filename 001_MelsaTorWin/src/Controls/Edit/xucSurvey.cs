@@ -67,7 +67,7 @@ namespace MelsaTor.Win.Controls.Edit
                 ("Questions", typeof(Survey).GetDBItemPropertyCaption(nameof(Survey.Questions))),
                 ("Results", Generic.SurveyResults),
                 ("Responses", typeof(Survey).GetDBItemPropertyCaption(nameof(Survey.Responses))));
-            _questions = new CollectionEditUserControl { Mode = CollectionEditMode.Edit };
+            _questions = new CollectionEditUserControl { Mode = CollectionEditMode.Insert };
             var questionsItem = panel.Fill(tab[0], "Questions", _questions, 200);
             _questionsHint = AddLabel(tab[0], "labelQuestionsHint", Generic.SurveyQuestionsHint, grey: true);
             _results = new DevExpress.XtraGrid.GridControl { Name = "gridResults" };
@@ -80,7 +80,7 @@ namespace MelsaTor.Win.Controls.Edit
             resultsItem.MinSize = new System.Drawing.Size(0, 200);
             resultsItem.MaxSize = new System.Drawing.Size(0, 0);
             _resultsTotal = AddLabel(tab[1], "labelResultsTotal", string.Empty);
-            _responses = new CollectionEditUserControl { Mode = CollectionEditMode.ReadOnly };
+            _responses = new CollectionEditUserControl { Mode = CollectionEditMode.None };
             _responsesItem = panel.Fill(tab[2], "Responses", _responses, 200);
             _anonymous = AddLabel(tab[2], "labelAnonymousNote", Generic.SurveyAnonymousResponses, grey: true);
             Initialize();
@@ -133,7 +133,7 @@ namespace MelsaTor.Win.Controls.Edit
             // Nothing happens unless the survey has answers. A survey without answers keeps the
             // Edit mode set in the constructor.
             if (Survey?.HasAnswers != true) return;
-            _questions.Mode = CollectionEditMode.ReadOnly;
+            _questions.Mode = CollectionEditMode.None;
             _questionsHint.Text = Generic.SurveyAnsweredHint;
         }
 

@@ -37,7 +37,7 @@ namespace MelsaTor.Win.Controls.Edit
             panel.Fill("Text", CodeLayout.Memo(), 50).MaxSize = new System.Drawing.Size(0, 80);
             var flags = panel.Row(("Kind", CodeLayout.Choice()), ("Required", CodeLayout.Check()));
             panel.Row(("Index", CodeLayout.Count(1, false)));
-            _options = new CollectionEditUserControl { Mode = CollectionEditMode.Edit };
+            _options = new CollectionEditUserControl { Mode = CollectionEditMode.Insert };
             panel.Fill("Options", _options, 200);
             _hint = new LabelControl { Name = "labelOptionsHint", AutoSizeMode = LabelAutoSizeMode.Vertical };
             _hint.Appearance.ForeColor = System.Drawing.SystemColors.GrayText;
@@ -63,7 +63,7 @@ namespace MelsaTor.Win.Controls.Edit
                 // BaseEdit on the control is made read-only.
                 foreach (var control in Functions.GetAllControls(this).OfType<DevExpress.XtraEditors.BaseEdit>())
                     control.Properties.ReadOnly = true;
-                _options.Mode = CollectionEditMode.ReadOnly;
+                _options.Mode = CollectionEditMode.None;
             }
             LetTypeIn();
             // The grid view is set up again after layout changes, so the edit rules are reapplied

@@ -102,7 +102,7 @@ namespace MelsaTor.Win.Controls.Edit
             }
             DevExpress.XtraEditors.XtraMessageBox.Show(
                 FindForm(), message,
-                Framework.Extensions.GetCaption(typeof(User), Framework.Enums.CaptionType.Title),
+                Framework.Extensions.GetCaption(typeof(User), Framework.Enums.CaptionType.Plural),
                 MessageBoxButtons.OK, icon);
         }
 

@@ -36,7 +36,7 @@ namespace MelsaTor.Win.Controls.Edit
             Initialize();
             // Set again after Initialize() so the permissions list ends up in Delete mode. The
             // designer sets the same value.
-            cePermissions.Mode = CollectionEditMode.Delete;
+            cePermissions.Mode = CollectionEditMode.Insert;
         }
 
         #region Component Designer generated code
@@ -135,7 +135,7 @@ namespace MelsaTor.Win.Controls.Edit
             // 
             cePermissions.DataSource = null;
             cePermissions.Location = new System.Drawing.Point(12, 74);
-            cePermissions.Mode = CollectionEditMode.Delete;
+            cePermissions.Mode = CollectionEditMode.Insert;
             cePermissions.Name = "cePermissions";
             cePermissions.ParentItem = null;
             cePermissions.SelectCriteria = null;

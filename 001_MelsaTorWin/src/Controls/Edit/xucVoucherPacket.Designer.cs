@@ -88,7 +88,7 @@ namespace MelsaTor.Win.Controls.Edit
             // 
             ceInstallments.DataSource = null;
             ceInstallments.Location = new Point(32, 163);
-            ceInstallments.Mode = Framework.Enums.CollectionEditMode.Full;
+            ceInstallments.Mode = Framework.Enums.CollectionEditMode.Insert;
             ceInstallments.Name = "ceInstallments";
             ceInstallments.ParentItem = null;
             ceInstallments.SelectCriteria = null;
@@ -100,7 +100,7 @@ namespace MelsaTor.Win.Controls.Edit
             // 
             ceVouchers.DataSource = null;
             ceVouchers.Location = new Point(32, 163);
-            ceVouchers.Mode = Framework.Enums.CollectionEditMode.Full;
+            ceVouchers.Mode = Framework.Enums.CollectionEditMode.Insert;
             ceVouchers.Name = "ceVouchers";
             ceVouchers.ParentItem = null;
             ceVouchers.SelectCriteria = null;

@@ -28,7 +28,7 @@ namespace MelsaTor.Win.Controls.Edit
             // transactor and return date cannot be changed.
             bool hasPacketError = voucherPacket.GetEditError() != null;
 
-            ceVouchers.Mode = hasPacketError ? Framework.Enums.CollectionEditMode.ViewOnly : Framework.Enums.CollectionEditMode.FullAutoAdd;
+            ceVouchers.Mode = hasPacketError ? Framework.Enums.CollectionEditMode.None : Framework.Enums.CollectionEditMode.Select;
             slueTransactorId.Enabled = !hasPacketError;
             deDateReturned.Enabled = !hasPacketError;
             // The picker offers only vouchers whose status is Issued, compared as the enum's
@@ -89,7 +89,7 @@ namespace MelsaTor.Win.Controls.Edit
 
             ceVouchers.AddBarButton(usageBarButtonItem);
 
-            ceInstallments.Mode = Framework.Enums.CollectionEditMode.ViewOnly;
+            ceInstallments.Mode = Framework.Enums.CollectionEditMode.None;
         }
 
         private bool EditUsage(Voucher voucher)

@@ -92,7 +92,7 @@ namespace MelsaTor.Win.Controls.Menus
                     // Only members whose status is OK and who have a non-blank e-mail are sent for
                     // checking. Already bounced or empty addresses are not charged.
                     if (xuc.GridView.GetRow(rowHandle) is not Member member ||
-                        member.EmailStatus != EmailStatus.OK || String.IsNullOrWhiteSpace(member.Email))
+                        member.EmailStatus != EmailStatus.Valid || String.IsNullOrWhiteSpace(member.Email))
                     {
                         continue;
                     }
@@ -175,7 +175,7 @@ namespace MelsaTor.Win.Controls.Menus
         }
 
         public static void ShowNewMessageForm(IDBItemSession parentSession, IEnumerable<Member> members, MessageType messageType, 
-            Form owner, Action loadData, Func<Member, string> addressOf = null, Action<Message> fill = null)
+            Form owner, Action loadData = null, Func<Member, string> addressOf = null, Action<Message> fill = null)
         {
             // Address to send to
             addressOf ??= member => (messageType == MessageType.Email ? member.Email : member.Mobile);
@@ -559,7 +559,7 @@ namespace MelsaTor.Win.Controls.Menus
                 var results = Framework.Entities.Custom.CustomDBItemHelper.CreateExtendedDBItemLibraries(XPOHelper.CreateSession(), baseClasses);
                 // A single library that fails to build turns the whole result into the error
                 // message.
-                if (results.Any(r => r.BuildError != Framework.Entities.Custom.CustomDBItemLibraryBuildResult.ErrorEnum.Success))
+                if (results.Any(r => r.BuildError != Framework.Entities.Custom.AssemblyBuildErrors.NoErrors))
                 {
                     XtraMessageBox.Show(Generic.CreateLibrariesError, Framework.Localization.Generic.Error, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 }
@@ -604,7 +604,7 @@ namespace MelsaTor.Win.Controls.Menus
             };
             issue.ItemClick += (s, e) =>
             {
-                var binary = GlobalVariables.Customer.GetBinary(BinaryContentType.DevExpressReport, typeof(Voucher).Name);
+                var binary = GlobalVariables.Customer.GetBinary(BinaryContentType.Report, typeof(Voucher).Name);
                 // Nothing is issued without a stored report layout; this returns silently.
                 if (binary == null || binary?.Content == null)
                 {
@@ -1121,7 +1121,7 @@ namespace MelsaTor.Win.Controls.Menus
             return Enum.GetValues<MelsaTor.Core.Services.BudgetDocuments.Kind>()
                 .Select(kind => BudgetCommands.DocumentMenu(kind,
                     s => (((s as RibbonBarManager)?.Ribbon.Parent as xucGrid)?.FindForm(), GetFocusedDBItemRecordId(s))))
-                .ToList();
+                .ToList<BarItem>();
         }
         #endregion
 
@@ -1748,6 +1748,17 @@ namespace MelsaTor.Win.Controls.Menus
         #endregion
 
         #region Helpers
+        /// <summary>New message to the members selected in the grid of the menu; the grid reloads after it.</summary>
+        private static void ShowNewMessageForm(object s, MessageType messageType)
+        {
+            if ((s as RibbonBarManager)?.Ribbon.Parent is not xucGrid xuc)
+            {
+                return;
+            }
+            var members = xuc.GridView.GetSelectedRows().Where(xuc.GridView.IsDataRow).Select(xuc.GridView.GetRow).OfType<Member>().ToList();
+            ShowNewMessageForm(xuc.Session, members, messageType, xuc.FindForm(), xuc.LoadData);
+        }
+
         private static int? GetFocusedDBItemRecordId(object s)
         {
             // Check objects
