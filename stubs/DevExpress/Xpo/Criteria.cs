@@ -560,6 +560,8 @@ namespace DevExpress.Data.Filtering
                 while (_pos < _s.Length && (char.IsLetterOrDigit(_s[_pos]) || _s[_pos] == '_' || _s[_pos] == '.' || _s[_pos] == '^' || _s[_pos] == '@')) _pos++;
                 string word = _s.Substring(start, _pos - start).TrimEnd('.');
                 _pos = start + word.Length;
+                // ^.[Property]: the bracketed property of the parent context
+                if (word.Trim('^', '.').Length == 0 && _pos + 1 < _s.Length && _s[_pos] == '.' && _s[_pos + 1] == '[') { _pos++; return new OperandProperty(word + "." + ((OperandProperty)ParsePrimary()).PropertyName); }
                 SkipWs();
                 if (_pos < _s.Length && _s[_pos] == '(' && word.IndexOf('.') < 0) { _pos++; return ParseFunction(word); }
                 switch (word.ToLowerInvariant())
