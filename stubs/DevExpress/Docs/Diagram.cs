@@ -346,13 +346,15 @@ namespace DevExpress.XtraDiagram.Bars
         protected override void InsertItem(int index, BarItem item) { base.InsertItem(index, item); if (item is IDiagramCommandItem c) c.Controller = _owner; }
     }
 
-    public class DiagramBarController : Component
+    public class DiagramBarController : Component, ISupportInitialize
     {
         DiagramControl _control;
         public DiagramBarController() { BarItems = new DiagramBarItemCollection(this); }
         public DiagramBarItemCollection BarItems { get; }
         public DiagramControl Control { get => _control; set { _control = value; Update(); } }
         internal void Update() { foreach (BarItem item in BarItems) if (item is DiagramCheckItem c) c.Sync(); }
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() => Update();
     }
 
     public abstract class DiagramButtonItem : BarButtonItem, IDiagramCommandItem
