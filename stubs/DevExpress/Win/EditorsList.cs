@@ -366,11 +366,11 @@ namespace DevExpress.XtraEditors.Controls
     }
     public class CheckedListBoxItemCollection : Collection<CheckedListBoxItem>
     {
-        public CheckedListBoxItem Add(object value) { var i = new CheckedListBoxItem(value); Add(i); return i; }
-        public CheckedListBoxItem Add(object value, string description) { var i = new CheckedListBoxItem(value, description); Add(i); return i; }
-        public CheckedListBoxItem Add(object value, bool isChecked) { var i = new CheckedListBoxItem(value, isChecked); Add(i); return i; }
-        public CheckedListBoxItem Add(object value, string description, CheckState state, bool enabled) { var i = new CheckedListBoxItem(value, description, state, enabled); Add(i); return i; }
-        public void AddRange(CheckedListBoxItem[] items) { foreach (var i in items) Add(i); }
+        public CheckedListBoxItem Add(object value) { var i = new CheckedListBoxItem(value); base.Add(i); return i; }
+        public CheckedListBoxItem Add(object value, string description) { var i = new CheckedListBoxItem(value, description); base.Add(i); return i; }
+        public CheckedListBoxItem Add(object value, bool isChecked) { var i = new CheckedListBoxItem(value, isChecked); base.Add(i); return i; }
+        public CheckedListBoxItem Add(object value, string description, CheckState state, bool enabled) { var i = new CheckedListBoxItem(value, description, state, enabled); base.Add(i); return i; }
+        public void AddRange(CheckedListBoxItem[] items) { foreach (var i in items) base.Add(i); }
         public void BeginUpdate() { }
         public void EndUpdate() { }
     }
