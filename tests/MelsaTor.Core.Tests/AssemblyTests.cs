@@ -1,4 +1,3 @@
-using DevExpress.Xpo.DB.Exceptions;
 using MelsaTor.Core.Entities.Accounting;
 using MelsaTor.Core.Entities.Assemblies;
 using MelsaTor.Core.Objects.Exceptions;
@@ -32,10 +31,9 @@ public class AssemblyTests : DbTest
             entries.Select(e => (e.MemberId, e.Owed, e.CanVote, e.Section)));
         Assert.True(entries[1].NewMember);
 
-        // The roll is written by SQL Server's own batch (XACT_ABORT, CONVERT ... 126); on the SQLite store it fails whole, and nothing is left half written.
-        Assert.Throws<SqlExecutionErrorException>(() => AssemblyRoll.Close(s, assembly.GeneralAssemblyId));
-        s.Reload(assembly);
-        Assert.Equal((0, null), (assembly.Voters.Count, assembly.RollClosed));
+        Assert.Equal((3, 2), AssemblyRoll.Close(s, assembly.GeneralAssemblyId));
+        Assert.Equal(5, assembly.Voters.Count);
+        Assert.NotNull(assembly.RollClosed);
     }
 
     [Fact]

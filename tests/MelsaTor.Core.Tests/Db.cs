@@ -29,6 +29,8 @@ public abstract class DbTest : IDisposable
         dictionary.GetDataStoreSchema(typeof(Member).Assembly, typeof(BaseDBItem).Assembly);
         XpoDefault.DataLayer = new ThreadSafeDataLayer(dictionary, XpoDefault.GetConnectionProvider(connection, DevExpress.Xpo.DB.AutoCreateOption.SchemaAlreadyExists));
         XpoDefault.Session = XPOHelper.CreateSession();
+        using (var script = new StreamReader(typeof(Member).Assembly.GetManifestResourceStream("MelsaTor.Core.Sql.ClubDatabase.sql")!))
+            XpoDefault.Session.ExecuteNonQuery(script.ReadToEnd());
         ErrorLog.Handler = (e, where) => Reported.Add($"{where}: {e.Message}");
     }
 

@@ -57,15 +57,19 @@ public class PaymentTests : DbTest
 
         var first = Receipt.ForTransaction(s, payments[0].TransactionId, issue: true);
         var again = Receipt.ForTransaction(s, payments[0].TransactionId, issue: true);
+        Debt(s, member, 10m, new DateTime(2025, 3, 1));
+        var (next, nextLinks, _) = member.CalculatePayment(10m, new DateTime(2025, 3, 3), null, s);
+        next.ForEach(p => p.Save());
+        nextLinks.ForEach(l => l.Save());
+        s.CommitChanges();
 
         Assert.Equal(45m, first.Total);
         Assert.Equal("Παπαδόπουλος Γιώργος", first.MemberName);
         Assert.Equal([(january.BaseHeader, (DateTime?)new DateTime(2025, 1, 1), 30m), (null, null, 15m)],
             first.Lines.Select(l => (l.DueDate == null ? null : l.Description, l.DueDate, l.Amount)));
         Assert.False(string.IsNullOrEmpty(first.Lines[1].Description));
-        Assert.Equal(first.Number, again.Number);
-        // The numbering SQL is SQL Server's own; on the SQLite store it fails, is reported, and the receipt falls back to the payment's id.
-        Assert.Equal(payments.Min(p => p.TransactionId).ToString(), first.Number);
-        Assert.Contains(Reported, r => r.StartsWith("ReceiptNumbers.Run"));
+        Assert.Equal(("1", "1"), (first.Number, again.Number));
+        Assert.Equal("2", Receipt.ForTransaction(s, next[0].TransactionId, issue: true).Number);
+        Assert.Empty(Reported);
     }
 }

@@ -9,7 +9,7 @@ public class PrivacyTests : DbTest
     public void AnonymiseCandidatesAreFormerMembersPastTheRetentionWithWhatTheyStillOweHeld()
     {
         using var s = Session();
-        NewMember(s, "Αλεξίου", "Νίκος", "1");
+        var current = NewMember(s, "Αλεξίου", "Νίκος", "1");
         var owing = NewMember(s, "Βασιλείου", "Άννα", "2", new DateTime(2001, 1, 1));
         owing.UnRegisterDate = new DateTime(2010, 5, 1);
         Debt(s, owing, 50m, new DateTime(2009, 12, 31));
@@ -26,7 +26,11 @@ public class PrivacyTests : DbTest
 
         Assert.Equal([(owing.TransactorId, "Βασιλείου Άννα", "2", new DateTime(2010, 5, 1), 50m, false), (clear.TransactorId, "Γεωργίου Κώστας", "3", new DateTime(2015, 3, 15), 0m, true)],
             candidates.Select(c => (c.TransactorId, c.Name, c.RegCode, c.LeftOn, c.Owed, c.Suggested)));
-        // The anonymising itself is the database's stored procedure, which the store does not have.
-        Assert.Throws<DevExpress.Xpo.DB.Exceptions.SqlExecutionErrorException>(() => MemberAnonymiser.Anonymise(s, clear.TransactorId, null));
+        Assert.Equal(MemberAnonymiser.Result.Done, MemberAnonymiser.Anonymise(s, clear.TransactorId, null));
+        Assert.Equal(MemberAnonymiser.Result.AlreadyDone, MemberAnonymiser.Anonymise(s, clear.TransactorId, null));
+        Assert.Equal(MemberAnonymiser.Result.NotFormerMember, MemberAnonymiser.Anonymise(s, current.TransactorId, null));
+        s.Reload(clear);
+        Assert.Equal(("Ανώνυμο", null, "3"), (clear.LastName, clear.FirstName, clear.RegCode));
+        Assert.NotNull(clear.Anonymised);
     }
 }

@@ -272,11 +272,21 @@ namespace DevExpress.Data.Filtering.Helpers
                 if (cur == null) return null;
                 var name = parts[i];
                 if (name.Equals("This", StringComparison.OrdinalIgnoreCase)) { root = false; continue; }
+                // a step cast to a class, <Member>PaymentTypeId: nothing when the object is not of that class
+                if (name.StartsWith("<") && name.IndexOf('>') is int close and > 0)
+                {
+                    var type = name.Substring(1, close - 1);
+                    if (!Ancestors(cur.GetType()).Any(t => t.Name == type || t.FullName == type)) return null;
+                    name = name.Substring(close + 1);
+                    if (name.Length == 0) continue;
+                }
                 cur = GetMember(cur, name, root);
                 root = false;
             }
             return cur is DBNull ? null : cur;
         }
+
+        static IEnumerable<Type> Ancestors(Type t) { for (; t != null; t = t.BaseType) yield return t; }
 
         object GetMember(object obj, string name, bool root)
         {

@@ -174,7 +174,7 @@ namespace DevExpress.Xpo.DB
         }
     }
 
-    public class MSSqlConnectionProvider : IDataStore, ISqlGeneratorFormatter, IDisposable
+    public partial class MSSqlConnectionProvider : IDataStore, ISqlGeneratorFormatter, IDisposable
     {
         static readonly object RegisterLock = new();
         static bool _functionsRegistered;
@@ -296,7 +296,7 @@ namespace DevExpress.Xpo.DB
             var names = new List<(string, string)>();
             using (var cmd = _connection.CreateCommand())
             {
-                cmd.CommandText = "SELECT name, type FROM dbo.sqlite_master WHERE type IN ('table','view') AND name NOT LIKE 'sqlite_%'";
+                cmd.CommandText = "SELECT name, type FROM dbo.sqlite_master WHERE type IN ('table','view') AND name NOT LIKE 'sqlite_%' AND name NOT LIKE '$%'";
                 using var r = cmd.ExecuteReader();
                 while (r.Read()) names.Add((r.GetString(0), r.GetString(1)));
             }
@@ -604,16 +604,16 @@ namespace DevExpress.Xpo.DB
             }).ToArray();
         }
 
-        T Raw<T>(string sql, string[] names, object[] values, Func<SqliteCommand, T> run)
+        T Raw<T>(string sql, string[] names, object[] values, Func<Batch, T> run, bool runText = true)
         {
             lock (this)
             {
                 var prev = Current; Current = this;
-                RefreshSnapshotIfNeeded(sql);
                 try
                 {
-                    using var cmd = Command(Normalize(sql), Bind(names, values));
-                    return run(cmd);
+                    var batch = new Batch(this, Bind(names, values));
+                    if (runText) batch.RunText(sql);
+                    return run(batch);
                 }
                 catch (SqliteException ex)
                 {
@@ -625,37 +625,12 @@ namespace DevExpress.Xpo.DB
             }
         }
 
-        internal object ExecuteScalar(string sql, string[] names, object[] values) => Raw(sql, names, values, cmd =>
-        {
-            using var r = cmd.ExecuteReader();
-            if (!r.Read() || r.FieldCount == 0) return null;
-            var v = ResultValue(r, 0);
-            return v;
-        });
+        // SQL Server's ExecuteScalar: the first value of the first result set.
+        internal object ExecuteScalar(string sql, string[] names, object[] values) => Raw(sql, names, values, b => b.Results.FirstOrDefault()?.Rows.FirstOrDefault()?.FirstOrDefault());
 
-        internal int ExecuteNonQuery(string sql, string[] names, object[] values) => Raw(sql, names, values, cmd => cmd.ExecuteNonQuery());
+        internal int ExecuteNonQuery(string sql, string[] names, object[] values) => Raw(sql, names, values, b => b.Affected);
 
-        internal SelectedData ExecuteQuery(string sql, string[] names, object[] values, bool withMetadata) => Raw(sql, names, values, cmd =>
-        {
-            using var r = cmd.ExecuteReader();
-            var rows = new List<SelectStatementResultRow>();
-            var types = new Type[r.FieldCount];
-            while (r.Read())
-            {
-                var vals = new object[r.FieldCount];
-                for (int i = 0; i < r.FieldCount; i++) { vals[i] = ResultValue(r, i); if (vals[i] != null && types[i] == null) types[i] = vals[i].GetType(); }
-                rows.Add(new SelectStatementResultRow(vals));
-            }
-            var data = new SelectStatementResult(rows.ToArray());
-            if (!withMetadata) return new SelectedData(data);
-            var meta = Enumerable.Range(0, r.FieldCount).Select(i =>
-            {
-                var decl = r.GetDataTypeName(i) ?? "";
-                var ct = types[i] != null ? ColumnTypeOf(types[i]) : TypeOf(decl);
-                return new SelectStatementResultRow(new object[] { r.GetName(i), decl, ct.ToString() });
-            }).ToArray();
-            return new SelectedData(new SelectStatementResult(meta), data);
-        });
+        internal SelectedData ExecuteQuery(string sql, string[] names, object[] values, bool withMetadata) => Raw(sql, names, values, b => Selected(b.Results, withMetadata));
 
         static DBColumnType ColumnTypeOf(Type t) => t == typeof(byte[]) ? DBColumnType.ByteArray : Enum.TryParse<DBColumnType>(t.Name, out var c) ? c : DBColumnType.Unknown;
 
@@ -690,8 +665,12 @@ namespace DevExpress.Xpo.DB
 
         internal SelectedData ExecuteSproc(string name, OperandValue[] parameters)
         {
-            var p = string.Join(",", (parameters ?? Array.Empty<OperandValue>()).Select(v => v?.Value?.ToString() ?? "null"));
-            throw new SqlExecutionErrorException("EXEC " + name, p, new NotSupportedException($"Could not find stored procedure '{name}'."));
+            var values = (parameters ?? Array.Empty<OperandValue>()).Select(v => v?.Value).ToArray();
+            return Raw("EXEC " + name, null, values, b =>
+            {
+                b.Call(name, values, Array.Empty<(string, object)>());
+                return Selected(b.Results, false);
+            }, runText: false);
         }
 
         // ---------- SQL Server functions the code's SQL uses ----------
@@ -701,7 +680,7 @@ namespace DevExpress.Xpo.DB
             {
                 if (_functionsRegistered) return;
                 foreach (var t in new[] { typeof(IsNullFunction), typeof(GetDateFunction), typeof(LenFunction), typeof(ColLengthFunction), typeof(ObjectIdFunction), typeof(ObjectIdFunction1), typeof(NewIdFunction),
-                    typeof(YearFunction), typeof(MonthFunction), typeof(DayFunction), typeof(ConcatFunction), typeof(LeftFunction), typeof(ConvertFunction), typeof(ConvertFunction3) })
+                    typeof(YearFunction), typeof(MonthFunction), typeof(DayFunction), typeof(ConcatFunction), typeof(LeftFunction), typeof(ConvertFunction), typeof(ConvertFunction3), typeof(SignFunction) })
                     SqliteFunction.RegisterFunction(t);
                 _functionsRegistered = true;
             }
