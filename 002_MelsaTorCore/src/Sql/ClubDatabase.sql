@@ -7,6 +7,12 @@ IF OBJECT_ID(N'dbo.tblReceiptNumber', N'U') IS NULL
         [Number] INT NOT NULL);
 GO
 
+-- TransactorCore.DisplayName, calculated by the database: a firm's name, or a person's last and first name.
+IF COL_LENGTH(N'dbo.tblTransactor', N'DisplayName') IS NULL
+    ALTER TABLE [dbo].[tblTransactor]
+    ADD [DisplayName] AS (COALESCE([Name], LTRIM(RTRIM(COALESCE([LastName], N'') + N' ' + COALESCE([FirstName], N'')))));
+GO
+
 -- MemberAnonymiser.Anonymise: replaces the personal data of a former member and of his children; the financial
 -- records stay. Answers MemberAnonymiser.Result: 0 done, 1 not a former member, 2 already done.
 CREATE OR ALTER PROCEDURE [dbo].[AnonymiseMember]
@@ -92,7 +98,7 @@ BEGIN
     BEGIN TRANSACTION;
     SELECT @packet = MIN(p.[VoucherPacketId]) FROM [dbo].[tblVoucherPacket] p WITH (UPDLOCK, HOLDLOCK)
     WHERE p.[TransactorId] = @StoreId AND p.[Status] = 0
-      AND NOT EXISTS (SELECT 1 FROM [dbo].[tblVoucherPacketInstallment] i WHERE i.[VoucherPacketId] = p.[VoucherPacketId]);
+      AND NOT EXISTS (SELECT 1 FROM [dbo].[tblInstallment] i WHERE i.[VoucherPacketId] = p.[VoucherPacketId]);
     IF @packet IS NULL
     BEGIN
         SET @packetNo = (SELECT ISNULL(MAX([RegCode]), 0) + 1 FROM [dbo].[tblVoucherPacket] WITH (UPDLOCK, HOLDLOCK));

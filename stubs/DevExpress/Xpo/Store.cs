@@ -161,7 +161,8 @@ namespace DevExpress.Xpo.DB
                 {
                     if (table.GetColumn(m.MappingField) != null) continue;
                     var (t, ct, size) = ColumnType(m);
-                    table.AddColumn(new DBColumn(m.MappingField, false, t, size, ct));
+                    // XPO's default (NullableBehavior.AlwaysAllowNulls): a column is NOT NULL only as the key or where [Nullable(false)] says so
+                    table.AddColumn(new DBColumn(m.MappingField, false, t, size, ct) { IsNullable = (m.FindAttributeInfo(typeof(NullableAttribute)) as NullableAttribute)?.IsNullable ?? true });
                 }
             return table;
         }
@@ -267,7 +268,7 @@ namespace DevExpress.Xpo.DB
                     {
                         if (existing.Count == 0)
                         {
-                            var cols = table.Columns.Select(c => $"[{c.Name}] {c.DBTypeName}" + (c.IsIdentity ? " PRIMARY KEY AUTOINCREMENT" : c.IsKey ? " NOT NULL PRIMARY KEY" : ""));
+                            var cols = table.Columns.Select(c => $"[{c.Name}] {c.DBTypeName}" + (c.IsIdentity ? " PRIMARY KEY AUTOINCREMENT" : c.IsKey ? " NOT NULL PRIMARY KEY" : c.IsNullable ? "" : " NOT NULL"));
                             Exec($"CREATE TABLE {SchemaBuilder.Quote(table.Name)} ({string.Join(", ", cols)})");
                         }
                         else
@@ -302,9 +303,10 @@ namespace DevExpress.Xpo.DB
             }
             foreach (var (name, type) in names)
             {
+                // table_xinfo: with the columns the database calculates
                 var cols = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase) { ["\u0001type"] = type };
                 using var cmd = _connection.CreateCommand();
-                cmd.CommandText = $"PRAGMA dbo.table_info([{name}])";
+                cmd.CommandText = $"PRAGMA dbo.table_xinfo([{name}])";
                 using var r = cmd.ExecuteReader();
                 while (r.Read()) cols[r.GetString(1)] = r.IsDBNull(2) ? "" : r.GetString(2);
                 result[name] = cols;
@@ -327,12 +329,17 @@ namespace DevExpress.Xpo.DB
                 {
                     if (!schema.TryGetValue(SchemaBuilder.Split(name).table, out var cols)) continue;
                     var t = new DBTable(name) { IsView = cols["\u0001type"] == "view" };
-                    foreach (var c in cols.Where(c => c.Key != "\u0001type"))
+                    using var cmd = _connection.CreateCommand();
+                    cmd.CommandText = $"PRAGMA dbo.table_xinfo([{SchemaBuilder.Split(name).table}])";
+                    using var r = cmd.ExecuteReader();
+                    while (r.Read())
                     {
-                        var m = Regex.Match(c.Value, @"\((\d+)");
+                        var decl = r.IsDBNull(2) ? "" : r.GetString(2);
+                        var m = Regex.Match(decl, @"\((\d+)");
                         int size = m.Success ? int.Parse(m.Groups[1].Value) : 0;
                         if (size == int.MaxValue) size = 0;
-                        t.AddColumn(new DBColumn(c.Key, false, c.Value, size, TypeOf(c.Value)));
+                        bool key = r.GetInt64(5) > 0;
+                        t.AddColumn(new DBColumn(r.GetString(1), key, decl, size, TypeOf(decl)) { IsNullable = !key && r.GetInt64(3) == 0 });
                     }
                     result.Add(t);
                 }

@@ -434,7 +434,8 @@ namespace DevExpress.Xpo.DB
                 foreach (var name in t.Where(x => x.Kind == Kind.Variable).Select(x => x.Text).Distinct())
                 {
                     if (!_vars.TryGetValue(name, out var value)) throw new SqliteException($"Must declare the scalar variable \"{name}\".");
-                    parameters.Add((name, DbValue(value)));
+                    // a decimal goes in as a number (the provider would send its text, which compares above every number)
+                    parameters.Add((name, DbValue(value) is decimal d ? (double)d : DbValue(value)));
                 }
                 return _store.Command(Normalize(sql), parameters.ToArray());
             }
@@ -557,19 +558,21 @@ namespace DevExpress.Xpo.DB
                 var condition = t.GetRange(where, t.Count - where);
                 if (condition.Count > 0) { condition.RemoveAt(0); condition = Concat(Words("AND ("), condition, Words(")")); }
                 var source = t.GetRange(from, where - from);
-                if (delete)
-                    return Concat(Words("DELETE FROM"), table, Words("WHERE rowid IN (SELECT"), new[] { Quoted(alias, true), Symbol(".", false), Word("rowid", false) },
-                        source, Words("WHERE 1 = 1"), condition, Words(")"));
+                var rowid = new[] { Quoted(alias, true), Symbol(".", false), Word("rowid", false) };
+                var matching = Concat(Words("rowid IN (SELECT"), rowid, source, Words("WHERE 1 = 1"), condition, Words(")"));
+                if (delete) return Concat(Words("DELETE FROM"), table, Words("WHERE"), matching);
+                // each column takes its value from the joined row of the target row (SQLite's UPDATE ... FROM hides the rowid)
                 var assignments = new List<Token>();
                 foreach (var (a, b) in Items(t, set + 1, from))
                 {
                     int eq = Enumerable.Range(a, b - a).First(i => t[i].Text == "=");
                     if (assignments.Count > 0) assignments.Add(Symbol(",", false));
                     assignments.Add(Quoted(t[eq - 1].Bare, true));
-                    assignments.AddRange(t.GetRange(eq, b - eq));
+                    assignments.AddRange(Words("= (SELECT"));
+                    assignments.AddRange(t.GetRange(eq + 1, b - eq - 1));
+                    assignments.AddRange(Concat(source, Words("WHERE"), rowid, Words("= [$target].rowid"), condition, Words(")")));
                 }
-                return Concat(Words("UPDATE"), table, Words("AS [$target] SET"), assignments, source,
-                    Words("WHERE"), new[] { Quoted(alias, true), Symbol(".", false), Word("rowid", false) }, Words("= [$target].rowid"), condition);
+                return Concat(Words("UPDATE"), table, Words("AS [$target] SET"), assignments, Words("WHERE"), matching);
             }
 
             /// <summary>T-SQL's + joins texts: where one side is a text, it becomes SQLite's ||.</summary>
