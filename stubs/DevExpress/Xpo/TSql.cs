@@ -453,11 +453,51 @@ namespace DevExpress.Xpo.DB
                     if (k.Kind == Kind.Temp) { t.Add(Word("temp", k.Space)); t.Add(Symbol(".", false)); t.Add(Quoted(k.Text)); continue; }
                     t.Add(k);
                 }
+                t = CreateTable(t);
+                t = AlterAdd(t);
                 t = SelectInto(t);
                 t = CrossApply(t);
                 t = UpdateFrom(t);
                 Concatenation(t);
                 return t;
+            }
+
+            /// <summary>CREATE TABLE with an IDENTITY key: SQLite's INTEGER PRIMARY KEY AUTOINCREMENT in place of the key's
+            /// column and constraint; CLUSTERED and NONCLUSTERED go.</summary>
+            static List<Token> CreateTable(List<Token> t)
+            {
+                if (!(t.Count > 3 && t[0].Is("CREATE") && t[1].Is("TABLE"))) return t;
+                t.RemoveAll(x => x.Is("CLUSTERED") || x.Is("NONCLUSTERED"));
+                int open = t.FindIndex(x => x.Text == "(");
+                if (open < 0) return t;
+                int close = Closing(t, open);
+                var items = Items(t, open + 1, close).ToList();
+                if (!items.Any(i => t.Skip(i.from).Take(i.to - i.from).Any(x => x.Is("IDENTITY")))) return t;
+                var result = t.GetRange(0, open + 1);
+                foreach (var (a, b) in items)
+                {
+                    var item = t.GetRange(a, b - a);
+                    if (item.Any(x => x.Is("IDENTITY"))) item = Concat(new[] { item[0] }, Words("INTEGER PRIMARY KEY AUTOINCREMENT"));
+                    else if (item[0].Is("CONSTRAINT") && item.Any(x => x.Is("PRIMARY"))) continue;
+                    if (result.Count > open + 1) result.Add(Symbol(",", false));
+                    result.AddRange(item);
+                }
+                result.AddRange(t.GetRange(close, t.Count - close));
+                return result;
+            }
+
+            /// <summary>ALTER TABLE name ADD a ..., b ...: one ALTER TABLE for each column, as SQLite adds them.</summary>
+            static List<Token> AlterAdd(List<Token> t)
+            {
+                int add = t.Count > 3 && t[0].Is("ALTER") && t[1].Is("TABLE") ? t.FindIndex(x => x.Is("ADD")) : -1;
+                if (add < 0) return t;
+                var result = new List<Token>();
+                foreach (var (a, b) in Items(t, add + 1, t.Count))
+                {
+                    if (result.Count > 0) result.Add(Symbol(";", false));
+                    result.AddRange(Concat(t.GetRange(0, add + 1), t.GetRange(a, b - a)));
+                }
+                return result;
             }
 
             /// <summary>SELECT [TOP n] ... INTO name FROM ...: CREATE TABLE name AS SELECT ... LIMIT n.</summary>
@@ -478,6 +518,7 @@ namespace DevExpress.Xpo.DB
                     while (end < t.Count && t[end].Text == ".") end += 2;
                     var target = t.GetRange(name, end - name);
                     t.RemoveRange(into, end - into);
+                    t[0] = Word(t[0].Text);
                     t.InsertRange(0, Concat(Words("CREATE TABLE"), target, Words("AS")));
                 }
                 if (limit != null) t.AddRange(Words("LIMIT " + limit));
