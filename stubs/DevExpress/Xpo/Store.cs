@@ -161,7 +161,8 @@ namespace DevExpress.Xpo.DB
                 {
                     if (table.GetColumn(m.MappingField) != null) continue;
                     var (t, ct, size) = ColumnType(m);
-                    table.AddColumn(new DBColumn(m.MappingField, false, t, size, ct));
+                    // XPO's default (NullableBehavior.AlwaysAllowNulls): a column is NOT NULL only as the key or where [Nullable(false)] says so
+                    table.AddColumn(new DBColumn(m.MappingField, false, t, size, ct) { IsNullable = (m.FindAttributeInfo(typeof(NullableAttribute)) as NullableAttribute)?.IsNullable ?? true });
                 }
             return table;
         }
@@ -174,7 +175,7 @@ namespace DevExpress.Xpo.DB
         }
     }
 
-    public class MSSqlConnectionProvider : IDataStore, ISqlGeneratorFormatter, IDisposable
+    public partial class MSSqlConnectionProvider : IDataStore, ISqlGeneratorFormatter, IDisposable
     {
         static readonly object RegisterLock = new();
         static bool _functionsRegistered;
@@ -267,7 +268,7 @@ namespace DevExpress.Xpo.DB
                     {
                         if (existing.Count == 0)
                         {
-                            var cols = table.Columns.Select(c => $"[{c.Name}] {c.DBTypeName}" + (c.IsIdentity ? " PRIMARY KEY AUTOINCREMENT" : c.IsKey ? " NOT NULL PRIMARY KEY" : ""));
+                            var cols = table.Columns.Select(c => $"[{c.Name}] {c.DBTypeName}" + (c.IsIdentity ? " PRIMARY KEY AUTOINCREMENT" : c.IsKey ? " NOT NULL PRIMARY KEY" : c.IsNullable ? "" : " NOT NULL"));
                             Exec($"CREATE TABLE {SchemaBuilder.Quote(table.Name)} ({string.Join(", ", cols)})");
                         }
                         else
@@ -296,15 +297,16 @@ namespace DevExpress.Xpo.DB
             var names = new List<(string, string)>();
             using (var cmd = _connection.CreateCommand())
             {
-                cmd.CommandText = "SELECT name, type FROM dbo.sqlite_master WHERE type IN ('table','view') AND name NOT LIKE 'sqlite_%'";
+                cmd.CommandText = "SELECT name, type FROM dbo.sqlite_master WHERE type IN ('table','view') AND name NOT LIKE 'sqlite_%' AND name NOT LIKE '$%'";
                 using var r = cmd.ExecuteReader();
                 while (r.Read()) names.Add((r.GetString(0), r.GetString(1)));
             }
             foreach (var (name, type) in names)
             {
+                // table_xinfo: with the columns the database calculates
                 var cols = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase) { ["\u0001type"] = type };
                 using var cmd = _connection.CreateCommand();
-                cmd.CommandText = $"PRAGMA dbo.table_info([{name}])";
+                cmd.CommandText = $"PRAGMA dbo.table_xinfo([{name}])";
                 using var r = cmd.ExecuteReader();
                 while (r.Read()) cols[r.GetString(1)] = r.IsDBNull(2) ? "" : r.GetString(2);
                 result[name] = cols;
@@ -327,12 +329,17 @@ namespace DevExpress.Xpo.DB
                 {
                     if (!schema.TryGetValue(SchemaBuilder.Split(name).table, out var cols)) continue;
                     var t = new DBTable(name) { IsView = cols["\u0001type"] == "view" };
-                    foreach (var c in cols.Where(c => c.Key != "\u0001type"))
+                    using var cmd = _connection.CreateCommand();
+                    cmd.CommandText = $"PRAGMA dbo.table_xinfo([{SchemaBuilder.Split(name).table}])";
+                    using var r = cmd.ExecuteReader();
+                    while (r.Read())
                     {
-                        var m = Regex.Match(c.Value, @"\((\d+)");
+                        var decl = r.IsDBNull(2) ? "" : r.GetString(2);
+                        var m = Regex.Match(decl, @"\((\d+)");
                         int size = m.Success ? int.Parse(m.Groups[1].Value) : 0;
                         if (size == int.MaxValue) size = 0;
-                        t.AddColumn(new DBColumn(c.Key, false, c.Value, size, TypeOf(c.Value)));
+                        bool key = r.GetInt64(5) > 0;
+                        t.AddColumn(new DBColumn(r.GetString(1), key, decl, size, TypeOf(decl)) { IsNullable = !key && r.GetInt64(3) == 0 });
                     }
                     result.Add(t);
                 }
@@ -604,16 +611,16 @@ namespace DevExpress.Xpo.DB
             }).ToArray();
         }
 
-        T Raw<T>(string sql, string[] names, object[] values, Func<SqliteCommand, T> run)
+        T Raw<T>(string sql, string[] names, object[] values, Func<Batch, T> run, bool runText = true)
         {
             lock (this)
             {
                 var prev = Current; Current = this;
-                RefreshSnapshotIfNeeded(sql);
                 try
                 {
-                    using var cmd = Command(Normalize(sql), Bind(names, values));
-                    return run(cmd);
+                    var batch = new Batch(this, Bind(names, values));
+                    if (runText) batch.RunText(sql);
+                    return run(batch);
                 }
                 catch (SqliteException ex)
                 {
@@ -625,37 +632,12 @@ namespace DevExpress.Xpo.DB
             }
         }
 
-        internal object ExecuteScalar(string sql, string[] names, object[] values) => Raw(sql, names, values, cmd =>
-        {
-            using var r = cmd.ExecuteReader();
-            if (!r.Read() || r.FieldCount == 0) return null;
-            var v = ResultValue(r, 0);
-            return v;
-        });
+        // SQL Server's ExecuteScalar: the first value of the first result set.
+        internal object ExecuteScalar(string sql, string[] names, object[] values) => Raw(sql, names, values, b => b.Results.FirstOrDefault()?.Rows.FirstOrDefault()?.FirstOrDefault());
 
-        internal int ExecuteNonQuery(string sql, string[] names, object[] values) => Raw(sql, names, values, cmd => cmd.ExecuteNonQuery());
+        internal int ExecuteNonQuery(string sql, string[] names, object[] values) => Raw(sql, names, values, b => b.Affected);
 
-        internal SelectedData ExecuteQuery(string sql, string[] names, object[] values, bool withMetadata) => Raw(sql, names, values, cmd =>
-        {
-            using var r = cmd.ExecuteReader();
-            var rows = new List<SelectStatementResultRow>();
-            var types = new Type[r.FieldCount];
-            while (r.Read())
-            {
-                var vals = new object[r.FieldCount];
-                for (int i = 0; i < r.FieldCount; i++) { vals[i] = ResultValue(r, i); if (vals[i] != null && types[i] == null) types[i] = vals[i].GetType(); }
-                rows.Add(new SelectStatementResultRow(vals));
-            }
-            var data = new SelectStatementResult(rows.ToArray());
-            if (!withMetadata) return new SelectedData(data);
-            var meta = Enumerable.Range(0, r.FieldCount).Select(i =>
-            {
-                var decl = r.GetDataTypeName(i) ?? "";
-                var ct = types[i] != null ? ColumnTypeOf(types[i]) : TypeOf(decl);
-                return new SelectStatementResultRow(new object[] { r.GetName(i), decl, ct.ToString() });
-            }).ToArray();
-            return new SelectedData(new SelectStatementResult(meta), data);
-        });
+        internal SelectedData ExecuteQuery(string sql, string[] names, object[] values, bool withMetadata) => Raw(sql, names, values, b => Selected(b.Results, withMetadata));
 
         static DBColumnType ColumnTypeOf(Type t) => t == typeof(byte[]) ? DBColumnType.ByteArray : Enum.TryParse<DBColumnType>(t.Name, out var c) ? c : DBColumnType.Unknown;
 
@@ -690,8 +672,12 @@ namespace DevExpress.Xpo.DB
 
         internal SelectedData ExecuteSproc(string name, OperandValue[] parameters)
         {
-            var p = string.Join(",", (parameters ?? Array.Empty<OperandValue>()).Select(v => v?.Value?.ToString() ?? "null"));
-            throw new SqlExecutionErrorException("EXEC " + name, p, new NotSupportedException($"Could not find stored procedure '{name}'."));
+            var values = (parameters ?? Array.Empty<OperandValue>()).Select(v => v?.Value).ToArray();
+            return Raw("EXEC " + name, null, values, b =>
+            {
+                b.Call(name, values, Array.Empty<(string, object)>());
+                return Selected(b.Results, false);
+            }, runText: false);
         }
 
         // ---------- SQL Server functions the code's SQL uses ----------
@@ -701,7 +687,7 @@ namespace DevExpress.Xpo.DB
             {
                 if (_functionsRegistered) return;
                 foreach (var t in new[] { typeof(IsNullFunction), typeof(GetDateFunction), typeof(LenFunction), typeof(ColLengthFunction), typeof(ObjectIdFunction), typeof(ObjectIdFunction1), typeof(NewIdFunction),
-                    typeof(YearFunction), typeof(MonthFunction), typeof(DayFunction), typeof(ConcatFunction), typeof(LeftFunction), typeof(ConvertFunction), typeof(ConvertFunction3) })
+                    typeof(YearFunction), typeof(MonthFunction), typeof(DayFunction), typeof(ConcatFunction), typeof(LeftFunction), typeof(ConvertFunction), typeof(ConvertFunction3), typeof(SignFunction) })
                     SqliteFunction.RegisterFunction(t);
                 _functionsRegistered = true;
             }
