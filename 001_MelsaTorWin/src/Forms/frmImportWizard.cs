@@ -13,9 +13,11 @@ using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraLayout;
 using Framework;
 using Framework.Functions;
+using Framework.BatchOperations;
 using Framework.Import;
 using Framework.Win.Objects;
 using Framework.XPO;
+using MelsaTor.Core.LegacyImport;
 using MelsaTor.Win.Helpers;
 using MelsaTor.Win.Localization;
 
@@ -76,7 +78,9 @@ namespace MelsaTor.Win.Forms
 
 			var cancel = new SimpleButton { Text = Framework.Localization.Generic.Cancel, DialogResult = DialogResult.Cancel, AutoWidthInLayoutControl = true };
 			_import.Click += (s, e) => Import();
-			BenefitCommands.Button(_bottom, cancel, BenefitCommands.Button(_bottom, _import, _bottom.Root.AddItem(new EmptySpaceItem())));
+			var legacy = new SimpleButton { Text = "Από το παλιό σύστημα...", AutoWidthInLayoutControl = true };
+			legacy.Click += (s, e) => ImportLegacy();
+			BenefitCommands.Button(_bottom, cancel, BenefitCommands.Button(_bottom, _import, BenefitCommands.Button(_bottom, legacy, _bottom.Root.AddItem(new EmptySpaceItem()))));
 
 			Controls.Add(_grid);
 			Controls.Add(_top);
@@ -186,6 +190,33 @@ namespace MelsaTor.Win.Forms
 
 			session.CommitChanges();
 			Framework.Win.Functions.ShowMessage(string.Format(Generic.ImportRowsSaved, saved), Text, MessageBoxIcon.Information);
+			Close();
+		}
+
+		// The previous application's database, named by its connection string: every step whose table it holds runs into
+		// the club database, in the batch window.
+		private void ImportLegacy()
+		{
+			string source = XtraInputBox.Show(this, "Σύνδεση (connection string) με τη βάση του παλιού συστήματος", Text, string.Empty);
+			if (string.IsNullOrWhiteSpace(source))
+				return;
+			List<LegacyStep> steps;
+			try
+			{
+				steps = LegacyImporter.GetAvailableSteps(source).Where(s => s.IsAvailable).Select(s => s.Step).ToList();
+			}
+			catch (Exception ex)
+			{
+				Framework.Win.Functions.ShowMessage(ex.Message, Text, MessageBoxIcon.Warning);
+				return;
+			}
+			if (steps.Count == 0 || XtraMessageBox.Show(this, string.Join(Environment.NewLine, steps.Select(s => s.Caption)), Text, MessageBoxButtons.OKCancel, MessageBoxIcon.Question) != DialogResult.OK)
+				return;
+
+			var options = new LegacyImportOptions { Steps = new(steps.Select(s => s.Name), StringComparer.OrdinalIgnoreCase), CreatedByEmail = GlobalVariables.CustomerUser?.UserId?.Email };
+			Framework.Win.Functions.ShowBatchOperations(Text, async (cancellationToken, progressBar, gridLog, userInteraction, pauseToken) =>
+				await Task.Run(() => new LegacyImporter(source, GlobalVariables.ConnectionString, options,
+					new OperationContext(cancellationToken, progressBar, gridLog, userInteraction, pauseToken)).Run()), canCancelOperation: true);
 			Close();
 		}
 
