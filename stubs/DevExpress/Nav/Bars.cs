@@ -78,13 +78,13 @@ namespace DevExpress.XtraBars
         public IEnumerator<BarItemLink> GetEnumerator() => links.GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => links.GetEnumerator();
 
-        // Puts the views of the links into a toolbar or menu.
-        internal void Fill(ToolStripItemCollection target, bool inMenu)
+        // Puts the views of the links into a toolbar or menu; manager is that of the bar, ribbon or menu that shows them.
+        internal void Fill(ToolStripItemCollection target, bool inMenu, BarManager manager = null)
         {
             foreach (var link in links)
             {
                 if (link.BeginGroup && target.Count > 0) target.Add(new ToolStripSeparator());
-                target.Add(link.Item.CreateView(link, inMenu));
+                target.Add(link.Item.CreateView(link, inMenu, manager));
             }
         }
     }
@@ -142,31 +142,34 @@ namespace DevExpress.XtraBars
         public event ItemClickEventHandler ItemRightClick;
         public event ItemClickEventHandler ItemDoubleClick;
 
-        public void PerformClick() => OnClick(null);
-        protected internal virtual void OnClick(BarItemLink link)
+        public void PerformClick() => OnClick(null, null);
+        // As the real bars do, the click's sender is the item's manager (for a ribbon, its RibbonBarManager); an item
+        // linked without one gets the manager of the bar, ribbon or menu it was clicked in.
+        protected internal virtual void OnClick(BarItemLink link, BarManager shownIn)
         {
             var e = new ItemClickEventArgs(this, link);
-            ItemClick?.Invoke(this, e);
-            Manager?.RaiseItemClick(e);
+            var manager = Manager ?? shownIn;
+            ItemClick?.Invoke((object)manager ?? this, e);
+            manager?.RaiseItemClick(e);
         }
-        internal void OnRightClick(BarItemLink link) => ItemRightClick?.Invoke(this, new ItemClickEventArgs(this, link));
+        internal void OnRightClick(BarItemLink link, BarManager shownIn) => ItemRightClick?.Invoke((object)(Manager ?? shownIn) ?? this, new ItemClickEventArgs(this, link));
 
-        internal ToolStripItem CreateView(BarItemLink link, bool inMenu)
+        internal ToolStripItem CreateView(BarItemLink link, bool inMenu, BarManager shownIn = null)
         {
-            var view = CreateViewCore(inMenu);
+            var view = CreateViewCore(inMenu, Manager ?? shownIn);
             view.Tag = link;
             view.Alignment = Alignment == BarItemLinkAlignment.Right ? ToolStripItemAlignment.Right : ToolStripItemAlignment.Left;
             if (view is not ToolStripControlHost)
             {
-                view.Click += (s, e) => { if (view is not ToolStripDropDownItem d || !d.HasDropDownItems || view is ToolStripSplitButton) OnClick(link); };
-                view.MouseUp += (s, e) => { if (e.Button == MouseButtons.Right) OnRightClick(link); };
+                view.Click += (s, e) => { if (view is not ToolStripDropDownItem d || !d.HasDropDownItems || view is ToolStripSplitButton) OnClick(link, shownIn); };
+                view.MouseUp += (s, e) => { if (e.Button == MouseButtons.Right) OnRightClick(link, shownIn); };
             }
             view.Disposed += (s, e) => views.Remove(view);
             views.Add(view);
             UpdateView(view);
             return view;
         }
-        protected virtual ToolStripItem CreateViewCore(bool inMenu) => inMenu ? new ToolStripMenuItem() : new ToolStripButton();
+        protected virtual ToolStripItem CreateViewCore(bool inMenu, BarManager manager) => inMenu ? new ToolStripMenuItem() : new ToolStripButton();
 
         protected void UpdateViews() { foreach (var v in views.ToList()) UpdateView(v); }
         protected virtual void UpdateView(ToolStripItem view)
@@ -222,21 +225,21 @@ namespace DevExpress.XtraBars
         public bool ActAsDropDown { get; set; }
         public bool DropDownEnabled { get; set; } = true;
         public event ItemClickEventHandler DownChanged;
-        protected internal override void OnClick(BarItemLink link)
+        protected internal override void OnClick(BarItemLink link, BarManager shownIn)
         {
             if (ButtonStyle == BarButtonStyle.Check || ButtonStyle == BarButtonStyle.CheckDropDown) Down = !Down;
-            base.OnClick(link);
+            base.OnClick(link, shownIn);
         }
-        protected override ToolStripItem CreateViewCore(bool inMenu)
+        protected override ToolStripItem CreateViewCore(bool inMenu, BarManager manager)
         {
             if (ButtonStyle == BarButtonStyle.DropDown && DropDownControl != null)
             {
                 ToolStripDropDownItem d = inMenu ? new ToolStripMenuItem() : new ToolStripSplitButton();
-                d.DropDownOpening += (s, e) => { DropDownControl.RaiseBeforePopup(); d.DropDownItems.Clear(); DropDownControl.ItemLinks.Fill(d.DropDownItems, true); };
+                d.DropDownOpening += (s, e) => { DropDownControl.RaiseBeforePopup(); d.DropDownItems.Clear(); DropDownControl.ItemLinks.Fill(d.DropDownItems, true, DropDownControl.Manager ?? manager); };
                 d.DropDownItems.Add(new ToolStripMenuItem(""));
                 return d;
             }
-            return base.CreateViewCore(inMenu);
+            return base.CreateViewCore(inMenu, manager);
         }
         protected override void UpdateView(ToolStripItem view)
         {
@@ -259,15 +262,18 @@ namespace DevExpress.XtraBars
         public BarCheckStyles CheckStyle { get; set; }
         public int GroupIndex { get; set; }
         public event ItemClickEventHandler CheckedChanged;
-        protected internal override void OnClick(BarItemLink link)
+        // A group's items are those of the manager and, for items linked without one, the menu the item was clicked in.
+        protected internal override void OnClick(BarItemLink link, BarManager shownIn)
         {
-            if (GroupIndex != 0 && Manager != null)
+            var group = (Manager ?? shownIn)?.Items.AsEnumerable() ?? Enumerable.Empty<BarItem>();
+            if (link?.Links != null) group = group.Concat(link.Links.Select(l => l.Item));
+            if (GroupIndex != 0)
             {
                 Checked = true;
-                foreach (var other in Manager.Items.OfType<BarCheckItem>().Where(i => i != this && i.GroupIndex == GroupIndex)) other.Checked = false;
+                foreach (var other in group.OfType<BarCheckItem>().Where(i => i != this && i.GroupIndex == GroupIndex)) other.Checked = false;
             }
             else Checked = !Checked;
-            base.OnClick(link);
+            base.OnClick(link, shownIn);
         }
         protected override void UpdateView(ToolStripItem view)
         {
@@ -284,7 +290,7 @@ namespace DevExpress.XtraBars
         public bool AutoSize { get; set; } = true;
         public int Width { get; set; }
         public StringAlignment TextAlignment { get; set; }
-        protected override ToolStripItem CreateViewCore(bool inMenu) => new ToolStripLabel();
+        protected override ToolStripItem CreateViewCore(bool inMenu, BarManager manager) => new ToolStripLabel();
     }
 
     public class BarHeaderItem : BarStaticItem { }
@@ -306,7 +312,7 @@ namespace DevExpress.XtraBars
         public bool AutoFillWidth { get; set; }
         public DefaultBoolean AutoFillWidthInMenu { get; set; }
         public event EventHandler EditValueChanged;
-        protected override ToolStripItem CreateViewCore(bool inMenu) => new ToolStripLabel();
+        protected override ToolStripItem CreateViewCore(bool inMenu, BarManager manager) => new ToolStripLabel();
         protected override void UpdateView(ToolStripItem view)
         {
             base.UpdateView(view);
@@ -326,18 +332,19 @@ namespace DevExpress.XtraBars
         public event EventHandler Popup;
         public event EventHandler GetItemData;
         public event EventHandler CloseUp;
-        internal readonly List<ToolStripDropDownItem> containers = new List<ToolStripDropDownItem>();
-        void RebuildViews() { foreach (var c in containers.ToList()) Rebuild(c); }
+        // Each view of the container with the manager its links are shown under.
+        readonly Dictionary<ToolStripDropDownItem, BarManager> containers = new Dictionary<ToolStripDropDownItem, BarManager>();
+        void RebuildViews() { foreach (var c in containers.Keys.ToList()) Rebuild(c); }
         void Rebuild(ToolStripDropDownItem d)
         {
             d.DropDownItems.Clear();
-            ItemLinks.Fill(d.DropDownItems, true);
+            ItemLinks.Fill(d.DropDownItems, true, containers.TryGetValue(d, out var manager) ? manager : null);
             if (d.DropDownItems.Count == 0) d.DropDownItems.Add(new ToolStripMenuItem("") { Enabled = false });
         }
-        protected override ToolStripItem CreateViewCore(bool inMenu)
+        protected override ToolStripItem CreateViewCore(bool inMenu, BarManager manager)
         {
             ToolStripDropDownItem d = inMenu ? new ToolStripMenuItem() : new ToolStripDropDownButton();
-            containers.Add(d);
+            containers[d] = manager;
             d.Disposed += (s, e) => containers.Remove(d);
             d.DropDownOpening += (s, e) =>
             {
@@ -446,7 +453,7 @@ namespace DevExpress.XtraBars
                 strip.GripStyle = ToolStripGripStyle.Hidden;
                 strip.Dock = vertical ? System.Windows.Forms.DockStyle.Left : System.Windows.Forms.DockStyle.Top;
                 if (vertical) strip.LayoutStyle = ToolStripLayoutStyle.VerticalStackWithOverflow;
-                bar.ItemLinks.Fill(strip.Items, false);
+                bar.ItemLinks.Fill(strip.Items, false, manager);
                 Controls.Add(strip);
                 extent += vertical ? strip.PreferredSize.Width : strip.PreferredSize.Height;
             }
@@ -530,7 +537,7 @@ namespace DevExpress.XtraBars
             if (!RaiseBeforePopup()) return;
             HidePopup();
             strip = new ContextMenuStrip();
-            ItemLinks.Fill(strip.Items, true);
+            ItemLinks.Fill(strip.Items, true, manager ?? Manager);
             strip.Closed += (s, e) => CloseUp?.Invoke(this, EventArgs.Empty);
             Popup?.Invoke(this, EventArgs.Empty);
             strip.Show(screenPoint);

@@ -690,7 +690,11 @@ namespace DevExpress.XtraGrid.Views.Grid
         {
             if (grid == null || OptionsView.ColumnAutoWidth) return;
             grid.AutoResizeColumns(DataGridViewAutoSizeColumnsMode.DisplayedCells);
-            foreach (DataGridViewColumn c in grid.Columns) if (c.Tag is GridColumn gc) gc.Width = c.Width;
+            // A column's new width rebuilds the grid's columns, so the widths are read first and set in one update.
+            var widths = grid.Columns.Cast<DataGridViewColumn>().Where(c => c.Tag is GridColumn).Select(c => ((GridColumn)c.Tag, c.Width)).ToList();
+            BeginUpdate();
+            try { foreach (var (column, width) in widths) column.Width = width; }
+            finally { EndUpdate(); }
         }
         public void BestFitColumns(bool fast) => BestFitColumns();
 

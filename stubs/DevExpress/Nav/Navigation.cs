@@ -295,7 +295,7 @@ namespace DevExpress.XtraBars.FluentDesignSystem
             if (initializing > 0) return;
             foreach (ToolStripItem i in strip.Items.Cast<ToolStripItem>().ToList()) i.Dispose();
             strip.Items.Clear();
-            TitleItemLinks.Fill(strip.Items, false);
+            TitleItemLinks.Fill(strip.Items, false, Manager);
         }
     }
 

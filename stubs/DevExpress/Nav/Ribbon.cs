@@ -233,12 +233,12 @@ namespace DevExpress.XtraBars.Ribbon
                     headers.Items.Add(b);
                 }
             headers.Visible = showHeaders && headers.Items.Count > 0;
-            foreach (var link in Toolbar.ItemLinks) commands.Items.Add(link.Item.CreateView(link, false));
+            foreach (var link in Toolbar.ItemLinks) commands.Items.Add(link.Item.CreateView(link, false, Manager));
             if (current != null)
                 foreach (var group in current.Groups.Where(g => g.Visible))
                 {
                     if (commands.Items.Count > 0 && group.ItemLinks.Count > 0) commands.Items.Add(new ToolStripSeparator());
-                    group.ItemLinks.Fill(commands.Items, false);
+                    group.ItemLinks.Fill(commands.Items, false, Manager);
                 }
             var msg = Messages.LastOrDefault();
             message.Text = msg == null ? "" : string.IsNullOrEmpty(msg.Caption) ? msg.Text : msg.Caption + ": " + msg.Text;
@@ -276,7 +276,7 @@ namespace DevExpress.XtraBars.Ribbon
             strip.Items.Clear();
             foreach (var link in ItemLinks)
             {
-                var view = link.Item.CreateView(link, false);
+                var view = link.Item.CreateView(link, false, Ribbon?.Manager);
                 if (link.Width > 0) { view.AutoSize = false; view.Width = link.Width; }
                 strip.Items.Add(view);
             }

@@ -33,11 +33,11 @@ namespace Framework.Win.Controls.Grid
 
         public override void LoadData()
         {
-            StartEndLoading(true);
+            StartEndLoading(false);
             Type itemType = (ActiveFilter as UserFilterItem)?.ItemType;
             pivotGridControl.DataSource = itemType is null ? null : new DBItemCollection(Session, itemType);
             pivotGridControl.RetrieveFields();
-            StartEndLoading(false);
+            StartEndLoading(true);
         }
     }
 }
