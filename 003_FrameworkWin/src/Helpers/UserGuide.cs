@@ -166,21 +166,25 @@ namespace Framework.Win.Helpers
         private sealed class HelpKeyFilter : IMessageFilter
         {
             private const int WM_KEYDOWN = 0x0100;
+            private const int WM_KEYUP = 0x0101;
             /// <summary>
-            /// Bit 30 of a WM_KEYDOWN lParam is set on auto-repeat, so holding F1 opens the guide
-            /// once rather than once per repeat.
+            /// F1 counts as held from its key-down to its key-up, so holding F1 opens the guide once
+            /// rather than once per repeat (Mono sets the lParam's repeat bit 30 on every key-down).
             /// </summary>
-            private const long KeyWasDown = 0x40000000L;
+            private bool _held;
 
             public bool PreFilterMessage(ref Message m)
             {
+                if (m.Msg == WM_KEYUP && (int)m.WParam == (int)Keys.F1)
+                    _held = false;
                 // Only a bare F1 is caught; Shift+F1, Ctrl+F1 and other keys pass through to the
                 // control as usual.
                 if (m.Msg != WM_KEYDOWN || (int)m.WParam != (int)Keys.F1 || Control.ModifierKeys != Keys.None)
                     return false;
 
-                if (((long)m.LParam & KeyWasDown) == 0)
+                if (!_held)
                 {
+                    _held = true;
                     // Opening is posted rather than done here so the help window is not shown from
                     // inside message filtering; with no synchronization context it opens at once.
                     var sync = System.Threading.SynchronizationContext.Current;
