@@ -139,12 +139,15 @@ public sealed class Server(string data, int port) : IDisposable
         return Encoding.UTF8.GetBytes(html);
     }
 
-    /// <summary>The release feed's files from data/releases: the index lists no release newer than the running one.</summary>
+    /// <summary>The release feed's files from data/releases: the index lists no release newer than the running one, and the
+    /// feed's own page (no file named) is its release notes, index.html.</summary>
     private (int, string, byte[]) Release(string file)
     {
         var name = Path.GetFileName(Uri.UnescapeDataString(file));
+        if (name.Length == 0) name = "index.html";
         var full = Path.Combine(data, "releases", name);
-        if (name.Length == 0 || !File.Exists(full)) return NotFound();
-        return (200, name.EndsWith(".json") ? "application/json; charset=utf-8" : "application/octet-stream", File.ReadAllBytes(full));
+        if (!File.Exists(full)) return NotFound();
+        var type = name.EndsWith(".json") ? "application/json; charset=utf-8" : name.EndsWith(".html") ? "text/html; charset=utf-8" : "application/octet-stream";
+        return (200, type, File.ReadAllBytes(full));
     }
 }

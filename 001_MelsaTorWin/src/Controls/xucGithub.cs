@@ -1,4 +1,5 @@
 using Framework.Win.Controls.Base;
+using Framework.Win.Forms;
 using MelsaTor.Win.Helpers;
 
 namespace MelsaTor.Win.Controls
@@ -8,13 +9,24 @@ namespace MelsaTor.Win.Controls
     /// </summary>
     public class xucGithub : BaseUserControl
     {
-        readonly WebBrowser _browser = new() { Dock = DockStyle.Fill, ScriptErrorsSuppressed = true };
+        // Under Mono, where WebBrowser has no engine, the page is shown as text the way the help window shows it.
+        readonly WebBrowser _browser = frmHelp.Plain ? null : new() { Dock = DockStyle.Fill, ScriptErrorsSuppressed = true };
+        readonly RichTextBox _text = new() { Dock = DockStyle.Fill, ReadOnly = true, BackColor = SystemColors.Window, Font = new Font(FontFamily.GenericSansSerif, 11f) };
 
         public xucGithub()
         {
             Name = nameof(xucGithub);
+            if (frmHelp.Plain)
+            {
+                Controls.Add(_text);
+                ShowText();
+                return;
+            }
+
             Controls.Add(_browser);
             _browser.Navigate(AppInstallation.ReleasesAddress);
         }
+
+        async void ShowText() => _text.Text = await frmHelp.PageText(AppInstallation.ReleasesAddress);
     }
 }

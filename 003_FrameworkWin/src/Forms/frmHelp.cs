@@ -15,7 +15,7 @@ namespace Framework.Win.Forms
     {
         static frmHelp _open;
         // Mono's WebBrowser has no engine and stays blank: there the page is fetched and shown as plain text under its address.
-        static readonly bool Plain = Type.GetType("Mono.Runtime") != null;
+        public static readonly bool Plain = Type.GetType("Mono.Runtime") != null;
         static readonly HttpClient Client = new() { Timeout = TimeSpan.FromSeconds(30) };
         readonly WebBrowser _browser = Plain ? null : new() { Dock = DockStyle.Fill, ScriptErrorsSuppressed = true };
         readonly TextBox _address = new() { Dock = DockStyle.Top, ReadOnly = true };
@@ -87,20 +87,25 @@ namespace Framework.Win.Forms
         async void ShowPage(string url)
         {
             _address.Text = url;
-            string text;
-            try
-            {
-                // The part after # names a section inside the page; the server is asked for the page alone.
-                text = PlainText(await Client.GetStringAsync(url.Split('#')[0]));
-            }
-            catch (Exception exception)
-            {
-                text = exception.Message;
-            }
+            string text = await PageText(url);
 
             // A later page asked for while this one was on its way wins.
             if (!IsDisposed && _address.Text == url)
                 _text.Text = text;
+        }
+
+        // The page's text as the plain view shows it, or the error met fetching it.
+        public static async Task<string> PageText(string url)
+        {
+            try
+            {
+                // The part after # names a section inside the page; the server is asked for the page alone.
+                return PlainText(await Client.GetStringAsync(url.Split('#')[0]));
+            }
+            catch (Exception exception)
+            {
+                return exception.Message;
+            }
         }
 
         // The page's readable text: head, scripts and styles dropped, blocks on their own lines, entities decoded.
