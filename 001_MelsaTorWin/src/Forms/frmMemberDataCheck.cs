@@ -204,8 +204,7 @@ public sealed class frmMemberDataCheck : DevExpress.XtraEditors.XtraForm
             return;
         }
 
-        // UseShellExecute is needed to open a data file with its associated program instead of
-        // trying to run it as an executable.
-        System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(dialog.FileName) { UseShellExecute = true });
+        // The data file opens with its associated program instead of being run as an executable.
+        Helpers.AssemblyCommands.OpenFile(dialog.FileName);
     }
 }

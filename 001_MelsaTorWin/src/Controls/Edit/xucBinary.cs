@@ -99,9 +99,9 @@ namespace MelsaTor.Win.Controls.Edit
             System.IO.File.WriteAllBytes(dlg.FileName, att.Content);
             try
             {
-                // With UseShellExecute the shell picks the program; if none is registered this
-                // throws and the containing folder opens instead.
-                Process.Start(new ProcessStartInfo { FileName = dlg.FileName, UseShellExecute = true });
+                // The desktop picks the program; if none is registered this throws and the
+                // containing folder opens instead.
+                Helpers.AssemblyCommands.OpenFile(dlg.FileName);
             }
             catch (Exception)
             {
