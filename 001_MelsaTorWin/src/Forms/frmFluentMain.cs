@@ -651,6 +651,18 @@ public class frmFluentMain : FluentDesignForm, INotifyPropertyChanged, IMainForm
     ProcessMenuCommand(menuItem, e.Element.Text, e.Element.ImageOptions.SvgImage);
   }
 
+  // A melsator:// link opens the main menu's item of the name it gives, as a click on that item does; the link's
+  // title, when given, captions the tab.
+  public void OpenMenuItem(string name, string title)
+  {
+    IEnumerable<MainMenuItem> All(IEnumerable<MainMenuItem> items) => items.SelectMany(i => All(i.Items).Prepend(i));
+    MainMenuItem item = All(_mainMenu.SelectMany(p => p.Items.Concat(p.Groups.SelectMany(g => g.Items)))).FirstOrDefault(i => i.Name == name);
+    if (item != null)
+    {
+      ProcessMenuCommand(item, string.IsNullOrEmpty(title) ? item.Text : title, item.SvgImage);
+    }
+  }
+
   private void ProcessMenuCommand(MainMenuItem menuItem, string menuCaption, SvgImage svgImage)
   {
     Type type = menuItem.Tag;

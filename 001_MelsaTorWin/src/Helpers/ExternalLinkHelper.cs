@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Framework.Win;
 
 namespace MelsaTor.Win.Helpers
 {
@@ -72,6 +73,7 @@ namespace MelsaTor.Win.Helpers
                 return;
 
             string linkPartId = parts[1];
+            (GlobalVariablesWin.MainForm as Forms.frmFluentMain)?.OpenMenuItem(linkPartId, title);
         }
     }
 
