@@ -5,6 +5,10 @@ using System.Net.Mail;
 using System.Security.Cryptography;
 using System.Text;
 using System.Text.Json;
+using DevExpress.Xpo;
+using DevExpress.Xpo.DB;
+using Framework.Functions;
+using Framework.Objects;
 using Framework.WebApi.Client;
 
 namespace ClubService;
@@ -220,6 +224,7 @@ public sealed class Server : IDisposable
         user.Password = Text(b, "password");
         user.Code = null;
         user.CodeExpiresAt = null;
+        WritePassword(user);
         return SignedIn(user);
     }
 
@@ -229,7 +234,25 @@ public sealed class Server : IDisposable
         var user = User(email);
         CheckAttempt("user:" + email?.ToLowerInvariant(), user?.Password != null && user.Password == Text(b, "password"));
         user.Password = Text(b, "newPassword");
+        WritePassword(user);
         return new { changed = true };
+    }
+
+    /// <summary>
+    /// The service keeps its clubs' databases: a new password goes into the user's row of each of the user's clubs (on the
+    /// SQL Server stand-in's store), encrypted as the program keeps it, since the program's login checks it there.
+    /// </summary>
+    private void WritePassword(Account user)
+    {
+        foreach (var club in _state.Clubs.Where(c => user.Clubs.Any(d => Same(d, c.Database))))
+        {
+            var connection = new DatabaseConfigurationCore { DataSource = club.DataSource, InitialCatalog = club.Database, UserId = club.Login, Password = club.Password }.ConnectionString;
+            if (!File.Exists(MSSqlConnectionProvider.DatabaseFile(connection))) continue;
+            var store = XpoDefault.GetConnectionProvider(connection, AutoCreateOption.None);
+            using (store as IDisposable)
+                new Session(new SimpleDataLayer(store)).ExecuteNonQuery("UPDATE dbo.tblUser SET [Password] = @password WHERE LOWER([Email]) = LOWER(@email)",
+                    ["@password", "@email"], [user.Password.EncryptString(), user.Email]);
+        }
     }
 
     private (string Token, DateTimeOffset ExpiresAt) Token(string kind, string key)
