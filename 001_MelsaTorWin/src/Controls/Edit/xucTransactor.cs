@@ -114,9 +114,12 @@ public class xucTransactor : EditUserControl
 
         var result = MelsaTor.Core.Common.Functions.GetAFMInfo(beTaxNumber.Text, LoadedObject.Session);
 
-        // With no result, no field is changed.
+        // With no result, no field is changed, and the wait form is closed.
         if (result == null)
+        {
+            Functions.CloseWaitForm();
             return;
+        }
 
         this.ceActive.Checked = result.Active;
         this.teArea.Text = result.BusinessAddress?.Area;
