@@ -184,10 +184,13 @@ public sealed class Server : IDisposable
 
     private UserSignIn SignedIn(Account user)
     {
-        var clubs = _state.Clubs.Where(c => user.Clubs.Any(d => Same(d, c.Database))).Select(c => new UserClub(c.Database, c.Name)).ToList();
+        var clubs = ClubsOf(user).Select(c => new UserClub(c.Database, c.Name)).ToList();
         if (clubs.Count == 0) throw Problem(403, "Ο λογαριασμός δεν είναι ενεργός σε κανέναν σύλλογο.");
         var (token, expiresAt) = Token("user", user.Email);
-        return new UserSignIn(token, expiresAt, user.Email, clubs);
+        // Pending: the user's clubs whose database keeps another password for this email (the program offers to unify them).
+        var pending = InClubDatabases(user, session => session.ExecuteScalar("SELECT [Password] FROM dbo.tblUser WHERE LOWER([Email]) = LOWER(@email)", ["@email"], [user.Email]) as string)
+            .Count(stored => stored != null && !Same(stored.TrimEnd(), user.Password?.EncryptString()));
+        return new UserSignIn(token, expiresAt, user.Email, clubs, pending);
     }
 
     private object Connect(JsonElement b, string authorization)
@@ -243,15 +246,21 @@ public sealed class Server : IDisposable
     /// SQL Server stand-in's store), encrypted as the program keeps it, since the program's login checks it there.
     /// </summary>
     private void WritePassword(Account user)
+        => InClubDatabases(user, session => session.ExecuteNonQuery("UPDATE dbo.tblUser SET [Password] = @password WHERE LOWER([Email]) = LOWER(@email)",
+            ["@password", "@email"], [user.Password.EncryptString(), user.Email])).ToList();
+
+    private IEnumerable<Club> ClubsOf(Account user) => _state.Clubs.Where(c => user.Clubs.Any(d => Same(d, c.Database)));
+
+    /// <summary>Runs the call on the database of each of the user's clubs that has one yet.</summary>
+    private IEnumerable<T> InClubDatabases<T>(Account user, Func<Session, T> call)
     {
-        foreach (var club in _state.Clubs.Where(c => user.Clubs.Any(d => Same(d, c.Database))))
+        foreach (var club in ClubsOf(user))
         {
             var connection = new DatabaseConfigurationCore { DataSource = club.DataSource, InitialCatalog = club.Database, UserId = club.Login, Password = club.Password }.ConnectionString;
             if (!File.Exists(MSSqlConnectionProvider.DatabaseFile(connection))) continue;
             var store = XpoDefault.GetConnectionProvider(connection, AutoCreateOption.None);
             using (store as IDisposable)
-                new Session(new SimpleDataLayer(store)).ExecuteNonQuery("UPDATE dbo.tblUser SET [Password] = @password WHERE LOWER([Email]) = LOWER(@email)",
-                    ["@password", "@email"], [user.Password.EncryptString(), user.Email]);
+                yield return call(new Session(new SimpleDataLayer(store)));
         }
     }
 
