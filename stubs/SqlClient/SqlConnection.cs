@@ -29,13 +29,16 @@ namespace Microsoft.Data.SqlClient
             if (_state == ConnectionState.Open) throw new InvalidOperationException("The connection was not closed. The connection's current state is open.");
             if (!SqlStandIn.DatabaseExists(_connectionString))
                 throw new SqlException($"Cannot open database \"{Database}\" requested by the login. The login failed.", 4060);
+            SqlStandIn.OpenSession(_connectionString);
             _state = ConnectionState.Open;
         }
 
         public override void Close()
         {
+            if (_state == ConnectionState.Closed) return;
             Transaction?.Rollback();
             _state = ConnectionState.Closed;
+            SqlStandIn.CloseSession(_connectionString);
         }
 
         public override void ChangeDatabase(string databaseName) => throw new NotSupportedException("The SQL Server stand-in opens one database per connection.");

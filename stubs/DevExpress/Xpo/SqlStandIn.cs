@@ -106,6 +106,29 @@ namespace DevExpress.Xpo.DB
             return sets;
         }
 
+        static readonly ConcurrentDictionary<string, int> Sessions = new(StringComparer.OrdinalIgnoreCase);
+
+        /// <summary>A connection opens a session on its database.</summary>
+        public static void OpenSession(string connectionString) => Sessions.AddOrUpdate(DatabaseFile(connectionString), 1, (_, n) => n + 1);
+
+        /// <summary>When the last session on a database ends, its #temp tables go, as SQL Server drops them with their session.</summary>
+        public static void CloseSession(string connectionString)
+        {
+            if (Sessions.AddOrUpdate(DatabaseFile(connectionString), 0, (_, n) => n - 1) > 0) return;
+            var p = Provider(connectionString);
+            lock (p)
+            {
+                var names = new List<string>();
+                using (var cmd = (SqliteCommand)p.Connection.CreateCommand())
+                {
+                    cmd.CommandText = "SELECT name FROM temp.sqlite_master WHERE type = 'table'";
+                    using var r = cmd.ExecuteReader();
+                    while (r.Read()) names.Add(r.GetString(0));
+                }
+                foreach (var name in names) Raw(p, $"DROP TABLE IF EXISTS temp.[{name.Replace("]", "]]")}]");
+            }
+        }
+
         public static void BeginTransaction(string connectionString) => Provider(connectionString).BeginExplicit();
         public static void EndTransaction(string connectionString, bool commit) => Provider(connectionString).EndExplicit(commit);
 
