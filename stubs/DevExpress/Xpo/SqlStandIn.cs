@@ -42,7 +42,8 @@ namespace DevExpress.Xpo.DB
         static MSSqlConnectionProvider Provider(string connectionString)
         {
             var file = DatabaseFile(connectionString);
-            return Providers.GetOrAdd(file, _ =>
+            if (Providers.TryGetValue(file, out var known)) return known;
+            lock (Providers) return Providers.GetOrAdd(file, _ =>
             {
                 RegisterFunctions();
                 var p = new MSSqlConnectionProvider(connectionString, AutoCreateOption.None);
