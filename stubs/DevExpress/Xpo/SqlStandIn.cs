@@ -42,7 +42,8 @@ namespace DevExpress.Xpo.DB
         static MSSqlConnectionProvider Provider(string connectionString)
         {
             var file = DatabaseFile(connectionString);
-            return Providers.GetOrAdd(file, _ =>
+            if (Providers.TryGetValue(file, out var known)) return known;
+            lock (Providers) return Providers.GetOrAdd(file, _ =>
             {
                 RegisterFunctions();
                 var p = new MSSqlConnectionProvider(connectionString, AutoCreateOption.None);
@@ -104,6 +105,29 @@ namespace DevExpress.Xpo.DB
                 sets.Add(set);
             }
             return sets;
+        }
+
+        static readonly ConcurrentDictionary<string, int> Sessions = new(StringComparer.OrdinalIgnoreCase);
+
+        /// <summary>A connection opens a session on its database.</summary>
+        public static void OpenSession(string connectionString) => Sessions.AddOrUpdate(DatabaseFile(connectionString), 1, (_, n) => n + 1);
+
+        /// <summary>When the last session on a database ends, its #temp tables go, as SQL Server drops them with their session.</summary>
+        public static void CloseSession(string connectionString)
+        {
+            if (Sessions.AddOrUpdate(DatabaseFile(connectionString), 0, (_, n) => n - 1) > 0) return;
+            var p = Provider(connectionString);
+            lock (p)
+            {
+                var names = new List<string>();
+                using (var cmd = (SqliteCommand)p.Connection.CreateCommand())
+                {
+                    cmd.CommandText = "SELECT name FROM temp.sqlite_master WHERE type = 'table'";
+                    using var r = cmd.ExecuteReader();
+                    while (r.Read()) names.Add(r.GetString(0));
+                }
+                foreach (var name in names) Raw(p, $"DROP TABLE IF EXISTS temp.[{name.Replace("]", "]]")}]");
+            }
         }
 
         public static void BeginTransaction(string connectionString) => Provider(connectionString).BeginExplicit();
