@@ -690,7 +690,8 @@ namespace DevExpress.XtraGrid.Views.Grid
         {
             if (grid == null || OptionsView.ColumnAutoWidth) return;
             grid.AutoResizeColumns(DataGridViewAutoSizeColumnsMode.DisplayedCells);
-            foreach (DataGridViewColumn c in grid.Columns) if (c.Tag is GridColumn gc) gc.Width = c.Width;
+            // a width set on a column rebuilds the grid's columns: read them first
+            foreach (var c in grid.Columns.Cast<DataGridViewColumn>().ToList()) if (c.Tag is GridColumn gc) gc.Width = c.Width;
         }
         public void BestFitColumns(bool fast) => BestFitColumns();
 
