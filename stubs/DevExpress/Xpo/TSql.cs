@@ -31,6 +31,9 @@ namespace DevExpress.Xpo.DB
         }
 
         static readonly string[] Hints = { "NOLOCK", "UPDLOCK", "HOLDLOCK", "ROWLOCK", "READPAST", "TABLOCK", "TABLOCKX", "XLOCK", "PAGLOCK", "SERIALIZABLE", "READCOMMITTED", "REPEATABLEREAD", "READUNCOMMITTED" };
+        // the types and functions of a text: a side of + that holds one is a text
+        static readonly HashSet<string> TextWords = new(StringComparer.OrdinalIgnoreCase)
+        { "NVARCHAR", "VARCHAR", "NCHAR", "CHAR", "NTEXT", "TEXT", "CONCAT", "LEFT", "RIGHT", "SUBSTRING", "LTRIM", "RTRIM", "TRIM", "UPPER", "LOWER", "REPLACE", "FORMAT", "STR" };
         static readonly HashSet<string> Starts = new(StringComparer.OrdinalIgnoreCase)
         { "IF", "ELSE", "BEGIN", "END", "DECLARE", "SET", "COMMIT", "ROLLBACK", "EXEC", "EXECUTE", "RETURN", "PRINT", "INSERT", "UPDATE", "DELETE", "SELECT", "CREATE", "DROP", "ALTER", "TRUNCATE", "THROW", "RAISERROR" };
 
@@ -396,9 +399,11 @@ namespace DevExpress.Xpo.DB
                 var first = statement[0].Upper;
                 bool select = first == "SELECT" && !TopLevel(statement, 1, statement.Count).Any(i => statement[i].Is("INTO"))
                     || first == "WITH" && TopLevel(statement, 1, statement.Count).Select(i => statement[i].Upper).FirstOrDefault(w => w is "SELECT" or "INSERT" or "UPDATE" or "DELETE") == "SELECT";
-                if (select) { Results.Add(Query(statement, raw: false)); return; }
+                if (select) { Results.Add(Query(statement, raw: false)); _vars["@@ROWCOUNT"] = (long)Results[Results.Count - 1].Rows.Count; return; }
                 using var cmd = Command(statement);
                 int n = cmd.ExecuteNonQuery();
+                _vars["@@ROWCOUNT"] = (long)Math.Max(n, 0);
+                if (first == "INSERT") _vars["@@IDENTITY"] = _store.Scalar("SELECT last_insert_rowid()");
                 if (!_noCount && first is "INSERT" or "UPDATE" or "DELETE" or "WITH") Affected = Math.Max(Affected, 0) + n;
             }
 
@@ -427,7 +432,10 @@ namespace DevExpress.Xpo.DB
 
             SqliteCommand Command(List<Token> statement)
             {
-                var t = Rewrite(statement);
+                // @@ROWCOUNT and @@IDENTITY go in as parameters under names SQLite reads
+                var t = Rewrite(statement).Select(x => x.Kind == Kind.Variable && x.Text.StartsWith("@@")
+                    ? new Token { Kind = Kind.Variable, Text = "@__" + x.Text.Substring(2), Space = x.Space } : x).ToList();
+                foreach (var name in _vars.Keys.Where(k => k.StartsWith("@@")).ToList()) _vars["@__" + name.Substring(2)] = _vars[name];
                 var sql = Emit(t);
                 _store.RefreshSnapshotIfNeeded(sql);
                 var parameters = new List<(string, object)>();
@@ -636,13 +644,16 @@ namespace DevExpress.Xpo.DB
                             else if (t[leftStart].Is("CASE") && --depth == 0) break;
                     int rightStart = i + 1, rightEnd = rightStart;
                     if (t[rightStart].Is("CASE"))
+                    {
                         for (int depth = 0; rightEnd < t.Count; rightEnd++)
                             if (t[rightEnd].Is("CASE")) depth++;
                             else if (t[rightEnd].Is("END") && --depth == 0) break;
+                    }
                     else if (rightStart + 1 < t.Count && t[rightStart + 1].Text == "(") rightEnd = Closing(t, rightStart + 1);
                     else if (t[rightStart].Text == "(") rightEnd = Closing(t, rightStart);
                     bool Texty(int a, int b) => Enumerable.Range(Math.Max(a, 0), Math.Min(b, t.Count - 1) - Math.Max(a, 0) + 1)
-                        .Any(j => t[j].Kind == Kind.Text || t[j].Kind == Kind.Variable && _vars.TryGetValue(t[j].Text, out var v) && v is string);
+                        .Any(j => t[j].Kind == Kind.Text || t[j].Kind == Kind.Variable && _vars.TryGetValue(t[j].Text, out var v) && v is string
+                            || t[j].Kind == Kind.Word && TextWords.Contains(t[j].Text));
                     if (Texty(leftStart, leftEnd) || Texty(rightStart, rightEnd)) t[i] = Symbol("||", t[i].Space);
                 }
             }
