@@ -76,7 +76,9 @@ namespace DevExpress.XtraLayout
         public int X => location.X;
         public int Y => location.Y;
         public Rectangle Bounds => new Rectangle(location, size);
-        public Size MinSize { get; set; }
+        internal Size minSize;
+        // The size set for custom constraints, else what the item's caption and control (or its items) need in its layout.
+        public Size MinSize { get => SizeConstraintsType == SizeConstraintsType.Custom && !minSize.IsEmpty || Owner == null ? minSize : Owner.MinSizeOf(this); set => minSize = value; }
         public Size MaxSize { get; set; }
         public SizeConstraintsType SizeConstraintsType { get; set; }
         public Utils.Padding Padding { get; set; } = new Utils.Padding(2);
@@ -95,7 +97,7 @@ namespace DevExpress.XtraLayout
         internal void SetParent(LayoutControlGroup group) => parent = group;
         public bool Visible => Owner != null && ActualItemVisibility && Visibility != LayoutVisibility.OnlyInCustomization;
         internal LayoutControl ownerOverride;
-        public LayoutControl Owner => ownerOverride ?? Parent?.Owner ?? (this as LayoutControlGroup)?.rootOwner;
+        public LayoutControl Owner => ownerOverride ?? Parent?.Owner ?? (this as LayoutGroup)?.ParentTabbedGroup?.Owner ?? (this as LayoutControlGroup)?.rootOwner;
         public bool IsGroup => this is LayoutGroup;
         public virtual string TypeName => GetType().Name;
         public bool ActualItemVisibility => Visibility != LayoutVisibility.Never && !hidden && (Parent == null || Parent.ActualItemVisibility);
@@ -124,6 +126,7 @@ namespace DevExpress.XtraLayout
                 control = value;
                 if (control != null && string.IsNullOrEmpty(Name)) Name = control.Name + "item";
                 if (Size.IsEmpty && control != null) Size = new Size(control.Width + 100, control.Height + 4);
+                Owner?.Adopt(this);
                 Changed();
             }
         }
@@ -310,7 +313,7 @@ namespace DevExpress.XtraLayout
         protected override void InsertItem(int index, LayoutControlGroup item) { item.ParentTabbedGroup = owner; item.ownerOverride = null; base.InsertItem(index, item); PageOwner(item); owner.Touch(); }
         protected override void RemoveItem(int index) { var p = this[index]; base.RemoveItem(index); p.ParentTabbedGroup = null; foreach (var c in p.Flatten().OfType<LayoutControlItem>()) if (c.Control != null) c.Control.Visible = false; owner.Touch(); }
         protected override void ClearItems() { foreach (var p in this) p.ParentTabbedGroup = null; base.ClearItems(); owner.Touch(); }
-        void PageOwner(LayoutControlGroup page) { }
+        void PageOwner(LayoutControlGroup page) => owner.Owner?.Adopt(page);
     }
 
     public class LayoutTabPageChangingEventArgs : CancelEventArgs
@@ -378,7 +381,7 @@ namespace DevExpress.XtraLayout
         public LayoutControlGroup Root
         {
             get => root;
-            set { if (root != null) root.rootOwner = null; root = value; if (root != null) { root.rootOwner = this; root.SetParent(null); } RequestLayout(); }
+            set { if (root != null) root.rootOwner = null; root = value; if (root != null) { root.rootOwner = this; root.SetParent(null); Adopt(root); } RequestLayout(); }
         }
         public ReadOnlyItemCollection Items { get { var c = new ReadOnlyItemCollection(); if (root != null) { c.Add(root); foreach (var i in root.Flatten()) c.Add(i); } foreach (var h in HiddenItems) if (!c.Contains(h)) c.Add(h); return c; } }
         public BaseItemCollection HiddenItems { get; } = new BaseItemCollection();
@@ -395,7 +398,14 @@ namespace DevExpress.XtraLayout
         public event PopupMenuShowingEventHandler PopupMenuShowing;
         public event EventHandler ShowCustomization;
         public event EventHandler HideCustomization;
-        internal void OnItemAdded(BaseLayoutItem item) { ItemAdded?.Invoke(item, EventArgs.Empty); }
+        internal void OnItemAdded(BaseLayoutItem item) { Adopt(item); ItemAdded?.Invoke(item, EventArgs.Empty); }
+        // The controls of an item (and of the items below it) are the layout's children as soon as the item is in the layout.
+        internal void Adopt(BaseLayoutItem item)
+        {
+            var below = item is LayoutGroup g ? g.Flatten() : item is TabbedGroup t ? t.TabPages.SelectMany(p => p.Flatten()) : Enumerable.Empty<BaseLayoutItem>();
+            foreach (var li in below.Prepend(item).OfType<LayoutControlItem>())
+                if (li.Control != null && li.Control.Parent != this && !li.Control.IsDisposed) Controls.Add(li.Control);
+        }
         public LayoutControlItem AddItem() => root.AddItem();
         public BaseLayoutItem AddItem(BaseLayoutItem item) => root.AddItem(item);
         public LayoutControlItem AddItem(string text, Control control) => root.AddItem(text, control);
@@ -534,7 +544,7 @@ namespace DevExpress.XtraLayout
         }
         static int FixedWidth(BaseLayoutItem i)
         {
-            if (i.SizeConstraintsType == SizeConstraintsType.Custom && i.MaxSize.Width > 0 && i.MaxSize.Width == i.MinSize.Width) return i.MaxSize.Width;
+            if (i.SizeConstraintsType == SizeConstraintsType.Custom && i.MaxSize.Width > 0 && i.MaxSize.Width == i.minSize.Width) return i.MaxSize.Width;
             if (i is LayoutControlItem ci && ci.Control is BaseCheckEdit ce && ce.AutoSizeInLayoutControl) return ce.AutoWidth + i.Padding.Width;
             if (i is LayoutControlItem li && li.Control is SimpleButton b && (b.AutoWidthInLayoutControl || i.SizeConstraintsType == SizeConstraintsType.Custom)) return Math.Max(b.Width, b.PreferredSize.Width) + 6;
             return 0;
@@ -575,10 +585,10 @@ namespace DevExpress.XtraLayout
                     return 30 + (page == null ? 0 : MeasureGroup(page, width - 8)) + 6;
                 case LayoutControlItem li:
                     var c = li.Control;
-                    int ch = c == null ? 0 : (i.SizeConstraintsType == SizeConstraintsType.Custom && i.MaxSize.Height > 0 ? Math.Min(i.MaxSize.Height - pad, Math.Max(c.Height, i.MinSize.Height - pad)) : ControlHeight(li));
+                    int ch = c == null ? 0 : (i.SizeConstraintsType == SizeConstraintsType.Custom && i.MaxSize.Height > 0 ? Math.Min(i.MaxSize.Height - pad, Math.Max(c.Height, i.minSize.Height - pad)) : ControlHeight(li));
                     return Math.Max(ch, i.TextVisible && !string.IsNullOrEmpty(i.Text) ? Font.Height + 2 : 0) + CaptionHeight(i) + pad;
                 case EmptySpaceItem:
-                    return i.SizeConstraintsType == SizeConstraintsType.Custom && i.MinSize.Height > 0 ? i.MinSize.Height : Math.Min(Math.Max(i.Size.Height, 4), 26);
+                    return i.SizeConstraintsType == SizeConstraintsType.Custom && i.minSize.Height > 0 ? i.minSize.Height : Math.Min(Math.Max(i.Size.Height, 4), 26);
                 case SimpleSeparator or SplitterItem:
                     return 6;
                 case SimpleLabelItem:
@@ -607,6 +617,11 @@ namespace DevExpress.XtraLayout
             return total + rowMax;
         }
         readonly List<(BaseLayoutItem item, Rectangle rect)> itemRects = new();
+        internal Size MinSizeOf(BaseLayoutItem i)
+        {
+            var width = itemRects.FirstOrDefault(x => x.item == i).rect.Width;
+            return new Size(Math.Max(i.minSize.Width, CaptionWidth(i)), PreferredHeight(i, width > 0 ? width : Math.Max(50, ClientSize.Width - 4)));
+        }
         public LayoutHitInfo CalcHitInfo(Point p) => new LayoutHitInfo { HitPoint = p, Item = itemRects.LastOrDefault(x => x.rect.Contains(p)).item };
         void PlaceItem(BaseLayoutItem i, Rectangle r, HashSet<Control> shown, HashSet<TabbedGroup> headers)
         {
