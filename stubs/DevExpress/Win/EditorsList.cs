@@ -192,6 +192,8 @@ namespace DevExpress.XtraEditors
             return p;
         }
         protected override object GetPopupResult(Control popupControl) => popupControl is ListPopupControl p && p.HasSelection ? Properties.KeyOf(p.SelectedRow) : EditValue;
+        // An empty look-up holds null (a binding hands DBNull for an empty value), which a nullable key property takes back.
+        protected internal override bool SetEditValueCore(object value, bool byUser) => base.SetEditValueCore(value is DBNull ? null : value, byUser);
         protected override void OnKeyDown(KeyEventArgs e)
         {
             base.OnKeyDown(e);

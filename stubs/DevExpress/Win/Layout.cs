@@ -108,7 +108,16 @@ namespace DevExpress.XtraLayout
         public void EndInit() { }
         protected void Changed() => Owner?.RequestLayout();
         ControlBindingsCollection bindings; BindingContext bindingContext;
-        public ControlBindingsCollection DataBindings => bindings ??= new ControlBindingsCollection(this);
+        public ControlBindingsCollection DataBindings { get { if (bindings == null) { bindings = new ControlBindingsCollection(this); bindings.CollectionChanged += BindingAdded; } return bindings; } }
+        // A change of any property of the bound object reads the item's binding again, as the .NET binding manager pushes all
+        // bindings of an object when one property changes (Mono's pushes only the one named).
+        void BindingAdded(object sender, CollectionChangeEventArgs e)
+        {
+            if (e.Action != CollectionChangeAction.Add || e.Element is not Binding b || b.DataSource is not System.ComponentModel.INotifyPropertyChanged source) return;
+            PropertyChangedEventHandler read = (s, a) => { if (b.BindingManagerBase != null) b.ReadValue(); };
+            source.PropertyChanged += read;
+            Disposed += (s, a) => source.PropertyChanged -= read;
+        }
         public BindingContext BindingContext { get => bindingContext ?? Owner?.BindingContext ?? (bindingContext = new BindingContext()); set => bindingContext = value; }
         public override string ToString() => Text ?? Name ?? base.ToString();
     }
