@@ -163,6 +163,15 @@ namespace DevExpress.XtraEditors
             }
         }
         protected override void OnEnabledChanged(EventArgs e) { base.OnEnabledChanged(e); BuildButtons(); }
+        // With the text box hidden the editor draws its text itself beside its buttons (the record info's copy fields).
+        protected override void UpdateDisplay() { base.UpdateDisplay(); if (textBox != null && !textBox.Visible) Invalidate(); }
+        protected override void OnPaint(PaintEventArgs e)
+        {
+            base.OnPaint(e);
+            if (textBox.Visible) return;
+            var r = new Rectangle(left.Right + 2, 0, Math.Max(0, right.Left - left.Right - 4), Height);
+            TextRenderer.DrawText(e.Graphics, DisplayText, Font, r, Enabled ? ForeColor : SystemColors.GrayText, TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis | TextFormatFlags.NoPrefix);
+        }
         protected override void OnResize(EventArgs e) { base.OnResize(e); foreach (Control c in right.Controls) c.Height = Math.Max(18, Height - 2); foreach (Control c in left.Controls) c.Height = Math.Max(18, Height - 2); }
         public void PerformClick(EditorButton button)
         {
