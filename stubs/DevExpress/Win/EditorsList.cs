@@ -225,14 +225,6 @@ namespace DevExpress.XtraEditors
         public new RepositoryItemSearchLookUpEdit Properties => (RepositoryItemSearchLookUpEdit)base.Properties;
         protected override bool PopupSearch => true;
         protected override DevExpress.XtraEditors.Popup.PopupBaseForm CreatePopupForm() => base.CreatePopupForm();
-        // Fills the data source with all objects of a type (an enum's values, or a list type's new instance).
-        public void FillFromType(Type type)
-        {
-            if (type == null) return;
-            var t = Nullable.GetUnderlyingType(type) ?? type;
-            if (t.IsEnum) { Properties.DataSource = Enum.GetValues(t).Cast<object>().ToList(); return; }
-            Properties.DataSource = Activator.CreateInstance(t);
-        }
     }
 
     public partial class TreeListLookUpEdit : GridLookUpEditBase
