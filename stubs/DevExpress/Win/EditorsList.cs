@@ -192,6 +192,8 @@ namespace DevExpress.XtraEditors
             return p;
         }
         protected override object GetPopupResult(Control popupControl) => popupControl is ListPopupControl p && p.HasSelection ? Properties.KeyOf(p.SelectedRow) : EditValue;
+        // An empty look-up holds null (a binding hands DBNull for an empty value), which a nullable key property takes back.
+        protected internal override bool SetEditValueCore(object value, bool byUser) => base.SetEditValueCore(value is DBNull ? null : value, byUser);
         protected override void OnKeyDown(KeyEventArgs e)
         {
             base.OnKeyDown(e);
@@ -223,14 +225,6 @@ namespace DevExpress.XtraEditors
         public new RepositoryItemSearchLookUpEdit Properties => (RepositoryItemSearchLookUpEdit)base.Properties;
         protected override bool PopupSearch => true;
         protected override DevExpress.XtraEditors.Popup.PopupBaseForm CreatePopupForm() => base.CreatePopupForm();
-        // Fills the data source with all objects of a type (an enum's values, or a list type's new instance).
-        public void FillFromType(Type type)
-        {
-            if (type == null) return;
-            var t = Nullable.GetUnderlyingType(type) ?? type;
-            if (t.IsEnum) { Properties.DataSource = Enum.GetValues(t).Cast<object>().ToList(); return; }
-            Properties.DataSource = Activator.CreateInstance(t);
-        }
     }
 
     public partial class TreeListLookUpEdit : GridLookUpEditBase
