@@ -129,10 +129,12 @@ namespace DevExpress.XtraPrinting.Native
         public static void WritePdf(Stream stream, IEnumerable<string> lines, string title = null)
         {
             const int perPage = 60;
-            List<string> all = lines.SelectMany(l => (l ?? string.Empty).Replace("\r", "").Replace("\t", "    ").Split('\n')).ToList();
+            PdfFont font = PdfFont.Default;
+            // Lines wider than the page (A4 less 50 pt each side, at 10 pt) go on over the next lines.
+            List<string> all = lines.SelectMany(l => (l ?? string.Empty).Replace("\r", "").Replace("\t", "    ").Split('\n'))
+                .SelectMany(l => Wrap(l, c => font.Width(font.Glyph(c)) / 100.0, 495)).ToList();
             List<List<string>> pages = [];
             for (int i = 0; i < all.Count || pages.Count == 0; i += perPage) pages.Add(all.Skip(i).Take(perPage).ToList());
-            PdfFont font = PdfFont.Default;
             SortedDictionary<ushort, char> used = [];
             foreach (char c in all.SelectMany(l => l)) if (font.Glyph(c) != 0) used[font.Glyph(c)] = c;
             Encoding ascii = Encoding.ASCII;
@@ -246,6 +248,23 @@ namespace DevExpress.XtraPrinting.Native
 
         public const string ExportFilter = "PDF (*.pdf)|*.pdf|Word (*.docx)|*.docx|Excel (*.xlsx)|*.xlsx|CSV (*.csv)|*.csv|HTML (*.html)|*.html|RTF (*.rtf)|*.rtf|PNG (*.png)|*.png|Text (*.txt)|*.txt";
 
+        // The line cut into lines no wider than max, at the last space that fits where there is one.
+        static IEnumerable<string> Wrap(string line, Func<char, double> width, double max)
+        {
+            while (true)
+            {
+                double used = 0;
+                int fit = 0;
+                while (fit < line.Length && (used += width(line[fit])) <= max) fit++;
+                if (fit == line.Length) break;
+                int cut = line.LastIndexOf(' ', fit);
+                if (cut <= 0) cut = Math.Max(fit, 1);
+                yield return line.Substring(0, cut).TrimEnd();
+                line = line.Substring(cut).TrimStart();
+            }
+            yield return line;
+        }
+
         // Prints the lines on the named printer (the default one when null); pagePrinted runs after each page.
         public static void Print(IEnumerable<string> lines, string printerName = null, string title = null, Action<int> pagePrinted = null, bool landscape = false)
         {
@@ -259,10 +278,13 @@ namespace DevExpress.XtraPrinting.Native
             {
                 using Font font = new("Tahoma", 9f);
                 float y = e.MarginBounds.Top, h = font.GetHeight(e.Graphics);
-                while (next < list.Count && y + h <= e.MarginBounds.Bottom)
+                // A long line goes on over the next lines within the margins.
+                while (next < list.Count)
                 {
-                    e.Graphics.DrawString(list[next++], font, Brushes.Black, e.MarginBounds.Left, y);
-                    y += h;
+                    SizeF size = e.Graphics.MeasureString(list[next], font, e.MarginBounds.Width);
+                    if (y + Math.Max(size.Height, h) > e.MarginBounds.Bottom && y > e.MarginBounds.Top) break;
+                    e.Graphics.DrawString(list[next++], font, Brushes.Black, new RectangleF(e.MarginBounds.Left, y, e.MarginBounds.Width, Math.Max(size.Height, h)));
+                    y += Math.Max(size.Height, h);
                 }
                 e.HasMorePages = next < list.Count;
                 pagePrinted?.Invoke(++page);
@@ -291,6 +313,7 @@ namespace DevExpress.XtraPrinting.Native
             form.Controls.Add(text);
             form.Controls.Add(bar);
             form.Load += (_, _) => Fill();
+            form.Shown += (_, _) => text.Select(0, 0);
             return form;
         }
     }

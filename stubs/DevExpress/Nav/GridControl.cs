@@ -2,7 +2,6 @@
 using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Drawing;
-using System.Drawing.Printing;
 using System.IO;
 using System.Net;
 using System.Text;
@@ -12,6 +11,7 @@ using DevExpress.Utils.Menu;
 using DevExpress.XtraEditors;
 using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraGrid.Views.Base;
+using DevExpress.XtraGrid.Views.Grid;
 using DevExpress.XtraPrinting;
 using DevExpress.XtraPrinting.Native;
 
@@ -186,6 +186,11 @@ namespace DevExpress.XtraGrid
         public void ForceInitialize() { }
         public bool IsPrintingAvailable => true;
 
+        // The rows as printed: group rows (indented by level) and group footers among the data rows of a grouped view.
+        static IEnumerable<(int Handle, bool Footer)> PrintOrder(ColumnView v) => v is GridView g ? g.PrintOrder() : Enumerable.Range(0, v.RowCount).Select(h => (h, false));
+        static string GroupText(ColumnView v, int handle) => new string(' ', 2 * ((GridView)v).GetRowLevel(handle)) + ((GridView)v).GroupText(handle);
+        static string CellText(ColumnView v, int handle, bool footer, Columns.GridColumn column) => footer ? ((GridView)v).FooterText(handle, column) : v.GetRowCellDisplayText(handle, column);
+
         // The visible columns and rows as text.
         (List<string> headers, List<List<string>> rows) Table()
         {
@@ -194,7 +199,8 @@ namespace DevExpress.XtraGrid
             if (mainView is not ColumnView v) return (headers, rows);
             var cols = v.VisibleColumns;
             headers.AddRange(cols.Select(c => c.GetCaption()));
-            for (int i = 0; i < v.RowCount; i++) rows.Add(cols.Select(c => v.GetRowCellDisplayText(i, c)).ToList());
+            foreach (var (handle, footer) in PrintOrder(v))
+                rows.Add(v.IsGroupRow(handle) && !footer ? new List<string> { GroupText(v, handle) } : cols.Select(c => CellText(v, handle, footer, c)).ToList());
             return (headers, rows);
         }
         static string Csv(string s) => s.IndexOfAny(new[] { ',', '"', '\n', '\r', ';' }) >= 0 ? "\"" + s.Replace("\"", "\"\"") + "\"" : s;
@@ -226,8 +232,9 @@ namespace DevExpress.XtraGrid
             if (mainView is not ColumnView v) return rows;
             var cols = v.VisibleColumns;
             rows.Add(cols.Select(c => (object)c.GetCaption()).ToArray());
-            for (int i = 0; i < v.RowCount; i++)
-                rows.Add(cols.Select(c => TableExport.Cell(v.GetRowCellValue(i, c), v.GetRowCellDisplayText(i, c), c.ColumnEdit)).ToArray());
+            foreach (var (handle, footer) in PrintOrder(v))
+                rows.Add(v.IsGroupRow(handle) && !footer ? new object[] { GroupText(v, handle) }
+                    : cols.Select(c => footer ? CellText(v, handle, true, c) : TableExport.Cell(v.GetRowCellValue(handle, c), v.GetRowCellDisplayText(handle, c), c.ColumnEdit)).ToArray());
             return rows;
         }
         string SheetName => string.IsNullOrEmpty((mainView as BaseView)?.ViewCaption) ? "Sheet1" : mainView.ViewCaption;
@@ -253,31 +260,22 @@ namespace DevExpress.XtraGrid
         public void ExportToDocx(string filePath) { using var s = File.Create(filePath); DocumentWriter.WriteDocx(s, TableExport.DocxTable((mainView as BaseView)?.ViewCaption, Cells())); }
         public void ExportToPdf(string filePath) { using var s = File.Create(filePath); DocumentWriter.WritePdf(s, TableExport.TextLines(Cells()), (mainView as BaseView)?.ViewCaption); }
 
-        // Printing: the rows as text lines on the pages of a print document.
-        PrintDocument CreateDocument()
+        // Printing: the rows as text lines, previewed in the plain preview window that the reports use (PrintPreviewDialog
+        // draws nothing under Mono without a printer) and printed on landscape pages.
+        string PrintTitle => (mainView as BaseView)?.ViewCaption ?? "";
+        List<string> PrintLines()
         {
             var (h, r) = Table();
-            var lines = new List<string> { (mainView as BaseView)?.ViewCaption ?? "", string.Join("  |  ", h) };
+            var lines = new List<string> { PrintTitle, string.Join("  |  ", h) };
             lines.AddRange(r.Select(x => string.Join("  |  ", x)));
-            int next = 0;
-            var doc = new PrintDocument();
-            doc.DefaultPageSettings.Landscape = true;
-            doc.BeginPrint += (s, e) => next = 0;
-            doc.PrintPage += (s, e) =>
-            {
-                using var font = new Font("Arial", 8);
-                float y = e.MarginBounds.Top, lh = font.GetHeight(e.Graphics);
-                while (next < lines.Count && y + lh <= e.MarginBounds.Bottom) { e.Graphics.DrawString(lines[next++], font, Brushes.Black, e.MarginBounds.Left, y); y += lh; }
-                e.HasMorePages = next < lines.Count;
-            };
-            return doc;
+            return lines;
         }
         public void ShowPrintPreview()
         {
-            using var dialog = new PrintPreviewDialog { Document = CreateDocument(), Width = 900, Height = 700 };
-            dialog.ShowDialog(FindForm());
+            using var form = DocumentWriter.PreviewForm(PrintTitle, PrintLines, (lines, printer) => DocumentWriter.Print(lines, printer, PrintTitle, null, true));
+            form.ShowDialog(FindForm());
         }
         public void ShowRibbonPrintPreview() => ShowPrintPreview();
-        public void Print() => CreateDocument().Print();
+        public void Print() => DocumentWriter.Print(PrintLines(), null, PrintTitle, null, true);
     }
 }

@@ -195,7 +195,7 @@ namespace DevExpress.XtraGrid.Views.Grid
     public delegate void PrintInitializeEventHandler(object sender, PrintInitializeEventArgs e);
 
     // The grid view: a DataGridView in virtual mode over the view's rows.
-    public class GridView : ColumnView
+    public partial class GridView : ColumnView
     {
         Panel host;
         DataGridView grid;
@@ -315,7 +315,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             {
                 CloseEditor();
                 grid.Columns.Clear();
-                foreach (var column in VisibleColumns)
+                foreach (var column in VisibleColumns.Where(c => c.GroupIndex < 0 || OptionsView.ShowGroupedColumns))
                 {
                     var type = FieldType(column);
                     column.ColumnType = type;
@@ -342,12 +342,13 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         protected override void OnRowsChanged()
         {
+            BuildGroups();
             if (grid == null) return;
             syncing = true;
             try
             {
                 CloseEditor();
-                if (grid.RowCount != RowCount) { grid.RowCount = 0; grid.RowCount = RowCount; }
+                if (grid.RowCount != shown.Count) { grid.RowCount = 0; grid.RowCount = shown.Count; }
                 foreach (DataGridViewColumn c in grid.Columns)
                     if (c.Tag is GridColumn gc) c.HeaderCell.SortGlyphDirection = gc.SortOrder == ColumnSortOrder.Ascending ? SortOrder.Ascending : gc.SortOrder == ColumnSortOrder.Descending ? SortOrder.Descending : SortOrder.None;
                 ShowFocus();
@@ -365,11 +366,12 @@ namespace DevExpress.XtraGrid.Views.Grid
             var wasSyncing = syncing; syncing = true;
             try
             {
-                if (IsValidRowHandle(h) && h < grid.RowCount)
+                var index = IndexOfHandle(h);
+                if (index >= 0 && index < grid.RowCount)
                 {
                     var colIndex = grid.CurrentCell?.ColumnIndex ?? FirstVisibleColumnIndex();
                     if (colIndex < 0) colIndex = FirstVisibleColumnIndex();
-                    if (colIndex >= 0 && (grid.CurrentCell == null || grid.CurrentCell.RowIndex != h)) grid.CurrentCell = grid[colIndex, h];
+                    if (colIndex >= 0 && (grid.CurrentCell == null || grid.CurrentCell.RowIndex != index)) grid.CurrentCell = grid[colIndex, index];
                 }
                 else if (grid.RowCount == 0) grid.CurrentCell = null;
             }
@@ -384,7 +386,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             try
             {
                 if (!OptionsSelection.MultiSelect) return;
-                for (int i = 0; i < grid.RowCount; i++) { var sel = IsRowSelected(i); if (grid.Rows[i].Selected != sel) grid.Rows[i].Selected = sel; }
+                for (int i = 0; i < grid.RowCount; i++) { var sel = !FooterAt(i) && IsRowSelected(HandleAt(i)); if (grid.Rows[i].Selected != sel) grid.Rows[i].Selected = sel; }
             }
             finally { syncing = wasSyncing; }
         }
@@ -411,33 +413,38 @@ namespace DevExpress.XtraGrid.Views.Grid
             grid.CellValueNeeded += (s, e) =>
             {
                 var column = ColumnAt(e.ColumnIndex);
-                if (column == null || !IsValidRowHandle(e.RowIndex)) return;
-                var value = GetRowCellValue(e.RowIndex, column);
+                var handle = HandleAt(e.RowIndex);
+                if (column != null && IsGroupRow(handle) && grid.Columns[e.ColumnIndex] is DataGridViewTextBoxColumn) e.Value = FooterAt(e.RowIndex) ? FooterText(handle, column) : null;
+                if (column == null || !IsValidRowHandle(handle)) return;
+                var value = GetRowCellValue(handle, column);
                 var dgc = grid.Columns[e.ColumnIndex];
                 if (dgc is DataGridViewCheckBoxColumn) e.Value = value is bool b ? b : value != null && !(value is DBNull) && Convert.ToBoolean(value);
                 else if (dgc is DataGridViewImageColumn) e.Value = value as Image;
-                else e.Value = GetDisplayText(column, GetDataSourceRowIndex(e.RowIndex), value);
+                else e.Value = GetDisplayText(column, GetDataSourceRowIndex(handle), value);
             };
             grid.CellValuePushed += (s, e) =>
             {
                 var column = ColumnAt(e.ColumnIndex);
-                if (column == null) return;
+                var handle = HandleAt(e.RowIndex);
+                if (column == null || !IsValidRowHandle(handle)) return;
                 object value = e.Value;
                 var type = column.ColumnType;
                 if (type != null && type != typeof(object)) try { value = ConvertTo(value, type); } catch { return; }
-                SetRowCellValue(e.RowIndex, column, value);
-                RaiseRowUpdated(e.RowIndex);
+                SetRowCellValue(handle, column, value);
+                RaiseRowUpdated(handle);
             };
             grid.CurrentCellDirtyStateChanged += (s, e) => { if (grid.CurrentCell is DataGridViewCheckBoxCell) grid.CommitEdit(DataGridViewDataErrorContexts.Commit); };
             grid.DataError += (s, e) => e.ThrowException = false;
             grid.CellFormatting += (s, e) =>
             {
-                if (!IsValidRowHandle(e.RowIndex)) return;
+                var handle = HandleAt(e.RowIndex);
+                if (IsGroupRow(handle)) { FormatGroupCell(e.CellStyle); return; }
+                if (!IsValidRowHandle(handle)) return;
                 var column = ColumnAt(e.ColumnIndex);
                 var appearance = new AppearanceObject();
                 if (column != null) appearance.Assign(column.AppearanceCell);
-                RowStyle?.Invoke(this, new RowStyleEventArgs(e.RowIndex, appearance));
-                if (column != null) RowCellStyle?.Invoke(this, new RowCellStyleEventArgs(e.RowIndex, column, GetRowCellValue(e.RowIndex, column), appearance));
+                RowStyle?.Invoke(this, new RowStyleEventArgs(handle, appearance));
+                if (column != null) RowCellStyle?.Invoke(this, new RowCellStyleEventArgs(handle, column, GetRowCellValue(handle, column), appearance));
                 if (!appearance.ForeColor.IsEmpty) e.CellStyle.ForeColor = appearance.ForeColor;
                 if (!appearance.BackColor.IsEmpty) e.CellStyle.BackColor = appearance.BackColor;
                 if (appearance.Options.UseFont || appearance.FontStyleDelta != FontStyle.Regular) e.CellStyle.Font = appearance.GetFont();
@@ -445,19 +452,19 @@ namespace DevExpress.XtraGrid.Views.Grid
             };
             grid.CellToolTipTextNeeded += (s, e) =>
             {
-                if (!OptionsView.ShowPreview || string.IsNullOrEmpty(PreviewFieldName) || !IsValidRowHandle(e.RowIndex)) return;
-                e.ToolTipText = Convert.ToString(GetRowCellValue(e.RowIndex, PreviewFieldName));
+                if (!OptionsView.ShowPreview || string.IsNullOrEmpty(PreviewFieldName) || !IsValidRowHandle(HandleAt(e.RowIndex))) return;
+                e.ToolTipText = Convert.ToString(GetRowCellValue(HandleAt(e.RowIndex), PreviewFieldName));
             };
             grid.CurrentCellChanged += (s, e) =>
             {
-                if (syncing || grid.CurrentCell == null) return;
+                if (syncing || grid.CurrentCell == null || FooterAt(grid.CurrentCell.RowIndex)) return;
                 FocusedColumn = ColumnAt(grid.CurrentCell.ColumnIndex);
-                SetFocusedRowFromControl(grid.CurrentCell.RowIndex);
+                SetFocusedRowFromControl(HandleAt(grid.CurrentCell.RowIndex));
             };
             grid.SelectionChanged += (s, e) =>
             {
                 if (syncing || !OptionsSelection.MultiSelect) return;
-                SetSelectionFromControl(grid.SelectedRows.Cast<DataGridViewRow>().Select(r => r.Index));
+                SetSelectionFromControl(grid.SelectedRows.Cast<DataGridViewRow>().Where(r => !FooterAt(r.Index)).Select(r => HandleAt(r.Index)));
             };
             grid.ColumnHeaderMouseClick += (s, e) =>
             {
@@ -480,17 +487,17 @@ namespace DevExpress.XtraGrid.Views.Grid
             grid.CellBeginEdit += (s, e) =>
             {
                 var column = ColumnAt(e.ColumnIndex);
-                if (!RaiseShowingEditor()) { e.Cancel = true; return; }
-                if (column?.ColumnEdit != null && !IsCheck(column.ColumnEdit)) { e.Cancel = true; ShowInplaceEditor(e.RowIndex, e.ColumnIndex, column); }
+                if (!IsValidRowHandle(HandleAt(e.RowIndex)) || !RaiseShowingEditor()) { e.Cancel = true; return; }
+                if (column?.ColumnEdit != null && !IsCheck(column.ColumnEdit)) { e.Cancel = true; ShowInplaceEditor(HandleAt(e.RowIndex), e.RowIndex, e.ColumnIndex, column); }
             };
             grid.CellEndEdit += (s, e) => RaiseHiddenEditor();
             grid.MouseDown += (s, e) =>
             {
                 var hit = grid.HitTest(e.X, e.Y);
-                if (e.Button == MouseButtons.Right && hit.RowIndex >= 0 && hit.Type == DataGridViewHitTestType.Cell && !IsRowSelected(hit.RowIndex))
+                if (e.Button == MouseButtons.Right && hit.RowIndex >= 0 && hit.Type == DataGridViewHitTestType.Cell && IsValidRowHandle(HandleAt(hit.RowIndex)) && !IsRowSelected(HandleAt(hit.RowIndex)))
                 {
                     if (OptionsSelection.MultiSelect) ClearSelection();
-                    FocusedRowHandle = hit.RowIndex;
+                    FocusedRowHandle = HandleAt(hit.RowIndex);
                 }
                 RaiseMouseDown(ToControl(e));
             };
@@ -502,9 +509,10 @@ namespace DevExpress.XtraGrid.Views.Grid
             grid.MouseMove += (s, e) => RaiseMouseMove(ToControl(e));
             grid.CellMouseClick += (s, e) =>
             {
-                if (e.RowIndex < 0) return;
+                if (e.RowIndex < 0 || FooterAt(e.RowIndex)) return;
                 var p = grid.GetCellDisplayRectangle(e.ColumnIndex, e.RowIndex, false).Location;
-                RowClick?.Invoke(this, new RowClickEventArgs(ToControl(new MouseEventArgs(e.Button, e.Clicks, p.X + e.X, p.Y + e.Y, e.Delta)), e.RowIndex));
+                RowClick?.Invoke(this, new RowClickEventArgs(ToControl(new MouseEventArgs(e.Button, e.Clicks, p.X + e.X, p.Y + e.Y, e.Delta)), HandleAt(e.RowIndex)));
+                if (e.Button == MouseButtons.Left && IsGroupRow(HandleAt(e.RowIndex))) SetGroupExpanded(HandleAt(e.RowIndex), !GetRowExpanded(HandleAt(e.RowIndex)));
             };
             grid.Click += (s, e) => RaiseClick(ToControl(new MouseEventArgs(Control.MouseButtons, 1, grid.PointToClient(Control.MousePosition).X, grid.PointToClient(Control.MousePosition).Y, 0)));
             grid.DoubleClick += (s, e) =>
@@ -513,8 +521,9 @@ namespace DevExpress.XtraGrid.Views.Grid
                 var args = ToControl(new MouseEventArgs(MouseButtons.Left, 2, p.X, p.Y, 0));
                 RaiseDoubleClick(args);
                 var hit = grid.HitTest(p.X, p.Y);
-                if (hit.RowIndex >= 0 && OptionsEditForm.ShowOnDoubleClick == DefaultBoolean.True) ShowEditForm();
+                if (hit.RowIndex >= 0 && IsValidRowHandle(HandleAt(hit.RowIndex)) && OptionsEditForm.ShowOnDoubleClick == DefaultBoolean.True) ShowEditForm();
             };
+            grid.RowPostPaint += (s, e) => PaintGroupRow(e);
             grid.KeyDown += (s, e) => RaiseKeyDown(e);
             grid.KeyUp += (s, e) => RaiseKeyUp(e);
             grid.KeyPress += (s, e) => RaiseKeyPress(e);
@@ -523,13 +532,13 @@ namespace DevExpress.XtraGrid.Views.Grid
         }
 
         // Editing with the column's repository item editor, placed over the cell.
-        void ShowInplaceEditor(int row, int colIndex, GridColumn column)
+        void ShowInplaceEditor(int row, int rowIndex, int colIndex, GridColumn column)
         {
             CloseEditor();
             BaseEdit editor;
             try { editor = column.ColumnEdit.CreateEditor(); } catch { return; }
             editor.EditValue = GetRowCellValue(row, column);
-            editor.Bounds = grid.GetCellDisplayRectangle(colIndex, row, false);
+            editor.Bounds = grid.GetCellDisplayRectangle(colIndex, rowIndex, false);
             grid.Controls.Add(editor);
             activeEditor = editor;
             editor.Tag = (row, column);
@@ -581,8 +590,8 @@ namespace DevExpress.XtraGrid.Views.Grid
             info.Column = ColumnAt(hit.ColumnIndex);
             switch (hit.Type)
             {
-                case DataGridViewHitTestType.Cell: info.HitTest = GridHitTest.RowCell; info.RowHandle = hit.RowIndex; break;
-                case DataGridViewHitTestType.RowHeader: info.HitTest = GridHitTest.RowIndicator; info.RowHandle = hit.RowIndex; break;
+                case DataGridViewHitTestType.Cell: info.HitTest = FooterAt(hit.RowIndex) ? GridHitTest.Footer : GridHitTest.RowCell; info.RowHandle = HandleAt(hit.RowIndex); break;
+                case DataGridViewHitTestType.RowHeader: info.HitTest = GridHitTest.RowIndicator; info.RowHandle = HandleAt(hit.RowIndex); break;
                 case DataGridViewHitTestType.ColumnHeader: info.HitTest = GridHitTest.Column; break;
                 case DataGridViewHitTestType.TopLeftHeader: info.HitTest = GridHitTest.ColumnPanel; break;
                 default: info.HitTest = grid.ClientRectangle.Contains(p) ? GridHitTest.EmptyRow : GridHitTest.None; break;
@@ -643,14 +652,15 @@ namespace DevExpress.XtraGrid.Views.Grid
         }
         public void UpdateTotalSummary() => UpdateFooter();
         public void UpdateSummary() => UpdateFooter();
-        object Calculate(GridSummaryItem item)
+        object Calculate(GridSummaryItem item) => Calculate(item, 0, RowCount - 1);
+        object Calculate(GridSummaryItem item, int first, int last)
         {
             if (item.SummaryType == SummaryItemType.Custom)
             {
                 var e = new CustomSummaryEventArgs { Item = item, SummaryProcess = CustomSummaryProcess.Start };
                 CustomSummaryCalculate?.Invoke(this, e);
                 e.SummaryProcess = CustomSummaryProcess.Calculate;
-                for (int i = 0; i < RowCount && !e.TotalValueReady; i++)
+                for (int i = first; i <= last && !e.TotalValueReady; i++)
                 {
                     e.RowHandle = i; e.Row = GetRow(i); e.FieldValue = GetRowCellValue(i, item.FieldName);
                     CustomSummaryCalculate?.Invoke(this, e);
@@ -659,8 +669,8 @@ namespace DevExpress.XtraGrid.Views.Grid
                 CustomSummaryCalculate?.Invoke(this, e);
                 return e.TotalValue;
             }
-            var values = Enumerable.Range(0, RowCount).Select(i => GetRowCellValue(i, item.FieldName)).Where(v => v != null && !(v is DBNull)).ToList();
-            if (item.SummaryType == SummaryItemType.Count) return OptionsBehavior.SummariesIgnoreNullValues ? values.Count : RowCount;
+            var values = Enumerable.Range(first, last - first + 1).Select(i => GetRowCellValue(i, item.FieldName)).Where(v => v != null && !(v is DBNull)).ToList();
+            if (item.SummaryType == SummaryItemType.Count) return OptionsBehavior.SummariesIgnoreNullValues ? values.Count : last - first + 1;
             var numbers = values.Select(v => { try { return (decimal?)Convert.ToDecimal(v); } catch { return null; } }).Where(d => d.HasValue).Select(d => d.Value).ToList();
             switch (item.SummaryType)
             {
@@ -672,15 +682,6 @@ namespace DevExpress.XtraGrid.Views.Grid
             return null;
         }
 
-        // Grouping is shown plainly: rows are ordered by the grouped columns.
-        public void ExpandAllGroups() { }
-        public void CollapseAllGroups() { }
-        public void ExpandGroupRow(int rowHandle) { }
-        public void CollapseGroupRow(int rowHandle) { }
-        public bool GetRowExpanded(int rowHandle) => true;
-        public int GetChildRowCount(int rowHandle) => 0;
-        public int GetParentRowHandle(int rowHandle) => GridControl.InvalidRowHandle;
-        public int GetRowLevel(int rowHandle) => 0;
         public void ExpandMasterRow(int rowHandle) { }
         public void CollapseMasterRow(int rowHandle) { }
         public bool GetMasterRowExpanded(int rowHandle) => false;
@@ -828,7 +829,7 @@ namespace DevExpress.XtraGrid.Views.Grid.ViewInfo
         public bool InRow => HitTest == GridHitTest.Row || HitTest == GridHitTest.RowCell || HitTest == GridHitTest.RowIndicator || HitTest == GridHitTest.RowPreview;
         public bool InRowCell => HitTest == GridHitTest.RowCell;
         public bool InDataRow => InRow && RowHandle >= 0;
-        public bool InGroupRow => false;
+        public bool InGroupRow => InRow && View is DevExpress.XtraGrid.Views.Grid.GridView g && g.IsGroupRow(RowHandle);
         public bool InColumn => HitTest == GridHitTest.Column;
         public bool InColumnPanel => HitTest == GridHitTest.Column || HitTest == GridHitTest.ColumnPanel;
         public bool InGroupPanel => HitTest == GridHitTest.GroupPanel;

@@ -465,7 +465,7 @@ namespace DevExpress.XtraGrid.Views.Base
         public int DataRowCount => rows.Count;
         public bool IsValidRowHandle(int rowHandle) => rowHandle >= 0 && rowHandle < rows.Count;
         public bool IsDataRow(int rowHandle) => IsValidRowHandle(rowHandle);
-        public bool IsGroupRow(int rowHandle) => false;
+        public virtual bool IsGroupRow(int rowHandle) => false;
         public bool IsNewItemRow(int rowHandle) => rowHandle == GridControl.NewItemRowHandle;
         public bool IsFilterRow(int rowHandle) => rowHandle == GridControl.AutoFilterRowHandle;
         public int GetDataSourceRowIndex(int rowHandle) => IsValidRowHandle(rowHandle) ? rows[rowHandle] : GridControl.InvalidRowHandle;

@@ -649,21 +649,12 @@ namespace DevExpress.XtraTreeList
         public void ExportToRtf(string path) => File.WriteAllText(path, @"{\rtf1\ansi " + string.Concat(Lines("\t").Select(l => string.Concat(l.Select(ch => ch > 127 ? @"\u" + (short)ch + "?" : ch == '\\' || ch == '{' || ch == '}' ? "\\" + ch : ch.ToString())) + @"\par ")) + "}", Encoding.ASCII);
         public void ExportToDocx(string path) { using var s = File.Create(path); DocumentWriter.WriteDocx(s, DevExpress.XtraGrid.TableExport.DocxTable(Caption, Cells())); }
         public void ExportToPdf(string path) { using var s = File.Create(path); DocumentWriter.WritePdf(s, DevExpress.XtraGrid.TableExport.TextLines(Cells()), Caption); }
+        // The nodes as text lines in the plain preview window that the reports use (PrintPreviewDialog draws nothing under
+        // Mono without a printer).
         public void ShowPrintPreview()
         {
-            var lines = Lines("   ");
-            int next = 0;
-            var doc = new System.Drawing.Printing.PrintDocument();
-            doc.BeginPrint += (s, e) => next = 0;
-            doc.PrintPage += (s, e) =>
-            {
-                using var font = new Font("Arial", 8);
-                float y = e.MarginBounds.Top, lh = font.GetHeight(e.Graphics);
-                while (next < lines.Count && y + lh <= e.MarginBounds.Bottom) { e.Graphics.DrawString(lines[next++], font, Brushes.Black, e.MarginBounds.Left, y); y += lh; }
-                e.HasMorePages = next < lines.Count;
-            };
-            using var dialog = new PrintPreviewDialog { Document = doc, Width = 900, Height = 700 };
-            dialog.ShowDialog(FindForm());
+            using var form = DocumentWriter.PreviewForm(Caption, () => Lines("   "), (lines, printer) => DocumentWriter.Print(lines, printer, Caption));
+            form.ShowDialog(FindForm());
         }
     }
 }
