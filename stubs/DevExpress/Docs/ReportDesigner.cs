@@ -58,9 +58,12 @@ namespace DevExpress.XtraReports.UserDesigner
         public ReportState ReportState { get; set; }
         public event EventHandler ReportStateChanged;
 
+        // A report with no bands gets the designer's default ones: the top margin, the detail band and the bottom margin.
         public void OpenReport(XtraReport report)
         {
             _report = report;
+            if (report != null && report.Bands.Count == 0)
+                report.Bands.AddRange([new TopMarginBand { Name = "TopMargin", HeightF = report.Margins.Top }, new DetailBand { Name = "Detail" }, new BottomMarginBand { Name = "BottomMargin", HeightF = report.Margins.Bottom }]);
             ReportState = ReportState.Opened;
             Refill();
         }
@@ -100,7 +103,9 @@ namespace DevExpress.XtraReports.UserDesigner
         {
             XRControl target = _tree.SelectedNode?.Tag as XRControl;
             while (target != null && target is not Band) target = target.Parent;
-            if (target == null || target is XtraReport) return;
+            // With the report itself chosen, the label goes into its detail band.
+            if (target is XtraReport report) target = report.Bands.OfType<DetailBand>().FirstOrDefault();
+            if (target == null) return;
             target.Controls.Add(new XRLabel { Name = "label" + (target.Controls.Count + 1), Text = "label", BoundsF = new RectangleF(0, 0, 100, 23) });
             ReportState = ReportState.Changed;
             Refill();

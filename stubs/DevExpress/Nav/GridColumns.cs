@@ -30,7 +30,8 @@ namespace DevExpress.XtraGrid.Columns
     public class OptionsColumnEditForm
     {
         public bool StartNewRow { get; set; }
-        public DefaultBoolean Visible { get; set; }
+        // Default unless set, as in the real grid: the edit form holds the visible columns.
+        public DefaultBoolean Visible { get; set; } = DefaultBoolean.Default;
         public int VisibleIndex { get; set; }
         public int ColumnSpan { get; set; } = 1;
         public int RowSpan { get; set; } = 1;

@@ -80,10 +80,12 @@ namespace DevExpress.XtraGrid.Views.Grid
         public int EditFormColumnCount { get; set; } = 2;
         public string FormCaptionFormat { get; set; }
         public EditFormBindingMode BindingMode { get; set; }
-        public DefaultBoolean ShowOnDoubleClick { get; set; }
-        public DefaultBoolean ShowOnEnterKey { get; set; }
-        public DefaultBoolean ShowOnF2Key { get; set; }
-        public DefaultBoolean ShowUpdateCancelPanel { get; set; }
+        // Default unless set, as in the real grid (the enum's first value is True): a double click opens the edit form only
+        // where the code asks for it, and the list's own double click opens its edit screen alone.
+        public DefaultBoolean ShowOnDoubleClick { get; set; } = DefaultBoolean.Default;
+        public DefaultBoolean ShowOnEnterKey { get; set; } = DefaultBoolean.Default;
+        public DefaultBoolean ShowOnF2Key { get; set; } = DefaultBoolean.Default;
+        public DefaultBoolean ShowUpdateCancelPanel { get; set; } = DefaultBoolean.Default;
     }
     public class GridOptionsPrint
     {

@@ -138,7 +138,8 @@ namespace DevExpress.XtraBars.Ribbon
     public class RibbonControl : Control, ISupportInitialize, DevExpress.Utils.Menu.IDXMenuManager
     {
         readonly ToolStrip headers = new ToolStrip { GripStyle = ToolStripGripStyle.Hidden, Dock = DockStyle.Top };
-        readonly ToolStrip commands = new ToolStrip { GripStyle = ToolStripGripStyle.Hidden, Dock = DockStyle.Top, ImageScalingSize = new Size(16, 16) };
+        // The commands go on over more rows where the ribbon is too narrow for them, as the real ribbon shows every group.
+        readonly ToolStrip commands = new ToolStrip { GripStyle = ToolStripGripStyle.Hidden, Dock = DockStyle.Top, ImageScalingSize = new Size(16, 16), LayoutStyle = ToolStripLayoutStyle.Flow, AutoSize = true };
         readonly Label message = new Label { Dock = DockStyle.Top, AutoSize = false, Visible = false, BackColor = SystemColors.Info, ForeColor = SystemColors.InfoText, Padding = new Padding(4, 2, 4, 2) };
         int initializing;
         RibbonPage selectedPage;
@@ -246,8 +247,14 @@ namespace DevExpress.XtraBars.Ribbon
             message.Visible = msg != null;
             if (msg != null) message.Height = message.PreferredHeight + 4;
             ResumeLayout(true);
-            Height = (headers.Visible ? headers.PreferredSize.Height : 0) + commands.PreferredSize.Height + (message.Visible ? message.Height : 0);
+            FitHeight();
         }
+        void FitHeight()
+        {
+            var rows = commands.GetPreferredSize(new Size(Math.Max(Width, 1), 0)).Height;
+            Height = (headers.Visible ? headers.PreferredSize.Height : 0) + rows + (message.Visible ? message.Height : 0);
+        }
+        protected override void OnSizeChanged(EventArgs e) { base.OnSizeChanged(e); if (initializing == 0 && !IsDisposed) FitHeight(); }
 
         protected override void OnHandleCreated(EventArgs e) { base.OnHandleCreated(e); RefreshView(); }
         protected override void OnMouseUp(MouseEventArgs e)
