@@ -750,7 +750,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                 initial[column] = value;
                 var editor = CreateFormEditor(column, value);
                 editors[column] = editor;
-                var label = new Label { Text = column.GetCaption() + ":", AutoSize = true, Anchor = AnchorStyles.Left, Margin = new Padding(3, 6, 3, 3) };
+                var label = new Label { Text = column.GetCaption() + ":", AutoSize = true, Anchor = AnchorStyles.Top | AnchorStyles.Left, Margin = new Padding(3, 6, 3, 3) };
                 table.Controls.Add(label, (cell % colCount) * 2, cell / colCount);
                 editor.Dock = DockStyle.Fill;
                 table.Controls.Add(editor, (cell % colCount) * 2 + 1, cell / colCount);
