@@ -45,13 +45,39 @@ namespace DevExpress.XtraPivotGrid
     public class PivotGridControl : UserControl
     {
         readonly DataGridView _grid = new() { Dock = DockStyle.Fill, ReadOnly = true, AllowUserToAddRows = false, AllowUserToDeleteRows = false, RowHeadersVisible = false };
+        // The field list, as the real control's customization form: each field's area (none, rows, columns, data) and summary.
+        readonly DataGridView _fieldList = new() { Dock = DockStyle.Right, Width = 320, AllowUserToAddRows = false, AllowUserToDeleteRows = false, RowHeadersVisible = false, AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill, EditMode = DataGridViewEditMode.EditOnEnter };
+        static readonly string[] AreaNames = ["Γραμμές", "Στήλες", "", "Δεδομένα"];
         object _dataSource;
         int _updates;
+        bool _listing;
 
         public PivotGridControl()
         {
             ActiveFilter = new PivotGridFilter(this);
             Controls.Add(_grid);
+            Controls.Add(_fieldList);
+            _fieldList.Columns.Add(new DataGridViewTextBoxColumn { HeaderText = "Πεδίο", ReadOnly = true });
+            _fieldList.Columns.Add(new DataGridViewComboBoxColumn { HeaderText = "Περιοχή", DataSource = AreaNames.Where(a => a != null).OrderBy(a => a.Length > 0).ToList() });
+            _fieldList.Columns.Add(new DataGridViewComboBoxColumn { HeaderText = "Σύνοψη", DataSource = Enum.GetNames(typeof(PivotSummaryType)) });
+            _fieldList.CurrentCellDirtyStateChanged += (_, _) => { if (_fieldList.IsCurrentCellDirty) _fieldList.CommitEdit(DataGridViewDataErrorContexts.Commit); };
+            _fieldList.CellValueChanged += (_, e) =>
+            {
+                if (_listing || e.RowIndex < 0 || e.RowIndex >= Fields.Count) return;
+                PivotGridField field = Fields[e.RowIndex];
+                field.Area = (PivotArea)Math.Max(0, Array.IndexOf(AreaNames, Convert.ToString(_fieldList[1, e.RowIndex].Value)));
+                field.Visible = field.Area != PivotArea.FilterArea;
+                field.AreaIndex = Fields.Count(f => f != field && f.Visible && f.Area == field.Area);
+                if (Enum.TryParse(Convert.ToString(_fieldList[2, e.RowIndex].Value), out PivotSummaryType summary)) field.SummaryType = summary;
+                RefreshData();
+            };
+        }
+        void ListFields()
+        {
+            _listing = true;
+            _fieldList.Rows.Clear();
+            foreach (PivotGridField f in Fields) _fieldList.Rows.Add(f.ToString(), f.Visible ? AreaNames[(int)f.Area] : "", f.SummaryType.ToString());
+            _listing = false;
         }
 
         public PivotGridFieldCollection Fields { get; } = new();
@@ -84,6 +110,7 @@ namespace DevExpress.XtraPivotGrid
             if (rows.Count == 0) return;
             foreach (PropertyDescriptor pd in TypeDescriptor.GetProperties(rows[0]))
                 if (Fields[pd.Name] == null) Fields.Add(new PivotGridField(pd.Name, PivotArea.FilterArea) { Caption = pd.DisplayName, Visible = false });
+            ListFields();
         }
 
         public void RefreshData()
@@ -143,6 +170,7 @@ namespace DevExpress.XtraPivotGrid
             string filter = (string)root.Attribute("Filter");
             ActiveFilter.Criteria = string.IsNullOrEmpty(filter) ? null : CriteriaOperator.Parse(filter);
             EndUpdate();
+            ListFields();
         }
         public void RestoreLayoutFromXml(string path) { using FileStream fs = File.OpenRead(path); RestoreLayoutFromStream(fs); }
 
