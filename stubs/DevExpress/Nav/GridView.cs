@@ -465,7 +465,13 @@ namespace DevExpress.XtraGrid.Views.Grid
             };
             grid.SelectionChanged += (s, e) =>
             {
-                if (syncing || !OptionsSelection.MultiSelect) return;
+                if (syncing) return;
+                // Without multi-select only the focused row is selected (the control under Mono adds rows on Ctrl+click).
+                if (!OptionsSelection.MultiSelect)
+                {
+                    if (grid.SelectedRows.Count > 1) foreach (DataGridViewRow r in grid.SelectedRows.Cast<DataGridViewRow>().Where(r => r.Index != grid.CurrentCell?.RowIndex).ToList()) r.Selected = false;
+                    return;
+                }
                 SetSelectionFromControl(grid.SelectedRows.Cast<DataGridViewRow>().Where(r => !FooterAt(r.Index)).Select(r => HandleAt(r.Index)));
             };
             grid.ColumnHeaderMouseClick += (s, e) =>
