@@ -465,7 +465,13 @@ namespace DevExpress.XtraGrid.Views.Grid
             };
             grid.SelectionChanged += (s, e) =>
             {
-                if (syncing || !OptionsSelection.MultiSelect) return;
+                if (syncing) return;
+                // Without multi-select only the focused row is selected (the control under Mono adds rows on Ctrl+click).
+                if (!OptionsSelection.MultiSelect)
+                {
+                    if (grid.SelectedRows.Count > 1) foreach (DataGridViewRow r in grid.SelectedRows.Cast<DataGridViewRow>().Where(r => r.Index != grid.CurrentCell?.RowIndex).ToList()) r.Selected = false;
+                    return;
+                }
                 SetSelectionFromControl(grid.SelectedRows.Cast<DataGridViewRow>().Where(r => !FooterAt(r.Index)).Select(r => HandleAt(r.Index)));
             };
             grid.ColumnHeaderMouseClick += (s, e) =>
@@ -750,7 +756,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                 initial[column] = value;
                 var editor = CreateFormEditor(column, value);
                 editors[column] = editor;
-                var label = new Label { Text = column.GetCaption() + ":", AutoSize = true, Anchor = AnchorStyles.Left, Margin = new Padding(3, 6, 3, 3) };
+                var label = new Label { Text = column.GetCaption() + ":", AutoSize = true, Anchor = AnchorStyles.Top | AnchorStyles.Left, Margin = new Padding(3, 6, 3, 3) };
                 table.Controls.Add(label, (cell % colCount) * 2, cell / colCount);
                 editor.Dock = DockStyle.Fill;
                 table.Controls.Add(editor, (cell % colCount) * 2 + 1, cell / colCount);
