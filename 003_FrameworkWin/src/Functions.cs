@@ -209,7 +209,7 @@ public class Functions
         // Clicked links open through the shell, in the default handler for that link.
         args.HyperlinkClick += delegate(object _,  HyperlinkClickEventArgs e)
         {
-            Process.Start(new ProcessStartInfo { FileName = e.Link, UseShellExecute = true });
+            Framework.Functions.GenericFunctions.ShellOpen(e.Link);
         };
 
         XtraMessageBox.SmartTextWrap = true;

@@ -82,7 +82,7 @@ public sealed class PortalSettings : XtraUserControl {
 		grid.Controls.Add(Button(Generic.PortalCopy, () => Copy(_address.Text)));
 		grid.Controls.Add(Button(Generic.PortalOpen, () => {
 			// Only an absolute https address is handed to the shell; anything else does nothing.
-			if (Uri.TryCreate(_address.Text, UriKind.Absolute, out var uri) && uri.Scheme == Uri.UriSchemeHttps) Process.Start(new ProcessStartInfo(uri.AbsoluteUri) { UseShellExecute = true });
+			if (Uri.TryCreate(_address.Text, UriKind.Absolute, out var uri) && uri.Scheme == Uri.UriSchemeHttps) Framework.Functions.GenericFunctions.ShellOpen(uri.AbsoluteUri);
 		}));
 		Add(Label(Generic.PortalEmbed, true), top: 14);
 		Add(Label(Generic.PortalWebsiteHint));
@@ -120,7 +120,7 @@ public sealed class PortalSettings : XtraUserControl {
 		grid.Controls.Add(_joinAddress);
 		grid.Controls.Add(Button(Generic.PortalCopy, () => Copy(_joinAddress.Text)));
 		grid.Controls.Add(Button(Generic.PortalOpen, () => {
-			if (Uri.TryCreate(_joinAddress.Text, UriKind.Absolute, out var uri) && uri.Scheme == Uri.UriSchemeHttps) Process.Start(new ProcessStartInfo(uri.AbsoluteUri) { UseShellExecute = true });
+			if (Uri.TryCreate(_joinAddress.Text, UriKind.Absolute, out var uri) && uri.Scheme == Uri.UriSchemeHttps) Framework.Functions.GenericFunctions.ShellOpen(uri.AbsoluteUri);
 		}));
 		Add(Label(Generic.PortalJoinEmbed, true), top: 10);
 		_joinEmbed.Dock = DockStyle.Fill;

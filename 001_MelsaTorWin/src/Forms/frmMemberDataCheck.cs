@@ -205,6 +205,6 @@ public sealed class frmMemberDataCheck : DevExpress.XtraEditors.XtraForm
         }
 
         // The data file opens with its associated program instead of being run as an executable.
-        Helpers.AssemblyCommands.OpenFile(dialog.FileName);
+        GenericFunctions.ShellOpen(dialog.FileName);
     }
 }

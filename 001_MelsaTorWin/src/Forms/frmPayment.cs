@@ -53,7 +53,7 @@ public partial class frmPayment : DevExpress.XtraBars.Ribbon.RibbonForm
                 // The message shown to the user comes from e.Error.Message in RunWorkerCompleted.
                 throw new Exception(ServiceConnection.Describe(ex));
             }
-            Process.Start(new ProcessStartInfo(topup.Url) { UseShellExecute = true });
+            Framework.Functions.GenericFunctions.ShellOpen(topup.Url);
             while (!topup.IsPaid)
             {
                 // WaitOne doubles as the three-second pause between polls and wakes early when the

@@ -446,7 +446,7 @@ public sealed class frmSubscription : XtraForm
         _kind.Enabled = _method.Enabled = _cancelOrder.Enabled = false;
         _state.Text = "Ολοκληρώστε την πληρωμή στη σελίδα που άνοιξε στον περιηγητή.";
         // Shell execute is needed to open the payment URL in the default browser.
-        Process.Start(new ProcessStartInfo(placed.Url) { UseShellExecute = true });
+        Framework.Functions.GenericFunctions.ShellOpen(placed.Url);
 
         var order = placed.Order;
         try

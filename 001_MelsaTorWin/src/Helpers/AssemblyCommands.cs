@@ -166,18 +166,8 @@ namespace MelsaTor.Win.Helpers {
                 return;
             }
 
-            OpenFile(dialog.FileName);
+            GenericFunctions.ShellOpen(dialog.FileName);
         }
-
-        /// <summary>
-        /// Opens a saved file with the program the desktop associates with its kind: UseShellExecute on Windows. Mono's
-        /// shell execute (6.x) stops at "Access denied" for a file that is not a program and never asks the desktop's
-        /// opener, so under Mono the file goes to xdg-open.
-        /// </summary>
-        public static void OpenFile(string path) =>
-            SysProcess.Start(Type.GetType("Mono.Runtime") == null
-                                 ? new SysProcessStartInfo(path) { UseShellExecute = true }
-                                 : new SysProcessStartInfo("xdg-open", "\"" + path + "\"") { UseShellExecute = false })?.Dispose();
 
         /// <summary>Builds the chosen printout and shows its preview.</summary>
         public static void Print(Form owner, int assemblyId, AssemblyPrintout printout) {

@@ -47,7 +47,7 @@ namespace Framework.Win.Forms
             SimpleButton browser = new() { Text = Generic.OpenInBrowser, Dock = DockStyle.Right, Width = 180 };
             back.Click += (s, e) => GoBack();
             homeButton.Click += (s, e) => Navigate(_home);
-            browser.Click += (s, e) => Process.Start(new ProcessStartInfo { FileName = (Plain ? _address.Text : _browser.Url?.ToString()) ?? _home, UseShellExecute = true });
+            browser.Click += (s, e) => Framework.Functions.GenericFunctions.ShellOpen((Plain ? _address.Text : _browser.Url?.ToString()) ?? _home);
 
             PanelControl buttons = new() { Dock = DockStyle.Top, Height = 34, Padding = new Padding(4) };
             buttons.Controls.Add(browser);

@@ -792,7 +792,7 @@ public class AutomationAction : AutomationUpperBase
             && !Directory.Exists(link))
             return false;
 
-        Process.Start(new ProcessStartInfo(link) {UseShellExecute = true});
+        GenericFunctions.ShellOpen(link);
         return true;
     }
 

@@ -187,6 +187,15 @@ namespace Framework.Functions
             }
         }
         /// <summary>
+        /// Opens a file or a web address with the program the desktop associates with it: shell execute on Windows. Mono's
+        /// shell execute (6.x) stops at "Access denied" for a document and "Cannot find the specified file" for a web address
+        /// and never asks the desktop's opener, so under Mono the target goes to xdg-open.
+        /// </summary>
+        public static void ShellOpen(string target) =>
+            Process.Start(Type.GetType("Mono.Runtime") == null
+                              ? new ProcessStartInfo(target) { UseShellExecute = true }
+                              : new ProcessStartInfo("xdg-open", "\"" + target + "\"") { UseShellExecute = false })?.Dispose();
+        /// <summary>
         /// Deploys the dacpac to the database named by the connection string's Initial Catalog,
         /// upgrading it if it exists. No backup is taken and possible data loss does not block the
         /// deploy. Constraints, indexes, DML triggers and extended properties that are absent from

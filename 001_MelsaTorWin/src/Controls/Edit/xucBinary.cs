@@ -101,7 +101,7 @@ namespace MelsaTor.Win.Controls.Edit
             {
                 // The desktop picks the program; if none is registered this throws and the
                 // containing folder opens instead.
-                Helpers.AssemblyCommands.OpenFile(dlg.FileName);
+                Framework.Functions.GenericFunctions.ShellOpen(dlg.FileName);
             }
             catch (Exception)
             {

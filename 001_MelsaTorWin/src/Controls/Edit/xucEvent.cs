@@ -350,6 +350,6 @@ namespace MelsaTor.Win.Controls.Edit;
 			if (button == 0)
 				Clipboard.SetText(address);
 			else
-				System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(link.AbsoluteUri) {UseShellExecute = true});
+				GenericFunctions.ShellOpen(link.AbsoluteUri);
 		}
 	}

@@ -216,7 +216,7 @@ namespace MelsaTor.Win.Controls.Edit
             // into the field.
             if (!Uri.TryCreate(address, UriKind.Absolute, out var uri) || uri.Scheme != Uri.UriSchemeHttps) return;
             if (button == 0) Clipboard.SetText(address);
-            else System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo(uri.AbsoluteUri) { UseShellExecute = true });
+            else GenericFunctions.ShellOpen(uri.AbsoluteUri);
         }
 
         public override bool Save()
