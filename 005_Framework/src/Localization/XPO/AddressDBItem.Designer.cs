@@ -48,7 +48,7 @@ namespace Framework.Localization.XPO {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Address.
+        ///   Looks up a localized string similar to Διεύθυνση.
         /// </summary>
         internal static string Address {
             get {
@@ -57,7 +57,7 @@ namespace Framework.Localization.XPO {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Area.
+        ///   Looks up a localized string similar to Περιοχή.
         /// </summary>
         internal static string Area {
             get {
@@ -66,7 +66,7 @@ namespace Framework.Localization.XPO {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to City.
+        ///   Looks up a localized string similar to Πόλη.
         /// </summary>
         internal static string City {
             get {
@@ -75,7 +75,7 @@ namespace Framework.Localization.XPO {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Phone.
+        ///   Looks up a localized string similar to Τηλέφωνο.
         /// </summary>
         internal static string Phone {
             get {
@@ -84,7 +84,7 @@ namespace Framework.Localization.XPO {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Post Code.
+        ///   Looks up a localized string similar to ΤΚ.
         /// </summary>
         internal static string PostCode {
             get {
@@ -93,7 +93,7 @@ namespace Framework.Localization.XPO {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Work Phone.
+        ///   Looks up a localized string similar to Τηλέφωνο εργασίας.
         /// </summary>
         internal static string WorkPhone {
             get {

@@ -48,7 +48,7 @@ namespace Framework.Localization.XPO {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Name.
+        ///   Looks up a localized string similar to Όνομα.
         /// </summary>
         internal static string Name {
             get {
