@@ -87,6 +87,9 @@ public class xucTransactor : EditUserControl
         InitializeComponent();
 
         Initialize();
+        // A list box takes an IList or IListSource as its data source, not the Dictionary FirmActivitiesList, so its binding
+        // shows nothing: the activities are handed over as a list, here and after a lookup.
+        lbFirmActivities.DataSource = ((Transactor)LoadedObject).FirmActivitiesList.ToList();
     }
 
     #endregion
@@ -130,6 +133,7 @@ public class xucTransactor : EditUserControl
         this.teCommercialName.Text = result.CommercialName;
         this.teTaxOffice.Text = result.Doy.Description;
         ((Transactor)LoadedObject).FirmActivities = string.Join("@", result.FirmActivities.Select(fa => $"{fa.Code}|{fa.Description}"));
+        this.lbFirmActivities.DataSource = ((Transactor)LoadedObject).FirmActivitiesList.ToList();
         this.teFirmFlag.Text = result.FirmFlag;
         this.teLegalStatus.Text = result.LegalStatus;
         this.teName.Text = result.Name;
