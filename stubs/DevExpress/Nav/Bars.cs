@@ -161,7 +161,9 @@ namespace DevExpress.XtraBars
             view.Alignment = Alignment == BarItemLinkAlignment.Right ? ToolStripItemAlignment.Right : ToolStripItemAlignment.Left;
             if (view is not ToolStripControlHost)
             {
-                view.Click += (s, e) => { if (view is not ToolStripDropDownItem d || !d.HasDropDownItems || view is ToolStripSplitButton) OnClick(link, shownIn); };
+                // A split button runs its command from its button part only; its arrow opens the drop-down, as the real one does.
+                if (view is ToolStripSplitButton split) split.ButtonClick += (s, e) => OnClick(link, shownIn);
+                else view.Click += (s, e) => { if (view is not ToolStripDropDownItem d || !d.HasDropDownItems) OnClick(link, shownIn); };
                 view.MouseUp += (s, e) => { if (e.Button == MouseButtons.Right) OnRightClick(link, shownIn); };
             }
             view.Disposed += (s, e) => views.Remove(view);
