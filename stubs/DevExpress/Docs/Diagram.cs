@@ -290,7 +290,7 @@ namespace DevExpress.XtraDiagram
             string extension = Path.GetExtension(fileName).ToLowerInvariant();
             using FileStream fs = File.Create(fileName);
             if (extension == ".pdf")
-                DevExpress.XtraPrinting.Native.DocumentWriter.WritePdf(fs, Items.OfType<DiagramShape>().OrderBy(s => s.Y).ThenBy(s => s.X).Select(s => s.Content ?? string.Empty));
+                DevExpress.XtraPrinting.Native.DocumentWriter.WritePdf(fs, ShapeLines());
             else if (extension == ".svg")
             {
                 RectangleF ext = Extent(Items);
@@ -324,11 +324,19 @@ namespace DevExpress.XtraDiagram
         }
 
         public void Print() { using PrintDocument document = PrintDocument(); document.Print(); }
+        // The shapes' texts, top to bottom and left to right.
+        IEnumerable<string> ShapeLines() => Items.OfType<DiagramShape>().OrderBy(s => s.Y).ThenBy(s => s.X).Select(s => s.Content ?? string.Empty);
+
+        // The plain preview window the reports and lists use (PrintPreviewDialog draws nothing under Mono); Print prints the drawing.
         public void ShowPrintPreview()
         {
-            using PrintDocument document = PrintDocument();
-            using PrintPreviewDialog dialog = new() { Document = document, Width = 900, Height = 700 };
-            dialog.ShowDialog(FindForm());
+            using Form form = DevExpress.XtraPrinting.Native.DocumentWriter.PreviewForm(FindForm()?.Text, ShapeLines, (_, printer) =>
+            {
+                using PrintDocument document = PrintDocument();
+                document.PrinterSettings.PrinterName = printer;
+                document.Print();
+            });
+            form.ShowDialog(FindForm());
         }
     }
 }

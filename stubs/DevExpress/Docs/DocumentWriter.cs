@@ -292,10 +292,12 @@ namespace DevExpress.XtraPrinting.Native
             document.Print();
         }
 
-        // A plain preview window: the text, with Print and Save buttons.
+        // A plain preview window: the text, with Print and Save buttons. It draws its own title bar with a close box (as a tool
+        // window, also where no window manager decorates it), and Escape closes it.
         public static Form PreviewForm(string title, Func<IEnumerable<string>> lines, Action<IEnumerable<string>, string> print)
         {
-            Form form = new() { Text = title ?? string.Empty, Width = 900, Height = 700, StartPosition = FormStartPosition.CenterScreen };
+            Form form = new() { Text = title ?? string.Empty, Width = 900, Height = 700, StartPosition = FormStartPosition.CenterScreen, FormBorderStyle = FormBorderStyle.SizableToolWindow, KeyPreview = true };
+            form.KeyDown += (_, e) => { if (e.KeyCode == Keys.Escape) form.Close(); };
             TextBox text = new() { Multiline = true, ReadOnly = true, ScrollBars = ScrollBars.Both, WordWrap = false, Dock = DockStyle.Fill, Font = new Font(FontFamily.GenericMonospace, 9f) };
             ToolStrip bar = new() { Dock = DockStyle.Top };
             void Fill() => text.Lines = lines().ToArray();
