@@ -268,6 +268,13 @@ namespace DevExpress.XtraGrid.Views.Grid
                 var findButton = new Button { Text = "Εύρεση", Dock = DockStyle.Right, Width = 70 };
                 var clearButton = new Button { Text = "Καθαρισμός", Dock = DockStyle.Right, Width = 80 };
                 findPanel.Controls.Add(findBox); findPanel.Controls.Add(findButton); findPanel.Controls.Add(clearButton);
+                // The panel and its buttons fit the buttons' text in the font they are shown with (too small a button draws no text).
+                findPanel.Layout += (s, e) =>
+                {
+                    foreach (var b in new[] { findButton, clearButton }) { int w = TextRenderer.MeasureText(b.Text, b.Font).Width + 20; if (b.Width != w) b.Width = w; }
+                    int h = Math.Max(findBox.PreferredHeight, TextRenderer.MeasureText(findButton.Text, findButton.Font).Height + 10) + findPanel.Padding.Vertical;
+                    if (findPanel.Height != h) findPanel.Height = h;
+                };
                 findButton.Click += (s, e) => ApplyFindFilter(findBox.Text);
                 clearButton.Click += (s, e) => { findBox.Text = ""; ClearFindFilter(); };
                 findBox.KeyDown += (s, e) => { if (e.KeyCode == Keys.Enter) { ApplyFindFilter(findBox.Text); e.SuppressKeyPress = true; } else if (e.KeyCode == Keys.Escape) { findBox.Text = ""; ClearFindFilter(); } };
