@@ -123,8 +123,10 @@ namespace DevExpress.XtraBars.Navigation
             {
                 if (e.Node.Tag is not AccordionControlElement el) return;
                 if (e.Button == MouseButtons.Left && AllowItemSelection && el.Style != ElementStyle.Group) { selected = el; tree.SelectedNode = e.Node; }
-                ElementClick?.Invoke(this, new ElementClickEventArgs(el, e.Button));
+                // The right button stands for the real control's context buttons (shown over the element, clicked without
+                // clicking the element); any other click is the element's.
                 if (e.Button == MouseButtons.Right && el.ContextButtons.Count > 0) ShowContextButtons(el, e.Location);
+                else ElementClick?.Invoke(this, new ElementClickEventArgs(el, e.Button));
             };
             tree.NodeMouseHover += (s, e) => { if (e.Node.Tag is AccordionControlElement el) tip.SetToolTip(tree, el.Hint); };
             tree.AfterExpand += (s, e) => { if (!refreshing && e.Node.Tag is AccordionControlElement el) el.Expanded = true; };
@@ -216,7 +218,8 @@ namespace DevExpress.XtraBars.Navigation
             foreach (var b in el.ContextButtons.Where(b => b.Visible))
             {
                 var button = b;
-                var item = new ToolStripMenuItem(b.Caption ?? b.ToolTip ?? b.Name) { Enabled = b.Enabled, ToolTipText = b.ToolTip };
+                // A button shown by its image alone (the image library's are blank here) is named by its tooltip or tag.
+                var item = new ToolStripMenuItem(string.IsNullOrEmpty(b.Caption) ? b.ToolTip ?? b.Tag as string ?? b.Name : b.Caption) { Enabled = b.Enabled, ToolTipText = b.ToolTip };
                 try { item.Image = b.ImageOptionsCollection.ItemNormal.GetImage(); } catch { }
                 item.Click += (s, e) =>
                 {
