@@ -306,19 +306,21 @@ namespace DevExpress.XtraTreeList
             foreach (PropertyDescriptor pd in ListBindingHelper.GetListItemProperties(list))
                 if (pd.IsBrowsable && pd.Name != KeyFieldName && pd.Name != ParentFieldName) Columns.AddVisible(pd.Name).Caption = pd.DisplayName;
         }
-        void AddVirtualNode(object row, TreeListNode parent, HashSet<object> expandedRows)
+        // A collapsed node gets its children one level ahead (whether it has any, and the nodes a focus may look for).
+        void AddVirtualNode(object row, TreeListNode parent, HashSet<object> expandedRows, bool ahead = true)
         {
             var node = NewNode(row, parent);
             (parent?.Nodes ?? Nodes).items.Add(node);
             if (expandedRows.Contains(row)) { node.expanded = true; LoadVirtualChildren(node, expandedRows); }
+            else if (ahead) LoadVirtualChildren(node, expandedRows, false);
             else node.HasChildren = true;
         }
-        void LoadVirtualChildren(TreeListNode node, HashSet<object> expandedRows = null)
+        void LoadVirtualChildren(TreeListNode node, HashSet<object> expandedRows = null, bool ahead = true)
         {
             node.childrenLoaded = true;
             var info = new VirtualTreeGetChildNodesInfo(node.Row);
             VirtualTreeGetChildNodes?.Invoke(this, info);
-            foreach (var child in info.Children?.Cast<object>() ?? Enumerable.Empty<object>()) AddVirtualNode(child, node, expandedRows ?? new HashSet<object>());
+            foreach (var child in info.Children?.Cast<object>() ?? Enumerable.Empty<object>()) AddVirtualNode(child, node, expandedRows ?? new HashSet<object>(), ahead);
             node.HasChildren = node.Nodes.Count > 0;
         }
         TreeListNode NewNode(object row, TreeListNode parent)
@@ -417,7 +419,7 @@ namespace DevExpress.XtraTreeList
         // View
         public void BeginUpdate() => updating++;
         public void EndUpdate() { if (--updating <= 0) { updating = 0; if (dirty) { dirty = false; RefreshDataSourceOrView(); } else RefreshView(); } }
-        void RefreshDataSourceOrView() { if (dataSource != null && all.Count == 0) RefreshDataSource(); else RefreshView(); }
+        void RefreshDataSourceOrView() { if (dataSource != null) RefreshDataSource(); else RefreshView(); }
         public void BeginUnboundLoad() => BeginUpdate();
         public void EndUnboundLoad() => EndUpdate();
         public void BeginInit() => BeginUpdate();
