@@ -555,7 +555,7 @@ namespace DevExpress.XtraLayout
         {
             if (i.SizeConstraintsType == SizeConstraintsType.Custom && i.MaxSize.Width > 0 && i.MaxSize.Width == i.minSize.Width) return i.MaxSize.Width;
             if (i is LayoutControlItem ci && ci.Control is BaseCheckEdit ce && ce.AutoSizeInLayoutControl) return ce.AutoWidth + i.Padding.Width;
-            if (i is LayoutControlItem li && li.Control is SimpleButton b && (b.AutoWidthInLayoutControl || i.SizeConstraintsType == SizeConstraintsType.Custom)) return Math.Max(b.Width, b.PreferredSize.Width) + 6;
+            if (i is LayoutControlItem li && li.Control is SimpleButton b && (b.AutoWidthInLayoutControl || i.SizeConstraintsType == SizeConstraintsType.Custom)) return Math.Max(b.Width, TextRenderer.MeasureText(b.Text, b.Font).Width + b.Padding.Horizontal + 16 + (b.Image?.Width ?? 0)) + 6;
             return 0;
         }
         static bool IsFlexible(BaseLayoutItem i)
