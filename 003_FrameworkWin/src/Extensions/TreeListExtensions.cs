@@ -330,8 +330,9 @@ public static class TreeListExtensions
     public static Framework.XPO.BaseDBItem GetDBItem(this TreeList treeList, Type objectType, Framework.XPO.IDBItemSession session, TreeListNode node = null)
     {
         int recordId = -1;
-        // With no node given, the focused node is used; a null focused node would throw here.
+        // With no node given, the focused node is used; with none (an empty tree) there is no item.
         node ??= treeList.FocusedNode;
+        if (node == null) return null;
         var row = treeList.GetRow(node.Id) as Framework.XPO.BaseDBItem;
         if (row != null)
         {
