@@ -247,10 +247,10 @@ namespace DevExpress.Xpo
                         if (done.Contains(o) || busy.Contains(o)) return;
                         busy.Add(o);
                         bool isNew = _newObjects.Contains(o);
-                        if (isNew)
-                            foreach (var m in o.ClassInfo.PersistentProperties.Cast<XPMemberInfo>().Where(m => m.ReferenceType != null))
-                                if (m.GetValue(o) is PersistentBase r && r.Session == this && _newObjects.Contains(r) && toSave.Contains(r))
-                                { if (busy.Contains(r)) later.Add(o); else Persist(r); }
+                        // new objects that o refers to are inserted first, so o (new or changed) stores their real keys
+                        foreach (var m in o.ClassInfo.PersistentProperties.Cast<XPMemberInfo>().Where(m => m.ReferenceType != null))
+                            if (m.GetValue(o) is PersistentBase r && r.Session == this && _newObjects.Contains(r) && toSave.Contains(r))
+                            { if (busy.Contains(r)) later.Add(o); else Persist(r); }
                         if (isNew) { store.Insert(this, o, busy); inserted.Add(o); } else store.Update(this, o);
                         busy.Remove(o); done.Add(o);
                     }
