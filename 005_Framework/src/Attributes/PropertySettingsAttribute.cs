@@ -72,7 +72,9 @@ public class PropertySettingsAttribute : Attribute
     public bool EditFormVisible { get; set; }
     public bool AllowEdit { get; set; }
     public bool ReadOnly { get; set; }
-    public bool IsReadOnly { get => ReadOnly; set => ReadOnly = value; }
+    // Not ReadOnly, which disables the edit screen's editor: the assembly's title, kind and calls carry IsReadOnly and are
+    // typed in its edit screen, which makes only the roll's closing date read-only itself.
+    public bool IsReadOnly { get; set; }
     public bool IsRequired { get; set; }
     public bool IsUnique { get; set; }
     public bool IsPeriodDate { get; set; }
