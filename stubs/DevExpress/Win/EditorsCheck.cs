@@ -71,8 +71,9 @@ namespace DevExpress.XtraEditors
         public new RepositoryItemToggleSwitch Properties => (RepositoryItemToggleSwitch)base.Properties;
         public bool IsOn { get => Checked; set => Checked = value; }
         protected override string CaptionText => Properties.ShowText ? (Checked ? Properties.OnText : Properties.OffText) ?? "" : "";
-        protected override void RaiseEditValueChanged(EventArgs e) { base.RaiseEditValueChanged(e); Toggled?.Invoke(this, EventArgs.Empty); }
-        public event EventHandler Toggled;
+        // IsOnChanged lets a binding of IsOn write to its object as the switch is toggled.
+        protected override void RaiseEditValueChanged(EventArgs e) { base.RaiseEditValueChanged(e); Toggled?.Invoke(this, EventArgs.Empty); IsOnChanged?.Invoke(this, EventArgs.Empty); }
+        public event EventHandler Toggled, IsOnChanged;
     }
 
     public class RadioGroup : BaseEdit

@@ -672,11 +672,11 @@ namespace DevExpress.XtraEditors.Repository
         public decimal MaxValue { get; set; }
         public decimal Increment { get; set; } = 1m;
         public bool IsFloatValue { get; set; } = true;
-        // Keeps a value inside MinValue..MaxValue when a range is set, and whole when IsFloatValue is off.
+        // Keeps a value inside MinValue..MaxValue when they differ (equal ones set no range), and whole when IsFloatValue is off.
         public decimal CheckRange(decimal value)
         {
             if (!IsFloatValue) value = Math.Round(value);
-            if (MinValue != 0 || MaxValue != 0) { if (value < MinValue) value = MinValue; if (value > MaxValue) value = MaxValue; }
+            if (MinValue != MaxValue) { if (value < MinValue) value = MinValue; if (value > MaxValue) value = MaxValue; }
             return value;
         }
         protected override string GetDisplayTextCore(FormatInfo format, object editValue)

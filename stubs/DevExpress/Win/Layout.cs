@@ -58,8 +58,7 @@ namespace DevExpress.XtraLayout
         public virtual string Text { get => text; set { text = value; Changed(); } }
         public string CustomizationFormText { get; set; }
         public object Tag { get; set; }
-        public LayoutVisibility Visibility { get => visibility; set { if (visibility == value) return; visibility = value; Changed(); VisibilityChanged?.Invoke(this, EventArgs.Empty); } }
-        public event EventHandler VisibilityChanged;
+        public LayoutVisibility Visibility { get => visibility; set { if (visibility == value) return; visibility = value; Changed(); } }
         public bool IsHidden => hidden;
         internal bool hidden;
         public bool Enabled { get; set; } = true;
@@ -110,13 +109,23 @@ namespace DevExpress.XtraLayout
         ControlBindingsCollection bindings; BindingContext bindingContext;
         public ControlBindingsCollection DataBindings { get { if (bindings == null) { bindings = new ControlBindingsCollection(this); bindings.CollectionChanged += BindingAdded; } return bindings; } }
         // A change of any property of the bound object reads the item's binding again, as the .NET binding manager pushes all
-        // bindings of an object when one property changes (Mono's pushes only the one named).
+        // bindings of an object when one property changes (Mono's pushes only the one named); an object that raises no
+        // PropertyChanged is followed through its bound property's value changes, as .NET's binding follows it.
         void BindingAdded(object sender, CollectionChangeEventArgs e)
         {
-            if (e.Action != CollectionChangeAction.Add || e.Element is not Binding b || b.DataSource is not System.ComponentModel.INotifyPropertyChanged source) return;
+            if (e.Action != CollectionChangeAction.Add || e.Element is not Binding b || b.DataSource == null) return;
             PropertyChangedEventHandler read = (s, a) => { if (b.BindingManagerBase != null) b.ReadValue(); };
-            source.PropertyChanged += read;
-            Disposed += (s, a) => source.PropertyChanged -= read;
+            if (b.DataSource is System.ComponentModel.INotifyPropertyChanged source)
+            {
+                source.PropertyChanged += read;
+                Disposed += (s, a) => source.PropertyChanged -= read;
+            }
+            else if (TypeDescriptor.GetProperties(b.DataSource)[b.BindingMemberInfo.BindingField] is { } member)
+            {
+                EventHandler changed = (s, a) => read(s, null);
+                member.AddValueChanged(b.DataSource, changed);
+                Disposed += (s, a) => member.RemoveValueChanged(b.DataSource, changed);
+            }
         }
         public BindingContext BindingContext { get => bindingContext ?? Owner?.BindingContext ?? (bindingContext = new BindingContext()); set => bindingContext = value; }
         public override string ToString() => Text ?? Name ?? base.ToString();
