@@ -678,7 +678,7 @@ namespace DevExpress.XtraLayout
                     if (c is SimpleButton && li.SizeConstraintsType != SizeConstraintsType.Custom && FixedWidth(li) == 0 && li.ContentHorzAlignment == HorzAlignment.Default) { }
                     else if (li.ContentHorzAlignment == HorzAlignment.Center || li.ContentHorzAlignment == HorzAlignment.Far)
                     {
-                        var w = Math.Min(cr.Width, c.Width);
+                        var w = Math.Min(cr.Width, c is SimpleButton { AutoWidthInLayoutControl: true } ? FixedWidth(li) - 6 : c.Width);
                         cr.X += li.ContentHorzAlignment == HorzAlignment.Center ? (cr.Width - w) / 2 : cr.Width - w; cr.Width = w;
                     }
                     c.Bounds = cr;
