@@ -284,7 +284,13 @@ namespace DevExpress.Xpo
         {
             var actual = Store.ResolveClass(this, requested, row);
             var key = NormalizeKey(actual, row[actual.RootClass.KeyProperty.MappingField]);
-            if (_identity.TryGetValue((actual.RootClass, key), out var existing)) return existing;
+            if (_identity.TryGetValue((actual.RootClass, key), out var existing))
+            {
+                // XPO's default read behaviour (Mixed): until the session has changes of its own, an object
+                // it holds takes the newer values of the row a query fetches (e.g. committed by another unit of work).
+                if (!HasOwnChanges && RowDiffers(existing, actual, row)) Populate(existing, actual, row);
+                return existing;
+            }
             loadingCounter++;
             PersistentBase obj;
             try { obj = (PersistentBase)actual.CreateObject(this); }
@@ -295,6 +301,13 @@ namespace DevExpress.Xpo
             Populate(obj, actual, row);
             return obj;
         }
+
+        bool HasOwnChanges => _saveList.Count > 0 || _deleteList.Count > 0 || (InTransaction && !KeepsTransaction);
+
+        static bool RowDiffers(PersistentBase obj, XPClassInfo ci, Dictionary<string, object> row)
+            => ci.PersistentProperties.Cast<XPMemberInfo>().Any(m => row.TryGetValue(m.MappingField, out var v) && (m.ReferenceType != null
+                ? !Equals(v is DBNull || v == null ? null : NormalizeKey(m.ReferenceType, v), m.GetValue(obj) is PersistentBase r ? NormalizeKey(m.ReferenceType, r) : null)
+                : !StructuralComparisons.StructuralEqualityComparer.Equals(ValueConvert.To(v, m.MemberType), m.GetValue(obj))));
 
         internal void Populate(PersistentBase obj, XPClassInfo ci, Dictionary<string, object> row)
         {
