@@ -33,6 +33,13 @@ namespace DevExpress.XtraEditors
         public Color ActiveGlowColor { get; set; }
         public Color InactiveGlowColor { get; set; }
         public string HtmlText { get => Text; set => Text = value; }
+        // Mono centres a CenterParent form on its owner without keeping it on the screen, as Windows does.
+        protected override void OnShown(System.EventArgs e)
+        {
+            var area = Screen.FromControl(this).WorkingArea;
+            if (StartPosition == FormStartPosition.CenterParent) Location = new Point(System.Math.Max(area.X, System.Math.Min(Left, area.Right - Width)), System.Math.Max(area.Y, System.Math.Min(Top, area.Bottom - Height)));
+            base.OnShown(e);
+        }
     }
 
     public class XtraUserControl : UserControl
