@@ -337,7 +337,8 @@ namespace DevExpress.XtraGrid.Views.Grid
                     c.HeaderText = column.OptionsColumn.ShowCaption ? column.GetCaption() : "";
                     c.ToolTipText = column.ToolTip;
                     c.Width = Math.Max(column.Width, 20);
-                    if (column.MinWidth > 0) c.MinimumWidth = column.MinWidth;
+                    // The column keeps the width its caption needs (text, sort glyph), when filled or best-fitted as well.
+                    c.MinimumWidth = Math.Max(Math.Max(column.MinWidth, 20), TextRenderer.MeasureText(c.HeaderText, grid.ColumnHeadersDefaultCellStyle.Font ?? grid.Font).Width + 24);
                     c.SortMode = DataGridViewColumnSortMode.Programmatic;
                     c.ReadOnly = !CanEdit(column);
                     if (column.OptionsColumn.FixedWidth) c.AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
