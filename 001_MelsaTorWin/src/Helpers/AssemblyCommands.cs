@@ -9,8 +9,6 @@ using MelsaTor.Core.Entities.Registries;
 using MelsaTor.Core.Services;
 using MelsaTor.Win.Forms;
 using SysIO = System.IO;
-using SysProcess = System.Diagnostics.Process;
-using SysProcessStartInfo = System.Diagnostics.ProcessStartInfo;
 
 namespace MelsaTor.Win.Helpers {
     /// <summary>

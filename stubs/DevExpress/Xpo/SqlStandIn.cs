@@ -49,15 +49,9 @@ namespace DevExpress.Xpo.DB
                 var p = new MSSqlConnectionProvider(connectionString, AutoCreateOption.None);
                 lock (p)
                 {
-                    var names = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
-                    using (var cmd = (SqliteCommand)p.Connection.CreateCommand())
-                    {
-                        cmd.CommandText = "PRAGMA database_list";
-                        using var r = cmd.ExecuteReader();
-                        while (r.Read()) names.Add(r.GetString(1));
-                    }
-                    foreach (var schema in new[] { "INFORMATION_SCHEMA", "sys" }.Where(s => !names.Contains(s))) Raw(p, $"ATTACH DATABASE ':memory:' AS [{schema}]");
-                    foreach (var create in CatalogTables) Raw(p, create);
+                    var names = new HashSet<string>(p.Rows("PRAGMA database_list").Select(r => (string)r["name"]), StringComparer.OrdinalIgnoreCase);
+                    foreach (var schema in new[] { "INFORMATION_SCHEMA", "sys" }.Where(s => !names.Contains(s))) p.Exec($"ATTACH DATABASE ':memory:' AS [{schema}]");
+                    foreach (var create in CatalogTables) p.Exec(create);
                 }
                 return p;
             });
@@ -119,14 +113,7 @@ namespace DevExpress.Xpo.DB
             var p = Provider(connectionString);
             lock (p)
             {
-                var names = new List<string>();
-                using (var cmd = (SqliteCommand)p.Connection.CreateCommand())
-                {
-                    cmd.CommandText = "SELECT name FROM temp.sqlite_master WHERE type = 'table'";
-                    using var r = cmd.ExecuteReader();
-                    while (r.Read()) names.Add(r.GetString(0));
-                }
-                foreach (var name in names) Raw(p, $"DROP TABLE IF EXISTS temp.[{name.Replace("]", "]]")}]");
+                foreach (var name in p.Rows("SELECT name FROM temp.sqlite_master WHERE type = 'table'").Select(r => (string)r["name"])) p.Exec($"DROP TABLE IF EXISTS temp.[{name.Replace("]", "]]")}]");
             }
         }
 
@@ -140,15 +127,7 @@ namespace DevExpress.Xpo.DB
             if (File.Exists(path)) File.Delete(path);
             // SQLite gets the path as is: the code's "\\" separators (mapped by MONO_IOMAP for .NET calls) become the system's
             if (Path.DirectorySeparatorChar == '/') path = path.Replace('\\', '/');
-            lock (p) Raw(p, "VACUUM dbo INTO @path", ("@path", Path.GetFullPath(path)));
-        }
-
-        static void Raw(MSSqlConnectionProvider p, string sql, params (string, object)[] parameters)
-        {
-            using var cmd = (SqliteCommand)p.Connection.CreateCommand();
-            cmd.CommandText = sql;
-            foreach (var (n, v) in parameters) cmd.Parameters.AddWithValue(n, v ?? DBNull.Value);
-            cmd.ExecuteNonQuery();
+            lock (p) p.Exec("VACUUM dbo INTO @path", ("@path", Path.GetFullPath(path)));
         }
 
         // ---------- result values in the types SQL Server gives ----------
@@ -304,23 +283,23 @@ namespace DevExpress.Xpo.DB
             lock (p)
             {
                 var schema = p.ReadSchema();
-                Raw(p, "SAVEPOINT catalog");
+                p.Exec("SAVEPOINT catalog");
                 try
                 {
-                    foreach (var t in new[] { "INFORMATION_SCHEMA.TABLES", "INFORMATION_SCHEMA.COLUMNS", "sys.types", "sys.columns", "sys.change_tracking_databases", "sys.change_tracking_tables" }) Raw(p, "DELETE FROM " + t);
-                    for (int i = 0; i < TypeNames.Length; i++) Raw(p, "INSERT INTO sys.types VALUES (@id, @id, @name)", ("@id", 34 + i), ("@name", TypeNames[i]));
+                    foreach (var t in new[] { "INFORMATION_SCHEMA.TABLES", "INFORMATION_SCHEMA.COLUMNS", "sys.types", "sys.columns", "sys.change_tracking_databases", "sys.change_tracking_tables" }) p.Exec("DELETE FROM " + t);
+                    for (int i = 0; i < TypeNames.Length; i++) p.Exec("INSERT INTO sys.types VALUES (@id, @id, @name)", ("@id", 34 + i), ("@name", TypeNames[i]));
                     foreach (var table in schema)
                     {
-                        Raw(p, "INSERT INTO INFORMATION_SCHEMA.TABLES VALUES (@c, 'dbo', @t, @k)", ("@c", catalog), ("@t", table.Key), ("@k", table.Value["\u0001type"] == "view" ? "VIEW" : "BASE TABLE"));
+                        p.Exec("INSERT INTO INFORMATION_SCHEMA.TABLES VALUES (@c, 'dbo', @t, @k)", ("@c", catalog), ("@t", table.Key), ("@k", table.Value["\u0001type"] == "view" ? "VIEW" : "BASE TABLE"));
                         objectIds.TryGetValue(table.Key, out var objectId);
                         AddColumns(p, catalog, table.Key, objectId);
-                        if (tracking.Tables.TryGetValue(table.Key, out var cols)) Raw(p, "INSERT INTO sys.change_tracking_tables VALUES (@o, @c, 0, 0, 0)", ("@o", objectId), ("@c", cols));
+                        if (tracking.Tables.TryGetValue(table.Key, out var cols)) p.Exec("INSERT INTO sys.change_tracking_tables VALUES (@o, @c, 0, 0, 0)", ("@o", objectId), ("@c", cols));
                     }
                     if (tracking.Enabled)
-                        Raw(p, "INSERT INTO sys.change_tracking_databases VALUES (@id, @clean, @days, 3, 'DAYS', 0)", ("@id", DatabaseId(catalog)), ("@clean", tracking.AutoCleanUp ? 1 : 0), ("@days", tracking.RetentionDays));
-                    Raw(p, "RELEASE catalog");
+                        p.Exec("INSERT INTO sys.change_tracking_databases VALUES (@id, @clean, @days, 3, 'DAYS', 0)", ("@id", DatabaseId(catalog)), ("@clean", tracking.AutoCleanUp ? 1 : 0), ("@days", tracking.RetentionDays));
+                    p.Exec("RELEASE catalog");
                 }
-                catch { Raw(p, "ROLLBACK TO catalog"); Raw(p, "RELEASE catalog"); throw; }
+                catch { p.Exec("ROLLBACK TO catalog"); p.Exec("RELEASE catalog"); throw; }
             }
         }
 
@@ -348,9 +327,9 @@ namespace DevExpress.Xpo.DB
                 if (c[4] is string def) { defaultId = Interlocked.Increment(ref _nextDefinition); Definitions[defaultId] = "(" + def + ")"; }
                 int typeId = 34 + Math.Max(0, Array.IndexOf(TypeNames, type));
                 bool nullable = !(bool)c[3] && !(bool)c[5];
-                Raw(p, "INSERT INTO INFORMATION_SCHEMA.COLUMNS VALUES (@c, 'dbo', @t, @n, @o, @null, @type, @len)", ("@c", catalog), ("@t", table), ("@n", c[1]),
+                p.Exec("INSERT INTO INFORMATION_SCHEMA.COLUMNS VALUES (@c, 'dbo', @t, @n, @o, @null, @type, @len)", ("@c", catalog), ("@t", table), ("@n", c[1]),
                     ("@o", (int)c[0] + 1), ("@null", nullable ? "YES" : "NO"), ("@type", type), ("@len", text ? (object)(size <= 0 || size > 4000 ? -1 : size) : null));
-                Raw(p, "INSERT INTO sys.columns VALUES (@o, @n, @id, @type, @type, @len, @prec, @scale, @null, @identity, 0, @def)", ("@o", objectId), ("@n", c[1]), ("@id", (int)c[0] + 1),
+                p.Exec("INSERT INTO sys.columns VALUES (@o, @n, @id, @type, @type, @len, @prec, @scale, @null, @identity, 0, @def)", ("@o", objectId), ("@n", c[1]), ("@id", (int)c[0] + 1),
                     ("@type", typeId), ("@len", maxLength), ("@prec", type is "decimal" or "numeric" && size > 0 ? size : 0), ("@scale", scale), ("@null", nullable), ("@identity", identity), ("@def", defaultId));
             }
         }

@@ -215,15 +215,7 @@ namespace DevExpress.Xpo.DB
         /// <summary>base folder / data source / initial catalog.sqlite; the base folder comes from the SqlStandInFolder setting.</summary>
         public static string DatabaseFile(string connectionString)
         {
-            string source = null, catalog = null;
-            foreach (var part in (connectionString ?? "").Split(';'))
-            {
-                int eq = part.IndexOf('=');
-                if (eq < 0) continue;
-                var k = part.Substring(0, eq).Trim().ToLowerInvariant(); var v = part.Substring(eq + 1).Trim();
-                if (k is "data source" or "server" or "address" or "addr" or "network address") source = v;
-                else if (k is "initial catalog" or "database") catalog = v;
-            }
+            string source = SqlStandIn.DataSource(connectionString), catalog = SqlStandIn.Catalog(connectionString);
             string baseFolder = null;
             try
             {
@@ -235,7 +227,7 @@ namespace DevExpress.Xpo.DB
             catch (System.Xml.XmlException) { }
             if (string.IsNullOrEmpty(baseFolder)) baseFolder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "SqlStandIn");
             static string Safe(string s) => string.IsNullOrEmpty(s) ? "default" : Regex.Replace(s, @"[^\w\-. ]", "_");
-            return Path.Combine(baseFolder, Safe(source ?? "localhost"), Safe(catalog ?? "master") + ".sqlite");
+            return Path.Combine(baseFolder, Safe(source), Safe(catalog) + ".sqlite");
         }
 
         public string FormatTable(string schema, string tableName) => "[dbo].[" + tableName + "]";
@@ -550,9 +542,9 @@ namespace DevExpress.Xpo.DB
             foreach (var (n, v) in parameters) cmd.Parameters.AddWithValue(n, v ?? DBNull.Value);
             return cmd;
         }
-        void Exec(string sql, params (string, object)[] parameters) { using var cmd = Command(sql, parameters); cmd.ExecuteNonQuery(); }
+        internal void Exec(string sql, params (string, object)[] parameters) { using var cmd = Command(sql, parameters); cmd.ExecuteNonQuery(); }
         object Scalar(string sql, params (string, object)[] parameters) { using var cmd = Command(sql, parameters); return cmd.ExecuteScalar(); }
-        List<Dictionary<string, object>> Rows(string sql, params (string, object)[] parameters)
+        internal List<Dictionary<string, object>> Rows(string sql, params (string, object)[] parameters)
         {
             var list = new List<Dictionary<string, object>>();
             using var cmd = Command(sql, parameters);
