@@ -45,7 +45,6 @@ namespace DevExpress.Xpo.DB
             if (Providers.TryGetValue(file, out var known)) return known;
             lock (Providers) return Providers.GetOrAdd(file, _ =>
             {
-                RegisterFunctions();
                 var p = new MSSqlConnectionProvider(connectionString, AutoCreateOption.None);
                 lock (p)
                 {
@@ -337,20 +336,6 @@ namespace DevExpress.Xpo.DB
         static int DatabaseId(string catalog) => Math.Abs((catalog ?? "").ToLowerInvariant().GetHashCode() % 30000) + 5;
 
         // ---------- SQL Server functions of the catalog ----------
-        static readonly object RegisterLock = new();
-        static bool _registered;
-        static void RegisterFunctions()
-        {
-            lock (RegisterLock)
-            {
-                if (_registered) return;
-                SqliteFunction.RegisterFunction(typeof(DbIdFunction));
-                SqliteFunction.RegisterFunction(typeof(DbIdFunction0));
-                SqliteFunction.RegisterFunction(typeof(ObjectDefinitionFunction));
-                _registered = true;
-            }
-        }
-
         static object DbId(object name)
         {
             var current = MSSqlConnectionProvider.Current;
@@ -362,11 +347,11 @@ namespace DevExpress.Xpo.DB
         }
 
         [SqliteFunction(Name = "DB_ID", Arguments = 1, FuncType = FunctionType.Scalar)]
-        sealed class DbIdFunction : SqliteFunction { public override object Invoke(object[] args) => DbId(args[0]); }
+        internal sealed class DbIdFunction : SqliteFunction { public override object Invoke(object[] args) => DbId(args[0]); }
         [SqliteFunction(Name = "DB_ID", Arguments = 0, FuncType = FunctionType.Scalar)]
-        sealed class DbIdFunction0 : SqliteFunction { public override object Invoke(object[] args) => MSSqlConnectionProvider.Current == null ? null : DatabaseId(Catalog(MSSqlConnectionProvider.Current.ConnectionString)); }
+        internal sealed class DbIdFunction0 : SqliteFunction { public override object Invoke(object[] args) => MSSqlConnectionProvider.Current == null ? null : DatabaseId(Catalog(MSSqlConnectionProvider.Current.ConnectionString)); }
         [SqliteFunction(Name = "OBJECT_DEFINITION", Arguments = 1, FuncType = FunctionType.Scalar)]
-        sealed class ObjectDefinitionFunction : SqliteFunction
+        internal sealed class ObjectDefinitionFunction : SqliteFunction
         {
             public override object Invoke(object[] args) => args[0] is null or DBNull ? null : Definitions.TryGetValue(Convert.ToInt64(args[0], CultureInfo.InvariantCulture), out var d) ? d : null;
         }

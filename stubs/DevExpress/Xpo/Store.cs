@@ -679,7 +679,8 @@ namespace DevExpress.Xpo.DB
             {
                 if (_functionsRegistered) return;
                 foreach (var t in new[] { typeof(IsNullFunction), typeof(GetDateFunction), typeof(LenFunction), typeof(ColLengthFunction), typeof(ObjectIdFunction), typeof(ObjectIdFunction1), typeof(NewIdFunction),
-                    typeof(YearFunction), typeof(MonthFunction), typeof(DayFunction), typeof(ConcatFunction), typeof(LeftFunction), typeof(ConvertFunction), typeof(ConvertFunction3), typeof(SignFunction) })
+                    typeof(YearFunction), typeof(MonthFunction), typeof(DayFunction), typeof(ConcatFunction), typeof(LeftFunction), typeof(ConvertFunction), typeof(ConvertFunction3), typeof(SignFunction),
+                    typeof(SqlStandIn.DbIdFunction), typeof(SqlStandIn.DbIdFunction0), typeof(SqlStandIn.ObjectDefinitionFunction) })
                     SqliteFunction.RegisterFunction(t);
                 _functionsRegistered = true;
             }
