@@ -37,8 +37,10 @@ namespace MelsaTor.Win.Controls.Edit
         private void lueMember_EditValueChanged(object sender, EventArgs e)
         {
             // Deferred with BeginInvoke so the lookup reads the member after the editor has
-            // finished committing its new value.
-            BeginInvoke(new MethodInvoker(UpdateMemberDetails));
+            // finished committing its new value; while the screen is still being built (no handle
+            // yet, the binding setting the saved member) it runs at once.
+            if (IsHandleCreated) BeginInvoke(new MethodInvoker(UpdateMemberDetails));
+            else UpdateMemberDetails();
         }
 
         private Voucher Voucher

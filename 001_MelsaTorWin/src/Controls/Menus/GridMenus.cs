@@ -89,10 +89,10 @@ namespace MelsaTor.Win.Controls.Menus
                     {
                         continue;
                     }
-                    // Only members whose status is OK and who have a non-blank e-mail are sent for
-                    // checking. Already bounced or empty addresses are not charged.
+                    // Only members with a non-blank e-mail that no check has found undeliverable are
+                    // sent for checking. Already bounced or empty addresses are not charged.
                     if (xuc.GridView.GetRow(rowHandle) is not Member member ||
-                        member.EmailStatus != EmailStatus.Valid || String.IsNullOrWhiteSpace(member.Email))
+                        member.EmailStatus is EmailStatus.InvalidSyntax or EmailStatus.NotFound || String.IsNullOrWhiteSpace(member.Email))
                     {
                         continue;
                     }

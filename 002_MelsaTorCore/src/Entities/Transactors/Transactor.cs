@@ -22,6 +22,14 @@ namespace MelsaTor.Core.Entities.Transactors
 
         #region DBFields
 
+        // Same column as a member's registration number (both map to the parent table).
+        [LocalizedDescription(nameof(RegCode), typeof(Texts.Transactor))]
+        public string RegCode
+        {
+            get => GetPropertyValue<string>(nameof(RegCode));
+            set => SetPropertyValue<string>(nameof(RegCode), value);
+        }
+
         [LocalizedDescription(nameof(Name), typeof(Texts.Transactor))]
         [PropertySettings(GridColumnSortOrder = DevExpress.Data.ColumnSortOrder.Ascending, GridColumnOrder = 999)]
         public string Name
