@@ -351,7 +351,13 @@ namespace DevExpress.XtraBars.Docking2010.Views
         void Remove(BaseDocument document)
         {
             Documents.items.Remove(document);
-            if (document.Page != null) { tabs.TabPages.Remove(document.Page); document.Page.Dispose(); }
+            if (document.Page != null)
+            {
+                // A neighbour is selected first: Mono's TabControl keeps a removed selected page's place and paints no page.
+                if (tabs.SelectedTab == document.Page && tabs.TabCount > 1) tabs.SelectedIndex = tabs.SelectedIndex > 0 ? tabs.SelectedIndex - 1 : 1;
+                tabs.TabPages.Remove(document.Page);
+                document.Page.Dispose();
+            }
             DocumentRemoved?.Invoke(this, new DocumentEventArgs(document));
             RaiseActivated();
         }
