@@ -122,7 +122,6 @@ public sealed class Server : IDisposable
             case "POST admin/token": return OwnerSignIn(b);
             case "POST admin/accounts/*/adjust": Authorize(authorization, "owner"); return Adjust(p[2], b);
             case "GET pay/orders/*" or "GET pay/topups/*": return "<html><body><h1>Πληρωμή</h1><p>Εδώ δεν γίνονται πληρωμές με κάρτα: η πληρωμή μένει ανοιχτή.</p></body></html>";
-            case var _ when method == "GET" && p.Length == 2 && p[0] == "portal": return "<html><body><h1>Πύλη μελών</h1><p>" + WebUtility.HtmlEncode(p[1]) + "</p></body></html>";
         }
         var club = ClubOf(authorization);
         switch (route)
@@ -251,17 +250,17 @@ public sealed class Server : IDisposable
 
     private IEnumerable<Club> ClubsOf(Account user) => _state.Clubs.Where(c => user.Clubs.Any(d => Same(d, c.Database)));
 
-    /// <summary>Runs the call on the database of each of the user's clubs that has one yet.</summary>
-    private IEnumerable<T> InClubDatabases<T>(Account user, Func<Session, T> call)
+    /// <summary>Runs the call on the database of each of the user's clubs.</summary>
+    private IEnumerable<T> InClubDatabases<T>(Account user, Func<Session, T> call) => ClubsOf(user).Select(club => InClubDatabase(club, call));
+
+    /// <summary>Runs the call on the club's database; a club with no database yet gives the default.</summary>
+    private static T InClubDatabase<T>(Club club, Func<Session, T> call)
     {
-        foreach (var club in ClubsOf(user))
-        {
-            var connection = new DatabaseConfigurationCore { DataSource = club.DataSource, InitialCatalog = club.Database, UserId = club.Login, Password = club.Password }.ConnectionString;
-            if (!File.Exists(MSSqlConnectionProvider.DatabaseFile(connection))) continue;
-            var store = XpoDefault.GetConnectionProvider(connection, AutoCreateOption.None);
-            using (store as IDisposable)
-                yield return call(new Session(new SimpleDataLayer(store)));
-        }
+        var connection = new DatabaseConfigurationCore { DataSource = club.DataSource, InitialCatalog = club.Database, UserId = club.Login, Password = club.Password }.ConnectionString;
+        if (!File.Exists(MSSqlConnectionProvider.DatabaseFile(connection))) return default;
+        var store = XpoDefault.GetConnectionProvider(connection, AutoCreateOption.None);
+        using (store as IDisposable)
+            return call(new Session(new SimpleDataLayer(store)));
     }
 
     private (string Token, DateTimeOffset ExpiresAt) Token(string kind, string key)
@@ -460,8 +459,11 @@ public sealed class Server : IDisposable
 
     private object IssueVoucher(Club club, int voucherId)
     {
-        if (!club.VoucherMobiles.TryGetValue(voucherId.ToString(), out var mobile) || string.IsNullOrWhiteSpace(mobile))
-            throw Problem(400, "Το μέλος του κουπονιού δεν έχει κινητό.");
+        // The mobile of the voucher's member, from the club's database.
+        var mobile = (InClubDatabase(club, session => session.ExecuteScalar(
+            "SELECT t.[Mobile] FROM dbo.tblVoucher v JOIN dbo.tblTransactor t ON t.[TransactorId] = v.[TransactorId] WHERE v.[VoucherId] = @voucherId",
+            ["@voucherId"], [voucherId])) as string)?.Trim();
+        if (string.IsNullOrEmpty(mobile)) throw Problem(400, "Το μέλος του κουπονιού δεν έχει κινητό.");
         var live = LiveCode(club, voucherId);
         if (live != null) throw Problem(409, live.Used ? "Ο κωδικός του κουπονιού έχει ήδη χρησιμοποιηθεί." : "Ο κωδικός του κουπονιού έχει ήδη σταλεί· ακυρώστε τον πρώτα.");
         Charge(club, Estimates.SmsPart);

@@ -43,7 +43,7 @@ public sealed class State
             {
                 Name = "MelsaTor", Database = "MelsaTor", DataSource = "localhost", Login = "melsator", Password = "MelsaTor!2345",
                 CustomerGuid = new Guid("5b0c8a4e-3f7d-4c61-9a2e-1d6f0b7c9e21"),
-                Portal = new ClubPortal(new Guid("0d6e2a91-7c4b-4f3a-8e15-6a9b3c2d1f40"), "http://127.0.0.1:5080/portal/melsator", "<iframe src=\"http://127.0.0.1:5080/portal/melsator\"></iframe>"),
+                Portal = new ClubPortal(new Guid("0d6e2a91-7c4b-4f3a-8e15-6a9b3c2d1f40"), "https://portal.clubservice.example/melsator", "<iframe src=\"https://portal.clubservice.example/melsator\"></iframe>"),
             }
         ],
         Plans = [new OfferedPlan(new Guid("7a1f3c52-9e84-4b0d-a6c2-3d5e8f1b2c70"), "Βασικό", 120m, 300, ["secretariat", "benefits", "vouchers"])],
@@ -78,8 +78,6 @@ public sealed class Club
     public decimal Balance { get; set; }
     public ClubPortal Portal { get; set; }
     public List<string> VerifiedDomains { get; set; } = [];
-    /// <summary>The holder's mobile of each voucher, as the club database gives it (voucher id → digits).</summary>
-    public Dictionary<string, string> VoucherMobiles { get; set; } = [];
     public List<VoucherCode> Vouchers { get; set; } = [];
     public List<Sent> Sms { get; set; } = [];
     public List<Sent> Emails { get; set; } = [];

@@ -2,7 +2,12 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using ClubService;
+using DevExpress.Xpo;
+using DevExpress.Xpo.DB;
 using Framework.WebApi.Client;
+using Framework.XPO;
+using MelsaTor.Core.Entities.Accounting;
+using MelsaTor.Core.Entities.Transactors;
 using Xunit;
 
 namespace Framework.WebApi.Client.Tests;
@@ -18,7 +23,6 @@ public sealed class ClubServiceTests : IDisposable
     public ClubServiceTests()
     {
         var state = State.Seed();
-        state.Clubs[0].VoucherMobiles["7"] = "306912345678";
         state.Save(_stateFile);
         var port = new TcpListener(IPAddress.Loopback, 0);
         port.Start();
@@ -99,13 +103,28 @@ public sealed class ClubServiceTests : IDisposable
     [Fact]
     public void VoucherIsIssuedCancelledAndNotSentTwice()
     {
+        // The club's database (in this run's SqlStandIn folder) as the program opens it, with a voucher of a member who has a mobile.
+        XPOHelper.SuppressMemberInheritanceCheck();
+        var dictionary = new DevExpress.Xpo.Metadata.ReflectionDictionary();
+        dictionary.GetDataStoreSchema(typeof(Member).Assembly, typeof(BaseDBItem).Assembly);
+        XpoDefault.DataLayer = new ThreadSafeDataLayer(dictionary, XpoDefault.GetConnectionProvider("data source=localhost;initial catalog=MelsaTor", AutoCreateOption.SchemaAlreadyExists));
+        int voucherId, none;
+        using (var session = XPOHelper.CreateSession())
+        {
+            var voucher = new Voucher(session) { TransactorId = new Member(session) { LastName = "Ιωάννου", Mobile = "6912345678" }, AmountIssued = 50m };
+            var withoutMobile = new Voucher(session) { TransactorId = new Member(session) { LastName = "Νικολάου" }, AmountIssued = 50m };
+            voucher.Save();
+            withoutMobile.Save();
+            session.CommitChanges();
+            (voucherId, none) = (voucher.VoucherId, withoutMobile.VoucherId);
+        }
         SetBalance(1m);
         using var club = Club();
 
-        Assert.Equal("306912345678", club.IssueVoucherCode(7).Mobile);
-        Assert.Equal(409, Assert.Throws<WebApiException>(() => club.IssueVoucherCode(7)).StatusCode);
-        Assert.True(club.CancelVoucherCode(7).Cancelled);
-        Assert.False(club.GetVoucherCode(7).Sent);
-        Assert.Equal(400, Assert.Throws<WebApiException>(() => club.IssueVoucherCode(8)).StatusCode);
+        Assert.Equal("6912345678", club.IssueVoucherCode(voucherId).Mobile);
+        Assert.Equal(409, Assert.Throws<WebApiException>(() => club.IssueVoucherCode(voucherId)).StatusCode);
+        Assert.True(club.CancelVoucherCode(voucherId).Cancelled);
+        Assert.False(club.GetVoucherCode(voucherId).Sent);
+        Assert.Equal(400, Assert.Throws<WebApiException>(() => club.IssueVoucherCode(none)).StatusCode);
     }
 }
