@@ -18,7 +18,7 @@ public class AutomationTests(Club club)
     public void ScriptAutomationRunsOnTheRowsAndSavesTheValueItSets() => Ui.Run(() =>
     {
         var transactor = new XPQuery<TransactorCore>(XPOHelper.CreateSession()).First(t => t.Email == "employee@club.local");
-        var automation = new Automation { Placement = AutomationPlacement.GridRow, SourceType = typeof(TransactorCore), EnableUI = true, SaveResults = true };
+        var automation = new Automation { Placement = AutomationPlacement.Grid, SourceType = typeof(TransactorCore), EnableUI = true, SaveResults = true };
         _ = new AutomationAction(automation)
         {
             Enabled = true,

@@ -108,7 +108,7 @@ namespace Framework.Win.Forms
 
             CreateToolbarItems();
             AutomationUIHelper.LoadAutomationsToRibbon(Ribbon,
-                AutomationPlacement.Edit,
+                AutomationPlacement.EditForm,
                 Control.LoadedObjectType,
                 () => Control.LoadedObject != null ? new List<object> { Control.LoadedObject } : new List<object>(),
                 () => Control.Session is UnitOfWork uow && uow.GetObjectsToSave().Count == 0 || SaveChanges(),

@@ -415,7 +415,7 @@ namespace Framework.Win.Controls.Base {
             }
 
             if (LoadedObject != null) {
-                AutomationHelper.PerformAutomationValidation(LoadedObject, AutomationPlacement.Form).ForEach(error => {
+                AutomationHelper.PerformAutomationValidation(LoadedObject, AutomationPlacement.Validation).ForEach(error => {
                     _errorInfoExtCollection.Add(error);
                 });
             }

@@ -1297,7 +1297,7 @@ public class xucBatchOperations : DialogUserControl, INotifyPropertyChanged
         _automationUserInteractionEventArgs = e;
 
         // Interaction types other than Parameters get a null result.
-        if (e.Type == AutomationUserInteractionType.Parameters)
+        if (e.Type == AutomationUserInteractionType.UserParameters)
         {
             await ShowUserParameters(e.AutomationUserBaseArgs as AutomationUserParametersArgs);
 

@@ -50,7 +50,7 @@ public class GridAutomationRunner(
     public List<Automation> GetChoices()
     {
         Type rowType = _rowType?.Invoke();
-        return rowType == null ? [] : AutomationUIHelper.GetAutomations(AutomationPlacement.GridRow, rowType);
+        return rowType == null ? [] : AutomationUIHelper.GetAutomations(AutomationPlacement.Grid, rowType);
     }
 
     public List<object> GetRows()
@@ -61,7 +61,7 @@ public class GridAutomationRunner(
 
     public void LoadToRibbon(RibbonControl ribbon)
     {
-        AutomationUIHelper.LoadAutomationsToRibbon(ribbon, AutomationPlacement.GridRow, _rowType?.Invoke(),
+        AutomationUIHelper.LoadAutomationsToRibbon(ribbon, AutomationPlacement.Grid, _rowType?.Invoke(),
             GetRows, null, null, RunAsync);
     }
 

@@ -384,6 +384,9 @@ namespace Framework.Win.Controls.Edit.Automations
         private void InitializeLookupEdits()
         {
             ecbPlacement.Properties.EnumType = typeof(Framework.Automations.AutomationPlacement);
+            // GridRow, Form and Edit are other names of Grid, Validation and EditForm, which the screens load.
+            ecbPlacement.Properties.EnumList = Enum.GetValues(typeof(Framework.Automations.AutomationPlacement)).Cast<Enum>()
+                .Where(p => p is not (Framework.Automations.AutomationPlacement.GridRow or Framework.Automations.AutomationPlacement.Form or Framework.Automations.AutomationPlacement.Edit)).ToList();
             ecbEvent.Properties.EnumType = typeof(Framework.Automations.AutomationEvent);
 
             lueDatasetTable.Properties.DataSource = Automation.DatasetSource?.Tables.Cast<System.Data.DataTable>().Select(t => t.TableName).ToList();
