@@ -6,8 +6,8 @@ namespace Framework.Entities.ExceptionHandling;
 #region System
 
 /// <summary>
-/// Base handler that only resolves a caption and hands off to logging; derived handlers add display
-/// and real log output.
+/// Base handler that resolves a caption, shows the message when asked and hands off to logging;
+/// derived handlers add real log output.
 /// </summary>
 public class BaseExceptionHandlerCore
 {
@@ -101,14 +101,20 @@ public class BaseExceptionHandlerCore
     }
 
     /// <summary>
-    /// Every overload ends here. The caption is filled from the notification type when empty, and
-    /// logging runs only when WriteToLog is among the options.
+    /// Every overload ends here. The caption is filled from the notification type when empty, the
+    /// message is shown when ShowErrorMessage is among the options, and logging runs only when
+    /// WriteToLog is.
     /// </summary>
     public virtual void DoHandleException(string caption, string message, Exception ex, HandlingOptions options, NotificationType notificationType, string folderPath = "")
     {
         if (string.IsNullOrEmpty(caption))
         {
             caption = GetNotificationCaption(notificationType);
+        }
+
+        if (options.HasFlag(HandlingOptions.ShowErrorMessage))
+        {
+            DevExpress.XtraEditors.XtraMessageBox.Show(message, caption, MessageBoxButtons.OK, MessageBoxIcon.Error);
         }
 
         if (options.HasFlag(HandlingOptions.WriteToLog))
