@@ -1296,7 +1296,7 @@ public class xucBatchOperations : DialogUserControl, INotifyPropertyChanged
         }
         _automationUserInteractionEventArgs = e;
 
-        // Interaction types other than Parameters get a null result.
+        // Interaction types other than UserParameters get a null result.
         if (e.Type == AutomationUserInteractionType.UserParameters)
         {
             await ShowUserParameters(e.AutomationUserBaseArgs as AutomationUserParametersArgs);
