@@ -1296,8 +1296,8 @@ public class xucBatchOperations : DialogUserControl, INotifyPropertyChanged
         }
         _automationUserInteractionEventArgs = e;
 
-        // Interaction types other than Parameters get a null result.
-        if (e.Type == AutomationUserInteractionType.Parameters)
+        // Interaction types other than UserParameters get a null result.
+        if (e.Type == AutomationUserInteractionType.UserParameters)
         {
             await ShowUserParameters(e.AutomationUserBaseArgs as AutomationUserParametersArgs);
 
