@@ -1554,7 +1554,7 @@ namespace Framework.Win.Controls.Edit.Automations
             {
                 AutomationInputType.ValueAssignment => variable.ValueType switch
                 {
-                    AutomationVariableValueType.Integer => "= " + variable.ValueNumber,
+                    AutomationVariableValueType.Number => "= " + variable.ValueNumber,
                     AutomationVariableValueType.Boolean => "= " + variable.ValueBoolean,
                     AutomationVariableValueType.DateTime => "= " + variable.ValueDateTime.ToShortDateString(),
                     _ => "= " + variable.ValueString

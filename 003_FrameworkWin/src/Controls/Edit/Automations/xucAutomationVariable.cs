@@ -222,6 +222,8 @@ namespace Framework.Win.Controls.Edit.Automations {
 		void InitializeLookupEdits() {
 			AutomationUIHelper.InitializeAutomationInputTypeComboBox(ecbType, Variable);
 			ecbValueType.Properties.EnumType = typeof(AutomationVariableValueType);
+			// Integer is another name of Number, the value type the run reads.
+			ecbValueType.Properties.EnumList = Enum.GetValues(typeof(AutomationVariableValueType)).Cast<Enum>().Where(t => t is not AutomationVariableValueType.Integer).ToList();
 			ecbDefaultOperator.Properties.EnumType = typeof(ConditionalOperator);
 			var variables = GlobalVariables.GetParameterInfos();
 			// When null, both default-value editors keep no variable list.
