@@ -48,6 +48,36 @@ namespace DevExpress.XtraEditors
         {
             SetStyle(ControlStyles.Selectable, true);
             Size = new Size(100, 20);
+            DataBindings.CollectionChanged += BindingAdded;
+        }
+        // A change that the bound object reports (PropertyChanged) of the bound member is read into the editor, as .NET
+        // Framework's binding reads it (Mono's follows only a <member>Changed event); as there, not while the binding
+        // writes the editor's own change back.
+        int raisingChange;
+        protected override void OnTextChanged(EventArgs e)
+        {
+            raisingChange++;
+            try { base.OnTextChanged(e); } finally { raisingChange--; }
+        }
+        void BindingAdded(object sender, CollectionChangeEventArgs e)
+        {
+            if (e.Action != CollectionChangeAction.Add || e.Element is not Binding b) return;
+            if (b.PropertyName == nameof(EditValue)) b.Parse += ParseBoundValue;
+            if (b.DataSource is not INotifyPropertyChanged source) return;
+            PropertyChangedEventHandler read = (s, a) =>
+            {
+                if ((string.IsNullOrEmpty(a.PropertyName) || a.PropertyName == b.BindingMemberInfo.BindingField) && raisingChange == 0 && b.BindingManagerBase != null && DataBindings.Cast<Binding>().Contains(b)) b.ReadValue();
+            };
+            source.PropertyChanged += read;
+            Disposed += (s, a) => source.PropertyChanged -= read;
+        }
+        // The value written back to a Nullable member is first turned into the member's own type, as .NET Framework's
+        // binding does (Mono's leaves a decimal for an int? unconverted and drops it).
+        static void ParseBoundValue(object sender, ConvertEventArgs e)
+        {
+            var type = Nullable.GetUnderlyingType(e.DesiredType ?? typeof(object));
+            if (type != null && !type.IsEnum && e.Value is IConvertible && !(e.Value is string) && !(e.Value is DBNull) && !type.IsInstanceOfType(e.Value))
+                e.Value = Convert.ChangeType(e.Value, type, System.Globalization.CultureInfo.CurrentCulture);
         }
         public virtual string EditorTypeName => "BaseEdit";
         public RepositoryItem Properties
@@ -110,7 +140,8 @@ namespace DevExpress.XtraEditors
             editValue = args.NewValue;
             if (byUser) IsModified = true;
             UpdateDisplay();
-            RaiseEditValueChanged(args);
+            raisingChange++;
+            try { RaiseEditValueChanged(args); } finally { raisingChange--; }
             return true;
         }
         protected virtual void RaiseEditValueChanging(ChangingEventArgs e)

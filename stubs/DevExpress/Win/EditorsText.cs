@@ -50,12 +50,15 @@ namespace DevExpress.XtraEditors
         protected internal TextBox InnerTextBox => textBox;
         protected virtual bool CommitWhileTyping => true;
         protected virtual bool TextEditable => true;
+        // TextChanged follows the new value, so a binding on Text reads the text just typed.
         void OnInnerTextChanged()
         {
+            if (CommitWhileTyping)
+            {
+                typing = true;
+                try { SetEditValueCore(ParseEditText(textBox.Text), true); } finally { typing = false; }
+            }
             base.OnTextChanged(EventArgs.Empty);
-            if (!CommitWhileTyping) return;
-            typing = true;
-            try { SetEditValueCore(ParseEditText(textBox.Text), true); } finally { typing = false; }
         }
         void CommitText()
         {
