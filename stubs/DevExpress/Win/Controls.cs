@@ -52,10 +52,11 @@ namespace DevExpress.XtraEditors
             };
             UpdateHeight();
         }
-        // Vertical auto size: the width stays, the height follows the wrapped text.
+        // Vertical auto size (and the layout's maximum bounds): the width stays, the height follows the wrapped text.
+        internal bool WrapsText => autoSizeMode == LabelAutoSizeMode.Vertical || autoSizeMode == LabelAutoSizeMode.UseMaximumBounds;
         void UpdateHeight()
         {
-            if (autoSizeMode != LabelAutoSizeMode.Vertical || Width <= 0) return;
+            if (!WrapsText || Width <= 0) return;
             var h = TextRenderer.MeasureText(Text ?? "", Font, new Size(Math.Max(1, Width - Padding.Horizontal), int.MaxValue), TextFormatFlags.WordBreak).Height + Padding.Vertical;
             if (Height != h) Height = h;
         }

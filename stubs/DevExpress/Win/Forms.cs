@@ -138,6 +138,9 @@ namespace DevExpress.XtraEditors
             editor.EditValue = args.DefaultResponse;
             using var form = new XtraInputBoxForm { Text = args.Caption ?? "", FormBorderStyle = FormBorderStyle.FixedDialog, MinimizeBox = false, MaximizeBox = false, ShowInTaskbar = false, StartPosition = FormStartPosition.CenterParent, ClientSize = new Size(380, 130), Padding = new Padding(10) };
             var prompt = new Label { Text = args.Prompt ?? "", Dock = DockStyle.Top, AutoSize = false, Height = 40 };
+            // A longer prompt wraps onto more lines: the prompt and the form grow to hold it.
+            prompt.Height = Math.Max(40, TextRenderer.MeasureText(prompt.Text, form.Font, new Size(356, int.MaxValue), TextFormatFlags.WordBreak).Height + 6);
+            form.ClientSize = new Size(380, 90 + prompt.Height);
             editor.Dock = DockStyle.Top;
             var ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Width = 80 };
             var cancel = new Button { Text = DevExpress.XtraEditors.Controls.Localizer.Active.GetLocalizedString(DevExpress.XtraEditors.Controls.StringId.Cancel), DialogResult = DialogResult.Cancel, Width = 80 };

@@ -549,12 +549,21 @@ namespace DevExpress.XtraLayout
                 var free = r.Width - fixedW.Where(w => w > 0).Sum();
                 var weights = row.Select((i, n) => fixedW[n] > 0 ? 0 : Math.Max(10, i.Size.Width)).ToList();
                 var wsum = Math.Max(1, weights.Sum());
+                var widths = new List<int>();
+                for (int n = 0, x0 = r.X; n < row.Count; x0 += widths[n], n++)
+                    widths.Add(fixedW[n] > 0 ? fixedW[n] : (n == row.Count - 1 ? r.Right - x0 : free * weights[n] / wsum));
+                // An item keeps its minimum width (its caption and some of its control), taken from the sibling with most to spare.
+                for (int n = 0; n < row.Count; n++)
+                {
+                    var m = Enumerable.Range(0, row.Count).Where(j => j != n && fixedW[j] == 0).OrderByDescending(j => widths[j] - MinWidth(row[j])).DefaultIfEmpty(-1).First();
+                    var give = m < 0 ? 0 : Math.Min(MinWidth(row[n]) - widths[n], widths[m] - MinWidth(row[m]));
+                    if (give > 0) { widths[n] += give; widths[m] -= give; }
+                }
                 var x = r.X;
                 for (int n = 0; n < row.Count; n++)
                 {
-                    var w = fixedW[n] > 0 ? fixedW[n] : (n == row.Count - 1 ? r.Right - x : free * weights[n] / wsum);
-                    PlaceItem(row[n], new Rectangle(x, y, Math.Max(0, w), heights[k]), shown, headers);
-                    x += w;
+                    PlaceItem(row[n], new Rectangle(x, y, Math.Max(0, widths[n]), heights[k]), shown, headers);
+                    x += widths[n];
                 }
                 y += heights[k];
             }
@@ -567,6 +576,7 @@ namespace DevExpress.XtraLayout
             if (i is LayoutControlItem li && li.Control is SimpleButton b && (b.AutoWidthInLayoutControl || i.SizeConstraintsType == SizeConstraintsType.Custom)) return Math.Max(b.Width, TextRenderer.MeasureText(b.Text, b.Font).Width + b.Padding.Horizontal + 16 + (b.Image?.Width ?? 0)) + 6;
             return 0;
         }
+        int MinWidth(BaseLayoutItem i) => i is LayoutControlItem { Control: not null } && CaptionWidth(i) > 0 ? CaptionWidth(i) + 60 + i.Padding.Width : 0;
         static bool IsFlexible(BaseLayoutItem i)
         {
             if (i is LayoutGroup g) return g.Items.Where(Visible).Any(IsFlexible);
@@ -618,7 +628,7 @@ namespace DevExpress.XtraLayout
         int ControlHeight(LayoutControlItem li)
         {
             var c = li.Control;
-            if (c is LabelControl l && l.AutoSizeMode == LabelAutoSizeMode.Vertical) return l.Height;
+            if (c is LabelControl l && l.WrapsText) return l.Height;
             if (IsFlexible(li)) return Math.Max(60, Math.Min(li.Size.Height > 0 ? li.Size.Height - li.Padding.Height : c.Height, 400));
             if (c is TextEdit || c is BaseCheckEdit) return Math.Max(c.Height, Font.Height + 8);
             return c.Height;
@@ -674,7 +684,7 @@ namespace DevExpress.XtraLayout
                     if (c == null) return;
                     if (c.Parent != this) Controls.Add(c);
                     var cr = new Rectangle(inner.X + (i.TextLocation == Locations.Right ? 0 : cw), inner.Y + (i.TextLocation == Locations.Bottom ? 0 : chh), Math.Max(0, inner.Width - cw), Math.Max(0, inner.Height - chh));
-                    if (!IsFlexible(li) && !(c is LabelControl { AutoSizeMode: LabelAutoSizeMode.Vertical })) cr.Height = Math.Min(cr.Height, ControlHeight(li));
+                    if (!IsFlexible(li) && !(c is LabelControl { WrapsText: true })) cr.Height = Math.Min(cr.Height, ControlHeight(li));
                     if (c is SimpleButton && li.SizeConstraintsType != SizeConstraintsType.Custom && FixedWidth(li) == 0 && li.ContentHorzAlignment == HorzAlignment.Default) { }
                     else if (li.ContentHorzAlignment == HorzAlignment.Center || li.ContentHorzAlignment == HorzAlignment.Far)
                     {
