@@ -354,6 +354,8 @@ namespace DevExpress.XtraEditors
         void EditValueInit() { fEditValue = 0m; UpdateDisplay(); }
         protected override void InitializeDefaultProperties() => Properties.Buttons.Add(new EditorButton(ButtonPredefines.SpinUp) { Width = 18 });
         public override string EditorTypeName => "SpinEdit";
+        // Each keystroke gives the number typed so far, as DevExpress's spin box does: a toolbar's Save takes no focus.
+        protected override bool CommitWhileTyping => true;
         public new RepositoryItemSpinEdit Properties => (RepositoryItemSpinEdit)base.Properties;
         public decimal Value
         {
