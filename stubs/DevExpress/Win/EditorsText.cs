@@ -50,12 +50,15 @@ namespace DevExpress.XtraEditors
         protected internal TextBox InnerTextBox => textBox;
         protected virtual bool CommitWhileTyping => true;
         protected virtual bool TextEditable => true;
+        // TextChanged follows the new value, so a binding on Text reads the text just typed.
         void OnInnerTextChanged()
         {
+            if (CommitWhileTyping)
+            {
+                typing = true;
+                try { SetEditValueCore(ParseEditText(textBox.Text), true); } finally { typing = false; }
+            }
             base.OnTextChanged(EventArgs.Empty);
-            if (!CommitWhileTyping) return;
-            typing = true;
-            try { SetEditValueCore(ParseEditText(textBox.Text), true); } finally { typing = false; }
         }
         void CommitText()
         {
@@ -351,6 +354,8 @@ namespace DevExpress.XtraEditors
         void EditValueInit() { fEditValue = 0m; UpdateDisplay(); }
         protected override void InitializeDefaultProperties() => Properties.Buttons.Add(new EditorButton(ButtonPredefines.SpinUp) { Width = 18 });
         public override string EditorTypeName => "SpinEdit";
+        // Each keystroke gives the number typed so far, as DevExpress's spin box does: a toolbar's Save takes no focus.
+        protected override bool CommitWhileTyping => true;
         public new RepositoryItemSpinEdit Properties => (RepositoryItemSpinEdit)base.Properties;
         public decimal Value
         {
