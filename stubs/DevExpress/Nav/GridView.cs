@@ -306,6 +306,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             caption.Visible = OptionsView.ShowViewCaption && !string.IsNullOrEmpty(ViewCaption);
             caption.Text = ViewCaption;
             foreach (DataGridViewColumn c in grid.Columns) if (c.Tag is GridColumn gc) c.ReadOnly = !CanEdit(gc);
+            if (OptionsView.ShowAutoFilterRow != filterRowShown) ShowFilterRow();
             UpdateFooter();
         }
 
@@ -347,7 +348,103 @@ namespace DevExpress.XtraGrid.Views.Grid
                 }
             }
             finally { syncing = false; }
+            ShowFilterRow();
             OnRowsChanged();
+        }
+
+        // Auto-filter row: under the column headers, a cell for each column (the column's editor where it picks a value, a
+        // check box for a check column, a text box otherwise) whose value filters the view (SetAutoFilterValue).
+        readonly Dictionary<GridColumn, Control> filterCells = new Dictionary<GridColumn, Control>();
+        bool filterRowShown, typingFilter;
+        int filterRowHeight;
+        void ShowFilterRow()
+        {
+            if (grid == null) return;
+            foreach (var cell in filterCells.Values) { grid.Controls.Remove(cell); cell.Dispose(); }
+            filterCells.Clear();
+            filterRowShown = OptionsView.ShowAutoFilterRow;
+            var font = grid.ColumnHeadersDefaultCellStyle.Font ?? grid.Font;
+            filterRowHeight = grid.Font.Height + 10;
+            if (!filterRowShown) { grid.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.AutoSize; return; }
+            grid.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.DisableResizing;
+            grid.ColumnHeadersHeight = TextRenderer.MeasureText("Ag", font).Height + 8 + filterRowHeight;
+            foreach (DataGridViewColumn c in grid.Columns)
+                if (c.Tag is GridColumn gc) { var cell = CreateFilterCell(gc); filterCells[gc] = cell; grid.Controls.Add(cell); }
+            PlaceFilterCells();
+        }
+        Control CreateFilterCell(GridColumn column)
+        {
+            var value = GetAutoFilterValue(column);
+            var type = column.ColumnType;
+            Control cell;
+            if (IsCheck(column.ColumnEdit) || (column.ColumnEdit == null && type == typeof(bool)))
+            {
+                var check = new CheckEdit();
+                check.Properties.AllowGrayed = true;
+                check.EditValue = value;
+                check.EditValueChanged += (s, e) => SetFilterFromCell(column, check.EditValue, false);
+                cell = check;
+            }
+            else if (column.ColumnEdit is RepositoryItemLookUpEditBase || column.ColumnEdit is RepositoryItemComboBox || column.ColumnEdit is RepositoryItemDateEdit)
+            {
+                var editor = column.ColumnEdit.CreateEditor();
+                editor.Properties.ReadOnly = false;
+                editor.EditValue = value;
+                editor.EditValueChanged += (s, e) => SetFilterFromCell(column, editor.EditValue, false);
+                cell = editor;
+            }
+            else
+            {
+                var box = new TextBox { Text = value is string text ? text : column.DisplayFormat.GetDisplayText(value), BorderStyle = BorderStyle.FixedSingle };
+                box.TextChanged += (s, e) =>
+                {
+                    if (type == null || type == typeof(string) || type == typeof(object)) { SetFilterFromCell(column, box.Text, true); return; }
+                    object typed;
+                    try { typed = ConvertTo(box.Text, type); } catch { typed = null; }
+                    SetFilterFromCell(column, typed, false);
+                };
+                cell = box;
+            }
+            cell.Enabled = column.OptionsFilter.AllowFilter && column.OptionsFilter.AllowAutoFilter && column.OptionsColumn.AllowFilter != DefaultBoolean.False;
+            return cell;
+        }
+        void SetFilterFromCell(GridColumn column, object value, bool contains)
+        {
+            typingFilter = true;
+            try { SetAutoFilterValue(column, value, contains); }
+            finally { typingFilter = false; }
+        }
+        // The cells show the conditions of ActiveFilterCriteria when it is set otherwise (a saved filter or layout applied).
+        void ShowFilterValues()
+        {
+            if (typingFilter || filterCells.Count == 0) return;
+            foreach (var pair in filterCells)
+            {
+                var value = GetAutoFilterValue(pair.Key);
+                if (pair.Value is BaseEdit edit) { if (!Equals(edit.EditValue, value)) edit.EditValue = value; }
+                else { var text = value is string s ? s : pair.Key.DisplayFormat.GetDisplayText(value); if (pair.Value.Text != text) pair.Value.Text = text; }
+            }
+        }
+        // With the row shown, a header draws its caption (and sort arrow) above the row's cell.
+        void PaintHeader(DataGridViewCellPaintingEventArgs e)
+        {
+            if (!filterRowShown || e.RowIndex != -1 || !(ColumnAt(e.ColumnIndex) is GridColumn column)) return;
+            e.PaintBackground(e.ClipBounds, false);
+            var text = Convert.ToString(e.Value) + (column.SortOrder == ColumnSortOrder.Ascending ? " \u25B2" : column.SortOrder == ColumnSortOrder.Descending ? " \u25BC" : "");
+            var r = new Rectangle(e.CellBounds.X + 2, e.CellBounds.Y, e.CellBounds.Width - 4, e.CellBounds.Height - filterRowHeight);
+            TextRenderer.DrawText(e.Graphics, text, e.CellStyle.Font ?? grid.Font, r, e.CellStyle.ForeColor.IsEmpty ? SystemColors.ControlText : e.CellStyle.ForeColor, TextFormatFlags.Left | TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis);
+            e.Handled = true;
+        }
+        void PlaceFilterCells()
+        {
+            if (grid == null || filterCells.Count == 0) return;
+            foreach (DataGridViewColumn c in grid.Columns)
+            {
+                if (!(c.Tag is GridColumn gc) || !filterCells.TryGetValue(gc, out var cell)) continue;
+                var r = grid.GetCellDisplayRectangle(c.Index, -1, false);
+                cell.Visible = r.Width > 0;
+                if (r.Width > 0) cell.Bounds = new Rectangle(r.X, r.Bottom - filterRowHeight, r.Width - 1, filterRowHeight - 1);
+            }
         }
 
         protected override void OnRowsChanged()
@@ -540,6 +637,12 @@ namespace DevExpress.XtraGrid.Views.Grid
                 if (hit.RowIndex >= 0 && IsValidRowHandle(HandleAt(hit.RowIndex)) && OptionsEditForm.ShowOnDoubleClick == DefaultBoolean.True) ShowEditForm();
             };
             grid.RowPostPaint += (s, e) => PaintGroupRow(e);
+            grid.CellPainting += (s, e) => PaintHeader(e);
+            grid.Scroll += (s, e) => PlaceFilterCells();
+            grid.ColumnWidthChanged += (s, e) => PlaceFilterCells();
+            grid.ColumnDisplayIndexChanged += (s, e) => PlaceFilterCells();
+            grid.SizeChanged += (s, e) => PlaceFilterCells();
+            ColumnFilterChanged += (s, e) => ShowFilterValues();
             grid.KeyDown += (s, e) => RaiseKeyDown(e);
             grid.KeyUp += (s, e) => RaiseKeyUp(e);
             grid.KeyPress += (s, e) => RaiseKeyPress(e);
