@@ -413,6 +413,13 @@ namespace DevExpress.XtraGrid.Views.Grid
             typingFilter = true;
             try { SetAutoFilterValue(column, value, contains); }
             finally { typingFilter = false; }
+            // The rows shown anew scroll the grid back to its first column; the column being filtered is brought back in sight.
+            var shownColumn = grid.Columns.Cast<DataGridViewColumn>().FirstOrDefault(c => c.Tag == column);
+            if (shownColumn == null || grid.RowCount == 0 || grid.ClientRectangle.Contains(grid.GetCellDisplayRectangle(shownColumn.Index, -1, false))) return;
+            syncing = true;
+            try { grid.CurrentCell = grid[shownColumn.Index, grid.CurrentCell?.RowIndex ?? 0]; }
+            catch (InvalidOperationException) { }
+            finally { syncing = false; }
         }
         // The cells show the conditions of ActiveFilterCriteria when it is set otherwise (a saved filter or layout applied).
         void ShowFilterValues()
