@@ -356,7 +356,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         // check box for a check column, a text box otherwise) whose value filters the view (SetAutoFilterValue).
         readonly Dictionary<GridColumn, Control> filterCells = new Dictionary<GridColumn, Control>();
         bool filterRowShown, typingFilter;
-        int filterRowHeight;
+        int filterRowHeight, headerHeight;
         void ShowFilterRow()
         {
             if (grid == null) return;
@@ -365,7 +365,8 @@ namespace DevExpress.XtraGrid.Views.Grid
             filterRowShown = OptionsView.ShowAutoFilterRow;
             var font = grid.ColumnHeadersDefaultCellStyle.Font ?? grid.Font;
             filterRowHeight = grid.Font.Height + 10;
-            if (!filterRowShown) { grid.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.AutoSize; return; }
+            if (headerHeight == 0) headerHeight = grid.ColumnHeadersHeight;
+            if (!filterRowShown) { grid.ColumnHeadersHeight = headerHeight; grid.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.AutoSize; return; }
             grid.ColumnHeadersHeightSizeMode = DataGridViewColumnHeadersHeightSizeMode.DisableResizing;
             grid.ColumnHeadersHeight = TextRenderer.MeasureText("Ag", font).Height + 8 + filterRowHeight;
             foreach (DataGridViewColumn c in grid.Columns)
