@@ -515,13 +515,13 @@ namespace DevExpress.XtraGrid.Views.Base
             op is FunctionOperator f && (f.OperatorType == FunctionOperatorType.Contains || f.OperatorType == FunctionOperatorType.StartsWith) && f.Operands.Count == 2 && f.Operands[0] is OperandProperty fp && fp.PropertyName == field && f.Operands[1] is OperandValue
             || op is BinaryOperator b && b.OperatorType == BinaryOperatorType.Equal && b.LeftOperand is OperandProperty bp && bp.PropertyName == field && b.RightOperand is OperandValue;
         IEnumerable<CriteriaOperator> FilterOperands => activeFilter is GroupOperator g && g.OperatorType == GroupOperatorType.And ? g.Operands : activeFilter is null ? Enumerable.Empty<CriteriaOperator>() : new[] { activeFilter };
-        public object GetAutoFilterValue(GridColumn column) => FilterOperands.FirstOrDefault(o => IsAutoFilterCondition(o, column.FieldName)) switch
+        internal object GetAutoFilterValue(GridColumn column) => FilterOperands.FirstOrDefault(o => IsAutoFilterCondition(o, column.FieldName)) switch
         {
             FunctionOperator f => ((OperandValue)f.Operands[1]).Value,
             BinaryOperator b => ((OperandValue)b.RightOperand).Value,
             _ => null,
         };
-        public void SetAutoFilterValue(GridColumn column, object value, bool contains)
+        internal void SetAutoFilterValue(GridColumn column, object value, bool contains)
         {
             CriteriaOperator condition = value == null || value is DBNull || value is string s && s.Length == 0 ? null
                 : contains ? new FunctionOperator(FunctionOperatorType.Contains, new OperandProperty(column.FieldName), new OperandValue(value)) : new BinaryOperator(column.FieldName, value);
