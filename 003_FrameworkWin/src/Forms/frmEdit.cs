@@ -426,10 +426,11 @@ namespace Framework.Win.Forms
 
         private void bbiAdvancedResetLayout_ItemClick(object sender, ItemClickEventArgs e)
         {
-            // Restoring the default layout also resets the item captions, so they are applied
-            // again afterwards.
+            // Restoring the default layout also resets the item captions and the visibility of
+            // items bound to the record, so both are applied again afterwards.
             Control.LayoutControl.RestoreDefaultLayout();
             Control.InitializeCaptions();
+            Control.LayoutControl.Items.ToList().ForEach(item => item.DataBindings.Cast<Binding>().ToList().ForEach(binding => binding.ReadValue()));
         }
     }
 }

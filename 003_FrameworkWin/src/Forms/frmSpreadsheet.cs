@@ -52,6 +52,8 @@ namespace Framework.Win.Forms
 
         void doSelectAndClose()
         {
+            DialogResult = DialogResult.OK;
+            Close();
         }
         public bool CanSelectAndClose()
         {

@@ -87,7 +87,7 @@ namespace Framework.XPO
                 // the old id.
                 if (_binaries == null)
                 {
-                    CriteriaOperator? criteria = CriteriaOperator.Parse("ParentId = ? AND ParentType = ?", RecordId, GetType().FullName);
+                    CriteriaOperator? criteria = CriteriaOperator.Parse("ParentId = ? AND ParentTypeString = ?", RecordId, GetType().FullName);
                     _binaries = new XPCollection<Binary>(Session, criteria);
                 }
                 return _binaries;

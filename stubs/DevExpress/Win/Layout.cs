@@ -494,7 +494,7 @@ namespace DevExpress.XtraLayout
             {
                 if (!items.TryGetValue((string)e.Attribute("Name") ?? "", out var item)) continue;
                 if (Enum.TryParse<LayoutVisibility>((string)e.Attribute("Visibility"), out var v)) item.Visibility = v;
-                if ((string)e.Attribute("Hidden") == "True") item.HideToCustomization(); else if (item.IsHidden) item.RestoreFromCustomization();
+                if ((bool?)e.Attribute("Hidden") == true) item.HideToCustomization(); else if (item.IsHidden) item.RestoreFromCustomization();
             }
             RequestLayout();
         }

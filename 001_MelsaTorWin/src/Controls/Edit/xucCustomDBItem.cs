@@ -39,12 +39,15 @@ namespace MelsaTor.Win.Controls.Edit {
         public xucCustomDBItem(CustomDBItem customDBItem) : base(customDBItem) {
             InitializeComponent();
             Initialize();
-            // Runs after Initialize so the grid columns already exist; without this the custom
-            // column rows could not be edited in place.
-            collectionEditUserControl.GridView.Columns.ForEach(col => {
+            // Runs after Initialize so the grid columns already exist, and again each time a new
+            // data source sets the grid up anew; without this the custom column rows could not be
+            // edited in place.
+            void AllowEdit(object sender, EventArgs e) => collectionEditUserControl.GridView.Columns.ForEach(col => {
                 col.OptionsColumn.AllowEdit = true;
                 col.OptionsColumn.ReadOnly = false;
             });
+            AllowEdit(this, EventArgs.Empty);
+            collectionEditUserControl.ViewSetUp += AllowEdit;
         }
 
         public override bool Save() {

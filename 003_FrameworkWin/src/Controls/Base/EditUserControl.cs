@@ -108,6 +108,7 @@ namespace Framework.Win.Controls.Base {
             base.Initialize();
 
             if (PersistLayout) {
+                LayoutControlHelper.Setup(LayoutControl, LoadedObjectType);
                 LayoutControl.RegisterUserCustomizationForm(typeof(LayoutCustomizationForm));
                 // The customization form needs the record type to list its fields. After
                 // customization the bindings are read again so editors moved or added in the form

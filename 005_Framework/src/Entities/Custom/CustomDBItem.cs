@@ -134,21 +134,29 @@ public class CustomDBItem : CustomBaseDBItem {
     [LocalizedDescription(nameof(CustomColumns), typeof(CustomDBItemStrings))]
     public List<CustomDBItemColumn> CustomColumnsList {
         get {
+            // The list read is kept while the JSON string stays the same, so every reader (the
+            // editor's grid and the control bound to it) holds the one list and its added rows.
+            if(_customColumnsList != null && _customColumnsListJson == this.CustomColumns) return _customColumnsList;
             List<CustomDBItemColumn> result = new List<CustomDBItemColumn>();
+            _customColumnsListJson = this.CustomColumns;
             // A null or empty JSON string yields an empty list rather than null; a non-empty
             // string is handed to the deserializer as it stands.
-            if(string.IsNullOrEmpty(this.CustomColumns)) return result;
+            if(string.IsNullOrEmpty(this.CustomColumns)) return _customColumnsList = result;
 
             result = this.CustomColumns.DeserializeFromJson<List<CustomDBItemColumn>>();
 
-            return result;
+            return _customColumnsList = result;
         }
         set {
             // Assigning the list rewrites the whole JSON string, so changing an item of a list
             // obtained from the getter does not persist until the list is assigned back.
-            this.CustomColumns = value.SerializeToJson();
+            _customColumnsList = value;
+            _customColumnsListJson = value.SerializeToJson();
+            this.CustomColumns = _customColumnsListJson;
         }
     }
+    private List<CustomDBItemColumn> _customColumnsList;
+    private string _customColumnsListJson;
 
     [LocalizedDescription(nameof(FormLayoutXml), typeof(CustomDBItemStrings))]
     public string FormLayoutXml {
