@@ -546,16 +546,16 @@ namespace Framework.Entities.Custom {
                                       assemblyName + ".dll");
 
             Binary? customAssemblyBinary
-                = Binary.Find(session, BinaryContentType.CustomFieldDll, assemblyName + ".dll").FirstOrDefault();
+                = Binary.Find(session, BinaryContentType.CustomFieldDll, filename: assemblyName + ".dll").FirstOrDefault();
 
             if (customAssemblyBinary == null) {
                 return null;
             }
 
-            // The stored library is loaded into the process. Its first type is taken as the record
-            // class, which matches the generator below, since it writes one class per library.
+            // The stored library is loaded into the process. Its record class is the one class the
+            // generator below writes; the compiler may add attribute types of its own beside it.
             Assembly customAssembly = Assembly.Load(customAssemblyBinary.Content);
-            Type? typeOfAssembly = customAssembly.GetTypes().FirstOrDefault();
+            Type? typeOfAssembly = customAssembly.GetTypes().FirstOrDefault(type => type.IsSubclassOf(typeof(CustomBaseDBItem)));
 
             // Calling this registers every persistent type in the loaded library with the
             // dictionary before the class info is looked up.
@@ -722,7 +722,9 @@ namespace Framework.Entities.Custom {
                 libraries.Add(extraType.Assembly.Location);
             });
 
-            return BuildCustomAssembly(rtn, assemblyName, files, libraries, useNetCore: true);
+            // The library is built against the reference assemblies of the runtime it is loaded
+            // into: .NET's reference packs, or the .NET Framework (and Mono, both 4.x) of this process.
+            return BuildCustomAssembly(rtn, assemblyName, files, libraries, useNetCore: Environment.Version.Major > 4);
         }
 
         public static CustomDBItemLibraryBuildResult BuildCustomAssembly(string code, string assemblyName,
@@ -764,7 +766,9 @@ namespace Framework.Entities.Custom {
                 references.Add(MetadataReference.CreateFromFile(sREfCoreBin));
             }
             else {
-                references.Add(MetadataReference.CreateFromFile(Path.Combine(Path.GetDirectoryName(typeof(object).Assembly.Location)!, "System.Runtime.dll")));
+                // Mono keeps the facade assemblies in a Facades folder beside mscorlib.
+                string frameworkFolder = Path.GetDirectoryName(typeof(object).Assembly.Location)!;
+                references.Add(MetadataReference.CreateFromFile(File.Exists(Path.Combine(frameworkFolder, "System.Runtime.dll")) ? Path.Combine(frameworkFolder, "System.Runtime.dll") : Path.Combine(frameworkFolder, "Facades", "System.Runtime.dll")));
                 references.Add(MetadataReference.CreateFromFile(typeof(object).Assembly.Location));
             }
 
