@@ -44,7 +44,8 @@ namespace DevExpress.Utils
         public static Font DefaultFont { get; set; } = Control.DefaultFont;
         Font font;
         public Font Font { get => font ?? DefaultFont; set { font = value; Options.UseFont = value != null; Changed?.Invoke(this, EventArgs.Empty); } }
-        public Color ForeColor { get; set; }
+        Color foreColor;
+        public Color ForeColor { get => foreColor; set { foreColor = value; Changed?.Invoke(this, EventArgs.Empty); } }
         public Color BackColor { get; set; }
         public Color BackColor2 { get; set; }
         public Color BorderColor { get; set; }
