@@ -229,7 +229,7 @@ namespace DevExpress.XtraBars.Ribbon
                 foreach (var page in pages)
                 {
                     var p = page;
-                    var b = new ToolStripButton(p.Text) { Checked = p == current, DisplayStyle = ToolStripItemDisplayStyle.Text };
+                    var b = new ToolStripButton(p.Text) { Checked = p == current, DisplayStyle = ToolStripItemDisplayStyle.Text, AutoToolTip = false };
                     b.Click += (s, e) => SelectedPage = p;
                     headers.Items.Add(b);
                 }
