@@ -553,10 +553,11 @@ namespace DevExpress.XtraLayout
                 for (int n = 0, x0 = r.X; n < row.Count; x0 += widths[n], n++)
                     widths.Add(fixedW[n] > 0 ? fixedW[n] : (n == row.Count - 1 ? r.Right - x0 : free * weights[n] / wsum));
                 // An item keeps its minimum width (its caption and some of its control), taken from the sibling with most to spare.
+                var mins = row.Select(MinWidth).ToList();
                 for (int n = 0; n < row.Count; n++)
                 {
-                    var m = Enumerable.Range(0, row.Count).Where(j => j != n && fixedW[j] == 0).OrderByDescending(j => widths[j] - MinWidth(row[j])).DefaultIfEmpty(-1).First();
-                    var give = m < 0 ? 0 : Math.Min(MinWidth(row[n]) - widths[n], widths[m] - MinWidth(row[m]));
+                    var m = Enumerable.Range(0, row.Count).Where(j => j != n && fixedW[j] == 0).OrderByDescending(j => widths[j] - mins[j]).DefaultIfEmpty(-1).First();
+                    var give = m < 0 ? 0 : Math.Min(mins[n] - widths[n], widths[m] - mins[m]);
                     if (give > 0) { widths[n] += give; widths[m] -= give; }
                 }
                 var x = r.X;
