@@ -297,7 +297,7 @@ namespace DevExpress.Xpo
                 if (_records != null) return _records;
                 var objects = _session.Query(_classInfo, _criteria, Sorting, 0, 0, false);
                 var ev = new CriteriaEvaluator { Session = _session };
-                bool aggregate = Properties.Any(p => ContainsTopLevelAggregate(p.Property));
+                bool aggregate = Properties.Any(p => p.Group || ContainsTopLevelAggregate(p.Property));
                 var records = new List<ViewRecord>();
                 if (aggregate)
                 {
