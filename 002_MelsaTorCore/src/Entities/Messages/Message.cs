@@ -292,8 +292,8 @@ namespace MelsaTor.Core.Entities.Messages
 				// The view reads only the message key, so recipients are not loaded into this
 				// session.
 				view.Properties.Add(new ViewProperty("Message", SortDirection.None, "[MessageId.MessageId]", true, true));
-				// One key is taken per pending recipient, so a message with several pending
-				// recipients is refreshed once per recipient.
+				// The view groups on the key, so a message with several pending recipients
+				// is refreshed once.
 				pending = view
 					.Cast<ViewRecord>()
 					.Where(r => r["Message"] != null)
