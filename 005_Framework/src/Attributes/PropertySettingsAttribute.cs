@@ -50,8 +50,6 @@ public class PropertySettingsAttribute : Attribute
         SortOrder = (sortOrder ?? sortOdrer) is ColumnSortOrder so ? so : ColumnSortOrder.None;
         SortIndex = Int(sortIndex ?? isSortIndex ?? gridSortIndex, 0);
         VisibleIndex = Int(visibleIndex ?? visibilityIndex ?? gridIndex ?? indexForEditor ?? order ?? displayOrder ?? pageOrder, 999);
-        GridIndex = Int(gridIndex, VisibleIndex);
-        Order = VisibleIndex;
         FilterIndex = Int(filterIndex, 0);
         AllowFilter = Bool(allowFilter, true);
         VisibleInListView = Bool(visibleInListView, true);
@@ -84,8 +82,8 @@ public class PropertySettingsAttribute : Attribute
     public ColumnSortOrder SortOrder { get; set; }
     public int SortIndex { get; set; }
     public int VisibleIndex { get; set; }
-    public int GridIndex { get; set; }
-    public int Order { get; set; }
+    public int GridIndex { get => VisibleIndex; set => VisibleIndex = value; }
+    public int Order { get => VisibleIndex; set => VisibleIndex = value; }
     public int FilterIndex { get; set; }
     public bool AllowFilter { get; set; }
     public bool VisibleInListView { get; set; }
@@ -93,13 +91,13 @@ public class PropertySettingsAttribute : Attribute
     public string EditMask { get; set; }
     public string Format { get; set; }
     public int EditorWidth { get; set; }
-    public int GridColumnOrder { get; set; }
+    public int GridColumnOrder { get => VisibleIndex; set => VisibleIndex = value; }
     public bool UseNullText { get; set; }
     public bool EditableInNewRecord { get; set; }
     public bool AllowMemberCreation { get; set; }
     public bool AllowMemberEdit { get; set; }
     public ColumnSortOrder Sorting { get => SortOrder; set => SortOrder = value; }
-    public int GridPosition { get; set; }
+    public int GridPosition { get => VisibleIndex; set => VisibleIndex = value; }
     public bool ExcludeFromCopy { get; set; }
     public bool AllowAdhoc { get; set; }
     public ColumnSortOrder SortOrderIndex { get => SortOrder; set => SortOrder = value; }

@@ -94,7 +94,7 @@ namespace Framework.XPO
         /// <summary>
         /// Returns User ID of creator.
         /// </summary>
-        [NonPersistent, PropertySettings(excelExportVisible: false)]
+        [NonPersistent, PropertySettings(gridVisible: false, excelExportVisible: false)]
         public int? UserCreatedRowId
         {
             get
@@ -121,7 +121,7 @@ namespace Framework.XPO
         /// <summary>
         /// Returns User ID of last modifier.
         /// </summary>
-        [NonPersistent, PropertySettings(excelExportVisible: false)]
+        [NonPersistent, PropertySettings(gridVisible: false, excelExportVisible: false)]
         public int? UserLastModifiedRowId
         {
             get
