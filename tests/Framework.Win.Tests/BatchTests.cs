@@ -32,4 +32,14 @@ public class BatchTests(Club club)
         Assert.Equal([1, 2, 3], done);
         Assert.Equal(["Βήμα 1", "Βήμα 2", "Βήμα 3"], log.List.Cast<DataRowView>().Select(r => (string)r["Message"]).Take(3));
     });
+
+    // After a run the batch window resets its progress bar and still finishes: it logs the time taken.
+    [Fact]
+    public void BatchRunFinishesAfterItsProgressBarIsReset() => Ui.Run(() =>
+    {
+        using var form = Functions.ShowBatchOperations("Δοκιμή", (ct, progressBar, gridLog, userInteraction, pause) => progressBar(1, 2), showMessageOnFormClosing: false);
+        var log = Ui.Field<BindingSource>(Assert.IsType<xucBatchOperations>(form.Control), "_logBindingSource");
+
+        Assert.True(Ui.Until(() => log.List.Cast<DataRowView>().Any(r => ((string)r["Message"]).StartsWith(Framework.Localization.Messages.BatchOperation.TimeElapsed))));
+    });
 }

@@ -194,6 +194,7 @@ namespace DevExpress.XtraEditors
         public void Increment(int value) => Position = Math.Max(Properties.Minimum, Math.Min(Properties.Maximum, Position + value));
         public void Decrement(int value) => Increment(-value);
         public override void Reset() => Position = Properties.Minimum;
+        public override void ResetText() => Reset();
         protected override string FormatValue(object value)
         {
             var pos = value == null || value is DBNull ? 0 : Convert.ToInt32(value);
