@@ -374,9 +374,10 @@ namespace DevExpress.XtraEditors.Repository
 {
     public class RepositoryItemComboBox : RepositoryItemPopupBaseAutoSearchEdit
     {
-        public RepositoryItemComboBox() { Items.CollectionChanged += (s, e) => OnPropertiesChanged(); }
+        public RepositoryItemComboBox() : this(new ComboBoxItemCollection()) { }
+        protected RepositoryItemComboBox(ComboBoxItemCollection items) { Items = items; Items.CollectionChanged += (s, e) => OnPropertiesChanged(); }
         public override string EditorTypeName => "ComboBoxEdit";
-        public virtual ComboBoxItemCollection Items { get; } = new ComboBoxItemCollection();
+        public virtual ComboBoxItemCollection Items { get; }
         public int DropDownRows { get; set; } = 7;
         public int DropDownItemHeight { get; set; }
         public bool AutoComplete { get; set; } = true;
@@ -398,8 +399,9 @@ namespace DevExpress.XtraEditors.Repository
 
     public class RepositoryItemImageComboBox : RepositoryItemComboBox
     {
+        public RepositoryItemImageComboBox() : base(new ImageComboBoxItemCollection()) { }
         public override string EditorTypeName => "ImageComboBoxEdit";
-        public new ImageComboBoxItemCollection Items { get; } = new ImageComboBoxItemCollection();
+        public new ImageComboBoxItemCollection Items => (ImageComboBoxItemCollection)base.Items;
         public object SmallImages { get; set; }
         public object LargeImages { get; set; }
         public HorzAlignment GlyphAlignment { get; set; }
