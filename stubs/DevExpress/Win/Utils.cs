@@ -46,7 +46,8 @@ namespace DevExpress.Utils
         public Font Font { get => font ?? DefaultFont; set { font = value; Options.UseFont = value != null; Changed?.Invoke(this, EventArgs.Empty); } }
         Color foreColor;
         public Color ForeColor { get => foreColor; set { foreColor = value; Changed?.Invoke(this, EventArgs.Empty); } }
-        public Color BackColor { get; set; }
+        Color backColor;
+        public Color BackColor { get => backColor; set { backColor = value; Changed?.Invoke(this, EventArgs.Empty); } }
         public Color BackColor2 { get; set; }
         public Color BorderColor { get; set; }
         public FontStyle FontStyleDelta { get; set; }
