@@ -419,7 +419,7 @@ namespace DevExpress.XtraEditors.Controls
         protected override void InsertItem(int index, EditorButton item) { HoldsDefaults = false; item.Collection = this; base.InsertItem(index, item); RaiseChanged(); }
         protected override void SetItem(int index, EditorButton item) { item.Collection = this; base.SetItem(index, item); RaiseChanged(); }
         protected override void RemoveItem(int index) { HoldsDefaults = false; this[index].Collection = null; base.RemoveItem(index); RaiseChanged(); }
-        protected override void ClearItems() { foreach (var b in this) b.Collection = null; base.ClearItems(); RaiseChanged(); }
+        protected override void ClearItems() { HoldsDefaults = false; foreach (var b in this) b.Collection = null; base.ClearItems(); RaiseChanged(); }
     }
 
 

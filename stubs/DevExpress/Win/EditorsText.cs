@@ -606,7 +606,7 @@ namespace DevExpress.XtraEditors.Repository
             base.Assign(item);
             if (item is not RepositoryItemButtonEdit b) return;
             textEditStyle = b.textEditStyle;
-            Buttons.Assign(b.Buttons);
+            if (!b.Buttons.HoldsDefaults) Buttons.Assign(b.Buttons);
             ButtonClick += b.ButtonClick; ButtonPressed += b.ButtonPressed;
         }
     }
