@@ -509,11 +509,12 @@ namespace DevExpress.XtraGrid.Views.Base
         public string ActiveFilterString { get => CriteriaOperator.ToString(activeFilter); set => ActiveFilterCriteria = string.IsNullOrEmpty(value) ? null : CriteriaOperator.Parse(value); }
         public bool ActiveFilterEnabled { get => activeFilterEnabled; set { activeFilterEnabled = value; RefreshData(); } }
         public void ClearColumnsFilter() => ActiveFilterCriteria = null;
-        // Auto-filter row: a column's condition (Contains for the text typed in a text cell, equals for a value) is one operand
-        // of the And that ActiveFilterCriteria holds, replacing that column's previous one; an empty cell drops it.
+        // Auto-filter row: a column's condition (Contains for the text typed in a text cell, equals for a value, the same day for
+        // a date with no time) is one operand of the And that ActiveFilterCriteria holds, replacing that column's previous one;
+        // an empty cell drops it.
         static bool IsAutoFilterCondition(CriteriaOperator op, string field) =>
             op is FunctionOperator f && (f.OperatorType == FunctionOperatorType.Contains || f.OperatorType == FunctionOperatorType.StartsWith) && f.Operands.Count == 2 && f.Operands[0] is OperandProperty fp && fp.PropertyName == field && f.Operands[1] is OperandValue
-            || op is BinaryOperator b && b.OperatorType == BinaryOperatorType.Equal && b.LeftOperand is OperandProperty bp && bp.PropertyName == field && b.RightOperand is OperandValue;
+            || op is BinaryOperator b && b.OperatorType == BinaryOperatorType.Equal && (b.LeftOperand is OperandProperty bp && bp.PropertyName == field || b.LeftOperand is FunctionOperator d && d.OperatorType == FunctionOperatorType.GetDate && d.Operands[0] is OperandProperty dp && dp.PropertyName == field) && b.RightOperand is OperandValue;
         IEnumerable<CriteriaOperator> FilterOperands => activeFilter is GroupOperator g && g.OperatorType == GroupOperatorType.And ? g.Operands : activeFilter is null ? Enumerable.Empty<CriteriaOperator>() : new[] { activeFilter };
         internal object GetAutoFilterValue(GridColumn column) => FilterOperands.FirstOrDefault(o => IsAutoFilterCondition(o, column.FieldName)) switch
         {
@@ -524,7 +525,8 @@ namespace DevExpress.XtraGrid.Views.Base
         internal void SetAutoFilterValue(GridColumn column, object value, bool contains)
         {
             CriteriaOperator condition = value == null || value is DBNull || value is string s && s.Length == 0 ? null
-                : contains ? new FunctionOperator(FunctionOperatorType.Contains, new OperandProperty(column.FieldName), new OperandValue(value)) : new BinaryOperator(column.FieldName, value);
+                : contains ? new FunctionOperator(FunctionOperatorType.Contains, new OperandProperty(column.FieldName), new OperandValue(value))
+                : value is DateTime date && date.TimeOfDay == TimeSpan.Zero ? new BinaryOperator(new FunctionOperator(FunctionOperatorType.GetDate, new OperandProperty(column.FieldName)), new OperandValue(date)) : new BinaryOperator(column.FieldName, value);
             ActiveFilterCriteria = CriteriaOperator.And(FilterOperands.Where(o => !IsAutoFilterCondition(o, column.FieldName)).Concat(new[] { condition }).ToList());
         }
         public string FindFilterText => findFilterText;
