@@ -595,8 +595,10 @@ namespace DevExpress.XtraLayout
         int CaptionWidth(BaseLayoutItem i)
         {
             if (!i.TextVisible || string.IsNullOrEmpty(i.Text) || i.TextLocation == Locations.Top || i.TextLocation == Locations.Bottom) return 0;
-            if (i.TextSize.Width > 0 && (i.TextAlignMode == TextAlignModeItem.CustomSize || i.TextSize.Width < 400)) return i.TextSize.Width + i.TextToControlDistance;
-            return TextRenderer.MeasureText(StripHtml(i.Text), Font).Width + i.TextToControlDistance;
+            // The stored width is the one shared by the captions aligned at the item's offset; an item alone at its offset (a row's second item) takes its caption's own.
+            var alone = i.TextAlignMode != TextAlignModeItem.CustomSize && i.X > 0 && i.Parent != null && !i.Parent.Items.Any(o => o != i && o.X == i.X && o.TextVisible && Visible(o));
+            if (!alone && i.TextSize.Width > 0 && (i.TextAlignMode == TextAlignModeItem.CustomSize || i.TextSize.Width < 400)) return i.TextSize.Width + i.TextToControlDistance;
+            return TextRenderer.MeasureText(StripHtml(i.Text), i.AppearanceItemCaption.GetFont()).Width + i.TextToControlDistance;
         }
         int CaptionHeight(BaseLayoutItem i) => i.TextVisible && !string.IsNullOrEmpty(i.Text) && (i.TextLocation == Locations.Top || i.TextLocation == Locations.Bottom) ? Font.Height + 4 : 0;
         static string StripHtml(string s) => System.Text.RegularExpressions.Regex.Replace(s ?? "", "<[^>]+>", "");
@@ -632,6 +634,7 @@ namespace DevExpress.XtraLayout
             if (c is LabelControl l && l.WrapsText) return l.Height;
             if (IsFlexible(li)) return Math.Max(60, Math.Min(li.Size.Height > 0 ? li.Size.Height - li.Padding.Height : c.Height, 400));
             if (c is TextEdit || c is BaseCheckEdit) return Math.Max(c.Height, Font.Height + 8);
+            if (c is LabelControl) return Math.Max(c.Height, TextRenderer.MeasureText("X", c.Font).Height);
             return c.Height;
         }
         int MeasureGroup(LayoutGroup g, int width)
