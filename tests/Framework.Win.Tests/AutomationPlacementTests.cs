@@ -89,4 +89,25 @@ public class AutomationPlacementTests(Club club)
         Assert.Equal("αριθμός 5", Notes());
         foreach (var form in Application.OpenForms.OfType<frmBatchOperations>().ToList()) form.Close();
     });
+
+    // A required user-input variable is asked by the description typed in its screen, and left empty it is refused.
+    [Fact]
+    public void RequiredUserInputVariableLeftEmptyIsRefused() => Ui.Run(() =>
+    {
+        var transactor = new XPQuery<TransactorCore>(XPOHelper.CreateSession()).First(t => t.Email == "employee@club.local");
+        var automation = Stored("AsksRequired", AutomationPlacement.Grid, "", true);
+        var variable = new AutomationVariable(automation) { Name = "Variable1", Type = AutomationInputType.UserInput, ValueType = AutomationVariableValueType.String, Mandatory = true };
+        using (var host = new Form { Controls = { new Framework.Win.Controls.Edit.Automations.xucAutomationVariable(variable) } })
+        {
+            host.Show();
+            Ui.Field<DevExpress.XtraEditors.TextEdit>(host.Controls[0], "teDescription").EditValue = "Posotita";
+        }
+
+        AutomationUIHelper.ExecuteAutomation(automation, [transactor]);
+        var asking = Ui.All(Assert.Single(Application.OpenForms.OfType<frmBatchOperations>())).OfType<xucUserParameters>().Single();
+        Assert.True(Ui.Until(() => Ui.All(asking).OfType<DevExpress.XtraEditors.BaseEdit>().Any(e => "Variable1".Equals(e.Tag))));
+        Assert.Equal("Posotita", Ui.Field<DevExpress.XtraLayout.LayoutControl>(asking, "layoutControl1").Items.OfType<DevExpress.XtraLayout.LayoutControlItem>().Single(i => "Variable1".Equals(i.Control?.Tag)).Text);
+        Assert.False(asking.ValidateParameters());
+        foreach (var form in Application.OpenForms.OfType<frmBatchOperations>().ToList()) form.Close();
+    });
 }

@@ -62,7 +62,8 @@ namespace DevExpress.XtraEditors
         void BindingAdded(object sender, CollectionChangeEventArgs e)
         {
             if (e.Action != CollectionChangeAction.Add || e.Element is not Binding b) return;
-            if (b.PropertyName == nameof(EditValue)) b.Parse += ParseBoundValue;
+            // Mono's binding hands its first value (DBNull for a null member) before it tells of its addition.
+            if (b.PropertyName == nameof(EditValue)) { b.Parse += ParseBoundValue; b.Format += (s, a) => boundNull = a.Value == null; if (editValue is DBNull) editValue = null; }
             if (b.DataSource is not INotifyPropertyChanged source) return;
             PropertyChangedEventHandler read = (s, a) =>
             {
@@ -120,11 +121,13 @@ namespace DevExpress.XtraEditors
         public bool InplaceType { get; internal set; }
         public bool EditorContainsFocus => ContainsFocus;
 
+        // A null value of the bound member reaches the editor as null, as .NET Framework's binding hands it (Mono's hands DBNull).
+        bool boundNull;
         [Bindable(true)]
         public virtual object EditValue
         {
             get => editValue;
-            set => SetEditValueCore(value, false);
+            set { if (value is DBNull && boundNull) value = null; boundNull = false; SetEditValueCore(value, false); }
         }
         public object OldEditValue { get; private set; }
         public virtual void SetEditValue(object value) => EditValue = value;

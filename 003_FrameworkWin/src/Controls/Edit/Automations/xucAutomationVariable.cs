@@ -89,6 +89,7 @@ namespace Framework.Win.Controls.Edit.Automations {
 		void InitializeBindings() {
 			ceEnabled.DataBindings.Add(new Binding("Checked", Variable, nameof(AutomationVariable.Enabled), true, DataSourceUpdateMode.OnPropertyChanged));
 			teName.DataBindings.Add(new Binding("EditValue", Variable, nameof(AutomationVariable.Name), true, DataSourceUpdateMode.OnPropertyChanged));
+			teDescription.DataBindings.Add(new Binding("EditValue", Variable, nameof(AutomationVariable.Description), true, DataSourceUpdateMode.OnPropertyChanged));
 			ecbType.DataBindings.Add(new Binding("EditValue", Variable, nameof(AutomationVariable.Type), true, DataSourceUpdateMode.OnPropertyChanged));
 			ecbValueType.DataBindings.Add(new Binding("EditValue", Variable, nameof(AutomationVariable.ValueType), true, DataSourceUpdateMode.OnPropertyChanged));
 			eeExpression.DataBindings.Add(new Binding("Text", Variable, nameof(AutomationVariable.Expression), true, DataSourceUpdateMode.OnPropertyChanged));
