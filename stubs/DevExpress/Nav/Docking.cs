@@ -13,7 +13,7 @@ namespace DevExpress.XtraBars.Docking
     public enum DockVisibility { Visible, Hidden, AutoHide }
     public enum DockingStyle { Float, Top, Bottom, Left, Right, Fill }
 
-    public class ControlContainer : Panel { }
+    public class ControlContainer : Panel { public ControlContainer() { Dock = System.Windows.Forms.DockStyle.Fill; } }
 
     public class DockingOptions
     {

@@ -108,12 +108,22 @@ namespace DevExpress.XtraEditors
         public string ErrorText { get => errorText; set { errorText = value; ErrorTextChanged(); } }
         string errorText;
         ErrorProvider errorProvider;
+        Control errorIcon;
         void ErrorTextChanged()
         {
             if (string.IsNullOrEmpty(errorText) && errorProvider == null) return;
-            errorProvider ??= new ErrorProvider { BlinkStyle = ErrorBlinkStyle.NeverBlink };
-            if (ErrorImageOptions.Image is Bitmap b) errorProvider.Icon = Icon.FromHandle(b.GetHicon());
+            if (errorProvider == null)
+            {
+                // The provider's own icon, inside the editor's right end as DevExpress draws it (the image library's images are
+                // blank placeholders here); its window, added to the parent by the alignment, is kept over the editor.
+                var before = Parent?.Controls.Cast<Control>().ToList();
+                errorProvider = new ErrorProvider { BlinkStyle = ErrorBlinkStyle.NeverBlink };
+                errorProvider.SetIconAlignment(this, ErrorIconAlignment.MiddleRight);
+                errorProvider.SetIconPadding(this, -20);
+                errorIcon = Parent?.Controls.Cast<Control>().FirstOrDefault(c => !before.Contains(c));
+            }
             errorProvider.SetError(this, errorText ?? "");
+            errorIcon?.BringToFront();
         }
         public ImageOptions ErrorImageOptions { get; } = new ImageOptions();
         public Image ErrorIcon { get => ErrorImageOptions.Image; set => ErrorImageOptions.Image = value; }
