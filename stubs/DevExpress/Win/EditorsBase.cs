@@ -73,11 +73,13 @@ namespace DevExpress.XtraEditors
             Disposed += (s, a) => source.PropertyChanged -= read;
         }
         // The value written back to a Nullable member is first turned into the member's own type, as .NET Framework's
-        // binding does (Mono's leaves a decimal for an int? unconverted and drops it).
+        // binding does (Mono's leaves a decimal for an int? unconverted and drops it); an emptied editor gives it null
+        // (Mono's hands the DBNull it puts for null, which the member refuses).
         static void ParseBoundValue(object sender, ConvertEventArgs e)
         {
             var type = Nullable.GetUnderlyingType(e.DesiredType ?? typeof(object));
-            if (type != null && !type.IsEnum && e.Value is IConvertible && !(e.Value is string) && !(e.Value is DBNull) && !type.IsInstanceOfType(e.Value))
+            if (type != null && e.Value is DBNull) e.Value = null;
+            else if (type != null && !type.IsEnum && e.Value is IConvertible && !(e.Value is string) && !(e.Value is DBNull) && !type.IsInstanceOfType(e.Value))
                 e.Value = Convert.ChangeType(e.Value, type, System.Globalization.CultureInfo.CurrentCulture);
         }
         public virtual string EditorTypeName => "BaseEdit";
