@@ -397,6 +397,7 @@ namespace DevExpress.XtraEditors
         public override string EditorTypeName => "DateEdit";
         public new RepositoryItemDateEdit Properties => (RepositoryItemDateEdit)base.Properties;
         protected override bool CommitWhileTyping => false;
+        protected override string GetEditText() => EditValue is DateTime d && d == Properties.NullDate ? "" : base.GetEditText();
         public DateTime DateTime
         {
             get => EditValue is DateTime d ? d : DateTime.MinValue;
@@ -722,10 +723,12 @@ namespace DevExpress.XtraEditors.Repository
         public DefaultBoolean VistaEditTime { get; set; }
         public DateTime NullDate { get; set; }
         public DayOfWeek FirstDayOfWeek { get; set; }
+        // A value equal to NullDate shows as empty, as a null one does.
+        protected override string GetDisplayTextCore(FormatInfo format, object editValue) => base.GetDisplayTextCore(format, editValue is DateTime d && d == NullDate ? null : editValue);
         public override void Assign(RepositoryItem item)
         {
             base.Assign(item);
-            if (item is RepositoryItemDateEdit d) { MinValue = d.MinValue; MaxValue = d.MaxValue; CalendarTimeEditing = d.CalendarTimeEditing; }
+            if (item is RepositoryItemDateEdit d) { MinValue = d.MinValue; MaxValue = d.MaxValue; CalendarTimeEditing = d.CalendarTimeEditing; NullDate = d.NullDate; }
         }
     }
     public enum CalendarSelectionMode { Single, Multiple }
