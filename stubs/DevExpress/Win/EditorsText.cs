@@ -154,17 +154,21 @@ namespace DevExpress.XtraEditors
             {
                 if (!b.Visible || b.Kind == ButtonPredefines.Separator) continue;
                 var eb = b;
-                var text = b.GetText();
-                var btn = new GlyphButton { Glyph = text, Enabled = b.Enabled && Enabled, Margin = Padding.Empty, Height = Math.Max(18, Height - 2), Tag = b, TabStop = false };
-                btn.Width = b.Width > 0 ? b.Width : Math.Max(22, TextRenderer.MeasureText(text, btn.Font).Width + 10);
-                var img = b.ImageOptions.GetImage();
-                if (img != null && string.IsNullOrEmpty(text)) btn.Image = img;
-                if (!string.IsNullOrEmpty(b.ToolTip)) new ToolTip().SetToolTip(btn, b.ToolTip);
-                btn.MouseDown += (s, e) => { if (e.Button == MouseButtons.Left) RaiseButtonPressed(eb); };
-                btn.Click += (s, e) => PerformClick(eb);
-                (b.IsLeft ? left : right).Controls.Add(btn);
+                foreach (var (text, click) in ButtonParts(b))
+                {
+                    var btn = new GlyphButton { Glyph = text, Enabled = b.Enabled && Enabled, Margin = Padding.Empty, Height = Math.Max(18, Height - 2), Tag = b, TabStop = false };
+                    btn.Width = b.Width > 0 ? b.Width : Math.Max(22, TextRenderer.MeasureText(text, btn.Font).Width + 10);
+                    var img = b.ImageOptions.GetImage();
+                    if (img != null && string.IsNullOrEmpty(text)) btn.Image = img;
+                    if (!string.IsNullOrEmpty(b.ToolTip)) new ToolTip().SetToolTip(btn, b.ToolTip);
+                    btn.MouseDown += (s, e) => { if (e.Button == MouseButtons.Left) RaiseButtonPressed(eb); };
+                    btn.Click += (s, e) => click();
+                    (b.IsLeft ? left : right).Controls.Add(btn);
+                }
             }
         }
+        // The plain buttons that stand for one editor button: their glyphs and what a click on each does.
+        protected virtual IEnumerable<(string Glyph, Action Click)> ButtonParts(EditorButton b) => new[] { (b.GetText(), (Action)(() => PerformClick(b))) };
         protected override void OnEnabledChanged(EventArgs e) { base.OnEnabledChanged(e); BuildButtons(); }
         // With the text box hidden the editor draws its text itself beside its buttons (the record info's copy fields).
         protected override void UpdateDisplay() { base.UpdateDisplay(); if (textBox != null && !textBox.Visible) Invalidate(); }
@@ -346,13 +350,16 @@ namespace DevExpress.XtraEditors
             else if (e.KeyCode == Keys.Down) { DoSpin(false); e.Handled = true; }
         }
         protected virtual void DoSpin(bool up) { }
+        // Its own button (Combo, as DevExpress gives a spin box and its designers write it) shows as an up and a down arrow, each stepping its way.
+        protected override IEnumerable<(string Glyph, Action Click)> ButtonParts(EditorButton b) => b.Kind != ButtonPredefines.Combo ? base.ButtonParts(b)
+            : new (string, Action)[] { ("▴", () => { if (!Properties.ReadOnly) DoSpin(true); }), ("▾", () => { if (!Properties.ReadOnly) DoSpin(false); }) };
     }
 
     public class SpinEdit : BaseSpinEdit
     {
         public SpinEdit() { EditValueInit(); }
         void EditValueInit() { fEditValue = 0m; UpdateDisplay(); }
-        protected override void InitializeDefaultProperties() => Properties.Buttons.Add(new EditorButton(ButtonPredefines.SpinUp) { Width = 18 });
+        protected override void InitializeDefaultProperties() => Properties.Buttons.Add(new EditorButton(ButtonPredefines.Combo));
         public override string EditorTypeName => "SpinEdit";
         // Each keystroke gives the number typed so far, as DevExpress's spin box does: a toolbar's Save takes no focus.
         protected override bool CommitWhileTyping => true;
@@ -377,17 +384,6 @@ namespace DevExpress.XtraEditors
         }
         protected internal override bool SetEditValueCore(object value, bool byUser) => base.SetEditValueCore(byUser ? value : Normalize(value), byUser);
         protected override void DoSpin(bool up) => SetEditValueCore(Properties.CheckRange(Value + (up ? Properties.Increment : -Properties.Increment)), true);
-        protected override void OnClickButton(ButtonPressedEventArgs e)
-        {
-            if (e.Button.Kind == ButtonPredefines.SpinUp && e.Button.Width == 18 && e.Button.Index == 0) { ShowSpinMenu(e.Button); return; }
-            base.OnClickButton(e);
-        }
-        // The single default spin button: the upper half of a click counts up, the lower half down.
-        void ShowSpinMenu(EditorButton b)
-        {
-            var p = PointToClient(Control.MousePosition);
-            DoSpin(p.Y < Height / 2);
-        }
     }
 
     public class DateEdit : PopupBaseEdit
@@ -431,7 +427,7 @@ namespace DevExpress.XtraEditors
 
     public class TimeEdit : BaseSpinEdit
     {
-        protected override void InitializeDefaultProperties() => Properties.Buttons.Add(new EditorButton(ButtonPredefines.SpinUp) { Width = 18 });
+        protected override void InitializeDefaultProperties() => Properties.Buttons.Add(new EditorButton(ButtonPredefines.Combo));
         public override string EditorTypeName => "TimeEdit";
         public new RepositoryItemTimeEdit Properties => (RepositoryItemTimeEdit)base.Properties;
         public DateTime Time { get => EditValue is DateTime d ? d : EditValue is TimeSpan t ? DateTime.Today.Add(t) : DateTime.MinValue; set => EditValue = value; }
