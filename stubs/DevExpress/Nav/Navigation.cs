@@ -36,7 +36,8 @@ namespace DevExpress.XtraBars.Navigation
         public int IndexOf(AccordionControlElement element) => items.IndexOf(element);
         public void ForEach(Action<AccordionControlElement> action) => items.ToList().ForEach(action);
         internal void Move(AccordionControlElement element, int index) { items.Remove(element); items.Insert(Math.Min(index, items.Count), element); }
-        AccordionControlElement Adopt(AccordionControlElement e) { e.OwnerElement = owner; e.Control = control(); return e; }
+        // Elements at the top of the control have no owner element (the control's hidden root is not one).
+        AccordionControlElement Adopt(AccordionControlElement e) { e.OwnerElement = owner == control()?.Root ? null : owner; e.Control = control(); return e; }
         public IEnumerator<AccordionControlElement> GetEnumerator() => items.GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => items.GetEnumerator();
     }
@@ -167,7 +168,8 @@ namespace DevExpress.XtraBars.Navigation
         public ScrollBarMode ScrollBarMode { get; set; }
         public AccordionControlResizeMode ResizeMode { get; set; }
         public AccordionControlViewType ViewType { get; set; }
-        public bool AllowElementDragging { get; set; }
+        // Elements are dragged within the tree, so the tree takes the drops while dragging is allowed.
+        public bool AllowElementDragging { get => tree.AllowDrop; set => tree.AllowDrop = value; }
         public bool AllowItemSelection { get; set; }
         public bool ShowFilterControl { get; set; }
         public event ElementClickEventHandler ElementClick;
