@@ -144,6 +144,8 @@ namespace DevExpress.XtraLayout
                 control = value;
                 if (control != null && string.IsNullOrEmpty(Name)) Name = control.Name + "item";
                 if (Size.IsEmpty && control != null) Size = new Size(control.Width + 100, control.Height + 4);
+                // A label's new text may take more or fewer lines, so the layout is done again.
+                if (control is LabelControl) control.TextChanged += (s, e) => Changed();
                 Owner?.Adopt(this);
                 Changed();
             }
@@ -634,7 +636,8 @@ namespace DevExpress.XtraLayout
             if (c is LabelControl l && l.WrapsText) return l.Height;
             if (IsFlexible(li)) return Math.Max(60, Math.Min(li.Size.Height > 0 ? li.Size.Height - li.Padding.Height : c.Height, 400));
             if (c is TextEdit || c is BaseCheckEdit) return Math.Max(c.Height, Font.Height + 8);
-            if (c is LabelControl) return Math.Max(c.Height, TextRenderer.MeasureText("X", c.Font).Height);
+            // A label that does not wrap gets the height of its text's lines, and at least one line of its font.
+            if (c is LabelControl) return Math.Max(c.Height, TextRenderer.MeasureText(string.IsNullOrEmpty(c.Text) ? "X" : c.Text, c.Font).Height);
             return c.Height;
         }
         int MeasureGroup(LayoutGroup g, int width)
