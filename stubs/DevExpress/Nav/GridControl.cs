@@ -183,7 +183,9 @@ namespace DevExpress.XtraGrid
         public void BeginUpdate() => mainView?.BeginUpdate();
         public void EndUpdate() => mainView?.EndUpdate();
         public void RefreshDataSource() => mainView?.OnDataSourceChanged();
-        public void ForceInitialize() { }
+        internal bool Loaded { get; private set; }
+        public void ForceInitialize() { Loaded = true; (mainView as ColumnView)?.PopulateIfEmpty(); }
+        protected override void OnHandleCreated(EventArgs e) { base.OnHandleCreated(e); ForceInitialize(); }
         public bool IsPrintingAvailable => true;
 
         // The rows as printed: group rows (indented by level) and group footers among the data rows of a grouped view.

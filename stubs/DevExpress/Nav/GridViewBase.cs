@@ -304,7 +304,7 @@ namespace DevExpress.XtraGrid.Views.Base
             bindingList = list as IBindingList;
             if (bindingList != null) bindingList.ListChanged += OnListChanged;
             unboundValues.Clear();
-            if (Columns.Count == 0 && list != null && BaseOptionsBehavior.AutoPopulateColumns) PopulateColumns();
+            if (GridControl?.Loaded == true) PopulateIfEmpty();
             RefreshData();
             RaiseDataSourceChanged();
         }
@@ -319,6 +319,8 @@ namespace DevExpress.XtraGrid.Views.Base
         internal IList List => list;
         public PropertyDescriptorCollection GetItemProperties() => list == null ? new PropertyDescriptorCollection(null) : ListBindingHelper.GetListItemProperties(list);
 
+        // As in DevExpress, a view with no columns gets them from its data when the grid loads (or its data changes once loaded).
+        internal void PopulateIfEmpty() { if (Columns.Count == 0 && list != null && BaseOptionsBehavior.AutoPopulateColumns) PopulateColumns(); }
         public void PopulateColumns()
         {
             BeginUpdate();
