@@ -187,6 +187,8 @@ namespace DevExpress.XtraGrid
         public void ForceInitialize() { Loaded = true; (mainView as ColumnView)?.PopulateIfEmpty(); }
         protected override void OnHandleCreated(EventArgs e) { base.OnHandleCreated(e); ForceInitialize(); }
         public bool IsPrintingAvailable => true;
+        // The view goes first, so its control is disposed by it, not as a plain child.
+        protected override void Dispose(bool disposing) { if (disposing) mainView?.Dispose(); base.Dispose(disposing); }
 
         // The rows as printed: group rows (indented by level) and group footers among the data rows of a grouped view.
         static IEnumerable<(int Handle, bool Footer)> PrintOrder(ColumnView v) => v is GridView g ? g.PrintOrder() : Enumerable.Range(0, v.RowCount).Select(h => (h, false));

@@ -939,7 +939,8 @@ namespace DevExpress.XtraGrid.Views.Grid
             OptionsView.ShowIndicator = (bool?)o.Attribute("Indicator") ?? OptionsView.ShowIndicator;
             OptionsFind.AlwaysVisible = (bool?)o.Attribute("FindVisible") ?? OptionsFind.AlwaysVisible;
         }
-        protected override void Dispose(bool disposing) { if (disposing) { host?.Dispose(); customization?.Dispose(); } base.Dispose(disposing); }
+        // The control's own clearing of its selection while it is disposed is not taken as the user's (it raises nothing).
+        protected override void Dispose(bool disposing) { if (disposing) { syncing = true; host?.Dispose(); customization?.Dispose(); } base.Dispose(disposing); }
     }
 }
 
