@@ -392,6 +392,8 @@ namespace DevExpress.XtraGrid.Views.Grid
                 editor.Properties.ReadOnly = false;
                 editor.EditValue = value;
                 editor.EditValueChanged += (s, e) => SetFilterFromCell(column, editor.EditValue, false);
+                // Return reaches the editor, which takes its text (and so applies the filter), rather than the grid around it.
+                foreach (Control inner in editor.Controls) inner.PreviewKeyDown += (s, e) => { if (e.KeyCode == Keys.Enter) e.IsInputKey = true; };
                 cell = editor;
             }
             else
