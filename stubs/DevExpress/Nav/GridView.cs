@@ -465,7 +465,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             try
             {
                 CloseEditor();
-                if (grid.RowCount != shown.Count) { grid.RowCount = 0; grid.RowCount = shown.Count; }
+                if (grid.ColumnCount > 0 && grid.RowCount != shown.Count) { grid.RowCount = 0; grid.RowCount = shown.Count; }
                 foreach (DataGridViewColumn c in grid.Columns)
                     if (c.Tag is GridColumn gc) c.HeaderCell.SortGlyphDirection = gc.SortOrder == ColumnSortOrder.Ascending ? SortOrder.Ascending : gc.SortOrder == ColumnSortOrder.Descending ? SortOrder.Descending : SortOrder.None;
                 ShowFocus();
