@@ -392,6 +392,8 @@ namespace DevExpress.XtraGrid.Views.Grid
                 editor.Properties.ReadOnly = false;
                 editor.EditValue = value;
                 editor.EditValueChanged += (s, e) => SetFilterFromCell(column, editor.EditValue, false);
+                // Return reaches the editor, which takes its text (and so applies the filter), rather than the grid around it.
+                foreach (Control inner in editor.Controls) inner.PreviewKeyDown += (s, e) => { if (e.KeyCode == Keys.Enter) e.IsInputKey = true; };
                 cell = editor;
             }
             else
@@ -463,7 +465,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             try
             {
                 CloseEditor();
-                if (grid.RowCount != shown.Count) { grid.RowCount = 0; grid.RowCount = shown.Count; }
+                if (grid.ColumnCount > 0 && grid.RowCount != shown.Count) { grid.RowCount = 0; grid.RowCount = shown.Count; }
                 foreach (DataGridViewColumn c in grid.Columns)
                     if (c.Tag is GridColumn gc) c.HeaderCell.SortGlyphDirection = gc.SortOrder == ColumnSortOrder.Ascending ? SortOrder.Ascending : gc.SortOrder == ColumnSortOrder.Descending ? SortOrder.Descending : SortOrder.None;
                 ShowFocus();
@@ -939,7 +941,8 @@ namespace DevExpress.XtraGrid.Views.Grid
             OptionsView.ShowIndicator = (bool?)o.Attribute("Indicator") ?? OptionsView.ShowIndicator;
             OptionsFind.AlwaysVisible = (bool?)o.Attribute("FindVisible") ?? OptionsFind.AlwaysVisible;
         }
-        protected override void Dispose(bool disposing) { if (disposing) { host?.Dispose(); customization?.Dispose(); } base.Dispose(disposing); }
+        // The control's own clearing of its selection while it is disposed is not taken as the user's (it raises nothing).
+        protected override void Dispose(bool disposing) { if (disposing) { syncing = true; host?.Dispose(); customization?.Dispose(); } base.Dispose(disposing); }
     }
 }
 
