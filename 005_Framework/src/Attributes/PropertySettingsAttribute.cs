@@ -14,8 +14,9 @@ public enum ShowInFilter { Default, True, False }
 /// (idFieldName, nameFieldName, isVisible, isAllowEdit, isReadOnly, isAllowMerge, isSortable, width,
 /// sortOrder, sortIndex, groupIndex, isDisplayFormatAddedToFilter, excludeFromExport,
 /// visibilityIndex, isSizable, allowHtmlEditor, isAutoPostBack, isAddIndexForeignKey); the entities
-/// give any prefix of it, or the settings by name. Arguments are objects, so each one can be
-/// written as the entities write it (a bool, an int, a DefaultBoolean or a sort order).
+/// give any prefix of it, the short form (idFieldName, isVisible, isAllowEdit) with a bool second,
+/// or the settings by name. Arguments are objects, so each one can be written as the entities
+/// write it (a bool, an int, a DefaultBoolean or a sort order).
 /// </summary>
 [AttributeUsage(AttributeTargets.Property | AttributeTargets.Field, Inherited = true)]
 public class PropertySettingsAttribute : Attribute
@@ -40,6 +41,7 @@ public class PropertySettingsAttribute : Attribute
         object predefinedDetailViewEnabled = null, object showInDetailsHeader = null, object hidden = null, object calculated = null,
         object newLine = null, object isList = null, object showInFilterControl = null, object allowGroup = null)
     {
+        if (nameFieldName is bool shown) (nameFieldName, isVisible, isAllowEdit) = (null, shown, isVisible);
         IdFieldName = (idFieldName ?? foreignKeyPropertyName) as string;
         NameFieldName = (nameFieldName ?? displayPropertyName) as string;
         GridVisible = Bool(gridVisible ?? isVisible, hidden is true ? false : true);
