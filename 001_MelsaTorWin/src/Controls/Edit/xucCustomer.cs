@@ -58,7 +58,7 @@ namespace MelsaTor.Win.Controls.Edit
             changeTracking.DatabaseName = Framework.Win.GlobalVariablesWin.DatabaseConfiguration.InitialCatalog;
             // The logo is read once when the control is built; a later change to peLogo reaches
             // storage only through Save().
-            _logo = (LoadedObject as Customer)?.GetBinary(BinaryContentType.Unknown);
+            _logo = (LoadedObject as Customer)?.GetBinary(BinaryContentType.Image);
             if (_logo != null)
             {
                 peLogo.Image = _logo.GetContent() as Bitmap;

@@ -158,7 +158,8 @@ namespace Framework.Entities.Binaries
 				throw new PlatformNotSupportedException();
 			}
 			ImageConverter converter = new ImageConverter();
-			Content = (byte[])converter.ConvertTo(value, typeof(byte[]));
+			// No picture stores no bytes (Mono's converter gives a string for null, not a byte array).
+			Content = converter.ConvertTo(value, typeof(byte[])) as byte[];
 		}
 
 		public object GetContent()
