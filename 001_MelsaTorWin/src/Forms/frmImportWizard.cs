@@ -77,6 +77,7 @@ namespace MelsaTor.Win.Forms
 			_view.Columns.AddVisible(nameof(FieldMatch.UploadedColumn), "Στήλη αρχείου").ColumnEdit = _columns;
 
 			var cancel = new SimpleButton { Text = Framework.Localization.Generic.Cancel, DialogResult = DialogResult.Cancel, AutoWidthInLayoutControl = true };
+			cancel.Click += (s, e) => Close();
 			_import.Click += (s, e) => Import();
 			var legacy = new SimpleButton { Text = "Από το παλιό σύστημα...", AutoWidthInLayoutControl = true };
 			legacy.Click += (s, e) => ImportLegacy();

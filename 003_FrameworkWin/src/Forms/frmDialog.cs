@@ -5,7 +5,7 @@ namespace Framework.Win.Forms
 {
     /// <summary>
     /// A dialog hosting a DialogUserControl above an OK and a Cancel button. OK hands over to the
-    /// control's DialogClose, which closes the dialog when the control is done.
+    /// control's DialogClose, which closes the dialog when the control is done; Cancel closes it, modal or not.
     /// </summary>
     public class frmDialog : XtraForm
     {
@@ -21,6 +21,7 @@ namespace Framework.Win.Forms
             SimpleButton ok = new() { Text = Framework.Localization.Generic.Ok, Width = 100, Dock = DockStyle.Right };
             SimpleButton cancel = new() { Text = Framework.Localization.Generic.Cancel, Width = 100, Dock = DockStyle.Right, DialogResult = DialogResult.Cancel };
             ok.Click += (s, e) => Control.DialogClose();
+            cancel.Click += (s, e) => Close();
             PanelControl buttons = new() { Dock = DockStyle.Bottom, Height = 36, Padding = new Padding(6) };
             buttons.Controls.Add(ok);
             buttons.Controls.Add(cancel);
