@@ -26,10 +26,10 @@ public static class GlobalVariables
         set
         {
             // Setting the customer clears the cached automations so they reload for the new
-            // customer, reloads the logo and rebuilds the type list.
+            // customer, reloads the logo (without making an empty one) and rebuilds the type list.
             _customer = value;
             _automations = null;
-            CustomerLogo = Customer?.GetBinary(BinaryContentType.Image)?.GetContent() as Bitmap;
+            CustomerLogo = Customer is null ? null : Entities.Binaries.Binary.Find(Customer.Session, BinaryContentType.Image, Customer.GetType().FullName, Customer.RecordId).FirstOrDefault()?.GetContent() as Bitmap;
             RefreshCustomerTypes();
         }
     }
