@@ -40,6 +40,19 @@ namespace DevExpress.XtraEditors
             if (StartPosition == FormStartPosition.CenterParent) Location = new Point(System.Math.Max(area.X, System.Math.Min(Left, area.Right - Width)), System.Math.Max(area.Y, System.Math.Min(Top, area.Bottom - Height)));
             base.OnShown(e);
         }
+        // WinForms's Application.Exit asks every open form (FormClosing) before it closes any; Mono's asks, closes and
+        // disposes them one by one, so the windows opened after the main form were asked once it was gone (their data
+        // disposed, and the quit it posted ended their message box at once). The first form asks the others, once.
+        bool askedOnExit;
+        protected override void OnFormClosing(FormClosingEventArgs e)
+        {
+            if (askedOnExit && e.CloseReason == CloseReason.ApplicationExitCall) return;
+            base.OnFormClosing(e);
+            if (e.Cancel || e.CloseReason != CloseReason.ApplicationExitCall || Application.OpenForms.Cast<Form>().FirstOrDefault() != this) return;
+            var others = Application.OpenForms.OfType<XtraForm>().Where(f => f != this).ToList();
+            foreach (var f in others) { f.OnFormClosing(e); if (e.Cancel) return; }
+            others.ForEach(f => f.askedOnExit = true);
+        }
     }
 
     public class XtraUserControl : UserControl
