@@ -79,7 +79,7 @@ namespace DevExpress.XtraEditors
         {
             var type = Nullable.GetUnderlyingType(e.DesiredType ?? typeof(object));
             if (type != null && e.Value is DBNull) e.Value = null;
-            else if (type != null && !type.IsEnum && e.Value is IConvertible && !(e.Value is string) && !(e.Value is DBNull) && !type.IsInstanceOfType(e.Value))
+            else if (type != null && !type.IsEnum && e.Value is IConvertible && !(e.Value is string) && !type.IsInstanceOfType(e.Value))
                 e.Value = Convert.ChangeType(e.Value, type, System.Globalization.CultureInfo.CurrentCulture);
         }
         public virtual string EditorTypeName => "BaseEdit";
