@@ -170,6 +170,7 @@ namespace DevExpress.XtraEditors
             set { var rows = DataSourceReader.Rows(Properties.DataSource); EditValue = value >= 0 && value < rows.Count ? Properties.KeyOf(rows[value]) : null; }
         }
         protected virtual bool PopupSearch => false;
+        protected virtual bool PopupHeader => Properties.ShowHeader;
         protected virtual IList<(string caption, string field, int width, FormatInfo format)> PopupColumns()
         {
             var cols = Properties.PopupColumnsCore();
@@ -185,7 +186,7 @@ namespace DevExpress.XtraEditors
                 var v = DataSourceReader.Value(row, c.field);
                 return c.format != null && !string.IsNullOrEmpty(c.format.FormatString) ? c.format.GetDisplayText(v) : Convert.ToString(v);
             }
-            var p = new ListPopupControl(rows, cols.Select(c => (c.caption, c.width)).ToList(), r => cols.Select(c => Cell(r, c)).ToArray(), PopupSearch, Properties.ShowHeader && cols.Count > 1, false);
+            var p = new ListPopupControl(rows, cols.Select(c => (c.caption, c.width)).ToList(), r => cols.Select(c => Cell(r, c)).ToArray(), PopupSearch, PopupHeader && cols.Count > 1, false);
             p.Select(r => DataSourceReader.SameValue(Properties.KeyOf(r), EditValue));
             p.List.ItemActivate += (s, e) => ClosePopup();
             p.List.MouseClick += (s, e) => ClosePopup();
@@ -211,6 +212,7 @@ namespace DevExpress.XtraEditors
     {
         public override string EditorTypeName => "GridLookUpEditBase";
         public new RepositoryItemGridLookUpEditBase Properties => (RepositoryItemGridLookUpEditBase)base.Properties;
+        protected override bool PopupHeader => Properties.PopupView is not DevExpress.XtraGrid.Views.Grid.GridView v || v.OptionsView.ShowColumnHeaders;
     }
 
     public partial class GridLookUpEdit : GridLookUpEditBase
