@@ -2,6 +2,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using DevExpress.XtraGrid.Columns;
 using Framework.Win.Controls.Grid;
+using MelsaTor.Core.Entities.Accounting;
 using MelsaTor.Core.Entities.Assemblies;
 using MelsaTor.Core.Entities.Transactors;
 using Xunit;
@@ -23,13 +24,17 @@ public class ListColumnTests(Club club)
         Assert.Equal(columns.Count, columns.Select(c => c.Caption).Distinct().Count());
     });
 
-    // The settings' short form ("", shown in the list, edited): the elections list shows the valid ballots and hides the notes.
-    [Fact]
-    public void ElectionListShowsAndHidesColumnsByTheShortForm() => Ui.Run(() =>
+    // The settings' short form ("", shown in the list, edited): the elections list shows the valid ballots and hides the notes;
+    // a lone bool (shown in the list): the voucher packets list shows the partner once, not its name again (both bind to the name,
+    // so the columns are told apart by the property each is made for).
+    [Theory]
+    [InlineData(typeof(Election), "Valid", "Notes")]
+    [InlineData(typeof(VoucherPacket), "TransactorId", "TransactorName")]
+    public void ListShowsAndHidesColumnsByTheShortForms(Type type, string shown, string hidden) => Ui.Run(() =>
     {
-        var fields = ListColumns(typeof(Election)).Select(c => c.FieldName).ToList();
-        Assert.Contains("Valid", fields);
-        Assert.DoesNotContain("Notes", fields);
+        var columns = ListColumns(type).Select(c => c.Name).ToList();
+        Assert.Contains("col" + shown, columns);
+        Assert.DoesNotContain("col" + hidden, columns);
     });
 
     private List<GridColumn> ListColumns(Type type)

@@ -15,7 +15,7 @@ public enum ShowInFilter { Default, True, False }
 /// sortOrder, sortIndex, groupIndex, isDisplayFormatAddedToFilter, excludeFromExport,
 /// visibilityIndex, isSizable, allowHtmlEditor, isAutoPostBack, isAddIndexForeignKey); the entities
 /// give any prefix of it, the short form (idFieldName, isVisible, isAllowEdit) with a bool second,
-/// or the settings by name. Arguments are objects, so each one can be written as the entities
+/// a lone bool (isVisible), or the settings by name. Arguments are objects, so each one can be written as the entities
 /// write it (a bool, an int, a DefaultBoolean or a sort order).
 /// </summary>
 [AttributeUsage(AttributeTargets.Property | AttributeTargets.Field, Inherited = true)]
@@ -42,6 +42,7 @@ public class PropertySettingsAttribute : Attribute
         object newLine = null, object isList = null, object showInFilterControl = null, object allowGroup = null)
     {
         if (nameFieldName is bool shown) (nameFieldName, isVisible, isAllowEdit) = (null, shown, isVisible);
+        if (idFieldName is bool lone) (idFieldName, isVisible) = (null, lone);
         IdFieldName = (idFieldName ?? foreignKeyPropertyName) as string;
         NameFieldName = (nameFieldName ?? displayPropertyName) as string;
         GridVisible = Bool(gridVisible ?? isVisible, hidden is true ? false : true);
