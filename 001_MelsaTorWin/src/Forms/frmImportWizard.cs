@@ -160,9 +160,10 @@ namespace MelsaTor.Win.Forms
 			{
 				for (int i = 0; i < _table.Rows.Count; i++)
 				{
+					BaseDBItem item = null;
 					try
 					{
-						var item = (BaseDBItem)Activator.CreateInstance(ObjectType, session);
+						item = (BaseDBItem)Activator.CreateInstance(ObjectType, session);
 						foreach (var match in used)
 							match.MemberInfo.SetValue(item, Value(session, match, _table.Rows[i][match.UploadedColumn]));
 						item.Save();
@@ -170,6 +171,7 @@ namespace MelsaTor.Win.Forms
 					}
 					catch (Exception ex)
 					{
+						session.RemoveFromSaveList(item); // a row that fails is not saved
 						problems.Add($"{i + 1}: {ex.GetBaseException().Message}");
 					}
 				}
