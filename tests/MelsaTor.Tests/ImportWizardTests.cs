@@ -32,6 +32,6 @@ public class ImportWizardTests(Club club)
 
         Ui.Field<SimpleButton>(wizard, "_import").PerformClick();
 
-        Assert.Equal(["IMP-1", "IMP-2"], new XPQuery<Member>(XPOHelper.CreateSession()).Where(m => m.RegCode.StartsWith("IMP-")).Select(m => m.RegCode).OrderBy(c => c).ToList());
+        Assert.Equal(["IMP-1", "IMP-2"], new XPQuery<Member>(XPOHelper.CreateSession()).Where(m => m.LastName == "Import").Select(m => m.RegCode).OrderBy(c => c).ToList());
     });
 }
