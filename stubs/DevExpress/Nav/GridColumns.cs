@@ -94,7 +94,7 @@ namespace DevExpress.XtraGrid.Columns
             set { sortIndex = value; if (value < 0) sortOrder = ColumnSortOrder.None; else if (sortOrder == ColumnSortOrder.None) sortOrder = ColumnSortOrder.Ascending; Changed(true); }
         }
         public ColumnSortMode SortMode { get; set; }
-        public int GroupIndex { get => groupIndex; set { groupIndex = value; if (value >= 0 && sortOrder == ColumnSortOrder.None) sortOrder = ColumnSortOrder.Ascending; Changed(true); } }
+        public int GroupIndex { get => groupIndex; set { groupIndex = value; if (value >= 0 && sortOrder == ColumnSortOrder.None) sortOrder = ColumnSortOrder.Ascending; Changed(true); Changed(false); } }
         public ColumnGroupInterval GroupInterval { get; set; }
         public void Group() { if (groupIndex < 0) GroupIndex = view?.GroupedColumns.Count ?? 0; }
         public void UnGroup() => GroupIndex = -1;

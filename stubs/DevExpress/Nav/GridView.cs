@@ -733,7 +733,10 @@ namespace DevExpress.XtraGrid.Views.Grid
             var hit = CalcHitInfo(ToControl(gridPoint));
             var type = hit.InRow ? GridMenuType.Row : hit.InColumn ? GridMenuType.Column : GridMenuType.User;
             var menu = new GridViewMenu(this);
-            if (type == GridMenuType.Column && OptionsMenu.EnableColumnMenu && hit.Column != null) FillColumnMenu(menu, hit.Column);
+            // A group row stands for its column in the group panel: its menu is that column's, so a grouped column, no
+            // longer among the row columns, can be ungrouped.
+            var column = hit.InGroupRow ? GroupOf(hit.RowHandle).Column : type == GridMenuType.Column ? hit.Column : null;
+            if (OptionsMenu.EnableColumnMenu && column != null) FillColumnMenu(menu, column);
             var e = new PopupMenuShowingEventArgs(type, menu, hit, ToControl(gridPoint));
             PopupMenuShowing?.Invoke(this, e);
             if (!e.Allow || e.Menu == null || e.Menu.Items.Count(i => i.Visible) == 0) return;
