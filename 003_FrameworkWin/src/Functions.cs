@@ -718,10 +718,6 @@ public class Functions
         }
         else
         {
-            // A row of a list on the main window is edited as a copy in the form's own unit of work,
-            // so the form still saves after the list's tab, and the session it disposes, are closed.
-            if (parentForm == GlobalVariablesWin.MainForm && !localRow.IsNew())
-                objs[0] = createdRow = localRow = uow.GetObjectByKey(localRow.ClassInfo, localRow.RecordId) as BaseDBItem;
             row = localRow;
 
             // support for nested Unit of Work, pass parent object to the created object

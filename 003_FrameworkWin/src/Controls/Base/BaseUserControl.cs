@@ -12,7 +12,8 @@ namespace Framework.Win.Controls.Base
         private IDBItemSession _session;
 
         /// <summary>
-        /// The control's own session, created on first use and disposed with the control.
+        /// The control's own session, created on first use. It is not disposed with the control: an edit
+        /// window opened from a list edits the list's own row and still saves after the list is closed.
         /// </summary>
         public virtual IDBItemSession Session => _session ??= XPOHelper.CreateSession();
 
@@ -30,17 +31,6 @@ namespace Framework.Win.Controls.Base
 
         protected virtual void ValidatePermissions()
         {
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing)
-            {
-                _session?.Dispose();
-                _session = null;
-            }
-
-            base.Dispose(disposing);
         }
     }
 }
