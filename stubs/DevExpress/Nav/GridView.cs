@@ -297,7 +297,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             grid.RowHeadersVisible = OptionsView.ShowIndicator;
             grid.ColumnHeadersVisible = OptionsView.ShowColumnHeaders;
             grid.MultiSelect = OptionsSelection.MultiSelect;
-            grid.AutoSizeColumnsMode = OptionsView.ColumnAutoWidth ? DataGridViewAutoSizeColumnsMode.Fill : DataGridViewAutoSizeColumnsMode.None;
+            FitColumns();
             grid.ReadOnly = !OptionsBehavior.Editable || OptionsBehavior.ReadOnly;
             var h = OptionsView.ShowHorizontalLines != DefaultBoolean.False; var v = OptionsView.ShowVerticalLines != DefaultBoolean.False;
             grid.CellBorderStyle = h && v ? DataGridViewCellBorderStyle.Single : h ? DataGridViewCellBorderStyle.SingleHorizontal : v ? DataGridViewCellBorderStyle.SingleVertical : DataGridViewCellBorderStyle.None;
@@ -308,6 +308,27 @@ namespace DevExpress.XtraGrid.Views.Grid
             foreach (DataGridViewColumn c in grid.Columns) if (c.Tag is GridColumn gc) c.ReadOnly = !CanEdit(gc);
             if (OptionsView.ShowAutoFilterRow != filterRowShown) ShowFilterRow();
             UpdateFooter();
+        }
+        // The columns fill the grid's width when their minimum widths fit; else they keep those and the grid scrolls. Mono's grid
+        // scrolls by whole columns, no further than the overflow: the last column takes up what ends the overflow at a column's
+        // edge, so the grid scrolled to its end shows the last column whole.
+        void FitColumns()
+        {
+            var columns = grid.Columns.Cast<DataGridViewColumn>().ToList();
+            bool fixedWidth(DataGridViewColumn c) => c.AutoSizeMode == DataGridViewAutoSizeColumnMode.None;
+            int over = columns.Sum(c => fixedWidth(c) ? c.Width : c.MinimumWidth) + (grid.RowHeadersVisible ? grid.RowHeadersWidth : 0) + SystemInformation.VerticalScrollBarWidth - grid.ClientSize.Width;
+            var wasSyncing = syncing; syncing = true;
+            try
+            {
+                var mode = OptionsView.ColumnAutoWidth && over <= 0 ? DataGridViewAutoSizeColumnsMode.Fill : DataGridViewAutoSizeColumnsMode.None;
+                if (grid.AutoSizeColumnsMode != mode) grid.AutoSizeColumnsMode = mode;
+                if (mode == DataGridViewAutoSizeColumnsMode.Fill || !OptionsView.ColumnAutoWidth || columns.Count == 0) return;
+                foreach (var c in columns.Where(c => !fixedWidth(c))) c.Width = c.MinimumWidth;
+                int hidden = 0;
+                foreach (var c in columns.Take(columns.Count - 1)) if (hidden < over) hidden += c.Width;
+                if (hidden >= over) columns[columns.Count - 1].Width += hidden - over;
+            }
+            finally { syncing = wasSyncing; }
         }
 
         static bool IsCheck(RepositoryItem item) => item != null && item.GetType().Name.Contains("CheckEdit");
@@ -348,6 +369,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                 }
             }
             finally { syncing = false; }
+            FitColumns();
             ShowFilterRow();
             OnRowsChanged();
         }
@@ -527,6 +549,7 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         void HookGrid()
         {
+            grid.Resize += (s, e) => FitColumns();
             grid.CellValueNeeded += (s, e) =>
             {
                 var column = ColumnAt(e.ColumnIndex);
