@@ -549,7 +549,11 @@ namespace DevExpress.XtraGrid.Views.Grid
 
         void HookGrid()
         {
-            grid.Resize += (s, e) => FitColumns();
+            // Mono's grid keeps its first shown column when it grows, with blank room after the last one: a new size starts at the first column.
+            var hScroll = grid.Controls.OfType<HScrollBar>().First();
+            grid.Resize += (s, e) => { hScroll.Value = 0; FitColumns(); };
+            // Mono's grid places its scroll bars on layout only while they show, so a grid resized in a hidden tab lays them out when shown.
+            grid.VisibleChanged += (s, e) => { if (grid.Visible) grid.PerformLayout(); };
             grid.CellValueNeeded += (s, e) =>
             {
                 var column = ColumnAt(e.ColumnIndex);
