@@ -46,6 +46,8 @@ namespace DevExpress.Xpo
         {
             _session = session ?? XpoDefault.Session; _classInfo = classInfo; _criteria = criteria;
             Sorting = new SortingCollection(sorting ?? Array.Empty<SortProperty>());
+            // As in XPO, a change of an item (here its reload, e.g. when an edit window is cancelled) is told to the bound control.
+            if (_session != null) _session.Reloaded += o => { int i = _items?.IndexOf(o) ?? -1; if (i >= 0) ListChanged?.Invoke(this, new ListChangedEventArgs(ListChangedType.ItemChanged, i)); };
         }
         protected XPBaseCollection(Session session, object owner, XPMemberInfo member, XPClassInfo elementClass) : this(session, elementClass, null, null)
         { _owner = owner as PersistentBase; _ownerMember = member; }

@@ -177,7 +177,9 @@ namespace DevExpress.Xpo
             Populate(p, ci, row);
             _saveList.Remove(p);
             p.DropCollections();
+            Reloaded?.Invoke(p);
         }
+        internal event Action<PersistentBase> Reloaded;
 
         public virtual void DropIdentityMap() { _identity.Clear(); }
         public virtual void DropChanges()
