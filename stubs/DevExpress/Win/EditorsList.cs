@@ -226,7 +226,20 @@ namespace DevExpress.XtraEditors
         public override string EditorTypeName => "SearchLookUpEdit";
         public new RepositoryItemSearchLookUpEdit Properties => (RepositoryItemSearchLookUpEdit)base.Properties;
         protected override bool PopupSearch => true;
-        protected override DevExpress.XtraEditors.Popup.PopupBaseForm CreatePopupForm() => base.CreatePopupForm();
+        // As in DevExpress, the popup's find panel holds the Add New (with ShowAddNewButton) and Clear buttons, as the layout items lciAddNew and lciClear.
+        protected override DevExpress.XtraEditors.Popup.PopupBaseForm CreatePopupForm()
+        {
+            var form = base.CreatePopupForm();
+            var layout = new DevExpress.XtraLayout.LayoutControl { Dock = DockStyle.Fill };
+            var addNew = layout.AddItem("", new SimpleButton { Text = "Add New" }); addNew.Name = "lciAddNew"; addNew.TextVisible = false; addNew.Visibility = Properties.ShowAddNewButton ? DevExpress.XtraLayout.Utils.LayoutVisibility.Always : DevExpress.XtraLayout.Utils.LayoutVisibility.Never;
+            var clear = layout.AddItem("", new SimpleButton { Text = "Clear" }); clear.Name = "lciClear"; clear.TextVisible = false; clear.Move(addNew, DevExpress.XtraLayout.Utils.InsertType.Right);
+            clear.Control.Click += (s, e) => { SetEditValueCore(null, true); CancelPopup(); };
+            var popup = new DevExpress.XtraEditors.Popup.SearchEditLookUpPopup { Dock = DockStyle.Top, Height = 40 };
+            popup.Controls.Add(layout); form.Controls.Add(popup);
+            // The popup view belongs to the popup's grid, so its GridControl's form is the popup.
+            var grid = new DevExpress.XtraGrid.GridControl { Visible = false }; form.Controls.Add(grid); Properties.View.GridControl = grid;
+            return form;
+        }
     }
 
     public partial class TreeListLookUpEdit : GridLookUpEditBase

@@ -256,7 +256,7 @@ namespace DevExpress.XtraEditors
             content.BringToFront();
             var size = content.Size;
             var min = Properties.PopupFormMinSize;
-            popupForm.ClientSize = new Size(Math.Max(Math.Max(Width, size.Width), min.Width), Math.Max(Math.Max(60, size.Height), min.Height));
+            popupForm.ClientSize = new Size(Math.Max(Math.Max(Width, size.Width), min.Width), Math.Max(Math.Max(60, size.Height), min.Height) + popupForm.Controls.OfType<Popup.SearchEditLookUpPopup>().Sum(p => p.Height));
             if (!Properties.PopupFormSize.IsEmpty) popupForm.ClientSize = Properties.PopupFormSize;
             popupForm.ResumeLayout();
             popupForm.Location = PointToScreen(new Point(0, Height));
