@@ -26,6 +26,8 @@ namespace DevExpress.XtraEditors
         public LabelControlImageOptions ImageOptions { get; } = new LabelControlImageOptions();
         public IStyleController StyleController { get; set; }
         public bool AllowHtmlString { get; set; }
+        // With AllowHtmlString the text shows formatted: <br> breaks the line and other tags are not shown.
+        public override string Text { get => base.Text; set => base.Text = AllowHtmlString && value != null ? System.Text.RegularExpressions.Regex.Replace(value.Replace("<br>", "\n"), "<[^>]*>", "") : value; }
         public bool AutoSizeInLayoutControl { get; set; }
         public ImageAlignToText ImageAlignToText { get; set; }
         public BorderStyles BorderStyle { get; set; }
