@@ -228,7 +228,7 @@ namespace DevExpress.XtraGrid.Views.Base
         internal protected virtual void OnDataSourceChanged() { }
         public virtual void RefreshData() { }
         public virtual void LayoutChanged() { }
-        public virtual void Invalidate() => ViewControl?.Invalidate();
+        public virtual void Invalidate() => ViewControl?.Invalidate(true);
         public void Focus() => ViewControl?.Focus();
         public virtual void SaveLayoutToStream(Stream stream) { }
         public virtual void RestoreLayoutFromStream(Stream stream) { }
@@ -310,7 +310,7 @@ namespace DevExpress.XtraGrid.Views.Base
         }
         void OnListChanged(object sender, ListChangedEventArgs e)
         {
-            if (e.ListChangedType == ListChangedType.ItemChanged) { ViewControl?.Invalidate(); UpdateFooter(); return; }
+            if (e.ListChangedType == ListChangedType.ItemChanged) { ViewControl?.Invalidate(true); UpdateFooter(); return; }
             if (e.ListChangedType == ListChangedType.ItemAdded || e.ListChangedType == ListChangedType.ItemDeleted || e.ListChangedType == ListChangedType.Reset)
                 unboundValues.Clear();
             RefreshData();
@@ -499,7 +499,7 @@ namespace DevExpress.XtraGrid.Views.Base
         public void AddNewRow() { if (bindingList?.AllowNew == true) { bindingList.AddNew(); RefreshData(); FocusedRowHandle = rows.Count - 1; } }
         public void UpdateCurrentRow() { PostEditor(); RowUpdated?.Invoke(this, new RowObjectEventArgs(FocusedRowHandle, GetFocusedRow())); }
         internal void RaiseRowUpdated(int handle) => RowUpdated?.Invoke(this, new RowObjectEventArgs(handle, RowAt(handle)));
-        public virtual void RefreshRow(int rowHandle) => ViewControl?.Invalidate();
+        public virtual void RefreshRow(int rowHandle) => ViewControl?.Invalidate(true);
         public void RefreshRowCell(int rowHandle, GridColumn column) => RefreshRow(rowHandle);
 
         // Filter, find and sort: the visible rows in order.
