@@ -1,15 +1,12 @@
 using System.Windows.Forms;
 using DevExpress.XtraBars;
-using DevExpress.XtraBars.Docking2010;
 using DevExpress.XtraEditors;
 using Framework.Win.Controls.Editor;
-using Framework.Win.Controls.Grid;
 using Framework.Win.Forms;
 using Framework.XPO;
 using MelsaTor.Core.Common.Enums;
 using MelsaTor.Core.Entities.Accounting;
 using MelsaTor.Win.Forms;
-using MelsaTor.Win.Helpers;
 using Xunit;
 
 namespace MelsaTor.Tests;
@@ -27,14 +24,7 @@ public class BudgetListTests(Club club)
         budget.Lines.Add(new BudgetLine(session) { Side = BudgetSide.Income, Amount = 500m });
         session.CommitChanges();
         using var main = new frmFluentMain();
-        main.Show();
-        ExternalLinkHelper.ProcessExternalLink("melsator://" + nameof(Budget));
-        var list = (xucGrid)Ui.Field<DocumentManager>(main, "documentManager").View.Documents.First(d => (d.Control as xucGrid)?.LoadedObjectType == typeof(Budget)).Control;
-        list.LoadData();
-        list.GridView.ActiveFilterString = "[Year] = 2071";
-        list.GridView.FocusedRowHandle = 0;
-        Ui.All(list.Ribbon).OfType<ToolStrip>().SelectMany(t => t.Items.Cast<ToolStripItem>()).First(i => i.Text == Framework.Localization.Generic.Edit).PerformClick();
-        var form = Application.OpenForms.OfType<frmEdit>().Last();
+        var form = EditAfterListClosedTests.EditFromList<Budget>(main, "[Year] = 2071", out var list);
 
         // A new line starts on the expense side.
         Ui.Field<BarButtonItem>(Ui.All(form).OfType<CollectionEditUserControl>().Single(), "bbiAdd").PerformClick();
