@@ -46,8 +46,6 @@ namespace DevExpress.Xpo
         {
             _session = session ?? XpoDefault.Session; _classInfo = classInfo; _criteria = criteria;
             Sorting = new SortingCollection(sorting ?? Array.Empty<SortProperty>());
-            // As in XPO, a change of an item (here its reload, e.g. when an edit window is cancelled) is told to the bound control.
-            if (_session != null) _session.Reloaded += o => { int i = _items?.IndexOf(o) ?? -1; if (i >= 0) ListChanged?.Invoke(this, new ListChangedEventArgs(ListChangedType.ItemChanged, i)); };
         }
         protected XPBaseCollection(Session session, object owner, XPMemberInfo member, XPClassInfo elementClass) : this(session, elementClass, null, null)
         { _owner = owner as PersistentBase; _ownerMember = member; }
@@ -66,12 +64,20 @@ namespace DevExpress.Xpo
         public bool IsLoaded => _items != null;
         public object Owner => _owner;
         public event XPCollectionChangedEventHandler CollectionChanged;
-        public event ListChangedEventHandler ListChanged;
+        ListChangedEventHandler listChanged;
+        // As in XPO, a change of an item (here its reload, e.g. when an edit window is cancelled) is told to the bound control:
+        // the session's reloads are followed while a control listens.
+        public event ListChangedEventHandler ListChanged
+        {
+            add { if (listChanged == null && _session != null) _session.Reloaded += OnReloaded; listChanged += value; }
+            remove { listChanged -= value; if (listChanged == null && _session != null) _session.Reloaded -= OnReloaded; }
+        }
+        void OnReloaded(PersistentBase o) { int i = _items?.IndexOf(o) ?? -1; if (i >= 0) listChanged?.Invoke(this, new ListChangedEventArgs(ListChangedType.ItemChanged, i)); }
 
         internal void Reset() { _items = null; }
-        void ResetAndNotify() { Reset(); ListChanged?.Invoke(this, new ListChangedEventArgs(ListChangedType.Reset, -1)); }
+        void ResetAndNotify() { Reset(); listChanged?.Invoke(this, new ListChangedEventArgs(ListChangedType.Reset, -1)); }
         public void Load() { _ = Items; }
-        public void Reload() { Reset(); Load(); ListChanged?.Invoke(this, new ListChangedEventArgs(ListChangedType.Reset, -1)); }
+        public void Reload() { Reset(); Load(); listChanged?.Invoke(this, new ListChangedEventArgs(ListChangedType.Reset, -1)); }
 
         internal void SetLoaded(List<object> items) { _items = items.Distinct().ToList(); }
 
@@ -103,7 +109,7 @@ namespace DevExpress.Xpo
             if (_items == null || _items.Contains(obj)) return;
             _items.Add(obj);
             CollectionChanged?.Invoke(this, new XPCollectionChangedEventArgs(XPCollectionChangedType.AfterAdd, obj, _items.Count - 1));
-            ListChanged?.Invoke(this, new ListChangedEventArgs(ListChangedType.ItemAdded, _items.Count - 1));
+            listChanged?.Invoke(this, new ListChangedEventArgs(ListChangedType.ItemAdded, _items.Count - 1));
         }
         internal void RemoveLoaded(object obj)
         {
@@ -112,7 +118,7 @@ namespace DevExpress.Xpo
             if (i < 0) return;
             _items.RemoveAt(i);
             CollectionChanged?.Invoke(this, new XPCollectionChangedEventArgs(XPCollectionChangedType.AfterRemove, obj));
-            ListChanged?.Invoke(this, new ListChangedEventArgs(ListChangedType.ItemDeleted, i));
+            listChanged?.Invoke(this, new ListChangedEventArgs(ListChangedType.ItemDeleted, i));
         }
 
         public int BaseAdd(object newObject)
