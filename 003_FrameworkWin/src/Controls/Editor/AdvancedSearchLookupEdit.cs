@@ -167,9 +167,10 @@ public class AdvancedSearchLookupEdit : SearchLookUpEdit
                             if (collection.Session.GetObjectByKey(classInfo, editValue) is not BaseDBItem loadedObject)
                                 return;
 
-                            // Unlike the New handler, the result is not type-checked here, so this
-                            // relies on OpenEditForm returning a frmEdit for an existing object.
-                            var frm = Functions.OpenEditForm(loadedObject.ClassInfo, loadedObject, out var tobj, Properties.View, ReloadData);
+                            // As in the New handler, nothing more is done when no edit window
+                            // opened (a type with no edit window is edited in the popup's grid).
+                            if (Functions.OpenEditForm(loadedObject.ClassInfo, loadedObject, out var tobj, Properties.View, ReloadData) is not frmEdit frm)
+                                return;
 
                             frm.FormClosing += (a, k) =>
                             {
