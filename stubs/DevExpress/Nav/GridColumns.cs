@@ -14,8 +14,10 @@ namespace DevExpress.XtraGrid.Columns
 
     public class OptionsColumn
     {
-        public bool AllowEdit { get; set; } = true;
-        public bool ReadOnly { get; set; }
+        internal Action changed;
+        bool allowEdit = true, readOnly;
+        public bool AllowEdit { get => allowEdit; set { allowEdit = value; changed?.Invoke(); } }
+        public bool ReadOnly { get => readOnly; set { readOnly = value; changed?.Invoke(); } }
         public DefaultBoolean AllowSort { get; set; }
         public bool AllowGroup { get; set; } = true;
         public bool AllowMove { get; set; } = true;
@@ -52,7 +54,7 @@ namespace DevExpress.XtraGrid.Columns
         ColumnSortOrder sortOrder;
         int sortIndex = -1, groupIndex = -1;
         RepositoryItem columnEdit;
-        public GridColumn() { Summary = new GridColumnSummaryItemCollection(this); }
+        public GridColumn() { Summary = new GridColumnSummaryItemCollection(this); OptionsColumn.changed = () => view?.OnColumnEditRightsChanged(); }
         public string Name { get; set; } = "";
         public string FieldName { get => fieldName ?? ""; set { fieldName = value; Changed(true); } }
         public string Caption { get => caption; set { caption = value; Changed(false); } }

@@ -305,10 +305,11 @@ namespace DevExpress.XtraGrid.Views.Grid
             findPanel.Visible = OptionsFind.AlwaysVisible || !string.IsNullOrEmpty(FindFilterText);
             caption.Visible = OptionsView.ShowViewCaption && !string.IsNullOrEmpty(ViewCaption);
             caption.Text = ViewCaption;
-            foreach (DataGridViewColumn c in grid.Columns) if (c.Tag is GridColumn gc) c.ReadOnly = !CanEdit(gc);
+            OnColumnEditRightsChanged();
             if (OptionsView.ShowAutoFilterRow != filterRowShown) ShowFilterRow();
             UpdateFooter();
         }
+        internal override void OnColumnEditRightsChanged() { if (grid != null) foreach (DataGridViewColumn c in grid.Columns) if (c.Tag is GridColumn gc) c.ReadOnly = !CanEdit(gc); }
         // The columns fill the grid's width when their minimum widths fit; else they keep those and the grid scrolls. Mono's grid
         // scrolls by whole columns, no further than the overflow: the last column takes up what ends the overflow at a column's
         // edge, so the grid scrolled to its end shows the last column whole.
@@ -637,6 +638,8 @@ namespace DevExpress.XtraGrid.Views.Grid
             grid.CellBeginEdit += (s, e) =>
             {
                 var column = ColumnAt(e.ColumnIndex);
+                // The character of the key that opened the cell's editor comes to the grid after it, and begins the edit again: the editor stays.
+                if (activeEditor?.Tag is ValueTuple<int, GridColumn> open && open.Item1 == HandleAt(e.RowIndex) && open.Item2 == column) { e.Cancel = true; return; }
                 if (!IsValidRowHandle(HandleAt(e.RowIndex)) || !RaiseShowingEditor()) { e.Cancel = true; return; }
                 if (column?.ColumnEdit != null && !IsCheck(column.ColumnEdit)) { e.Cancel = true; ShowInplaceEditor(HandleAt(e.RowIndex), e.RowIndex, e.ColumnIndex, column); }
             };
@@ -682,7 +685,12 @@ namespace DevExpress.XtraGrid.Views.Grid
             ColumnFilterChanged += (s, e) => ShowFilterValues();
             grid.KeyDown += (s, e) => RaiseKeyDown(e);
             grid.KeyUp += (s, e) => RaiseKeyUp(e);
-            grid.KeyPress += (s, e) => RaiseKeyPress(e);
+            grid.KeyPress += (s, e) =>
+            {
+                RaiseKeyPress(e);
+                // That character is typed into the editor, in place of the text it selected.
+                if (!e.Handled && activeEditor is TextEdit te && !te.MaskBox.ReadOnly && !char.IsControl(e.KeyChar)) { te.SelectedText = e.KeyChar.ToString(); e.Handled = true; }
+            };
             grid.GotFocus += (s, e) => RaiseGotFocus();
             grid.LostFocus += (s, e) => RaiseLostFocus();
         }

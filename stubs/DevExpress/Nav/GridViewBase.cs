@@ -554,6 +554,8 @@ namespace DevExpress.XtraGrid.Views.Base
             OnColumnsLayoutChanged();
         }
         protected virtual void OnColumnsLayoutChanged() { }
+        // Edit rights set on a column already shown reach the shown column.
+        internal virtual void OnColumnEditRightsChanged() { }
         protected override void OnUnlocked() { if (dataDirty || list != null) { dataDirty = false; OnColumnsLayoutChanged(); RefreshData(); } }
 
         public override void RefreshData()
