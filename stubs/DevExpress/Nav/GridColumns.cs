@@ -117,7 +117,7 @@ namespace DevExpress.XtraGrid.Columns
         public bool IsUnbound => UnboundType != UnboundColumnType.Bound || (UnboundDataType != null && UnboundDataType != typeof(void)) || !string.IsNullOrEmpty(UnboundExpression);
         public Type ColumnType { get; internal set; }
         public ColumnView View => view;
-        public void BestFit() { }
+        public void BestFit() => (view as GridView)?.BestFit(this);
         public override string ToString() => GetCaption();
         void Changed(bool data) => view?.OnColumnChanged(this, data);
     }

@@ -206,6 +206,9 @@ namespace DevExpress.XtraGrid.Views.Grid
         Label footer, caption;
         bool syncing;
         Control activeEditor;
+        // Columns the user sized (dragged or best-fitted): they keep their width, and the others fill the rest or the grid scrolls.
+        readonly HashSet<GridColumn> sized = new HashSet<GridColumn>();
+        bool sizing;
         int menuRow = GridControl.InvalidRowHandle;
 
         public GridView()
@@ -310,9 +313,9 @@ namespace DevExpress.XtraGrid.Views.Grid
             UpdateFooter();
         }
         internal override void OnColumnEditRightsChanged() { if (grid != null) foreach (DataGridViewColumn c in grid.Columns) if (c.Tag is GridColumn gc) c.ReadOnly = !CanEdit(gc); }
-        // The columns fill the grid's width when their minimum widths fit; else they keep those and the grid scrolls. Mono's grid
-        // scrolls by whole columns, no further than the overflow: the last column takes up what ends the overflow at a column's
-        // edge, so the grid scrolled to its end shows the last column whole.
+        // The columns fill the grid's width when their minimum widths (a fixed or sized column's own width) fit; else they keep
+        // those and the grid scrolls. Mono's grid scrolls by whole columns, no further than the overflow: the last column takes up
+        // what ends the overflow at a column's edge, so the grid scrolled to its end shows the last column whole.
         void FitColumns()
         {
             var columns = grid.Columns.Cast<DataGridViewColumn>().ToList();
@@ -364,7 +367,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                     c.MinimumWidth = Math.Max(Math.Max(column.MinWidth, 20), TextRenderer.MeasureText(c.HeaderText, grid.ColumnHeadersDefaultCellStyle.Font ?? grid.Font).Width + 24);
                     c.SortMode = DataGridViewColumnSortMode.Programmatic;
                     c.ReadOnly = !CanEdit(column);
-                    if (column.OptionsColumn.FixedWidth) c.AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
+                    if (column.OptionsColumn.FixedWidth || sized.Contains(column)) c.AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
                     c.HeaderCell.SortGlyphDirection = column.SortOrder == ColumnSortOrder.Ascending ? SortOrder.Ascending : column.SortOrder == ColumnSortOrder.Descending ? SortOrder.Descending : SortOrder.None;
                     grid.Columns.Add(c);
                 }
@@ -627,7 +630,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                 column.SortOrder = order;
                 EndSort();
             };
-            grid.ColumnWidthChanged += (s, e) => { if (!syncing && e.Column.Tag is GridColumn gc) { syncing = true; try { gc.Width = e.Column.Width; } finally { syncing = false; } } };
+            grid.ColumnWidthChanged += (s, e) => { if (!syncing && e.Column.Tag is GridColumn gc) { if (sizing) sized.Add(gc); sizing = false; syncing = true; try { gc.Width = e.Column.Width; } finally { syncing = false; } } };
             grid.ColumnDisplayIndexChanged += (s, e) =>
             {
                 if (syncing) return;
@@ -647,6 +650,8 @@ namespace DevExpress.XtraGrid.Views.Grid
             grid.MouseDown += (s, e) =>
             {
                 var hit = grid.HitTest(e.X, e.Y);
+                // Mono's grid shows this cursor over a column's edge, and sizes the column when the button is let go.
+                sizing = e.Button == MouseButtons.Left && grid.Cursor == Cursors.VSplit;
                 if (e.Button == MouseButtons.Right && hit.RowIndex >= 0 && hit.Type == DataGridViewHitTestType.Cell && IsValidRowHandle(HandleAt(hit.RowIndex)) && !IsRowSelected(HandleAt(hit.RowIndex)))
                 {
                     if (OptionsSelection.MultiSelect) ClearSelection();
@@ -797,7 +802,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             }
             if (OptionsCustomization.AllowQuickHideColumns) Add(GridLocalizer.GetString(GridStringId.MenuColumnRemoveColumn), GridStringId.MenuColumnRemoveColumn, () => column.Visible = false, true);
             Add(GridLocalizer.GetString(GridStringId.MenuColumnColumnCustomization), GridStringId.MenuColumnColumnCustomization, ShowCustomization);
-            Add(GridLocalizer.GetString(GridStringId.MenuColumnBestFit), GridStringId.MenuColumnBestFit, BestFitColumns);
+            Add(GridLocalizer.GetString(GridStringId.MenuColumnBestFit), GridStringId.MenuColumnBestFit, column.BestFit);
         }
         void ClearSortingExceptGroups() { BeginSort(); foreach (var c in Columns.Where(c => c.GroupIndex < 0)) c.SortOrder = ColumnSortOrder.None; EndSort(); }
 
@@ -865,6 +870,16 @@ namespace DevExpress.XtraGrid.Views.Grid
             finally { EndUpdate(); }
         }
         public void BestFitColumns(bool fast) => BestFitColumns();
+        internal void BestFit(GridColumn column)
+        {
+            var shown = grid?.Columns.Cast<DataGridViewColumn>().FirstOrDefault(c => c.Tag == column);
+            if (shown == null) return;
+            sized.Add(column);
+            syncing = true;
+            try { shown.AutoSizeMode = DataGridViewAutoSizeColumnMode.None; grid.AutoResizeColumn(shown.Index, DataGridViewAutoSizeColumnMode.AllCells); }
+            finally { syncing = false; }
+            column.Width = shown.Width;
+        }
 
         // Column chooser: the columns that may be shown, with a check for the visible ones.
         Form customization;
