@@ -206,6 +206,9 @@ namespace DevExpress.XtraGrid.Views.Grid
         Label footer, caption;
         bool syncing;
         Control activeEditor;
+        // Columns the user sized (dragged or best-fitted): they keep their width, and the others fill the rest or the grid scrolls.
+        readonly HashSet<GridColumn> sized = new HashSet<GridColumn>();
+        bool sizing;
         int menuRow = GridControl.InvalidRowHandle;
 
         public GridView()
@@ -305,13 +308,14 @@ namespace DevExpress.XtraGrid.Views.Grid
             findPanel.Visible = OptionsFind.AlwaysVisible || !string.IsNullOrEmpty(FindFilterText);
             caption.Visible = OptionsView.ShowViewCaption && !string.IsNullOrEmpty(ViewCaption);
             caption.Text = ViewCaption;
-            foreach (DataGridViewColumn c in grid.Columns) if (c.Tag is GridColumn gc) c.ReadOnly = !CanEdit(gc);
+            OnColumnEditRightsChanged();
             if (OptionsView.ShowAutoFilterRow != filterRowShown) ShowFilterRow();
             UpdateFooter();
         }
-        // The columns fill the grid's width when their minimum widths fit; else they keep those and the grid scrolls. Mono's grid
-        // scrolls by whole columns, no further than the overflow: the last column takes up what ends the overflow at a column's
-        // edge, so the grid scrolled to its end shows the last column whole.
+        internal override void OnColumnEditRightsChanged() { if (grid != null) foreach (DataGridViewColumn c in grid.Columns) if (c.Tag is GridColumn gc) c.ReadOnly = !CanEdit(gc); }
+        // The columns fill the grid's width when their minimum widths (a fixed or sized column's own width) fit; else they keep
+        // those and the grid scrolls. Mono's grid scrolls by whole columns, no further than the overflow: the last column takes up
+        // what ends the overflow at a column's edge, so the grid scrolled to its end shows the last column whole.
         void FitColumns()
         {
             var columns = grid.Columns.Cast<DataGridViewColumn>().ToList();
@@ -363,7 +367,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                     c.MinimumWidth = Math.Max(Math.Max(column.MinWidth, 20), TextRenderer.MeasureText(c.HeaderText, grid.ColumnHeadersDefaultCellStyle.Font ?? grid.Font).Width + 24);
                     c.SortMode = DataGridViewColumnSortMode.Programmatic;
                     c.ReadOnly = !CanEdit(column);
-                    if (column.OptionsColumn.FixedWidth) c.AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
+                    if (column.OptionsColumn.FixedWidth || sized.Contains(column)) c.AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
                     c.HeaderCell.SortGlyphDirection = column.SortOrder == ColumnSortOrder.Ascending ? SortOrder.Ascending : column.SortOrder == ColumnSortOrder.Descending ? SortOrder.Descending : SortOrder.None;
                     grid.Columns.Add(c);
                 }
@@ -626,7 +630,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                 column.SortOrder = order;
                 EndSort();
             };
-            grid.ColumnWidthChanged += (s, e) => { if (!syncing && e.Column.Tag is GridColumn gc) { syncing = true; try { gc.Width = e.Column.Width; } finally { syncing = false; } } };
+            grid.ColumnWidthChanged += (s, e) => { if (!syncing && e.Column.Tag is GridColumn gc) { if (sizing) sized.Add(gc); sizing = false; syncing = true; try { gc.Width = e.Column.Width; } finally { syncing = false; } } };
             grid.ColumnDisplayIndexChanged += (s, e) =>
             {
                 if (syncing) return;
@@ -637,6 +641,8 @@ namespace DevExpress.XtraGrid.Views.Grid
             grid.CellBeginEdit += (s, e) =>
             {
                 var column = ColumnAt(e.ColumnIndex);
+                // The character of the key that opened the cell's editor comes to the grid after it, and begins the edit again: the editor stays.
+                if (activeEditor?.Tag is ValueTuple<int, GridColumn> open && open.Item1 == HandleAt(e.RowIndex) && open.Item2 == column) { e.Cancel = true; return; }
                 if (!IsValidRowHandle(HandleAt(e.RowIndex)) || !RaiseShowingEditor()) { e.Cancel = true; return; }
                 if (column?.ColumnEdit != null && !IsCheck(column.ColumnEdit)) { e.Cancel = true; ShowInplaceEditor(HandleAt(e.RowIndex), e.RowIndex, e.ColumnIndex, column); }
             };
@@ -644,6 +650,8 @@ namespace DevExpress.XtraGrid.Views.Grid
             grid.MouseDown += (s, e) =>
             {
                 var hit = grid.HitTest(e.X, e.Y);
+                // Mono's grid shows this cursor over a column's edge, and sizes the column when the button is let go.
+                sizing = e.Button == MouseButtons.Left && grid.Cursor == Cursors.VSplit;
                 if (e.Button == MouseButtons.Right && hit.RowIndex >= 0 && hit.Type == DataGridViewHitTestType.Cell && IsValidRowHandle(HandleAt(hit.RowIndex)) && !IsRowSelected(HandleAt(hit.RowIndex)))
                 {
                     if (OptionsSelection.MultiSelect) ClearSelection();
@@ -682,7 +690,12 @@ namespace DevExpress.XtraGrid.Views.Grid
             ColumnFilterChanged += (s, e) => ShowFilterValues();
             grid.KeyDown += (s, e) => RaiseKeyDown(e);
             grid.KeyUp += (s, e) => RaiseKeyUp(e);
-            grid.KeyPress += (s, e) => RaiseKeyPress(e);
+            grid.KeyPress += (s, e) =>
+            {
+                RaiseKeyPress(e);
+                // That character is typed into the editor, in place of the text it selected.
+                if (!e.Handled && activeEditor is TextEdit te && !te.MaskBox.ReadOnly && !char.IsControl(e.KeyChar)) { te.SelectedText = e.KeyChar.ToString(); e.Handled = true; }
+            };
             grid.GotFocus += (s, e) => RaiseGotFocus();
             grid.LostFocus += (s, e) => RaiseLostFocus();
         }
@@ -789,7 +802,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             }
             if (OptionsCustomization.AllowQuickHideColumns) Add(GridLocalizer.GetString(GridStringId.MenuColumnRemoveColumn), GridStringId.MenuColumnRemoveColumn, () => column.Visible = false, true);
             Add(GridLocalizer.GetString(GridStringId.MenuColumnColumnCustomization), GridStringId.MenuColumnColumnCustomization, ShowCustomization);
-            Add(GridLocalizer.GetString(GridStringId.MenuColumnBestFit), GridStringId.MenuColumnBestFit, BestFitColumns);
+            Add(GridLocalizer.GetString(GridStringId.MenuColumnBestFit), GridStringId.MenuColumnBestFit, column.BestFit);
         }
         void ClearSortingExceptGroups() { BeginSort(); foreach (var c in Columns.Where(c => c.GroupIndex < 0)) c.SortOrder = ColumnSortOrder.None; EndSort(); }
 
@@ -857,6 +870,16 @@ namespace DevExpress.XtraGrid.Views.Grid
             finally { EndUpdate(); }
         }
         public void BestFitColumns(bool fast) => BestFitColumns();
+        internal void BestFit(GridColumn column)
+        {
+            var shown = grid?.Columns.Cast<DataGridViewColumn>().FirstOrDefault(c => c.Tag == column);
+            if (shown == null) return;
+            sized.Add(column);
+            syncing = true;
+            try { shown.AutoSizeMode = DataGridViewAutoSizeColumnMode.None; grid.AutoResizeColumn(shown.Index, DataGridViewAutoSizeColumnMode.AllCells); }
+            finally { syncing = false; }
+            column.Width = shown.Width;
+        }
 
         // Column chooser: the columns that may be shown, with a check for the visible ones.
         Form customization;
