@@ -57,7 +57,7 @@ namespace DevExpress.XtraEditors
         public readonly TextBox Search;
         public readonly ListView List;
         readonly Func<object, string[]> cells;
-        readonly IList<object> rows;
+        IList<object> rows;
         public ListPopupControl(IList<object> rows, IList<(string caption, int width)> columns, Func<object, string[]> cells, bool search, bool showHeader, bool checkBoxes)
         {
             this.rows = rows; this.cells = cells;
@@ -90,6 +90,8 @@ namespace DevExpress.XtraEditors
             }
             List.EndUpdate();
         }
+        // The rows anew (the data source changed while the popup is open), keeping the search and the selected row.
+        public void SetRows(IList<object> rows) { var selected = SelectedRow; this.rows = rows; Fill(Search?.Text ?? ""); if (selected != null) Select(r => Equals(r, selected)); }
         public object SelectedRow => List.SelectedItems.Count > 0 ? List.SelectedItems[0].Tag : null;
         public bool HasSelection => List.SelectedItems.Count > 0;
         public void Select(Func<object, bool> match)
@@ -190,8 +192,17 @@ namespace DevExpress.XtraEditors
             p.Select(r => DataSourceReader.SameValue(Properties.KeyOf(r), EditValue));
             p.List.ItemActivate += (s, e) => ClosePopup();
             p.List.MouseClick += (s, e) => ClosePopup();
+            // The open popup follows its data source (a reload, an added or changed row) until it closes.
+            if (Properties.DataSource is IBindingList source)
+            {
+                ListChangedEventHandler changed = (s, e) => p.SetRows(DataSourceReader.Rows(source));
+                source.ListChanged += changed;
+                unhookSource = () => source.ListChanged -= changed;
+            }
             return p;
         }
+        Action unhookSource;
+        protected override void OnPopupClosed(PopupCloseMode closeMode) { unhookSource?.Invoke(); unhookSource = null; base.OnPopupClosed(closeMode); }
         protected override object GetPopupResult(Control popupControl) => popupControl is ListPopupControl p && p.HasSelection ? Properties.KeyOf(p.SelectedRow) : EditValue;
         // An empty look-up holds null (a binding hands DBNull for an empty value), which a nullable key property takes back.
         protected internal override bool SetEditValueCore(object value, bool byUser) => base.SetEditValueCore(value is DBNull ? null : value, byUser);
@@ -236,8 +247,8 @@ namespace DevExpress.XtraEditors
             clear.Control.Click += (s, e) => { SetEditValueCore(null, true); CancelPopup(); };
             var popup = new DevExpress.XtraEditors.Popup.SearchEditLookUpPopup { Dock = DockStyle.Top, Height = 40 };
             popup.Controls.Add(layout); form.Controls.Add(popup);
-            // The popup view belongs to the popup's grid, so its GridControl's form is the popup.
-            var grid = new DevExpress.XtraGrid.GridControl { Visible = false }; form.Controls.Add(grid); Properties.View.GridControl = grid;
+            // The popup view is the main view of the popup's grid, which holds the popup's data: its GridControl's form is the popup.
+            var grid = new DevExpress.XtraGrid.GridControl { Visible = false, DataSource = Properties.DataSource }; form.Controls.Add(grid); grid.MainView = Properties.View;
             return form;
         }
     }

@@ -288,7 +288,7 @@ namespace DevExpress.XtraEditors
             if (cu.AcceptValue && !Properties.ReadOnly) SetEditValueCore(cu.Value, true);
             OnPopupClosed(mode);
             Closed?.Invoke(this, new ClosedEventArgs(mode));
-            if (!IsDisposed) Focus();
+            if (!IsDisposed && mode != PopupCloseMode.Immediate) Focus();
         }
         protected virtual void OnPopupClosed(PopupCloseMode closeMode) { }
         protected internal void ClosePopupOnDeactivate() { if (popupForm != null) ClosePopup(PopupCloseMode.Immediate); }
@@ -514,11 +514,13 @@ namespace DevExpress.XtraEditors
 
 namespace DevExpress.XtraEditors.Popup
 {
-    // The borderless window a popup editor shows its drop-down in; it closes when it loses focus.
-    public class PopupBaseForm : Form
+    // The borderless window a popup editor shows its drop-down in; it closes when it loses focus, or (with no window manager
+    // to deactivate it) on a key or a mouse press outside it, its editor, the forms it owns and dialogs; Escape cancels it.
+    public class PopupBaseForm : Form, IMessageFilter
     {
         public PopupBaseForm(PopupBaseEdit ownerEdit)
         {
+            Application.AddMessageFilter(this);
             OwnerEdit = ownerEdit;
             FormBorderStyle = FormBorderStyle.None; ShowInTaskbar = false; StartPosition = FormStartPosition.Manual; KeyPreview = true;
             Deactivate += (s, e) => ownerEdit?.ClosePopupOnDeactivate();
@@ -530,6 +532,18 @@ namespace DevExpress.XtraEditors.Popup
         }
         public PopupBaseEdit OwnerEdit { get; }
         public Control Content { get; set; }
+        bool IMessageFilter.PreFilterMessage(ref Message m)
+        {
+            bool key = m.Msg == 0x100, press = m.Msg is 0x201 or 0x204 or 0x207 or 0xA1 or 0xA4 or 0xA7;
+            if (!(key || press) || !Visible || OwnerEdit == null) return false;
+            var target = Control.FromChildHandle(m.HWnd);
+            for (var f = target?.FindForm(); f != null; f = f.Owner) if (f == this || f.Modal) return false;
+            bool escape = key && ((Keys)(int)m.WParam & Keys.KeyCode) == Keys.Escape;
+            if (!escape && target != null && (target == OwnerEdit || OwnerEdit.Contains(target))) return false;
+            OwnerEdit.ClosePopup(escape ? PopupCloseMode.Cancel : PopupCloseMode.Immediate);
+            return escape;
+        }
+        protected override void Dispose(bool disposing) { Application.RemoveMessageFilter(this); base.Dispose(disposing); }
     }
     public class SearchEditLookUpPopup : UserControl { }
     public class PopupLookUpEditForm : PopupBaseForm { public PopupLookUpEditForm(PopupBaseEdit ownerEdit) : base(ownerEdit) { } }
