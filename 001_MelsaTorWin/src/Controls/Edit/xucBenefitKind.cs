@@ -148,7 +148,7 @@ public class xucBenefitKind : EditUserControl
         view.OptionsBehavior.ReadOnly = false;
 
         foreach (DevExpress.XtraGrid.Columns.GridColumn column in view.Columns)
-            column.OptionsColumn.AllowEdit = typed.Contains(column.FieldName);
+            column.OptionsColumn.ReadOnly = !(column.OptionsColumn.AllowEdit = typed.Contains(column.FieldName));
 
         // Only the budget grid feeds the yearly summary, so only it gets the cell handler.
         if (list != _budgets) return;

@@ -154,6 +154,7 @@ namespace MelsaTor.Win.Controls.Edit
 				foreach (DevExpress.XtraGrid.Columns.GridColumn column in view.Columns)
 				{
 					column.OptionsColumn.AllowEdit = TypedAttendance.Contains(column.FieldName);
+					column.OptionsColumn.ReadOnly = !column.OptionsColumn.AllowEdit;
 					// Widths are keyed by the column name with its "col" prefix removed, falling
 					// back to the field name when there is no such prefix.
 					var name = column.Name.StartsWith("col", StringComparison.Ordinal) ? column.Name[3..] : column.FieldName;

@@ -109,7 +109,7 @@ public class xucBoardTerm : EditUserControl
             view.OptionsBehavior.Editable = true;
             view.OptionsBehavior.ReadOnly = false;
             foreach (DevExpress.XtraGrid.Columns.GridColumn column in view.Columns)
-                column.OptionsColumn.AllowEdit = allowed.Contains(column.FieldName);
+                column.OptionsColumn.ReadOnly = !(column.OptionsColumn.AllowEdit = allowed.Contains(column.FieldName));
         }
 
         if (_filings?.GridView is { } filings)

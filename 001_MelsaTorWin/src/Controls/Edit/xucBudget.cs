@@ -199,6 +199,7 @@ namespace MelsaTor.Win.Controls.Edit
                     // prefix fall back to their field name.
                     string key = column.Name.StartsWith("col", StringComparison.Ordinal) ? column.Name[3..] : column.FieldName;
                     column.OptionsColumn.AllowEdit = Typed.Contains(key) || Typed.Contains(column.FieldName);
+                    column.OptionsColumn.ReadOnly = !column.OptionsColumn.AllowEdit;
                     column.Width = key switch
                     {
                         nameof(BudgetLine.Side) => 110,

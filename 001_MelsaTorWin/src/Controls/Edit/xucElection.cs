@@ -204,7 +204,7 @@ namespace MelsaTor.Win.Controls.Edit
             view.OptionsBehavior.Editable = true;
             view.OptionsBehavior.ReadOnly = false;
             foreach (GridColumn column in view.Columns)
-                column.OptionsColumn.AllowEdit = typed.Contains(column.FieldName);
+                column.OptionsColumn.ReadOnly = !(column.OptionsColumn.AllowEdit = typed.Contains(column.FieldName));
             // Unsubscribing before subscribing keeps exactly one CountChanged handler per view,
             // because this method runs again on every ViewSetUp.
             view.CellValueChanged -= CountChanged;

@@ -173,7 +173,7 @@ namespace MelsaTor.Win.Controls.Edit;
 			view.OptionsBehavior.Editable = true;
 			view.OptionsBehavior.ReadOnly = false;
 			foreach (GridColumn column in view.Columns)
-				column.OptionsColumn.AllowEdit = TickedInList.Contains(column.FieldName);
+				column.OptionsColumn.ReadOnly = !(column.OptionsColumn.AllowEdit = TickedInList.Contains(column.FieldName));
 		}
 
 		/// <summary>

@@ -84,7 +84,7 @@ namespace MelsaTor.Win.Controls.Edit
             view.OptionsBehavior.Editable = !_answered;
             view.OptionsBehavior.ReadOnly = _answered;
             foreach (GridColumn column in view.Columns)
-                column.OptionsColumn.AllowEdit = !_answered && column.FieldName is nameof(SurveyOption.Text) or nameof(SurveyOption.Index);
+                column.OptionsColumn.ReadOnly = !(column.OptionsColumn.AllowEdit = !_answered && column.FieldName is nameof(SurveyOption.Text) or nameof(SurveyOption.Index));
         }
 
         private void ShowKind()
