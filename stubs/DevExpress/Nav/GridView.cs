@@ -717,7 +717,8 @@ namespace DevExpress.XtraGrid.Views.Grid
                 if (e.KeyCode == Keys.Enter) { CloseEditor(); grid.Focus(); e.Handled = true; }
                 else if (e.KeyCode == Keys.Escape) { HideEditor(); grid.Focus(); e.Handled = true; }
             };
-            editor.Leave += (s, e) => { if (activeEditor == editor) CloseEditor(); };
+            // Closed once the focus has moved on: a focused editor disposed while it leaves takes the focus with it.
+            editor.Leave += (s, e) => grid.BeginInvoke((Action)(() => { if (activeEditor == editor) CloseEditor(); }));
             editor.Focus();
         }
         public override bool IsEditing => activeEditor != null || (grid?.IsCurrentCellInEditMode ?? false);
