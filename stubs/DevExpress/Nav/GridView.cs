@@ -259,8 +259,9 @@ namespace DevExpress.XtraGrid.Views.Grid
             {
                 if (host != null) return host;
                 host = new Panel { Dock = DockStyle.Fill };
-                grid = new DataGridView
+                grid = new ViewGrid
                 {
+                    ShowDropDown = ShowDropDown,
                     Dock = DockStyle.Fill, VirtualMode = true, AutoGenerateColumns = false, AllowUserToAddRows = false, AllowUserToDeleteRows = false,
                     AllowUserToResizeRows = false, SelectionMode = DataGridViewSelectionMode.FullRowSelect, BackgroundColor = SystemColors.Window,
                     BorderStyle = BorderStyle.None, RowHeadersWidth = 24, EditMode = DataGridViewEditMode.EditOnKeystrokeOrF2, AllowUserToOrderColumns = true,
@@ -712,6 +713,8 @@ namespace DevExpress.XtraGrid.Views.Grid
             activeEditor = editor;
             editor.Tag = (row, column);
             editor.EditValueChanged += (s, e) => { if (activeEditor == editor) SetRowCellValue(row, column, editor.EditValue); };
+            // Return reaches the editor (which closes), rather than the grid around it (which moves to the next row).
+            foreach (Control inner in editor.Controls) inner.PreviewKeyDown += (s, e) => { if (e.KeyCode == Keys.Enter) e.IsInputKey = true; };
             editor.KeyDown += (s, e) =>
             {
                 if (e.KeyCode == Keys.Enter) { CloseEditor(); grid.Focus(); e.Handled = true; }
@@ -739,6 +742,19 @@ namespace DevExpress.XtraGrid.Views.Grid
             else if (grid?.IsCurrentCellInEditMode == true) grid.CancelEdit();
         }
         public override void ShowEditor() { if (grid?.CurrentCell != null) grid.BeginEdit(true); }
+        // Alt+Down or F4 on a cell with a drop-down editor opens that editor with its drop-down, where the control would move down a row.
+        bool ShowDropDown()
+        {
+            if (!(ColumnAt(grid.CurrentCell?.ColumnIndex ?? -1)?.ColumnEdit is RepositoryItemPopupBase)) return false;
+            ShowEditor();
+            (activeEditor as PopupBaseEdit)?.ShowPopup();
+            return true;
+        }
+        sealed class ViewGrid : DataGridView
+        {
+            internal Func<bool> ShowDropDown;
+            protected override bool ProcessDataGridViewKey(KeyEventArgs e) => ((e.KeyData == (Keys.Alt | Keys.Down) || e.KeyCode == Keys.F4) && ShowDropDown()) || base.ProcessDataGridViewKey(e);
+        }
         void RemoveEditor()
         {
             var e = activeEditor; activeEditor = null;

@@ -215,6 +215,8 @@ namespace DevExpress.XtraEditors
     public class PopupBaseEdit : ButtonEdit
     {
         PopupBaseForm popupForm;
+        // Alt+Down reaches the editor (which opens its drop-down), rather than its container, which under Mono moves the focus on for an arrow key with Alt too.
+        public PopupBaseEdit() { textBox.PreviewKeyDown += (s, e) => { if (e.KeyData == (Keys.Alt | Keys.Down)) e.IsInputKey = true; }; }
         public override string EditorTypeName => "PopupBaseEdit";
         public new RepositoryItemPopupBase Properties => (RepositoryItemPopupBase)base.Properties;
         public bool IsPopupOpen => popupForm != null && popupForm.Visible;
