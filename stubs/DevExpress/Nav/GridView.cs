@@ -419,8 +419,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                 editor.Properties.ReadOnly = false;
                 editor.EditValue = value;
                 editor.EditValueChanged += (s, e) => SetFilterFromCell(column, editor.EditValue, false);
-                // Return reaches the editor, which takes its text (and so applies the filter), rather than the grid around it.
-                foreach (Control inner in editor.Controls) inner.PreviewKeyDown += (s, e) => { if (e.KeyCode == Keys.Enter) e.IsInputKey = true; };
+                TakeReturn(editor); // the editor takes its text, and so applies the filter
                 cell = editor;
             }
             else
@@ -713,8 +712,7 @@ namespace DevExpress.XtraGrid.Views.Grid
             activeEditor = editor;
             editor.Tag = (row, column);
             editor.EditValueChanged += (s, e) => { if (activeEditor == editor) SetRowCellValue(row, column, editor.EditValue); };
-            // Return reaches the editor (which closes), rather than the grid around it (which moves to the next row).
-            foreach (Control inner in editor.Controls) inner.PreviewKeyDown += (s, e) => { if (e.KeyCode == Keys.Enter) e.IsInputKey = true; };
+            TakeReturn(editor); // the editor closes, where the grid would move to the next row
             editor.KeyDown += (s, e) =>
             {
                 if (e.KeyCode == Keys.Enter) { CloseEditor(); grid.Focus(); e.Handled = true; }
@@ -741,6 +739,8 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (activeEditor != null) RemoveEditor();
             else if (grid?.IsCurrentCellInEditMode == true) grid.CancelEdit();
         }
+        // Return reaches a cell's editor rather than the grid around it.
+        static void TakeReturn(Control editor) { foreach (Control inner in editor.Controls) inner.PreviewKeyDown += (s, e) => { if (e.KeyCode == Keys.Enter) e.IsInputKey = true; }; }
         public override void ShowEditor() { if (grid?.CurrentCell != null) grid.BeginEdit(true); }
         // Alt+Down or F4 on a cell with a drop-down editor opens that editor with its drop-down, where the control would move down a row.
         bool ShowDropDown()
