@@ -264,7 +264,9 @@ namespace DevExpress.XtraEditors
             popupForm.Location = PointToScreen(new Point(0, Height));
             popupForm.Show(FindForm());
             popupForm.Activate();
-            content.Focus();
+            // The keys go to the content's search box where it has one, else to its first control that takes them (a list), not to a panel.
+            var search = content.Controls.OfType<TextBox>().FirstOrDefault();
+            if (search != null) search.Focus(); else if (!content.SelectNextControl(null, true, true, true, false)) content.Focus();
             Popup?.Invoke(this, EventArgs.Empty);
             Properties.RaisePopup(this);
         }
