@@ -72,9 +72,11 @@ namespace DevExpress.XtraEditors
                 Controls.Add(Search);
             }
             Fill("");
-            var width = Math.Max(200, columns.Sum(c => c.width > 0 ? c.width : 120) + 24);
+            // The popup is wide enough for each column's longest text (or its own width, if wider), and the columns fill the list in proportion.
+            var widths = List.Columns.Cast<ColumnHeader>().Select(h => List.Items.Cast<ListViewItem>().Select(i => TextRenderer.MeasureText(i.SubItems[h.Index].Text, List.Font).Width + 12).Append(h.Width).Max()).ToArray();
+            var width = Math.Max(200, widths.Sum() + 24);
             Size = new Size(width, Math.Min(300, 28 + (Search != null ? 22 : 0) + Math.Max(3, Math.Min(rows.Count, 12)) * 18));
-            if (columns.Count == 1) List.Resize += (s, e) => { if (List.Columns.Count == 1) List.Columns[0].Width = Math.Max(50, List.ClientSize.Width - 2); };
+            List.Resize += (s, e) => { for (int k = 0; k < widths.Length; k++) List.Columns[k].Width = Math.Max(50, (List.ClientSize.Width - 2) * widths[k] / widths.Sum()); };
         }
         void Fill(string filter)
         {
@@ -179,9 +181,11 @@ namespace DevExpress.XtraEditors
             if (cols.Count == 0) cols.Add(("", Properties.DisplayMember, Width, null));
             return cols;
         }
+        // The rows the popup lists, in the order its view sorts them.
+        protected virtual IList<object> PopupRows() => DataSourceReader.Rows(Properties.DataSource);
         protected override Control CreatePopupControl()
         {
-            var rows = DataSourceReader.Rows(Properties.DataSource);
+            var rows = PopupRows();
             var cols = PopupColumns();
             string Cell(object row, (string caption, string field, int width, FormatInfo format) c)
             {
@@ -195,7 +199,7 @@ namespace DevExpress.XtraEditors
             // The open popup follows its data source (a reload, an added or changed row) until it closes.
             if (Properties.DataSource is IBindingList source)
             {
-                ListChangedEventHandler changed = (s, e) => p.SetRows(DataSourceReader.Rows(source));
+                ListChangedEventHandler changed = (s, e) => p.SetRows(PopupRows());
                 source.ListChanged += changed;
                 unhookSource = () => source.ListChanged -= changed;
             }
@@ -224,6 +228,15 @@ namespace DevExpress.XtraEditors
         public override string EditorTypeName => "GridLookUpEditBase";
         public new RepositoryItemGridLookUpEditBase Properties => (RepositoryItemGridLookUpEditBase)base.Properties;
         protected override bool PopupHeader => Properties.PopupView is not DevExpress.XtraGrid.Views.Grid.GridView v || v.OptionsView.ShowColumnHeaders;
+        protected override IList<object> PopupRows()
+        {
+            var rows = base.PopupRows().AsEnumerable();
+            var compare = Comparer<object>.Create(DevExpress.XtraGrid.Views.Base.ColumnView.CompareValues);
+            // By the view's sort columns, the last first: each sort is stable, so an earlier column decides before a later one.
+            foreach (var s in Properties.PopupView.SortInfo.Reverse())
+                rows = s.SortOrder == DevExpress.Data.ColumnSortOrder.Descending ? rows.OrderByDescending(r => DataSourceReader.Value(r, s.Column.FieldName), compare) : rows.OrderBy(r => DataSourceReader.Value(r, s.Column.FieldName), compare);
+            return rows.ToList();
+        }
     }
 
     public partial class GridLookUpEdit : GridLookUpEditBase
@@ -448,7 +461,9 @@ namespace DevExpress.XtraEditors.Repository
         public RepositoryItemLookUpEditBase() { TextEditStyle = TextEditStyles.Standard; }
         public override string EditorTypeName => "LookUpEditBase";
         object dataSource; string displayMember = "", valueMember = "";
-        public object DataSource { get => dataSource; set { dataSource = value; OnPropertiesChanged(); } }
+        // The editor shows the chosen row's text anew when its data source changes (reloaded after the row was edited).
+        public object DataSource { get => dataSource; set { if (dataSource is IBindingList old) old.ListChanged -= SourceChanged; dataSource = value; if (value is IBindingList b) b.ListChanged += SourceChanged; OnPropertiesChanged(); } }
+        void SourceChanged(object sender, ListChangedEventArgs e) => OnPropertiesChanged();
         public string DisplayMember { get => displayMember; set { displayMember = value ?? ""; OnPropertiesChanged(); } }
         public string ValueMember { get => valueMember; set { valueMember = value ?? ""; OnPropertiesChanged(); } }
         public string KeyMember { get; set; }
