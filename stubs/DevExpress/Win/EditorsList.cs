@@ -61,7 +61,7 @@ namespace DevExpress.XtraEditors
         public ListPopupControl(IList<object> rows, IList<(string caption, int width)> columns, Func<object, string[]> cells, bool search, bool showHeader, bool checkBoxes)
         {
             this.rows = rows; this.cells = cells;
-            List = new ListView { Dock = DockStyle.Fill, View = View.Details, FullRowSelect = true, HideSelection = false, MultiSelect = false, CheckBoxes = checkBoxes, HeaderStyle = showHeader ? ColumnHeaderStyle.Nonclickable : ColumnHeaderStyle.None };
+            List = new PopupListView { Dock = DockStyle.Fill, View = View.Details, FullRowSelect = true, HideSelection = false, MultiSelect = false, CheckBoxes = checkBoxes, HeaderStyle = showHeader ? ColumnHeaderStyle.Nonclickable : ColumnHeaderStyle.None };
             foreach (var c in columns) List.Columns.Add(c.caption, c.width > 0 ? c.width : 120);
             Controls.Add(List);
             if (search)
@@ -103,6 +103,16 @@ namespace DevExpress.XtraEditors
         }
         public IEnumerable<object> CheckedRows => List.CheckedItems.Cast<ListViewItem>().Select(i => i.Tag);
         public void SetChecked(Func<object, bool> isChecked) { foreach (ListViewItem i in List.Items) i.Checked = isChecked(i.Tag); }
+        // Down in a list with no highlighted row highlights the first (Mono's list, focusing the first row then, moves on past it).
+        sealed class PopupListView : ListView
+        {
+            public override bool PreProcessMessage(ref Message msg)
+            {
+                if (msg.Msg != 0x100 || (Keys)(int)msg.WParam != Keys.Down || SelectedItems.Count > 0 || Items.Count == 0) return base.PreProcessMessage(ref msg);
+                Items[0].Selected = Items[0].Focused = true;
+                return true;
+            }
+        }
     }
 
     public class ComboBoxEdit : PopupBaseAutoSearchEdit
