@@ -67,7 +67,8 @@ namespace DevExpress.XtraEditors
             if (search)
             {
                 Search = new TextBox { Dock = DockStyle.Top };
-                Search.TextChanged += (s, e) => Fill(Search.Text);
+                // A search highlights its first match, which Enter picks.
+                Search.TextChanged += (s, e) => { Fill(Search.Text); if (Search.Text.Length > 0 && List.Items.Count > 0) List.Items[0].Selected = true; };
                 Search.KeyDown += (s, e) => { if (e.KeyCode == Keys.Down && List.Items.Count > 0) { List.Focus(); List.Items[0].Selected = true; } };
                 Controls.Add(Search);
             }
