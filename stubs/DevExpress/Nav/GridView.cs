@@ -206,6 +206,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         Label footer, caption;
         bool syncing;
         Control activeEditor;
+        bool editorChanged;
         // Columns the user sized (dragged or best-fitted): they keep their width, and the others fill the rest or the grid scrolls.
         readonly HashSet<GridColumn> sized = new HashSet<GridColumn>();
         bool sizing;
@@ -578,10 +579,13 @@ namespace DevExpress.XtraGrid.Views.Grid
                 object value = e.Value;
                 var type = column.ColumnType;
                 if (type != null && type != typeof(object)) try { value = ConvertTo(value, type); } catch { return; }
+                // The control commits its cell again when it is left: the row is written once per change.
+                if (Equals(GetRowCellValue(handle, column), value)) return;
                 SetRowCellValue(handle, column, value);
                 RaiseRowUpdated(handle);
             };
-            grid.CurrentCellDirtyStateChanged += (s, e) => { if (grid.CurrentCell is DataGridViewCheckBoxCell) grid.CommitEdit(DataGridViewDataErrorContexts.Commit); };
+            // A click ticks the check cell's editor: CellValueChanging tells the new value, written when the editor posts (or the cell is left).
+            grid.CellContentClick += (s, e) => { if (e.RowIndex >= 0 && grid[e.ColumnIndex, e.RowIndex] is DataGridViewCheckBoxCell cell && cell.IsInEditMode) RaiseCellValueChanging(HandleAt(e.RowIndex), ColumnAt(e.ColumnIndex), cell.EditedFormattedValue); };
             grid.DataError += (s, e) => e.ThrowException = false;
             grid.CellFormatting += (s, e) =>
             {
@@ -711,11 +715,13 @@ namespace DevExpress.XtraGrid.Views.Grid
             grid.Controls.Add(editor);
             activeEditor = editor;
             editor.Tag = (row, column);
-            editor.EditValueChanged += (s, e) => { if (activeEditor == editor) SetRowCellValue(row, column, editor.EditValue); };
-            TakeReturn(editor); // the editor closes, where the grid would move to the next row
+            // While it is changed the editor holds the value; the row is written when the editor posts.
+            editor.EditValueChanged += (s, e) => { if (activeEditor == editor) { editorChanged = true; RaiseCellValueChanging(row, column, editor.EditValue); } };
+            TakeReturn(editor, true); // the editor closes, where the grid would move to the next row; Tab moves on to the next cell, where the form would move to its next control
             editor.KeyDown += (s, e) =>
             {
                 if (e.KeyCode == Keys.Enter) { CloseEditor(); grid.Focus(); e.Handled = true; }
+                else if (e.KeyCode == Keys.Tab) { CloseEditor(); grid.Focus(); MoveByTab(e.Shift); e.Handled = true; }
                 else if (e.KeyCode == Keys.Escape) { HideEditor(); grid.Focus(); e.Handled = true; }
             };
             // Closed once the focus has moved on: a focused editor disposed while it leaves takes the focus with it.
@@ -725,7 +731,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         public override bool IsEditing => activeEditor != null || (grid?.IsCurrentCellInEditMode ?? false);
         public override bool PostEditor()
         {
-            if (activeEditor is BaseEdit be && be.Tag is ValueTuple<int, GridColumn> t) { SetRowCellValue(t.Item1, t.Item2, be.EditValue); return true; }
+            if (activeEditor is BaseEdit be && be.Tag is ValueTuple<int, GridColumn> t) { if (editorChanged) { editorChanged = false; SetRowCellValue(t.Item1, t.Item2, be.EditValue); } return true; }
             if (grid?.IsCurrentCellInEditMode == true) return grid.CommitEdit(DataGridViewDataErrorContexts.Commit);
             return true;
         }
@@ -739,8 +745,16 @@ namespace DevExpress.XtraGrid.Views.Grid
             if (activeEditor != null) RemoveEditor();
             else if (grid?.IsCurrentCellInEditMode == true) grid.CancelEdit();
         }
-        // Return reaches a cell's editor rather than the grid around it.
-        static void TakeReturn(Control editor) { foreach (Control inner in editor.Controls) inner.PreviewKeyDown += (s, e) => { if (e.KeyCode == Keys.Enter) e.IsInputKey = true; }; }
+        // Return (and Tab, in a cell's editor) reaches the editor rather than the grid or form around it.
+        static void TakeReturn(Control editor, bool tab = false) { foreach (Control inner in editor.Controls) inner.PreviewKeyDown += (s, e) => { if (e.KeyCode == Keys.Enter || tab && e.KeyCode == Keys.Tab) e.IsInputKey = true; }; }
+        // Tab moves to the next cell (Shift+Tab to the previous one), over a row's end to the next row.
+        void MoveByTab(bool back)
+        {
+            var columns = grid.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).OrderBy(c => c.DisplayIndex).ToList();
+            if (grid.CurrentCell == null || columns.Count == 0) return;
+            var next = grid.CurrentCell.RowIndex * columns.Count + columns.IndexOf(grid.Columns[grid.CurrentCell.ColumnIndex]) + (back ? -1 : 1);
+            if (next >= 0 && next < grid.RowCount * columns.Count) grid.CurrentCell = grid[columns[next % columns.Count].Index, next / columns.Count];
+        }
         public override void ShowEditor() { if (grid?.CurrentCell != null) grid.BeginEdit(true); }
         // Alt+Down or F4 on a cell with a drop-down editor opens that editor with its drop-down, where the control would move down a row.
         bool ShowDropDown()
@@ -757,7 +771,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         }
         void RemoveEditor()
         {
-            var e = activeEditor; activeEditor = null;
+            var e = activeEditor; activeEditor = null; editorChanged = false;
             if (e == null) return;
             grid.Controls.Remove(e);
             e.Dispose();

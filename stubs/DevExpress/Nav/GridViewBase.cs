@@ -433,7 +433,6 @@ namespace DevExpress.XtraGrid.Views.Base
         {
             if (column == null || !IsValidRowHandle(rowHandle)) return;
             var listIndex = rows[rowHandle];
-            CellValueChanging?.Invoke(this, new CellValueChangedEventArgs(rowHandle, column, value));
             if (column.IsUnbound)
             {
                 unboundValues[(column, listIndex)] = value;
@@ -444,6 +443,8 @@ namespace DevExpress.XtraGrid.Views.Base
             RefreshRow(rowHandle);
             UpdateFooter();
         }
+        // A cell's editor changed: the value it holds, not yet written (the row is written when the editor posts).
+        internal void RaiseCellValueChanging(int rowHandle, GridColumn column, object value) => CellValueChanging?.Invoke(this, new CellValueChangedEventArgs(rowHandle, column, value));
         public void SetRowCellValue(int rowHandle, string fieldName, object value)
         {
             var col = Columns.ColumnByFieldName(fieldName);
