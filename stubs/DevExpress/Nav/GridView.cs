@@ -262,7 +262,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                 host = new Panel { Dock = DockStyle.Fill };
                 grid = new ViewGrid
                 {
-                    ShowDropDown = ShowDropDown,
+                    ShowDropDown = ShowDropDown, Tab = MoveByTab,
                     Dock = DockStyle.Fill, VirtualMode = true, AutoGenerateColumns = false, AllowUserToAddRows = false, AllowUserToDeleteRows = false,
                     AllowUserToResizeRows = false, SelectionMode = DataGridViewSelectionMode.FullRowSelect, BackgroundColor = SystemColors.Window,
                     BorderStyle = BorderStyle.None, RowHeadersWidth = 24, EditMode = DataGridViewEditMode.EditOnKeystrokeOrF2, AllowUserToOrderColumns = true,
@@ -767,7 +767,15 @@ namespace DevExpress.XtraGrid.Views.Grid
         sealed class ViewGrid : DataGridView
         {
             internal Func<bool> ShowDropDown;
+            internal Action<bool> Tab;
             protected override bool ProcessDataGridViewKey(KeyEventArgs e) => ((e.KeyData == (Keys.Alt | Keys.Down) || e.KeyCode == Keys.F4) && ShowDropDown()) || base.ProcessDataGridViewKey(e);
+            // Tab in the control's own cell editor moves to the next cell as well, where the control would move to the form's next control.
+            protected override bool ProcessDialogKey(Keys keyData)
+            {
+                if ((keyData & ~Keys.Shift) != Keys.Tab || !IsCurrentCellInEditMode || !EndEdit()) return base.ProcessDialogKey(keyData);
+                Tab((keyData & Keys.Shift) != 0);
+                return true;
+            }
         }
         void RemoveEditor()
         {
