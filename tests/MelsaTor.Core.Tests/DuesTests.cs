@@ -29,4 +29,18 @@ public class DuesTests : DbTest
         Assert.Equal((28, 12.5m), (day, amount));
         Assert.Equal(month, DateTime.Today < new DateTime(2025, 7, 1) ? new DateTime(2025, 3, 1) : MonthlyDues.MonthOf(DateTime.Today));
     }
+
+    [Fact]
+    public void DuesPacketAppliesTheMembersUnallocatedCreditToTheNewInstallment()
+    {
+        using var s = Session();
+        var member = NewMember(s, "Αλεξίου", "Νίκος", "1", new DateTime(2020, 1, 1));
+        member.CalculatePayment(20m, new DateTime(2025, 1, 10), null, s, keepUnallocated: true).Item1.ForEach(p => p.Save());
+        s.CommitChanges();
+
+        var package = MonthlyDues.CreatePackage(s, new DateTime(2025, 2, 28), 50m, "Φεβρουάριος");
+        package.CreateSubscriptions();
+
+        Assert.Equal((30m, 0m), (Assert.Single(package.Subscriptions).Remain, member.GetCredit()));
+    }
 }

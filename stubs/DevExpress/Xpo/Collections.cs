@@ -41,6 +41,8 @@ namespace DevExpress.Xpo
         readonly XPMemberInfo _ownerMember;
         List<object> _items;
         CriteriaOperator _criteria, _filter;
+        // InTransaction: a load also takes the session's new and changed objects that fit the criteria, as XPO does.
+        private protected bool inTransaction;
 
         protected XPBaseCollection(Session session, XPClassInfo classInfo, CriteriaOperator criteria, SortProperty[] sorting)
         {
@@ -98,7 +100,7 @@ namespace DevExpress.Xpo
                             if (!found.Contains(o)) found.Add(o);
                     _items = Session.Sort(found, Sorting, new CriteriaEvaluator { Session = _session });
                 }
-                else _items = _session.Query(_classInfo, _criteria, Sorting, SkipReturnedObjects, TopReturnedObjects, false);
+                else _items = _session.Query(_classInfo, _criteria, Sorting, SkipReturnedObjects, TopReturnedObjects, inTransaction);
                 if (Filter is not null) { var ev = new CriteriaEvaluator { Session = _session }; _items = _items.Where(o => ev.Fit(Filter, o)).ToList(); }
                 return _items;
             }
@@ -206,7 +208,7 @@ namespace DevExpress.Xpo
         public XPCollection(Session session, bool loadingEnabled) : this(session, (CriteriaOperator)null) { LoadingEnabled = loadingEnabled; }
         public XPCollection(Session session, CriteriaOperator theCriteria, params SortProperty[] sortProperties) : base(session, (session?.Dictionary ?? XpoDefault.GetDictionary()).GetClassInfo(typeof(T)), theCriteria, sortProperties) { }
         public XPCollection(Session session, XPClassInfo objInfo, CriteriaOperator theCriteria, params SortProperty[] sortProperties) : base(session, objInfo, theCriteria, sortProperties) { }
-        public XPCollection(PersistentCriteriaEvaluationBehavior behavior, Session session, CriteriaOperator theCriteria, params SortProperty[] sortProperties) : this(session, theCriteria, sortProperties) { }
+        public XPCollection(PersistentCriteriaEvaluationBehavior behavior, Session session, CriteriaOperator theCriteria, params SortProperty[] sortProperties) : this(session, theCriteria, sortProperties) { inTransaction = behavior == PersistentCriteriaEvaluationBehavior.InTransaction; }
         public XPCollection(Session session, IEnumerable<T> originalCollection) : this(session, (CriteriaOperator)null) { SetLoaded(originalCollection.Cast<object>().ToList()); }
         internal XPCollection(Session session, object owner, XPMemberInfo member) : base(session, owner, member, (session?.Dictionary ?? XpoDefault.GetDictionary()).GetClassInfo(typeof(T))) { }
 
