@@ -702,6 +702,8 @@ namespace DevExpress.XtraGrid.Views.Grid
             };
             grid.GotFocus += (s, e) => RaiseGotFocus();
             grid.LostFocus += (s, e) => RaiseLostFocus();
+            // The grid posts its open cell (a check cell's tick as well) when it is validated: as its form closes, or the focus leaves it.
+            grid.Validating += (s, e) => PostEditor();
         }
 
         // Editing with the column's repository item editor, placed over the cell.
