@@ -749,13 +749,15 @@ namespace DevExpress.XtraGrid.Views.Grid
         }
         // Return (and Tab, in a cell's editor) reaches the editor rather than the grid or form around it.
         static void TakeReturn(Control editor, bool tab = false) { foreach (Control inner in editor.Controls) inner.PreviewKeyDown += (s, e) => { if (e.KeyCode == Keys.Enter || tab && e.KeyCode == Keys.Tab) e.IsInputKey = true; }; }
-        // Tab moves to the next cell (Shift+Tab to the previous one), over a row's end to the next row.
-        void MoveByTab(bool back)
+        // Tab moves to the next cell (Shift+Tab to the previous one), over a row's end to the next row; past the last (first) cell it does not move.
+        bool MoveByTab(bool back)
         {
             var columns = grid.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).OrderBy(c => c.DisplayIndex).ToList();
-            if (grid.CurrentCell == null || columns.Count == 0) return;
+            if (grid.CurrentCell == null || columns.Count == 0) return false;
             var next = grid.CurrentCell.RowIndex * columns.Count + columns.IndexOf(grid.Columns[grid.CurrentCell.ColumnIndex]) + (back ? -1 : 1);
-            if (next >= 0 && next < grid.RowCount * columns.Count) grid.CurrentCell = grid[columns[next % columns.Count].Index, next / columns.Count];
+            if (next < 0 || next >= grid.RowCount * columns.Count) return false;
+            grid.CurrentCell = grid[columns[next % columns.Count].Index, next / columns.Count];
+            return true;
         }
         public override void ShowEditor() { if (grid?.CurrentCell != null) grid.BeginEdit(true); }
         // Alt+Down or F4 on a cell with a drop-down editor opens that editor with its drop-down, where the control would move down a row.
@@ -769,13 +771,12 @@ namespace DevExpress.XtraGrid.Views.Grid
         sealed class ViewGrid : DataGridView
         {
             internal Func<bool> ShowDropDown;
-            internal Action<bool> Tab;
+            internal Func<bool, bool> Tab;
             protected override bool ProcessDataGridViewKey(KeyEventArgs e) => ((e.KeyData == (Keys.Alt | Keys.Down) || e.KeyCode == Keys.F4) && ShowDropDown()) || base.ProcessDataGridViewKey(e);
-            // Tab in the control's own cell editor moves to the next cell as well, where the control would move to the form's next control.
+            // Tab moves from cell to cell, in the control's own cell editor as well, and leaves the grid for the form's next control only past its last cell.
             protected override bool ProcessDialogKey(Keys keyData)
             {
-                if ((keyData & ~Keys.Shift) != Keys.Tab || !IsCurrentCellInEditMode || !EndEdit()) return base.ProcessDialogKey(keyData);
-                Tab((keyData & Keys.Shift) != 0);
+                if ((keyData & ~Keys.Shift) != Keys.Tab || IsCurrentCellInEditMode && !EndEdit() || !Tab((keyData & Keys.Shift) != 0)) return base.ProcessDialogKey(keyData);
                 return true;
             }
         }
