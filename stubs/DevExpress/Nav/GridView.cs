@@ -675,6 +675,16 @@ namespace DevExpress.XtraGrid.Views.Grid
                 var p = grid.GetCellDisplayRectangle(e.ColumnIndex, e.RowIndex, false).Location;
                 RowClick?.Invoke(this, new RowClickEventArgs(ToControl(new MouseEventArgs(e.Button, e.Clicks, p.X + e.X, p.Y + e.Y, e.Delta)), HandleAt(e.RowIndex)));
                 if (e.Button == MouseButtons.Left && IsGroupRow(HandleAt(e.RowIndex))) SetGroupExpanded(HandleAt(e.RowIndex), !GetRowExpanded(HandleAt(e.RowIndex)));
+                // The first click on a cell opens its editor, where the control opens it on a second click only, and reaches the editor's part under
+                // the mouse (a look-up's text opens its popup, where the typed text searches).
+                else if (e.Button == MouseButtons.Left && grid.CurrentCell?.RowIndex == e.RowIndex && grid.CurrentCell.ColumnIndex == e.ColumnIndex)
+                {
+                    ShowEditor();
+                    if (!(activeEditor?.Tag is ValueTuple<int, GridColumn> open) || open.Item1 != HandleAt(e.RowIndex) || open.Item2 != ColumnAt(e.ColumnIndex)) return;
+                    Control part = activeEditor; var at = e.Location;
+                    for (Control inner; (inner = part.GetChildAtPoint(at)) != null; part = inner) at.Offset(-inner.Left, -inner.Top);
+                    if (part != activeEditor) ((ViewGrid)grid).ClickOn(part);
+                }
             };
             grid.Click += (s, e) => RaiseClick(ToControl(new MouseEventArgs(Control.MouseButtons, 1, grid.PointToClient(Control.MousePosition).X, grid.PointToClient(Control.MousePosition).Y, 0)));
             grid.DoubleClick += (s, e) =>
@@ -772,6 +782,7 @@ namespace DevExpress.XtraGrid.Views.Grid
         {
             internal Func<bool> ShowDropDown;
             internal Func<bool, bool> Tab;
+            internal void ClickOn(Control part) => InvokeOnClick(part, EventArgs.Empty);
             protected override bool ProcessDataGridViewKey(KeyEventArgs e) => ((e.KeyData == (Keys.Alt | Keys.Down) || e.KeyCode == Keys.F4) && ShowDropDown()) || base.ProcessDataGridViewKey(e);
             // Tab moves from cell to cell, in the control's own cell editor as well, and leaves the grid for the form's next control only past its last cell.
             protected override bool ProcessDialogKey(Keys keyData)
