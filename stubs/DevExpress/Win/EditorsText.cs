@@ -41,6 +41,8 @@ namespace DevExpress.XtraEditors
             textBox.Leave += (s, e) => { CommitText(); UpdateDisplay(); };
             textBox.Enter += (s, e) => ShowText(GetEditText());
             textBox.KeyDown += (s, e) => { if (e.KeyCode == Keys.Enter && !textBox.Multiline) CommitText(); };
+            // Validated (as when its form closes) it takes the text typed; unfocused the box shows the display text, which is not parsed back.
+            textBox.Validating += (s, e) => { if (textBox.Focused) CommitText(); };
             Properties.PropertiesChanged += (s, e) => ApplyProperties();
             ApplyProperties();
         }
