@@ -536,6 +536,12 @@ namespace DevExpress.XtraEditors.Popup
                 else if (e.KeyCode == Keys.Enter && !(Content is TextBox t && t.Multiline)) { ownerEdit?.ClosePopup(); e.Handled = true; }
             };
         }
+        // Alt+Down and Alt+Up close the popup, before the popup's container takes the arrow to move the focus on.
+        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+        {
+            if (keyData is (Keys.Alt | Keys.Down) or (Keys.Alt | Keys.Up)) { OwnerEdit?.ClosePopup(PopupCloseMode.CloseUpKey); return true; }
+            return base.ProcessCmdKey(ref msg, keyData);
+        }
         public PopupBaseEdit OwnerEdit { get; }
         public Control Content { get; set; }
         bool IMessageFilter.PreFilterMessage(ref Message m)
