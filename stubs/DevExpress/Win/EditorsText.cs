@@ -172,8 +172,8 @@ namespace DevExpress.XtraEditors
         // The plain buttons that stand for one editor button: their glyphs and what a click on each does.
         protected virtual IEnumerable<(string Glyph, Action Click)> ButtonParts(EditorButton b) => new[] { (b.GetText(), (Action)(() => PerformClick(b))) };
         protected override void OnEnabledChanged(EventArgs e) { base.OnEnabledChanged(e); BuildButtons(); }
-        // With the text box hidden the editor draws its text itself beside its buttons (the record info's copy fields).
-        protected override void UpdateDisplay() { base.UpdateDisplay(); if (textBox != null && !textBox.Visible) Invalidate(); }
+        // With the text box hidden the editor draws its text itself beside its buttons (the record info's copy fields), asking for it only when it paints.
+        protected override void UpdateDisplay() { if (Properties.TextEditStyle == TextEditStyles.HideTextEditor) Invalidate(); else base.UpdateDisplay(); }
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
