@@ -724,7 +724,7 @@ namespace DevExpress.XtraEditors.Repository
         public RepositoryItemDateEdit() { DisplayFormat.FormatType = FormatType.DateTime; DisplayFormat.FormatString = "d"; EditFormat.FormatType = FormatType.DateTime; EditFormat.FormatString = "d"; }
         public override string EditorTypeName => "DateEdit";
         public DateTime MinValue { get; set; }
-        public DateTime MaxValue { get; set; }
+        public DateTime MaxValue { get; set; } = DateTime.MaxValue;
         public DefaultBoolean CalendarTimeEditing { get; set; }
         public RepositoryItemTimeEdit CalendarTimeProperties { get; } = new RepositoryItemTimeEdit();
         public DateEditCalendarProperties CalendarProperties { get; } = new DateEditCalendarProperties();
