@@ -41,6 +41,8 @@ namespace DevExpress.XtraEditors
             textBox.Leave += (s, e) => { CommitText(); UpdateDisplay(); };
             textBox.Enter += (s, e) => ShowText(GetEditText());
             textBox.KeyDown += (s, e) => { if (e.KeyCode == Keys.Enter && !textBox.Multiline) CommitText(); };
+            // Validated (as when its form closes) it takes the text typed; unfocused the box shows the display text, which is not parsed back.
+            textBox.Validating += (s, e) => { if (textBox.Focused) CommitText(); };
             Properties.PropertiesChanged += (s, e) => ApplyProperties();
             ApplyProperties();
         }
@@ -170,8 +172,8 @@ namespace DevExpress.XtraEditors
         // The plain buttons that stand for one editor button: their glyphs and what a click on each does.
         protected virtual IEnumerable<(string Glyph, Action Click)> ButtonParts(EditorButton b) => new[] { (b.GetText(), (Action)(() => PerformClick(b))) };
         protected override void OnEnabledChanged(EventArgs e) { base.OnEnabledChanged(e); BuildButtons(); }
-        // With the text box hidden the editor draws its text itself beside its buttons (the record info's copy fields).
-        protected override void UpdateDisplay() { base.UpdateDisplay(); if (textBox != null && !textBox.Visible) Invalidate(); }
+        // With the text box hidden the editor draws its text itself beside its buttons (the record info's copy fields), asking for it only when it paints.
+        protected override void UpdateDisplay() { if (Properties.TextEditStyle == TextEditStyles.HideTextEditor) Invalidate(); else base.UpdateDisplay(); }
         protected override void OnPaint(PaintEventArgs e)
         {
             base.OnPaint(e);
@@ -534,6 +536,12 @@ namespace DevExpress.XtraEditors.Popup
                 else if (e.KeyCode == Keys.Enter && !(Content is TextBox t && t.Multiline)) { ownerEdit?.ClosePopup(); e.Handled = true; }
             };
         }
+        // Alt+Down and Alt+Up close the popup, before the popup's container takes the arrow to move the focus on.
+        protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+        {
+            if (keyData is (Keys.Alt | Keys.Down) or (Keys.Alt | Keys.Up)) { OwnerEdit?.ClosePopup(PopupCloseMode.CloseUpKey); return true; }
+            return base.ProcessCmdKey(ref msg, keyData);
+        }
         public PopupBaseEdit OwnerEdit { get; }
         public Control Content { get; set; }
         bool IMessageFilter.PreFilterMessage(ref Message m)
@@ -716,7 +724,7 @@ namespace DevExpress.XtraEditors.Repository
         public RepositoryItemDateEdit() { DisplayFormat.FormatType = FormatType.DateTime; DisplayFormat.FormatString = "d"; EditFormat.FormatType = FormatType.DateTime; EditFormat.FormatString = "d"; }
         public override string EditorTypeName => "DateEdit";
         public DateTime MinValue { get; set; }
-        public DateTime MaxValue { get; set; }
+        public DateTime MaxValue { get; set; } = DateTime.MaxValue;
         public DefaultBoolean CalendarTimeEditing { get; set; }
         public RepositoryItemTimeEdit CalendarTimeProperties { get; } = new RepositoryItemTimeEdit();
         public DateEditCalendarProperties CalendarProperties { get; } = new DateEditCalendarProperties();
