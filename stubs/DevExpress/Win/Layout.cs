@@ -512,6 +512,7 @@ namespace DevExpress.XtraLayout
             {
                 captions.Clear();
                 itemRects.Clear();
+                tabOrder = 0;
                 var shown = new HashSet<Control>();
                 var usedHeaders = new HashSet<TabbedGroup>();
                 var width = ClientSize.Width - 4;
@@ -652,6 +653,8 @@ namespace DevExpress.XtraLayout
             return total + rowMax;
         }
         readonly List<(BaseLayoutItem item, Rectangle rect)> itemRects = new();
+        // With auto tab order, the controls (and tab headers) take their tab order from the order the layout places them in.
+        int tabOrder;
         internal Size MinSizeOf(BaseLayoutItem i)
         {
             var width = itemRects.FirstOrDefault(x => x.item == i).rect.Width;
@@ -676,6 +679,7 @@ namespace DevExpress.XtraLayout
                     var strip = TabHeader(t);
                     strip.Bounds = new Rectangle(r.X, r.Y, r.Width, 28);
                     strip.Visible = true;
+                    if (OptionsFocus.EnableAutoTabOrder) strip.TabIndex = tabOrder++;
                     captions.Add((new Rectangle(r.X, r.Y + 28, r.Width, r.Height - 28), "", true, Font));
                     if (t.SelectedTabPage is LayoutGroup page) LayoutGroupItems(page, new Rectangle(r.X + 4, r.Y + 32, r.Width - 8, r.Height - 36), shown, headers, true);
                     return;
@@ -700,6 +704,7 @@ namespace DevExpress.XtraLayout
                     }
                     c.Bounds = cr;
                     c.Visible = li.ContentVisible;
+                    if (OptionsFocus.EnableAutoTabOrder) c.TabIndex = tabOrder++;
                     shown.Add(c);
                     return;
                 case SimpleLabelItem:
