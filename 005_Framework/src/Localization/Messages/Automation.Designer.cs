@@ -501,7 +501,7 @@ namespace Framework.Localization.Messages {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to User Set Variable Value.
+        ///   Looks up a localized string similar to User set variable &apos;{0}&apos; to &apos;{1}&apos;.
         /// </summary>
         public static string Automation_UserSetVariableValue {
             get {
