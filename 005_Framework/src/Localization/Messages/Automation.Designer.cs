@@ -321,7 +321,7 @@ namespace Framework.Localization.Messages {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to New Automation &apos;{0}&apos;.
+        ///   Looks up a localized string similar to New Automation.
         /// </summary>
         public static string Automation_NewTitle {
             get {
