@@ -107,7 +107,7 @@ namespace DevExpress.XtraGrid
         public const int AutoFilterRowHandle = int.MinValue + 2;
         object dataSource;
         string dataMember = "";
-        BaseView mainView;
+        BaseView mainView, defaultView;
         bool useNavigator;
         int initializing;
 
@@ -117,6 +117,8 @@ namespace DevExpress.XtraGrid
             LevelTree = new GridLevelTree();
             Controls.Add(EmbeddedNavigator);
             Size = new Size(400, 200);
+            // As in DevExpress, a new grid shows a GridView until another view is made its main view.
+            MainView = defaultView = new GridView();
         }
         public object DataSource
         {
@@ -131,6 +133,7 @@ namespace DevExpress.XtraGrid
             {
                 if (mainView == value) return;
                 if (mainView != null && mainView.ViewControl.Parent == this) Controls.Remove(mainView.ViewControl);
+                if (mainView == defaultView && defaultView != null) { ViewCollection.Remove(defaultView); defaultView.Dispose(); defaultView = null; }
                 mainView = value;
                 if (mainView == null) return;
                 if (!ViewCollection.Contains(mainView)) ViewCollection.Add(mainView);
