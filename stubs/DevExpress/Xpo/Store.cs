@@ -79,10 +79,23 @@ namespace DevExpress.Xpo.DB
         public SelectStatementResult(params SelectStatementResultRow[] rows) { Rows = rows; }
         public SelectStatementResultRow[] Rows { get; }
     }
-    public class SelectedData
+    public class SelectedData : System.ComponentModel.IListSource
     {
         public SelectedData(params SelectStatementResult[] resultSet) { ResultSet = resultSet; }
         public SelectStatementResult[] ResultSet { get; }
+        // A query's first result as a data source: its rows with its columns by name.
+        internal string[] Names = Array.Empty<string>();
+        internal int DataAt;
+        System.Collections.IList rows;
+        bool System.ComponentModel.IListSource.ContainsListCollection => false;
+        System.Collections.IList System.ComponentModel.IListSource.GetList()
+        {
+            if (rows != null) return rows;
+            var table = new DataTable();
+            foreach (var n in Names) table.Columns.Add(n, typeof(object));
+            foreach (var r in ResultSet[DataAt].Rows) table.Rows.Add(r.Values);
+            return rows = table.DefaultView;
+        }
     }
     public class QueryParameterCollection : List<OperandValue>
     {

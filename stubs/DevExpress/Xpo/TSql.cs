@@ -664,7 +664,7 @@ namespace DevExpress.Xpo.DB
         static SelectedData Selected(List<ResultSet> results, bool withMetadata)
         {
             if (results.Count == 0) results.Add(new ResultSet { Names = new string[0], DeclaredTypes = new string[0], Types = new string[0] });
-            return new SelectedData(results.SelectMany(r => withMetadata ? new[] { r.Metadata(), r.Data() } : new[] { r.Data() }).ToArray());
+            return new SelectedData(results.SelectMany(r => withMetadata ? new[] { r.Metadata(), r.Data() } : new[] { r.Data() }).ToArray()) { Names = results[0].Names, DataAt = withMetadata ? 1 : 0 };
         }
 
         [SqliteFunction(Name = "SIGN", Arguments = 1, FuncType = FunctionType.Scalar)]
