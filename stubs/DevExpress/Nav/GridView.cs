@@ -262,7 +262,7 @@ namespace DevExpress.XtraGrid.Views.Grid
                 host = new Panel { Dock = DockStyle.Fill };
                 grid = new ViewGrid
                 {
-                    ShowDropDown = ShowDropDown, Tab = MoveByTab,
+                    ShowDropDown = ShowDropDown, Tab = MoveByTab, Rebind = Rebind,
                     Dock = DockStyle.Fill, VirtualMode = true, AutoGenerateColumns = false, AllowUserToAddRows = false, AllowUserToDeleteRows = false,
                     AllowUserToResizeRows = false, SelectionMode = DataGridViewSelectionMode.FullRowSelect, BackgroundColor = SystemColors.Window,
                     BorderStyle = BorderStyle.None, RowHeadersWidth = 24, EditMode = DataGridViewEditMode.EditOnKeystrokeOrF2, AllowUserToOrderColumns = true,
@@ -521,6 +521,14 @@ namespace DevExpress.XtraGrid.Views.Grid
             }
             catch (InvalidOperationException) { }
             finally { syncing = wasSyncing; }
+        }
+        // Mono's control rebinds when its binding context changes (it is moved, as when the popup that shows it closes), going to
+        // its first row and selecting only that: the view keeps its focused row and selection.
+        void Rebind(Action rebind)
+        {
+            var wasSyncing = syncing; syncing = true;
+            try { rebind(); } finally { syncing = wasSyncing; }
+            ShowFocus(); ShowSelection();
         }
         int FirstVisibleColumnIndex() { foreach (DataGridViewColumn c in grid.Columns) if (c.Visible) return c.Index; return -1; }
         void ShowSelection()
@@ -782,6 +790,8 @@ namespace DevExpress.XtraGrid.Views.Grid
         {
             internal Func<bool> ShowDropDown;
             internal Func<bool, bool> Tab;
+            internal Action<Action> Rebind;
+            protected override void OnBindingContextChanged(EventArgs e) => Rebind(() => base.OnBindingContextChanged(e));
             internal void ClickOn(Control part) => InvokeOnClick(part, EventArgs.Empty);
             protected override bool ProcessDataGridViewKey(KeyEventArgs e) => ((e.KeyData == (Keys.Alt | Keys.Down) || e.KeyCode == Keys.F4) && ShowDropDown()) || base.ProcessDataGridViewKey(e);
             // Tab moves from cell to cell, in the control's own cell editor as well, and leaves the grid for the form's next control only past its last cell.
