@@ -60,7 +60,7 @@ namespace Framework.Localization.Messages {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Delete &apos;{0}&apos;?.
+        ///   Looks up a localized string similar to Delete the selected item?.
         /// </summary>
         public static string Ask_Perform_Delete {
             get {
