@@ -348,8 +348,10 @@ namespace DevExpress.XtraSplashScreen
             var f = current?.form;
             current = null;
             if (f == null || f.IsDisposed) { if (throwExceptionIfAlreadyClosed) throw new InvalidOperationException("Splash Form is not opened"); return; }
-            if (f.InvokeRequired) f.BeginInvoke(new Action(() => { f.Close(); f.Dispose(); }));
-            else { f.Close(); f.Dispose(); }
+            // The wait form took the focus when shown; as Windows activates the owner again, its focused control takes the keys back (Mono, with no window manager, leaves them with no window).
+            var owner = f.Owner;
+            if (f.InvokeRequired) f.BeginInvoke(new Action(() => { f.Close(); f.Dispose(); owner?.ActiveControl?.Focus(); }));
+            else { f.Close(); f.Dispose(); owner?.ActiveControl?.Focus(); }
         }
         void OnForm(Action<DevExpress.XtraWaitForm.WaitForm> action)
         {
