@@ -415,7 +415,8 @@ namespace DevExpress.XtraEditors
         }
         protected override Control CreatePopupControl()
         {
-            var cal = new MonthCalendar { MaxSelectionCount = 1 };
+            // Mono sizes a day's cell by Font.Height and draws no day whose text line is taller than it, as with the 8.25pt default; 8pt fits.
+            var cal = new MonthCalendar { MaxSelectionCount = 1, Font = new Font(Control.DefaultFont.FontFamily, 8f) };
             if (EditValue is DateTime d && d >= cal.MinDate && d <= cal.MaxDate) cal.SetDate(d);
             if (Properties.MinValue > cal.MinDate) cal.MinDate = Properties.MinValue;
             if (Properties.MaxValue > DateTime.MinValue && Properties.MaxValue < cal.MaxDate) cal.MaxDate = Properties.MaxValue;
