@@ -154,6 +154,7 @@ namespace DevExpress.XtraBars.Ribbon
             CaptionBarItemLinks = new BarItemLinkCollection(RefreshView);
             Items.Add(ExpandCollapseItem);
             Dock = DockStyle.Top;
+            TabStop = false;
             Controls.Add(message);
             message.Click += (s, e) => Messages.Clear();
             Controls.Add(commands);
@@ -272,6 +273,7 @@ namespace DevExpress.XtraBars.Ribbon
         {
             ItemLinks = new BarItemLinkCollection(RefreshView);
             Dock = DockStyle.Bottom;
+            TabStop = false;
             Controls.Add(strip);
             Height = strip.PreferredSize.Height;
         }
