@@ -50,6 +50,10 @@ namespace DevExpress.XtraEditors
             Size = new Size(100, 20);
             DataBindings.CollectionChanged += BindingAdded;
         }
+        // Shift+Tab from the editor's own box steps back from the editor: Mono's backward step from a first child is its parent,
+        // this editor, which hands the focus straight back to its box.
+        protected override bool ProcessDialogKey(Keys keyData) =>
+            keyData == (Keys.Shift | Keys.Tab) && !Focused && FindForm() is { } form && form.SelectNextControl(this, false, true, true, true) || base.ProcessDialogKey(keyData);
         // A change that the bound object reports (PropertyChanged) of the bound member is read into the editor, as .NET
         // Framework's binding reads it (Mono's follows only a <member>Changed event); as there, not while the binding
         // writes the editor's own change back.
