@@ -82,7 +82,7 @@ public class AccordionControlWithLogoPainter : AccordionControlPainter {
         var scale = (decimal)logo.Width / logoWidth;
         if (scale > 1) logoHeight = (int)Math.Round(logoHeight / scale);
         // A new bitmap is made on every paint.
-        var newLogo = new Bitmap(logo, new Size(logoWidth, logoHeight));
+        using var newLogo = new Bitmap(logo, new Size(logoWidth, logoHeight));
         // Bottom edge sits 60 px above the control's bottom.
         e.Cache.DrawImage(newLogo, new Point((actualWidth - newLogo.Width + pagging) / 2, actualHeight - newLogo.Height - (pagging * 6)));
     }
