@@ -48,8 +48,8 @@ namespace MelsaTor.Win.Controls.Edit
             {
                 try
                 {
-                    if (System.IO.File.Exists(_tempFilePath))
-                        System.IO.File.Delete(_tempFilePath);
+                    if (_createdTempFile != null && System.IO.File.Exists(_createdTempFile))
+                        System.IO.File.Delete(_createdTempFile);
                 }
                 catch { /* αγνόησέ το */ }
             };
@@ -63,11 +63,14 @@ namespace MelsaTor.Win.Controls.Edit
         /// </summary>
         private string _tempFilePath => System.IO.Path.Combine(System.IO.Path.GetTempPath(), System.IO.Path.GetFileName((LoadedObject as Binary)?.Filename ?? string.Empty));
 
+        private string _createdTempFile;
+
         private void SaveTempFile()
         {
             var att = LoadedObject as Binary;
             if (att?.Content == null) return;
             System.IO.File.WriteAllBytes(_tempFilePath, att.Content);
+            _createdTempFile = _tempFilePath;
         }
 
         private void beFilePath_EditValueChanged(object sender, EventArgs e)
