@@ -150,8 +150,8 @@ namespace MelsaTor.Win.Controls.Edit
 
             foreach (LabelControl label in labels)
             {
-                // The labels do not size themselves; their width comes from the stack's column.
-                label.AutoSizeMode = LabelAutoSizeMode.None;
+                // Each label sizes itself to its single line, so the stack's column can measure it.
+                label.AutoSizeMode = LabelAutoSizeMode.Horizontal;
                 // The right margin keeps the identity and account columns apart.
                 label.Margin = new Padding(0, 1, 16, 1);
                 stack.Controls.Add(label);
