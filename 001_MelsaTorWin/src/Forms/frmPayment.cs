@@ -96,7 +96,7 @@ public partial class frmPayment : DevExpress.XtraBars.Ribbon.RibbonForm
         {
             // The balance is reloaded even when the form was closed mid-payment, because a paid
             // top-up still changed it.
-            if (e.Error == null && e.Result is decimal)
+            if (e.Error == null && !e.Cancelled && e.Result is decimal)
             {
                 GlobalVariables.Customer.Reload();
             }
