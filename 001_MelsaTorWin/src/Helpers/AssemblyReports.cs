@@ -143,10 +143,10 @@ namespace MelsaTor.Win.Helpers {
 			header.Controls.Add(Text(subtitle, new RectangleF(0, 48, width, 20)));
 			report.Bands.Add(header);
 
-			// With sections, each section header is followed by a page break so every section
-			// starts on a fresh page; RepeatEveryPage reprints the column headings on continuation
+			// With sections, a page break comes before each section header after the first so every
+			// section starts on a fresh page; RepeatEveryPage reprints the column headings on continuation
 			// pages in either layout.
-			GroupHeaderBand group = new() { HeightF = bySection ? 50 : 26, RepeatEveryPage = true, PageBreak = bySection ? PageBreak.AfterBand : PageBreak.None };
+			GroupHeaderBand group = new() { HeightF = bySection ? 50 : 26, RepeatEveryPage = true, PageBreak = bySection ? PageBreak.BeforeBandExceptFirstEntry : PageBreak.None };
 			if (bySection) {
 				group.GroupFields.Add(new GroupField(nameof(Line.Section)));
 				XRLabel sectionLabel = Text(string.Empty, new RectangleF(0, 2, width, 22), bold: true, size: 11);
