@@ -387,7 +387,7 @@ namespace MelsaTor.Core.Entities.Accounting {
                 foreach (var batch in dates.Chunk(1000)) {
                     // The dates are passed in batches of 1000 to keep each IN list within the
                     // parameter limits of the server.
-                    var view = new XPView(session, typeof(Transaction)) { Criteria = new InOperator(nameof(Transaction.TransactionDate), batch) };
+                    var view = new XPView(session, typeof(Transaction)) { Criteria = new InOperator(new FunctionOperator(FunctionOperatorType.GetDate, new OperandProperty(nameof(Transaction.TransactionDate))), batch.Select(date => new OperandValue(date))) };
                     view.AddProperty("Member", "[TransactorId.TransactorId]");
                     view.AddProperty("Date", "[TransactionDate]");
                     view.AddProperty("InvoiceNo", "[InvoiceNo]");
