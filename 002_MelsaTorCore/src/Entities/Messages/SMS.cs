@@ -386,7 +386,7 @@ public class SMS : Message
         if (digits.Length > 0 && !string.IsNullOrEmpty(countryCode) && !digits.StartsWith(countryCode))
         {
             // domestic number - add the country calling code of the service to the beginning
-            return countryCode + digits;
+            return countryCode + digits.TrimStart('0');
         }
         return digits;
     }
