@@ -117,10 +117,10 @@ namespace MelsaTor.Core.Entities.Transactors
                     {
                         var kvp = fa.Split('|');
                         // A bare description is stored under the empty key. A second one, or a
-                        // repeated code, makes Dictionary.Add throw. Entries with more than one
+                        // repeated code, replaces the earlier entry. Entries with more than one
                         // '|' are ignored.
-                        if (kvp.Length == 1) rtn.Add("", kvp[0]);
-                        else if (kvp.Length == 2) rtn.Add(kvp[0], kvp[1]);
+                        if (kvp.Length == 1) rtn[""] = kvp[0];
+                        else if (kvp.Length == 2) rtn[kvp[0]] = kvp[1];
                     });
                 }
                 return rtn;
