@@ -333,7 +333,9 @@ public sealed class LegacyImporter {
                 if (setColumns.Count > 0) {
                     var set = string.Join(", ", setColumns.Select(c => c == "DateLastModified"
                         ? "t.[DateLastModified] = GETDATE()"
-                        : $"t.[{c}] = s.[{c}]"));
+                        : target.Columns[c].HasDefault && !target.Columns[c].IsNullable
+                            ? $"t.[{c}] = ISNULL(s.[{c}], {target.Columns[c].DefaultDefinition})"
+                            : $"t.[{c}] = s.[{c}]"));
                     if (createdBy.HasValue && target.Columns.ContainsKey("UserLastModifiedId"))
                         set += $", t.[UserLastModifiedId] = {createdBy.Value}";
                     // Rows matched by guid are updated only in Updatable columns; DateLastModified
@@ -629,6 +631,8 @@ public sealed class LegacyImporter {
                     else if (!reader.GetBoolean(6) && type is not ("timestamp" or "rowversion")) {
                         // computed and timestamp columns are skipped
                         var length = reader.GetInt16(2);
+                        // text and ntext report the pointer size, not a length limit
+                        if (type is "text" or "ntext") length = -1;
                         if (type == "nvarchar" || type == "nchar")
                             // max_length comes in bytes, two per character
                             if (length > 0) length /= 2;
