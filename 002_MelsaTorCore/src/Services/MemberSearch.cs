@@ -177,7 +177,7 @@ public sealed class MemberSearchEntry
     Phone = (string.IsNullOrWhiteSpace(mobile) ? phone : mobile)?.Trim() ?? string.Empty;
     HasLeft = hasLeft;
 
-    _names     = MemberSearch.Words($"{lastName} {firstName} {fatherName}");
+    _names     = [.. MemberSearch.Words($"{lastName} {firstName} {fatherName}"), .. new[] { lastName, firstName, fatherName }.Select(MemberSearch.Normalize).Where(name => name.Length > 0)];
     _lastName  = MemberSearch.Normalize(lastName);
     // Codes lose their internal spaces so that a number typed without spacing still matches; empty
     // codes are dropped, so a blank field never matches.
