@@ -120,7 +120,7 @@ public class LayoutCustomizationForm : DevExpress.XtraLayout.Customization.Custo
         // the control or rebuilding the hidden items are ignored instead of being handled again
         // recursively.
         bool processItem = true;
-        LayoutControl.ItemAdded += (s, e) =>
+        EventHandler itemAddedHandler = (s, e) =>
 		{
             // Si no se debe procesar el item, retorna el procesamiento
             if (!processItem) return;
@@ -151,8 +151,9 @@ public class LayoutCustomizationForm : DevExpress.XtraLayout.Customization.Custo
             // Vuelve a habilitar el siguiente proceso y el processItem se pone donde estaba
             processItem = true;
 		};
+		LayoutControl.ItemAdded += itemAddedHandler;
 
-		LayoutControl.PopupMenuShowing += (s, e) =>
+		DevExpress.XtraLayout.PopupMenuShowingEventHandler popupMenuShowingHandler = (s, e) =>
 		{
 			// Obtiene el item de layout
 			if (e.HitInfo.Item is not DevExpress.XtraLayout.LayoutControlItem item) return;
@@ -182,10 +183,19 @@ public class LayoutCustomizationForm : DevExpress.XtraLayout.Customization.Custo
             };
 			e.Menu.Items.Add(itemProperties);
 		};
+		LayoutControl.PopupMenuShowing += popupMenuShowingHandler;
+
+		// Desenlaza los eventos del layout al liberar la forma
+		var layoutControl = LayoutControl;
+		Disposed += (s, e) =>
+		{
+			layoutControl.ItemAdded -= itemAddedHandler;
+			layoutControl.PopupMenuShowing -= popupMenuShowingHandler;
+		};
 	}
 
 	/// <summary>
-	/// Rebuilds the hidden-items list as four field templates whose Tag tells
+	/// Rebuilds the templates in the hidden-items list as four field templates whose Tag tells
 	/// LayoutControlHelper.CreateControl which editor to build. It runs again after each drop
 	/// because the dropped template becomes a real item and leaves the list.
 	/// </summary>
@@ -199,7 +209,9 @@ public class LayoutCustomizationForm : DevExpress.XtraLayout.Customization.Custo
         layoutItems.Add(new DevExpress.XtraLayout.LayoutControlItem() { Text = Generic.Date, Tag = "DateEdit" });
 
 		// Añade los items a los elementos ocultos
+		var keptItems = this.LayoutControl.HiddenItems.Cast<DevExpress.XtraLayout.BaseLayoutItem>().Where(i => i is not DevExpress.XtraLayout.LayoutControlItem lci || lci.Control != null).ToArray();
 		this.LayoutControl.HiddenItems.Clear();
+		layoutItems.InsertRange(0, keptItems);
 		this.LayoutControl.HiddenItems.AddRange(layoutItems.ToArray());
 	}
 
