@@ -29,6 +29,10 @@ namespace Framework.Win.Controls.Base {
                 return;
 
             BaseDBItem loadedObject = LoadedObject;
+            if (loadedObject == null) {
+                teRecordId.Text = teGuid.Text = teDateCreated.Text = teUserCreated.Text = teDateLastModified.Text = teUserLastModified.Text = string.Empty;
+                return;
+            }
             // A new record shows the localized new-record label instead of its number.
             teRecordId.Text = loadedObject.IsNew() ? Framework.Localization.Generic.NewRecord : $"{loadedObject.RecordId}";
             teGuid.Text = $"{loadedObject.RowGuid}";
