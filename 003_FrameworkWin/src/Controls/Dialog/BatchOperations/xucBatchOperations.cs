@@ -147,6 +147,8 @@ public class xucBatchOperations : DialogUserControl, INotifyPropertyChanged
 
     private List<ParameterCondition> _scenarioParameterConditions;
 
+    private bool _isAwaitingUserParameters;
+
     public BarItemVisibility IsDelayControlVisible => BarItemVisibility.OnlyInCustomizing;
     #endregion User Parameters
 
@@ -528,7 +530,7 @@ public class xucBatchOperations : DialogUserControl, INotifyPropertyChanged
                         return;
                     }
 
-                    if (_isOperationInProgress)
+                    if (_isOperationInProgress || _isAwaitingUserParameters)
                     {
                         c.Cancel = DoOnCancelOperation();
                     }
@@ -545,7 +547,7 @@ public class xucBatchOperations : DialogUserControl, INotifyPropertyChanged
         {
             RootForm.FormClosing += async (object sender, FormClosingEventArgs e) =>
             {
-                if (_isOperationInProgress)
+                if (_isOperationInProgress || _isAwaitingUserParameters)
                 {
                     e.Cancel = DoOnCancelOperation();
                 }
@@ -768,7 +770,7 @@ public class xucBatchOperations : DialogUserControl, INotifyPropertyChanged
     #region Methods
     public bool DoOnCanStartOperation()
     {
-        return _isOperationInProgress is false;
+        return _isOperationInProgress is false && _isAwaitingUserParameters is false;
     }
 
     public bool DoOnCanCancelOperation()
@@ -806,6 +808,7 @@ public class xucBatchOperations : DialogUserControl, INotifyPropertyChanged
 
         // Reset Cancellation Token source and operation flag
         _cancellationTokenSource = new CancellationTokenSource();
+        var cancellationTokenSource = _cancellationTokenSource;
         _pauseTokenSource = new PauseTokenSource(false);
         _isOperationInProgress = true;
         RaiseAllCommandsCanExecuteChanged();
@@ -845,7 +848,7 @@ public class xucBatchOperations : DialogUserControl, INotifyPropertyChanged
         {
             // After a user cancel, DoOnCancelOperation has already done the full finish, so a
             // cancelled run only hides the marquee here.
-            await DoOnFinishOperation(_cancellationTokenSource.IsCancellationRequested);
+            await DoOnFinishOperation(cancellationTokenSource.IsCancellationRequested);
         }
     }
 
@@ -1078,18 +1081,18 @@ public class xucBatchOperations : DialogUserControl, INotifyPropertyChanged
 
     /// <summary>
     /// The return value is used as the Cancel flag of a closing event. True keeps the form or
-    /// document open (cancelling is not allowed, or the user answered No). False means the job was
-    /// cancelled and closing may go on.
+    /// document open (cancelling is not allowed while the job runs, or the user answered No).
+    /// False means the job was cancelled and closing may go on.
     /// </summary>
     private bool DoOnCancelOperation()
     {
-        if (_canCancelOperation is false)
+        if (_canCancelOperation is false && _isAwaitingUserParameters is false)
         {
             return true;
         }
 
         // The job is paused while the question is shown, so it does not keep running behind the
-        // dialog. Answering No resumes it.
+        // dialog. Answering No resumes it, unless it is waiting for user parameters.
         if (!_pauseTokenSource.IsPaused)
         {
             TogglePause(true);
@@ -1123,11 +1126,13 @@ public class xucBatchOperations : DialogUserControl, INotifyPropertyChanged
                 // Finishing here with false resets buttons, bars and the timer at once. The
                 // finally block in StartOperation later passes true and then only hides the
                 // marquee.
+                _isAwaitingUserParameters = false;
+                TogglePause(false);
                 DoOnFinishOperation(isOperationFinishedFromCancellation: false);
             }
             return false;
         }
-        else
+        else if (_isAwaitingUserParameters is false)
         {
             TogglePause(false);
         }
@@ -1351,14 +1356,18 @@ public class xucBatchOperations : DialogUserControl, INotifyPropertyChanged
         doOnFillDataEvent.AddEventHandler(this._userParametersControl, deleg);
         // When the wait returns and the job is not paused, pausing with the in-progress flag
         // cleared holds the job in the polling loop of DoOnUserInteraction. Because TogglePause
-        // re-evaluates the commands after the flag is cleared, Start is enabled and Cancel is
+        // re-evaluates the commands after the flag is cleared, Start and Cancel are
         // disabled until DoOnFillData resumes.
         await this._pauseTokenSource.Token.WaitWhilePausedAsync();
-        if (IsOperationPaused is false)
+        _logGridControl.Invoke(new Action(() =>
         {
-            this._isOperationInProgress = false;
-            TogglePause(true);
-        }
+            if (IsOperationPaused is false)
+            {
+                this._isAwaitingUserParameters = true;
+                this._isOperationInProgress = false;
+                TogglePause(true);
+            }
+        }));
     }
 
     protected void DoOnFillData(bool forceItems = false, bool includeActiveFilters = false, bool showWaitForm = true)
@@ -1407,6 +1416,7 @@ public class xucBatchOperations : DialogUserControl, INotifyPropertyChanged
         // re-enables Cancel and disables Start.
         if (IsOperationPaused)
         {
+            this._isAwaitingUserParameters = false;
             this._isOperationInProgress = true;
             TogglePause(false);
         }
