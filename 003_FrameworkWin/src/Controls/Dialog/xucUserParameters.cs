@@ -211,7 +211,7 @@ namespace Framework.Win.Controls.Dialog
 				var displayValues = new List<string>();
 				foreach(var handle in gv.GetSelectedRows())
 				{
-					displayValues.Add(gv.GetRowCellValue(handle, descCol).ToString());
+					displayValues.Add(gv.GetRowCellValue(handle, descCol)?.ToString());
 				}
 
                 gv.ShowFindPanel();
@@ -758,14 +758,14 @@ namespace Framework.Win.Controls.Dialog
 
 		private void RestoreParameters()
 		{
-			layoutControl1.Items.ToList().ForEach(layoutItem =>
+			layoutControl1.Items.OrderByDescending(i => i.Tag?.ToString().EndsWith(CLONE_CONTROL_SUFFIX) == true).ToList().ForEach(layoutItem =>
 			{
 				var item = layoutItem as LayoutControlItem;
 				if(item == null) return;
 				var edit = item.Control as BaseEdit;
 				if(edit != null)
 				{
-					var parameter = _userParameters.Find(p => (p.QueryIdentifier + p.FieldName).Equals(item.Tag.ToString()));
+					var parameter = _userParameters.Find(p => (p.QueryIdentifier + p.FieldName).Equals(item.Tag.ToString().Replace(CLONE_CONTROL_SUFFIX, string.Empty)));
                     if(edit.Name.ToString().EndsWith(CLONE_CONTROL_SUFFIX))
                     {
                         if(parameter?.DefaultValueTo == null) edit.EditValue = null;
@@ -804,7 +804,7 @@ namespace Framework.Win.Controls.Dialog
 								.ForEach(item =>
 								{
 									var edit = item.Control as BaseEdit;
-									var parameter = _userParameters.Find(p => (p.QueryIdentifier + p.FieldName).Equals(item.Tag.ToString()));
+									var parameter = _userParameters.Find(p => (p.QueryIdentifier + p.FieldName).Equals(item.Tag.ToString().Replace(CLONE_CONTROL_SUFFIX, string.Empty)));
 									if(edit != null && parameter != null)
 									{
                                         edit.EditValue = null;
@@ -911,7 +911,7 @@ namespace Framework.Win.Controls.Dialog
 							{
 								quote = "'";
 							}
-							newCond = queryName + " IN (" + String.Join(",", arr.Select(v => $"{quote}{v?.ToString().Replace("'", "''")}{quote}").ToArray()) + ")";
+							newCond = parameter.FieldName + " IN (" + String.Join(",", arr.Select(v => $"{quote}{v?.ToString().Replace("'", "''")}{quote}").ToArray()) + ")";
 						}
 					}
 					else
