@@ -107,8 +107,8 @@ namespace Framework.Win.Controls.Edit.Automations
         }
         void Behavior_DragDrop(object sender, DragDropEventArgs e)
         {
-            // Every early return below leaves Handled set, so a rejected drop does nothing. Only a
-            // completed move clears it.
+            // Handled stays set on every path, so a rejected drop does nothing and a completed
+            // move is not repeated by the behavior's own drop.
             e.Handled = true;
             if (e.Data is not List<TreeListNode> nodes) return;
 
@@ -204,7 +204,7 @@ namespace Framework.Win.Controls.Edit.Automations
 
             // Kept so EndDragDrop can refocus the moved item after the tree is rebuilt.
             _lastDragAndDropSource = sourceItem;
-            e.Handled = false;
+            e.Handled = true;
         }
 
         /// <summary>
