@@ -304,7 +304,8 @@ namespace Framework.Win.Controls.Edit.Automations
             }
             catch
             {
-                // If the properties cannot be serialized with the raw serializer, do not block closing.
+                // If the properties cannot be serialized with the raw serializer, there is no
+                // snapshot, and closing asks before the edits are discarded.
                 return null;
             }
         }
@@ -312,12 +313,12 @@ namespace Framework.Win.Controls.Edit.Automations
         bool HasUnsavedChanges()
         {
             // A null baseline means the automation could not be serialized when the window opened
-            // or at the last save; the form then never reports changes, so closing never prompts.
-            if (_savedSnapshot == null) return false;
+            // or at the last save; changes cannot be ruled out, so closing always prompts.
+            if (_savedSnapshot == null) return true;
             var snapshot = GetAutomationSnapshot();
-            // A snapshot that fails to serialize now also counts as unchanged, so a serialization
-            // error never blocks closing.
-            return snapshot != null && snapshot != _savedSnapshot;
+            // A snapshot that fails to serialize now also counts as changed, so the user is asked
+            // before the file is reloaded over the edits.
+            return snapshot == null || snapshot != _savedSnapshot;
         }
 
         bool _savedAtLeastOnce;
