@@ -670,7 +670,7 @@ namespace Framework.Win.Controls.Edit.Automations
                     beDatasetSampleFilename.Text = fileName;
                     // Picking a new sample file updates the bound DatasetSampleFilename through
                     // the editor text. The table list is then read again from the new data source.
-                    lueDatasetTable.Properties.DataSource = Automation.DatasetSource.Tables.Cast<System.Data.DataTable>().Select(t => t.TableName).ToList();
+                    lueDatasetTable.Properties.DataSource = Automation.DatasetSource?.Tables.Cast<System.Data.DataTable>().Select(t => t.TableName).ToList();
                     break;
                 case DevExpress.XtraEditors.Controls.ButtonPredefines.Minus:
                     Framework.Win.Helpers.AutomationUIHelper.DatasetPreview(this, Automation);

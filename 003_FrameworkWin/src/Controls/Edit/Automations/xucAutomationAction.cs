@@ -389,7 +389,7 @@ namespace Framework.Win.Controls.Edit.Automations
 				beDatasetSampleFilename.Text = filename;
 				// Reads DatasetSource after the text is set, relying on the OnPropertyChanged
 				// binding to have stored the new file name first.
-				lueDatasetTable.Properties.DataSource = Action.DatasetSource.Tables.Cast<System.Data.DataTable>().Select(t => t.TableName).ToList();
+				lueDatasetTable.Properties.DataSource = Action.DatasetSource?.Tables.Cast<System.Data.DataTable>().Select(t => t.TableName).ToList();
 			}
 			else if (e.Button.Kind == ButtonPredefines.Plus)
 			{
