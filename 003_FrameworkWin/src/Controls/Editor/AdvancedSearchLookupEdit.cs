@@ -299,7 +299,7 @@ public class RepositoryItemAdvancedSearchLookupEdit : RepositoryItemSearchLookUp
         catch { }
 
         EditorRegistrationInfo.Default.Editors.Add(new EditorClassInfo(CustomEditName, typeof(AdvancedSearchLookupEdit),
-            typeof(RepositoryItemAdvancedSearchLookupEdit), typeof(LookUpEditViewInfo), new ButtonEditPainter(), true, img));
+            typeof(RepositoryItemAdvancedSearchLookupEdit), typeof(SearchLookUpEditBaseViewInfo), new ButtonEditPainter(), true, img));
     }
 
     public new AdvancedSearchLookupEdit OwnerEdit => base.OwnerEdit as AdvancedSearchLookupEdit;
