@@ -142,8 +142,8 @@ namespace Framework.Win.Controls.Editor.DateRangePicker
         {
             get
             {
-                // With no range both dates read as DateTime.MinValue, which fails the minimum
-                // check in OnValidatingCore whenever a later MinValue is set.
+                // With no range both dates read as DateTime.MinValue; OnValidatingCore skips its
+                // range checks in that case.
                 if (!(this.EditValue is DateRange range))
                     return DateTime.MinValue;
                 return (DateTime)range.StartDate;
@@ -232,6 +232,10 @@ namespace Framework.Win.Controls.Editor.DateRangePicker
 
         protected override void OnValidatingCore(CancelEventArgs e)
         {
+            if (!(this.EditValue is DateRange))
+            {
+                return;
+            }
             if (this.StartDate < this.Properties.CalendarProperties.MinValue)
             {
                 e.Cancel = true;
