@@ -132,8 +132,9 @@ namespace Framework.Win.Controls.Editor.DateRangePicker {
                 dropDownButton = new EditorButton {
                     Kind = ButtonPredefines.DropDown,
                 };
+                Buttons.Add(dropDownButton);
             }
-            Buttons.AddRange(new EditorButton[] { dropDownButton, _operatorsButton, _dateTimeTemplatesButton });
+            Buttons.AddRange(new EditorButton[] { _operatorsButton, _dateTimeTemplatesButton });
         }
 
         /// <summary>
@@ -480,7 +481,7 @@ namespace Framework.Win.Controls.Editor.DateRangePicker {
 
                 case DateTimeCustomTemplates.NextMonth:
                     startDate = DateFunctions.GetNextMonthStart();
-                    endDate = DateFunctions.GetCurrentMonthEnd();
+                    endDate = DateFunctions.GetNextMonthEnd();
                     _operatorsButton.Caption = Constants.PARAMETER_OPERATORS[6];
                     _operatorsButton.ImageOptions.SvgImage = GetOperatorImage(Constants.PARAMETER_OPERATORS[6]);
                     break;
