@@ -397,8 +397,8 @@ namespace Framework.Win.Controls.Editor.ExpressionEditor
                             Name = StringIntern(mi.Name),
                             Type = mi.MemberType,
                         };
-                        Type memberType = mi.MemberType;
-                        if (memberType == null || !memberType.Equals(_datasourceType))
+                        Type memberType = mi.MemberType.IsGenericType && typeof(IEnumerable).IsAssignableFrom(mi.MemberType) ? mi.MemberType.GenericTypeArguments[0] : null;
+                        if (memberType != null && !memberType.Equals(_datasourceType))
                         {
                             GetClassInfo(memberType);
                             col.Description = StringIntern(GetDescriptionForList(memberType, mi));
