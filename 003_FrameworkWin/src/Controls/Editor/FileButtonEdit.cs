@@ -34,8 +34,9 @@ public class FileButtonEdit : ButtonEdit
 
         ButtonClick += (s, e) =>
         {
-            // FilePath is cleared before the dialog opens, so cancelling leaves it empty while
-            // Text still shows the previous path.
+            // FilePath is cleared before the dialog opens and restored if the dialog is cancelled,
+            // so it stays in step with Text.
+            string? previousPath = FilePath;
             FilePath = string.Empty;
 
             XtraOpenFileDialog dialog = new XtraOpenFileDialog();
@@ -47,6 +48,7 @@ public class FileButtonEdit : ButtonEdit
 
             if (dialog.ShowDialog(this.FindForm()) != DialogResult.OK)
             {
+                FilePath = previousPath;
                 return;
             }
 
