@@ -177,6 +177,8 @@ public class RepositorySvgImageSelectEdit : DevExpress.XtraEditors.Repository.Re
         // written to the inner object; otherwise to the source itself.
         object nestedValue = ReflectionFunctions.GetNestedValue(dataSource, "DataSource");
         if (nestedValue == null) nestedValue = dataSource;
+        // A binding source over a list writes to its current record.
+        if (nestedValue is System.Collections.IList && dataSource is BindingSource) nestedValue = ((BindingSource)dataSource).Current;
         if (nestedValue == null) return;
 
         if (!string.IsNullOrEmpty(ImageNameProperty)) {
