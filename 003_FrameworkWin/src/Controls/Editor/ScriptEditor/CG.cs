@@ -22,7 +22,7 @@ namespace Framework.Win.Controls.Editor.ScriptEditor {
         private static readonly Regex _objectName = new(@"^(\[?\w+\]?\.){0,3}\[?\w+\]?$", RegexOptions.Compiled);
         private static readonly Regex _templates = new(@"\{\{(.*?)\}\}", RegexOptions.Compiled | RegexOptions.Singleline);
         private static readonly Regex _variables = new(@"(?<![@\w])@(\w+)", RegexOptions.Compiled);
-        private static readonly Regex _declared = new(@"\bDECLARE\s+@(\w+)", RegexOptions.Compiled | RegexOptions.IgnoreCase);
+        private static readonly Regex _declared = new(@"(?<=\bDECLARE\s+(?:@\w+\s+(?:AS\s+)?[\w.\[\]]+(?:\s*\([\w\s,]*\))?(?:\s*=\s*[^,;@\r\n]*?)?\s*,\s*)*)@(\w+)", RegexOptions.Compiled | RegexOptions.IgnoreCase);
         private static readonly Regex _goLines = new(@"^\s*GO\s*$", RegexOptions.Compiled | RegexOptions.IgnoreCase | RegexOptions.Multiline);
 
         private static readonly Regex _tableReferences = new(
