@@ -51,8 +51,11 @@ public sealed class ScriptParameterDefinition
 
         // Nested types are prefixed by their declaring type, not the namespace, so the namespace
         // appears only once, on the outermost type.
-        string prefix = type.IsNested && type.DeclaringType != null
-            ? GetCSharpName(type.DeclaringType) + "."
+        Type? declaring = type.DeclaringType;
+        if (declaring != null && declaring.IsGenericTypeDefinition && type.IsGenericType && !type.IsGenericTypeDefinition)
+            declaring = declaring.MakeGenericType(type.GetGenericArguments().Take(declaring.GetGenericArguments().Length).ToArray());
+        string prefix = type.IsNested && declaring != null
+            ? GetCSharpName(declaring) + "."
             : string.IsNullOrEmpty(type.Namespace) ? string.Empty : type.Namespace + ".";
 
         Type[] all = type.IsGenericType ? type.GetGenericArguments() : Type.EmptyTypes;
