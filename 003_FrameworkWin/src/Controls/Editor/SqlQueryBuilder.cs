@@ -212,11 +212,15 @@ public partial class SqlQueryBuilder
 			return ret;
 		}
         SqlQuery query = _sqlDataSource.Queries[0];
-        // The query's parameter list is rebuilt from Parameters on every call, so defaults added
+        // The query's default parameters are rebuilt from Parameters on every call, so defaults added
         // or changed since construction show up in the builder, and any other parameters on the
-        // query are dropped.
-        query.Parameters.Clear();
-        query.Parameters.AddRange(GetQueryParameters().ToArray());
+        // query are kept.
+        List<QueryParameter> defaultParameters = GetQueryParameters();
+        foreach (QueryParameter p in query.Parameters.Where(p => defaultParameters.Any(d => d.Name == p.Name)).ToList())
+        {
+            query.Parameters.Remove(p);
+        }
+        query.Parameters.AddRange(defaultParameters.ToArray());
 
         QueryBuilderEditQueryContext context = new QueryBuilderEditQueryContext
 		{
@@ -225,9 +229,11 @@ public partial class SqlQueryBuilder
 		if (SqlDataSourceUIHelper.EditQueryWithQueryBuilder(query, context, CreateQueryBuilderRunner))
 		{
 			// The connection string is cleared before saving so it is not written into the
-			// returned XML. It stays cleared on the live data source afterwards.
+			// returned XML. It is restored on the live data source afterwards.
+			string connectionString = _sqlDataSource.Connection.ConnectionString;
 			_sqlDataSource.Connection.ConnectionString = string.Empty;
 			ret = _sqlDataSource.SaveToXml().ToString();
+			_sqlDataSource.Connection.ConnectionString = connectionString;
 		}
 		return ret;
 	}
