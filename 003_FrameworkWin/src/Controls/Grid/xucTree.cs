@@ -521,6 +521,7 @@ namespace Framework.Win.Controls.Grid
             var query = XPOHelper.GetQuery(LoadedObjectType, Period, (PeriodFrom, PeriodTo));
             if (string.IsNullOrEmpty(query))
             {
+                this.StartEndLoading();
                 return;
             }
 
@@ -670,10 +671,11 @@ namespace Framework.Win.Controls.Grid
             {
                 // The method is invoked with no arguments, so a matching GetMenu_ method must take
                 // no parameters and return List<BarItem>; any other return type yields null here.
-                menus = method.Invoke(this, null) as List<BarItem>;
+                List<BarItem> ownMenus = method.Invoke(this, null) as List<BarItem>;
                 // Each returned menu gets a fresh id from the ribbon manager so that it does not
                 // clash with items already in the ribbon.
-                menus?.ForEach(menu => menu.Id = Ribbon.Manager.GetNewItemId());
+                ownMenus?.ForEach(menu => menu.Id = Ribbon.Manager.GetNewItemId());
+                menus.AddRange(ownMenus ?? new List<BarItem>());
             }
 
             return menus;
