@@ -138,7 +138,7 @@ namespace Framework.Win.Extensions
                         gridView.OptionsDetail.SmartDetailExpandButtonMode = DetailExpandButtonMode.AlwaysEnabled;
                         // Detail tabs appear only once a second level exists; this is read before
                         // the new level is added.
-                        gridView.OptionsDetail.ShowDetailTabs = gridView.GridControl.LevelTree.Nodes.Count > 1;
+                        gridView.OptionsDetail.ShowDetailTabs = gridView.GridControl.LevelTree.Nodes.Count > 0;
                         GridView subGridView = new GridView(gridView.GridControl);
                         subGridView.Name = "gridView" + prop.Name;
                         subGridView.Setup(prop.MemberType.GetGenericArguments().FirstOrDefault(), session);
