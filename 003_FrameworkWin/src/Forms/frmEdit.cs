@@ -125,7 +125,11 @@ namespace Framework.Win.Forms
                 {
                     // Subscribed only once the form is shown, so that changes made while the
                     // editor loads and binds do not mark the record as changed.
-                    Control.LoadedObject.Changed += (s1, e1) => _userChangedObject = true;
+                    Control.LoadedObject.Changed += (s1, e1) =>
+                    {
+                        _userChangedObject = true;
+                        ObjectSaved = false;
+                    };
                 }
             };
         }
