@@ -430,7 +430,8 @@ namespace Framework.Win.Forms
 					// name, so LoadData lists it as a connection entry keyed by its name.
 					string fullName = GlobalVariables.SettingsPath + "\\" + Path.GetFileName(openFileDialog.FileName);
 
-					File.Copy(openFileDialog.FileName, fullName, true);
+					if(!string.Equals(Path.GetFullPath(openFileDialog.FileName), Path.GetFullPath(fullName), StringComparison.OrdinalIgnoreCase))
+						File.Copy(openFileDialog.FileName, fullName, true);
 
 					GlobalVariablesWin.DatabaseConfiguration = new DatabaseConfiguration
 					{
