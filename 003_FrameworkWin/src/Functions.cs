@@ -665,7 +665,7 @@ public class Functions
 
             // This point is reached only for a tree list, because the grid case returns above and
             // the case with neither exits earlier when ds is null.
-            treeList.OptionsBehavior.EditingMode = TreeListEditingMode.EditFormInplace;
+            treeList.OptionsBehavior.EditingMode = TreeListEditingMode.EditForm;
             if (row.IsNew())
             {
                 if (ds is not null)
