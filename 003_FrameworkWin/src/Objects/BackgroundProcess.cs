@@ -42,9 +42,10 @@ namespace Framework.Win.Objects
             // spaces must carry its own quotes.
             StartInfo.Arguments = string.Join(" ", Arguments);
             base.Start();
+            BeginErrorReadLine();
 
-            // Standard error is redirected but never read; a tool that writes a lot to it can fill
-            // the pipe and stall.
+            // Standard error is read asynchronously through ErrorDataReceived, so a tool that writes
+            // a lot to it does not fill the pipe.
             while (!StandardOutput.EndOfStream)
             {
                 string message = StandardOutput.ReadLine();
