@@ -168,15 +168,14 @@ namespace Framework.Win.Objects
 
         private static void ProcessDataRowRightClick(GridView view, PopupMenuShowingEventArgs e)
         {
-            // The value comes from the focused row, which the right-click is assumed to have
-            // selected.
+            // The value comes from the row and cell that were right-clicked.
             string fieldName = e.HitInfo.Column?.FieldName;
             if (string.IsNullOrEmpty(fieldName))
             {
                 return;
             }
 
-            object fieldValue = view.GetFocusedRowCellValue(e.HitInfo.Column);
+            object fieldValue = view.GetRowCellValue(e.HitInfo.RowHandle, e.HitInfo.Column);
 
             DXMenuItem addItem = new(string.Format(Localization.Controls.GridView.AddAsFilter, fieldValue));
             addItem.Click += (s, e1) =>
