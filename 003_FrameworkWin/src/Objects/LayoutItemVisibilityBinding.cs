@@ -12,26 +12,32 @@ namespace Framework.Win.Objects {
 
 		public LayoutItemVisibilityBinding(string propertyName, object dataSource, string dataMember) : base(propertyName, dataSource, dataMember) {
 			Format += LayoutItemVisibilityBinding_Format;
+			Parse += LayoutItemVisibilityBinding_Format;
 		}
 
 		public LayoutItemVisibilityBinding(string propertyName, object dataSource, string dataMember, bool formattingEnabled) : base(propertyName, dataSource, dataMember, formattingEnabled) {
 			Format += LayoutItemVisibilityBinding_Format;
+			Parse += LayoutItemVisibilityBinding_Format;
 		}
 
 		public LayoutItemVisibilityBinding(string propertyName, object dataSource, string dataMember, bool formattingEnabled, DataSourceUpdateMode dataSourceUpdateMode) : base(propertyName, dataSource, dataMember, formattingEnabled, dataSourceUpdateMode) {
 			Format += LayoutItemVisibilityBinding_Format;
+			Parse += LayoutItemVisibilityBinding_Format;
 		}
 
 		public LayoutItemVisibilityBinding(string propertyName, object dataSource, string dataMember, bool formattingEnabled, DataSourceUpdateMode dataSourceUpdateMode, object nullValue) : base(propertyName, dataSource, dataMember, formattingEnabled, dataSourceUpdateMode, nullValue) {
 			Format += LayoutItemVisibilityBinding_Format;
+			Parse += LayoutItemVisibilityBinding_Format;
 		}
 
 		public LayoutItemVisibilityBinding(string propertyName, object dataSource, string dataMember, bool formattingEnabled, DataSourceUpdateMode dataSourceUpdateMode, object nullValue, string formatString) : base(propertyName, dataSource, dataMember, formattingEnabled, dataSourceUpdateMode, nullValue, formatString) {
 			Format += LayoutItemVisibilityBinding_Format;
+			Parse += LayoutItemVisibilityBinding_Format;
 		}
 
 		public LayoutItemVisibilityBinding(string propertyName, object dataSource, string dataMember, bool formattingEnabled, DataSourceUpdateMode dataSourceUpdateMode, object nullValue, string formatString, IFormatProvider formatInfo) : base(propertyName, dataSource, dataMember, formattingEnabled, dataSourceUpdateMode, nullValue, formatString, formatInfo) {
 			Format += LayoutItemVisibilityBinding_Format;
+			Parse += LayoutItemVisibilityBinding_Format;
 		}
 
 		/// <summary>
