@@ -15,7 +15,8 @@ namespace Framework.Win.Objects {
 		/// <summary>
 		/// This Filename is overridden by the constructor argument when one is given.
 		/// </summary>
-		public override string Filename => "userConfig";
+		private string _filename = "userConfig";
+		public override string Filename => _filename;
 
 		public string DataSource { get; set; }
 		public string UserName { get; set; }
@@ -57,7 +58,7 @@ namespace Framework.Win.Objects {
 		/// </summary>
 		public UserConfiguration(string filename = null) {
 			if(!string.IsNullOrEmpty(filename)) {
-				Filename = filename;
+				_filename = filename;
 			}
 			FullName = Path.Combine(GlobalVariables.SettingsPath, $"{Filename}.xml");
 			CloseActionVersion = 1;
