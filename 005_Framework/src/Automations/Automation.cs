@@ -556,7 +556,6 @@ namespace Framework.Automations {
         /// defaults, and the run stops before execution when variables or validities fail.
         /// </summary>
         public async Task ExecuteSingle(object source, string eventParameter = null) {
-            var sources = new List<object> { source };
             RuntimeEventParameter = eventParameter;
             CancellationToken = null;
             ProgressBarUpdateDelegate = null;
@@ -567,7 +566,7 @@ namespace Framework.Automations {
             SetUserInputDefaults();
             if (!EvaluateAutomationVariablesAndValidities())
                 return;
-            await Execute(sources);
+            await Execute(source);
         }
         /// <summary>
         /// Marking each parameter invisible makes SetUserParameterValues fall back to defaults for
