@@ -115,6 +115,8 @@ namespace Framework.Automations
             var index = i.Value;
             var current = this.FirstOrDefault(item => item.Index == index);
             var offsetItem = this.FirstOrDefault(item => item.Index == index + offset);
+            if (current is null || offsetItem is null)
+                return;
             (offsetItem.Index, current.Index) = (current.Index, offsetItem.Index);
             base.SortItems();
         }
