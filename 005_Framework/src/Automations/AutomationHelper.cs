@@ -699,8 +699,8 @@ namespace Framework.Automations
                 }
                 properties = cache.Properties;
                 // A row missing from the map, for example one filtered out of the default view,
-                // falls back to indexing the view with the row's table position.
-                if (!cache.RowViews.TryGetValue(dataRow, out resval)) { resval = view[dataRow.Table.Rows.IndexOf(dataRow)]; }
+                // falls back to looking the row up in an unfiltered, unsorted view of the table.
+                if (!cache.RowViews.TryGetValue(dataRow, out resval)) { resval = new DataView(dataRow.Table).Cast<DataRowView>().FirstOrDefault(v => v.Row == dataRow); }
             }
             return resval;
         }
@@ -1055,11 +1055,12 @@ namespace Framework.Automations
                     if (actualObject != null) { actualObject = getPropertyInfo.GetValue(actualObject); }
                 }
 
-                // This overload walks runtime types of the instance, so it needs a non-null
-                // originalObject.
-                actualProperty = actualObject.GetType().GetProperties().FirstOrDefault(p => p.Name.Equals(propertyList[a]));
+                // This overload walks runtime types of the instance, falling back to declared
+                // types when no instance is available.
+                Type currentType = actualObject?.GetType() ?? getPropertyInfo?.PropertyType ?? actualObjectType;
+                actualProperty = currentType.GetProperties().FirstOrDefault(p => p.Name.Equals(propertyList[a]));
                 if (actualProperty == null) { return; }
-                actualObjectType = actualObject.GetType();
+                actualObjectType = currentType;
             }
             if (actualObject == null) { actualObject = originalObject; }
         }
@@ -1443,9 +1444,9 @@ namespace Framework.Automations
                 Automation run = automation.AcquireRunInstance();
                 try
                 {
-                    // A failed run is not reported here; only the validity failures recorded on
-                    // the run become errors.
-                    RunToCompletion(() => run.ExecuteSingle(item, null));
+                    // A failed run becomes a critical error; the validity failures recorded on
+                    // the run become errors too.
+                    if (!RunToCompletion(() => run.ExecuteSingle(item, null))) { resval.Add(new ErrorInfoExt(item, "", Framework.Localization.Messages.Automation.Automation_ValidityFailed, ErrorType.Critical)); }
                     resval.AddRange(CheckValidities(run, item));
                 }
                 finally
