@@ -544,7 +544,8 @@ public class AutomationValueAssignment : AutomationBase
         // loaded.
         if (sourceValue != null && memberType != null && memberType.IsSubclassOf(typeof(BaseDBItem)))
         {
-            return GetObjectByKey(memberType, sourceValue);
+            var keyRecord = GetObjectByKey(memberType, sourceValue);
+            return keyRecord is BaseDBItem keyDbItem ? GetRecordInSession(keyDbItem, targetSession) : keyRecord;
         }
 
         return AutomationHelper.ConvertValue(sourceValue, memberType);
