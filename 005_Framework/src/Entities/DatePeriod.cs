@@ -52,6 +52,8 @@ public class DatePeriod
                 Start = new System.DateTime(now.Year, 1, 1);
                 break;
             case Enums.Period.LastYear:
+                Start = new System.DateTime(now.Year - 1, 1, 1);
+                End = new System.DateTime(now.Year - 1, 12, 31);
                 break;
             case Enums.Period.Custom:
                 break;
@@ -73,5 +75,5 @@ public class DatePeriod
         return true;
     }
 
-    public override System.Int32 GetHashCode() => base.GetHashCode();
+    public override System.Int32 GetHashCode() => System.HashCode.Combine(Period, Start, End, Caption);
 }
