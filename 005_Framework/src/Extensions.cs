@@ -60,14 +60,14 @@ public static class Extensions
         var rtn = new List<XPClassInfo>();
 
         // IsSubclassOf already covers indirect descendants, so the recursive call adds them a
-        // second time. For a hierarchy three levels deep the grandchild shows up twice.
+        // second time. Repeated entries are dropped before returning, keeping the first occurrence.
         classInfo.Dictionary.Classes.Cast<XPClassInfo>().Where(c => c.ClassType.IsSubclassOf(classInfo.ClassType)).ToList().ForEach(subClass =>
         {
             rtn.AddRange(subClass.GetSubClasses());
             rtn.Add(subClass);
         });
 
-        return rtn;
+        return rtn.Distinct().ToList();
     }
 
     /// <summary>
@@ -262,8 +262,8 @@ public static class Extensions
 
                 if (string.IsNullOrEmpty(rtn))
                 {
-                    // The last resort is the class name, not the property name.
-                    rtn = type.Name;
+                    // The last resort is the property name.
+                    rtn = propertyInfo.Name;
                 }
             }
         }
@@ -409,7 +409,7 @@ public static class Extensions
     {
         object value;
         var columnName = fieldMatches.FirstOrDefault(fm => fm.MemberInfo.Name == fieldName)?.UploadedColumn;
-        value = row[columnName];
+        value = columnName == null ? null : row[columnName];
         if (value == DBNull.Value) value = null;
 
         if (value == null) return default;
