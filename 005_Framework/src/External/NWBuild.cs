@@ -52,12 +52,13 @@ public class NWBuild : System.ComponentModel.BackgroundWorker {
 		if (string.IsNullOrEmpty(buildPath)) {
 			throw new FileNotFoundException("MSBuild.exe was not found. Install Visual Studio or the Visual Studio Build Tools (with the MSBuild component).");
 		}
+		string arguments = _arguments;
 		if (string.IsNullOrEmpty(_arguments)) {
 			if (string.IsNullOrEmpty(_publishProfileFilename)) {
-				_arguments = $"\"{_solutionFilename}\" /P:Configuration=Debug ";
+				arguments = $"\"{_solutionFilename}\" /P:Configuration=Debug ";
 			} else {
 				string solution = string.IsNullOrEmpty(_projectFilename) ? _solutionFilename : _projectFilename;
-				_arguments = $"\"{solution}\" /P:Configuration=Release " +
+				arguments = $"\"{solution}\" /P:Configuration=Release " +
 						  $"/p:DeployOnBuild=true " +
 						  $"/p:PublishProfile={Path.GetFileNameWithoutExtension(_publishProfileFilename)} ";
 			}
@@ -66,15 +67,15 @@ public class NWBuild : System.ComponentModel.BackgroundWorker {
 					Directory.Delete(_publishPath, true);
 				}
 				Directory.CreateDirectory(_publishPath);
-				_arguments += " /p:PublishDir=\"" + _publishPath + "\"";
+				arguments += " /p:PublishDir=\"" + _publishPath + "\"";
 			}
 		} else {
-			_arguments = _projectFilename + " " + _arguments;
+			arguments = "\"" + _projectFilename + "\" " + _arguments;
 		}
 		using var process = new System.Diagnostics.Process {
 			StartInfo = new System.Diagnostics.ProcessStartInfo {
 				FileName = buildPath,
-				Arguments = _arguments,
+				Arguments = arguments,
 				UseShellExecute = false,
 				RedirectStandardOutput = true,
 				RedirectStandardError = true,
