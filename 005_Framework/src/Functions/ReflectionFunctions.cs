@@ -195,6 +195,8 @@ namespace Framework.Functions
                     index = int.Parse(temps[1].Trim().Trim(']'));
                     piece = arrayFieldName;
                 }
+                if (temp == null)
+                    break;
                 info = XPOHelper.GetMemberInfo(piece, temp.GetType(), flags);
                 if (info == null || info is PropertyInfo && !(info as PropertyInfo).CanRead)
                 {
@@ -303,8 +305,14 @@ namespace Framework.Functions
             if (type.Name.StartsWith("Nullable", StringComparison.InvariantCultureIgnoreCase))
                 type = type.GetGenericArguments()[0];
 
-            if (type.Equals(typeof(short)) || type.Equals(typeof(int)) || type.Equals(typeof(long)) || type.Equals(typeof(ushort)) || type.Equals(typeof(uint)) || type.Equals(typeof(ulong)))
+            if (type.Equals(typeof(short)) || type.Equals(typeof(int)) || type.Equals(typeof(ushort)))
                 rtn = int.Parse(value);
+            else if (type.Equals(typeof(long)))
+                rtn = long.Parse(value);
+            else if (type.Equals(typeof(uint)))
+                rtn = uint.Parse(value);
+            else if (type.Equals(typeof(ulong)))
+                rtn = ulong.Parse(value);
             else if (type.Equals(typeof(double)))
                 rtn = double.Parse(value);
             else if (type.Equals(typeof(decimal)))
