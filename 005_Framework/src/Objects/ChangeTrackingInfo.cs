@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using Framework.SQL;
 using Microsoft.Data.SqlClient;
 
@@ -55,12 +56,22 @@ namespace Framework.Objects
                 //https://learn.microsoft.com/zh-cn/sql/relational-databases/track-changes/track-data-changes-sql-server?view=sql-server-ver16&tabs=powershell
 
                 var autoCleanup = AutoCleanUp ? "ON" : "OFF";
+                // A database that already tracks changes only takes the new options, since turning
+                // tracking on a second time is refused.
+                var databaseTracked = SqlHelper.GetDataTable(GlobalVariables.ConnectionString,
+                    "SELECT 1 FROM sys.change_tracking_databases WHERE database_id = DB_ID(@databaseName);",
+                    new SqlParameter("@databaseName", (object)DatabaseName ?? DBNull.Value)).Rows.Count > 0;
                 SqlHelper.ExecuteNonQuery(GlobalVariables.ConnectionString, 
                     $"ALTER DATABASE [{databaseName}] " +
-                    $"SET CHANGE_TRACKING = ON " +
+                    (databaseTracked ? "SET CHANGE_TRACKING " : "SET CHANGE_TRACKING = ON ") +
                     $"(CHANGE_RETENTION = {RetentionDays} DAYS, " +
                     $"AUTO_CLEANUP = {autoCleanup});");
-                SqlHelper.GetAllTables(GlobalVariables.ConnectionString, DatabaseName).ForEach(table =>
+                // Tables that already track changes are left as they are.
+                var trackedTables = SqlHelper.GetDataTable(GlobalVariables.ConnectionString,
+                    "SELECT CONCAT(TABLE_SCHEMA, '.', TABLE_NAME) FROM INFORMATION_SCHEMA.TABLES " +
+                    "WHERE OBJECT_ID(CONCAT(TABLE_SCHEMA, '.', TABLE_NAME)) IN (SELECT object_id FROM sys.change_tracking_tables);")
+                    .Rows.Cast<DataRow>().Select(row => row[0].ToString()).ToList();
+                SqlHelper.GetAllTables(GlobalVariables.ConnectionString, DatabaseName).Except(trackedTables).ToList().ForEach(table =>
                 {
                     SqlHelper.ExecuteNonQuery(GlobalVariables.ConnectionString, 
                         $"ALTER TABLE {table} " +
