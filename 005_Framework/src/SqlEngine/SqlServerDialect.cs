@@ -132,7 +132,10 @@ namespace Framework.SqlEngine
             // Key columns are dropped from SET, compared without regard to case, so "ID" in the
             // columns and "Id" in the keys still count as one key.
             var updateCols = columns.Where(c => !pKeys.Contains(c, StringComparer.InvariantCultureIgnoreCase)).ToList();
-            var setClause = string.Join(", ", updateCols.Select(c => $"{QuoteIdentifier(c)} = {FormatParameterName(c)}"));
+            // With no non-key columns, each key is set to itself so the statement stays valid and still counts matched rows.
+            var setClause = updateCols.Count > 0
+                ? string.Join(", ", updateCols.Select(c => $"{QuoteIdentifier(c)} = {FormatParameterName(c)}"))
+                : string.Join(", ", pKeys.Select(k => $"{QuoteIdentifier(k)} = {QuoteIdentifier(k)}"));
             var whereClause = string.Join(" AND ", pKeys.Select(k => $"{QuoteIdentifier(k)} = {FormatParameterName(k)}"));
 
             var sql = $"UPDATE {QuoteIdentifierTable(tableName)} SET {setClause} WHERE {whereClause};";
