@@ -122,7 +122,10 @@ namespace Framework.SqlFilters
             return element.ValueKind switch
             {
                 JsonValueKind.String => element.GetString(),
-                JsonValueKind.Number => element.TryGetInt32(out int i) ? i : element.GetDouble(),
+                JsonValueKind.Number => element.TryGetInt32(out int i) ? i
+                    : element.TryGetInt64(out long l) ? l
+                    : element.TryGetDecimal(out decimal d) ? d
+                    : (object)element.GetDouble(),
                 JsonValueKind.True => true,
                 JsonValueKind.False => false,
                 _ => element.ToString()

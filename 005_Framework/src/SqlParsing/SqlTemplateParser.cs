@@ -417,6 +417,13 @@ namespace Framework.SqlParsing
                     // Valid BETWEEN (Both parameters)
                     if (valStart is IComparable compStart && valEnd is IComparable compEnd)
                     {
+                        // JSON numbers come back as int, long, decimal or double by their form,
+                        // so ends such as 1 and 2.5 are compared as doubles.
+                        if (valStart.GetType() != valEnd.GetType() && valStart is int or long or decimal or double && valEnd is int or long or decimal or double)
+                        {
+                            compStart = Convert.ToDouble(valStart);
+                            compEnd = Convert.ToDouble(valEnd);
+                        }
                         if (compStart.CompareTo(compEnd) > 0)
                         {
                             var temp = valStart;
