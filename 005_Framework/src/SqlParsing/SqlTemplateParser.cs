@@ -122,7 +122,7 @@ namespace Framework.SqlParsing
 
             // 3. Χειρισμός System Variables ($)
             bool isSystem = paramName.StartsWith("$");
-            string cleanKey = isSystem ? paramName.Substring(1) : paramName;
+            string cleanKey = isSystem || paramName.StartsWith("@") ? paramName.Substring(1) : paramName;
 
             if (isSystem)
             {
@@ -228,17 +228,17 @@ namespace Framework.SqlParsing
         {
             if (string.IsNullOrEmpty(input)) return string.Empty;
 
-            // 1. Έλεγχος Blacklist Εντολών (Case-Insensitive)
-            string bannedKeywords = @"\b(DROP|DELETE|TRUNCATE|UPDATE|INSERT|ALTER|CREATE)\b|\bXP_";
-            var match = Regex.Match(input, bannedKeywords, RegexOptions.IgnoreCase);
+            // 1. Καθαρισμός Προγραμματιστικών σχολίων 
+            var sanitized = input.Replace("'", "''").Replace(";", "").Replace("--", "");
+
+            // 2. Έλεγχος Blacklist Εντολών (Case-Insensitive)
+            string bannedKeywords = @"\b(DROP|DELETE|TRUNCATE|UPDATE|INSERT|ALTER|CREATE|EXEC|EXECUTE|MERGE|GRANT|REVOKE|DENY|SHUTDOWN)\b|\bXP_|\bSP_";
+            var match = Regex.Match(sanitized, bannedKeywords, RegexOptions.IgnoreCase);
 
             if (match.Success)
             {
                 throw new InvalidOperationException($"Απόπειρα SQL Injection εντοπίστηκε με τη λέξη: {match.Value.ToUpper()}");
             }
-
-            // 2. Καθαρισμός Προγραμματιστικών σχολίων 
-            var sanitized = input.Replace("'", "''").Replace(";", "").Replace("--", "");
 
             return sanitized;
         }
