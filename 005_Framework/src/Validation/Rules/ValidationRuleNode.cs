@@ -303,14 +303,17 @@ namespace Framework.Validation.Rules {
         }
         /// <summary>
         /// Walks the expression segment by segment, each segment reading from the previous result,
-        /// or from source while that result is still null. Example: "Order.Customer.Name" reads
+        /// or from source at the start of the chain. Example: "Order.Customer.Name" reads
         /// Order from source, then Customer from it, then Name.
         /// </summary>
         public virtual object GetExpressionValue(string expression, object source, string separator) {
             object result = null;
             if (String.IsNullOrEmpty(expression)) return result;
             string[] names = expression.Split(separator.ToCharArray());
+            bool started = false;
             foreach (string identifier in names) {
+                bool first = !started;
+                started = true;
                 if (identifier.StartsWith("<e>")) {
                     // The enum token has the form type;value, both parts required, or indexing
                     // fails and the whole condition evaluates to false.
@@ -331,21 +334,22 @@ namespace Framework.Validation.Rules {
                 } else
                 if (identifier.StartsWith("[")) {
                     string itemIdentifier = identifier.Replace("[", "").Replace("]", "");
-                    if (result == null)
+                    if (first)
                         result = ReflectionFunctions.GetNestedValue(source, itemIdentifier, BindingFlags.Default);
                     else result = ReflectionFunctions.GetNestedValue(result, itemIdentifier, BindingFlags.Default);
                 } else if (identifier.StartsWith("{")) {
                     string methodName = identifier.Replace("{", "").Replace("}", "");
-                    if (result == null)
+                    if (first)
                         result = CallMethod(methodName, source);
                     else result = CallMethod(methodName, result);
                 } else if (identifier == "$NULL") { result = null; } else if (identifier == "$EMPTY") { result = ""; } else {
                     bool success = false;
-                    // A null intermediate result restarts the lookup on source, so a null in the
-                    // middle of a chain does not stop evaluation.
-                    if (result == null)
+                    // A null intermediate result stays null for the rest of the chain, so a null
+                    // in the middle of a chain yields null.
+                    if (first)
                         success = TryGetPropertyValue(identifier, source, ref result);
-                    else success = TryGetPropertyValue(identifier, result, ref result);
+                    else if (result != null) success = TryGetPropertyValue(identifier, result, ref result);
+                    else success = true;
                     // An identifier that is neither a property nor a field becomes a literal
                     // string, so unquoted constants such as 5 still compare after conversion.
                     if (!success) {
