@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Text.RegularExpressions;
 
 namespace Framework.Validation.Rules;
 
@@ -92,24 +93,19 @@ public class ValidationRuleParser {
 	}
 	/// <summary>
 	/// Pads every operator and bracket with spaces so the rule can be split on spaces. Each
-	/// operator is handled by plain Replace, so every occurrence is padded, not only the one
-	/// IndexOf found.
+	/// operator is padded at every occurrence; "<" and ">" are skipped where they belong to
+	/// "<=", ">=" or an enum or resourced-text tag.
 	/// </summary>
 	protected virtual string FixRuleString(string rule) {
 		string result = rule;
 		foreach(string compareOperator in compareOperators) {
 			int pos = result.IndexOf(compareOperator);
-			// "<" and ">" are skipped when the first match is followed by "=", so "a<=b" is not
-			// torn into "<" and "=". The check looks only at the first occurrence: in "a<b AND
-			// c<=d" the "<" is not padded at all.
+			// "<" and ">" are skipped at each occurrence followed by "=", so "a<=b" is not
+			// torn into "<" and "=". The angle brackets of enum and resourced-text tags are
+			// skipped as well.
 			if(compareOperator.Equals(Operator_Less) || compareOperator.Equals(Operator_More)) {
-				// When the operator is absent, pos is -1 and pos + 1 is 0, so the test reads the
-				// first character of the rule instead of failing.
-				if(pos < result.Length - 1) {
-					if(result[pos + 1] != '=')
-						result = result.Replace(compareOperator, " " + compareOperator + " ");
-				} else
-					result = result.Replace(compareOperator, " " + compareOperator + " ");
+				string pattern = compareOperator.Equals(Operator_Less) ? @"<(?!=|\\?(e|rt)>)" : @"(?<!<\\?(e|rt))>(?!=)";
+				result = Regex.Replace(result, pattern, " " + compareOperator + " ");
 			} else
 				result = result.Replace(compareOperator, " " + compareOperator + " ");
 		}
@@ -136,9 +132,9 @@ public class ValidationRuleParser {
 			return root;
 		}
 		string fixedRule = FixRuleString(rule);
-		// Tokens are split on spaces, so a quoted value that contains a space becomes several
-		// tokens.
-		string[] tokens = fixedRule.Split(' ').ToList().FindAll(t => !string.IsNullOrEmpty(t.Trim())).ToArray();
+		// Tokens are split on spaces outside quotes, so a quoted value that contains a space
+		// stays one token.
+		string[] tokens = Regex.Matches(fixedRule, "(?:\"[^\"]*\"|\\S)+").Cast<Match>().Select(m => m.Value).ToArray();
 		var currentNode = root;
 		string previousToken = "";
 		bool braketExist = false;
@@ -192,6 +188,10 @@ public class ValidationRuleParser {
 						if(currentNode.Parent != null) {
 							currentNode.Level++;
 							currentNode = currentNode.Parent;
+						}
+						if(currentNode.Parent != null) {
+							newNode.Parent = currentNode.Parent;
+							currentNode.Parent.Right = newNode;
 						}
 						currentNode.Level++;
 						currentNode.Parent = newNode;
