@@ -759,7 +759,7 @@ namespace Framework.XPO
                         return;
                     }
                 }
-                value = Convert.ChangeType(value, property.PropertyType);
+                value = Convert.ChangeType(value, Nullable.GetUnderlyingType(property.PropertyType) ?? property.PropertyType);
                 property.SetValue(lastScope, value, null);
             }
         }
@@ -863,6 +863,7 @@ namespace Framework.XPO
                 int count = valueAsCollection == null ? 0 : (valueAsCollection as System.Collections.ICollection)!.Count;
                 if (columnInfo != null)
                 {
+                    _valid = true;
                     if (columnInfo.IsNullable == false && count <= 0)
                     {
                         _valid = false;
