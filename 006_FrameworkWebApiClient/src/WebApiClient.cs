@@ -210,7 +210,7 @@ public sealed class WebApiClient : IDisposable
             }
             catch (Exception exception) when (results.Count > 0 && IsFailedCall(exception))
             {
-                break;
+                throw;
             }
         }
         return new AddressCheckResponse(results, charged, balance ?? 0);
