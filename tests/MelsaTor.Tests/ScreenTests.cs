@@ -2,11 +2,13 @@ using System.Windows.Forms;
 using DevExpress.Xpo;
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
+using Framework.Entities.Binaries;
 using Framework.Entities.Users;
 using Framework.Win.Controls.Editor;
 using Framework.Win.Forms;
 using Framework.XPO;
 using MelsaTor.Core.Entities.Messages;
+using MelsaTor.Win.Controls.Edit;
 using Xunit;
 
 namespace MelsaTor.Tests;
@@ -67,6 +69,25 @@ public class ScreenTests(Club club)
 
         var role = new XPQuery<UserRole>(XPOHelper.CreateSession()).Single(r => r.Name == "Γραμματεία");
         Assert.Equal(typeof(PortalNotice), Assert.Single(role.Permissions).Type);
+    });
+
+    // A new attachment picked from the temp folder stays on disk after it is saved and its screen closes.
+    [Fact]
+    public void AttachmentPickedFromTheTempFolderIsKeptWhenItsScreenCloses() => Ui.Run(() =>
+    {
+        string picked = Path.Combine(Path.GetTempPath(), "πρακτικά.txt");
+        File.WriteAllText(picked, "Πρακτικά συνέλευσης");
+        var attachment = new Binary(XPOHelper.CreateSession(), Framework.GlobalVariables.Customer);
+        var form = new frmEdit(new xucBinary(attachment), null, null);
+        form.Show();
+        Assert.True(Ui.Until(() => form.Visible));
+        Editor<FileButtonEdit>(form, "beFilePath").Text = picked;
+        Assert.Equal("πρακτικά.txt", attachment.Filename);
+        Save(form);
+        Assert.True(Ui.Until(() => form.IsDisposed));
+
+        Assert.True(File.Exists(picked));
+        File.Delete(picked);
     });
 
     // The activity report dialog fits its button row to the buttons, so Word and Cancel show inside the window.
