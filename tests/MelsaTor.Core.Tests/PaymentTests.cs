@@ -1,3 +1,5 @@
+using System.Data;
+using DevExpress.Xpo;
 using MelsaTor.Core.Entities.Accounting;
 using MelsaTor.Core.Services;
 using Xunit;
@@ -71,5 +73,29 @@ public class PaymentTests : DbTest
         Assert.Equal(("1", "1"), (first.Number, again.Number));
         Assert.Equal("2", Receipt.ForTransaction(s, next[0].TransactionId, issue: true).Number);
         Assert.Empty(Reported);
+    }
+
+    [Fact]
+    public void PayrollImportSkipsAPaymentRecordedThatDayAtAnHour()
+    {
+        using var s = Session();
+        var member = NewMember(s, "Παπαδόπουλος", "Γιώργος", "101");
+        member.PayrollCode = "555";
+        Debt(s, member, 50m, new DateTime(2025, 1, 1));
+        s.CommitChanges();
+        var (payments, links, _) = member.CalculatePayment(20m, new DateTime(2025, 2, 3, 10, 30, 0), "Α-1", s);
+        payments.ForEach(p => p.Save());
+        links.ForEach(l => l.Save());
+        s.CommitChanges();
+
+        var file = new DataTable();
+        file.Columns.Add("Code");
+        file.Columns.Add("Amount", typeof(decimal));
+        file.Columns.Add("Date", typeof(DateTime));
+        file.Columns.Add("Invoice");
+        file.Rows.Add("555", 20m, new DateTime(2025, 2, 3), "Α-1");
+        InstallmentTransaction.Import(file, "Code", "Amount", "Date", "Invoice", null);
+
+        Assert.Single(new XPCollection<Transaction>(Session()));
     }
 }
