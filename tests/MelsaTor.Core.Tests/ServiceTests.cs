@@ -56,3 +56,15 @@ public class ServiceTests : DbTest
         Assert.Equal(12.5m, Framework.Functions.GenericFunctions.GetCustomer(check).Balance);
     }
 }
+
+public class MemberSearchTests
+{
+    [Fact]
+    public void HyphenatedSurnameTypedInFullFindsTheMember()
+    {
+        var search = new MemberSearch([new MemberSearchEntry(1, "Παπαδοπούλου-Γεωργίου", "Μαρία", null, "101", null, null, null, null, false),
+            new MemberSearchEntry(2, "Γεωργίου", "Νίκος", null, "102", null, null, null, null, false)]);
+
+        Assert.Equal([1], search.Find("Παπαδοπούλου-Γεωργίου").Matches.Select(m => m.MemberId));
+    }
+}
