@@ -33,6 +33,36 @@ public class LoginTests(Club club)
         Assert.Null(GlobalVariables.CustomerUser);
     });
 
+    // The Load button copies a chosen connection file into the settings folder; one chosen there already stays as it is.
+    [Fact]
+    public void LoadingAConnectionFileOfTheSettingsFolderKeepsIt() => Ui.Run(() =>
+    {
+        string file = Path.Combine(GlobalVariables.SettingsPath, Club.ConnectionFile + ".dbConfig");
+        string text = File.ReadAllText(file);
+        var database = GlobalVariablesWin.DatabaseConfiguration;
+        using var form = new frmLogin("1.0", typeof(TransactorCore));
+        form.Show();
+        using var answer = new System.Windows.Forms.Timer { Interval = 50 };
+        answer.Tick += (s, e) =>
+        {
+            if (System.Windows.Forms.Application.OpenForms.Cast<System.Windows.Forms.Form>().FirstOrDefault(f => f.GetType().Name == "DialogForm") is not { } box) return;
+            answer.Stop();
+            // Mono's file dialog: the window's owner is the dialog, which holds the file name box and the Open button.
+            var dialog = box.GetType().GetField("owner", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(box);
+            System.Windows.Forms.Control Part(string name) => (System.Windows.Forms.Control)typeof(System.Windows.Forms.FileDialog).GetField(name, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(dialog);
+            Part("fileNameComboBox").Text = file;
+            ((System.Windows.Forms.Button)Part("openSaveButton")).PerformClick();
+        };
+        answer.Start();
+        var files = Ui.Field<LookUpEdit>(form, "lueDataSource");
+        files.PerformClick(files.Properties.Buttons.Single(b => b.Tag?.ToString() == "Load"));
+
+        var loaded = GlobalVariablesWin.DatabaseConfiguration;
+        GlobalVariablesWin.DatabaseConfiguration = database;
+        Assert.Equal(text, File.ReadAllText(file));
+        Assert.Equal(club.Catalog, loaded.InitialCatalog);
+    });
+
     static frmLogin Login(string password)
     {
         GlobalVariablesWin.UserConfiguration.DataSource = Club.ConnectionFile;
