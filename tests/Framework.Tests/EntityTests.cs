@@ -80,6 +80,23 @@ public class EntityTests(ClubDatabase database)
         Assert.Equal("Β", NumberedDBItem.GetByRegCode<Ticket>(first + 1, XPOHelper.CreateSession()).Title);
     }
 
+    // A column of a plain property with no caption in the resources is headed by the property's name.
+    [Fact]
+    public void PropertyWithoutResourceIsCaptionedByItsName()
+    {
+        using var session = XPOHelper.CreateSession();
+        Assert.Equal(nameof(Ticket.Title), typeof(Ticket).GetPropertyCaption(session.GetClassInfo<Ticket>().FindMember(nameof(Ticket.Title))));
+    }
+
+    // A path through an empty reference (a user's link with no transactor yet) reads as null; the member is still found.
+    [Fact]
+    public void NestedValueThroughEmptyReferenceIsNull()
+    {
+        using var session = XPOHelper.CreateSession();
+        Assert.Null(Functions.ReflectionFunctions.GetNestedValue(new CustomerUser(session), "TransactorId.Email", out var found));
+        Assert.True(found);
+    }
+
     [Fact]
     public void ChangeLogIsWrittenOnSaveAndNotOnDelete()
     {
