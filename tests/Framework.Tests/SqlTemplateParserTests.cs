@@ -2,6 +2,7 @@ using Framework.SqlEngine;
 using Framework.SqlFilters;
 using Framework.SqlParsing;
 using Framework.SqlParsing.Utils;
+using System.Text.Json;
 using Xunit;
 
 namespace Framework.Tests;
@@ -77,5 +78,24 @@ public class SqlTemplateParserTests
 
         Assert.Contains("TOP", parsed.SqlText.ToUpperInvariant());
         Assert.DoesNotContain("{{", parsed.SqlText);
+    }
+
+    [Fact]
+    public void TopTakesTheCountNamedWithTheAtSign()
+    {
+        var parsed = Parser().Parse("SELECT {{?TOP, @Take}} * FROM dbo.tblMember", Params(new ParameterValue { Name = "Take", Value = 10, DataType = ParameterDataType.Integer }), null);
+
+        Assert.Contains("TOP 10", parsed.SqlText.ToUpperInvariant());
+    }
+
+    [Fact]
+    public void RangeReadFromJsonKeepsWholeNumbers()
+    {
+        var template = "SELECT * FROM dbo.tblTransaction WHERE " + SqlTemplateSyntax.Filter("BETWEEN", "Amount", "Range");
+        var whole = Parser().Parse(template, Params(new ParameterValue { Name = "Range", Value = JsonDocument.Parse("[500, 100]").RootElement, DataType = ParameterDataType.Integer }), null);
+        var mixed = Parser().Parse(template, Params(new ParameterValue { Name = "Range", Value = JsonDocument.Parse("[2.5, 1]").RootElement, DataType = ParameterDataType.Decimal }), null);
+
+        Assert.Equal(new object[] { 100, 500 }, whole.Parameters.Select(p => p.Value).ToArray());
+        Assert.Equal(new object[] { 1, 2.5m }, mixed.Parameters.Select(p => p.Value).ToArray());
     }
 }
