@@ -1,4 +1,5 @@
 using Framework.Functions;
+using Framework.SqlParsing.Utils;
 using Xunit;
 
 namespace Framework.Tests;
@@ -20,5 +21,16 @@ public class StringFunctionsTests
     public void DecryptingTextNotEncryptedGivesEmpty()
     {
         Assert.Equal(string.Empty, StringFunctions.DecryptString("not base64 at all"));
+    }
+
+    // Search text matches Greek and Latin look-alikes: each sigma stands for σ, s and ς.
+    [Theory]
+    [InlineData("Σ")]
+    [InlineData("σ")]
+    [InlineData("ς")]
+    [InlineData("s")]
+    public void UnifiedSearchTextMatchesEverySigma(string letter)
+    {
+        Assert.Equal("[σsς]", UtilsCore.UnifiedCharacters(letter));
     }
 }
