@@ -179,7 +179,7 @@ namespace DevExpress.Xpo.DB
 
         // ---------- change tracking: what ALTER DATABASE/TABLE sets, kept beside the store file ----------
 
-        static readonly Regex AlterDatabaseRx = new(@"^\s*ALTER\s+DATABASE\s+\[?(?<db>[^\]\s]+)\]?\s+SET\s+CHANGE_TRACKING\s*=\s*(?<on>ON|OFF)\s*(\(\s*CHANGE_RETENTION\s*=\s*(?<days>\d+)\s*DAYS\s*,\s*AUTO_CLEANUP\s*=\s*(?<clean>ON|OFF)\s*\))?\s*;?\s*$", RegexOptions.IgnoreCase);
+        static readonly Regex AlterDatabaseRx = new(@"^\s*ALTER\s+DATABASE\s+\[?(?<db>[^\]\s]+)\]?\s+SET\s+CHANGE_TRACKING\s*(=\s*(?<on>ON|OFF))?\s*(\(\s*CHANGE_RETENTION\s*=\s*(?<days>\d+)\s*DAYS\s*,\s*AUTO_CLEANUP\s*=\s*(?<clean>ON|OFF)\s*\))?\s*;?\s*$", RegexOptions.IgnoreCase);
         static readonly Regex AlterTableRx = new(@"^\s*ALTER\s+TABLE\s+(?<table>\S+)\s+(?<on>ENABLE|DISABLE)\s+CHANGE_TRACKING\b(\s*WITH\s*\(\s*TRACK_COLUMNS_UPDATED\s*=\s*(?<cols>ON|OFF)\s*\))?\s*;?\s*$", RegexOptions.IgnoreCase);
 
         sealed class Tracking
@@ -227,8 +227,9 @@ namespace DevExpress.Xpo.DB
                 {
                     if (!string.Equals(db.Groups["db"].Value, Catalog(connectionString), StringComparison.OrdinalIgnoreCase))
                         throw Error($"Database '{db.Groups["db"].Value}' does not exist. Make sure that the name is entered correctly.");
-                    bool on = db.Groups["on"].Value.Equals("ON", StringComparison.OrdinalIgnoreCase);
-                    if (on && t.Enabled) throw Error("Change tracking is already enabled for database '" + Catalog(connectionString) + "'.");
+                    bool on = db.Groups["on"].Success ? db.Groups["on"].Value.Equals("ON", StringComparison.OrdinalIgnoreCase) : t.Enabled;
+                    if (!db.Groups["on"].Success && !t.Enabled) throw Error("Change tracking is not enabled on database '" + Catalog(connectionString) + "'.");
+                    if (on && t.Enabled && db.Groups["on"].Success) throw Error("Change tracking is already enabled for database '" + Catalog(connectionString) + "'.");
                     if (!on && t.Tables.Count > 0) throw Error("Change tracking must be disabled on all tables in the database before it can be disabled on the database.");
                     t.Enabled = on;
                     if (db.Groups["days"].Success) t.RetentionDays = int.Parse(db.Groups["days"].Value);
