@@ -1,7 +1,12 @@
 using System.Data;
 using System.Windows.Forms;
+using DevExpress.XtraBars;
+using DevExpress.XtraEditors;
+using Framework.Automations;
 using Framework.BatchOperations;
+using Framework.Entities;
 using Framework.Enums;
+using Framework.Win.Controls.Dialog;
 using Framework.Win.Controls.Dialog.BatchOperations;
 using Framework.Win.Forms;
 using Xunit;
@@ -42,4 +47,44 @@ public class BatchTests(Club club)
 
         Assert.True(Ui.Until(() => log.List.Cast<DataRowView>().Any(r => ((string)r["Message"]).StartsWith(Framework.Localization.Messages.BatchOperation.TimeElapsed))));
     });
+
+    // Closing the batch window while it asks for the run's parameters closes it and ends the run.
+    [Fact]
+    public void ClosingTheWindowWhileItAsksForParametersEndsTheRun() => Ui.Run(() =>
+    {
+        var ended = false;
+        using var form = AskForParameters(new UserParameter { Name = "Amount", DisplayText = "Ποσό", FieldName = "Amount", FieldType = typeof(int) }, () => ended = true);
+        var parameters = Ui.All(form).OfType<xucUserParameters>().Single();
+        Assert.True(Ui.Until(() => Ui.All(parameters).OfType<SpinEdit>().Any() && Assert.IsType<xucBatchOperations>(form.Control).IsOperationPaused));
+
+        form.Close();
+
+        Assert.True(form.IsDisposed);
+        Assert.True(Ui.Until(() => ended));
+    });
+
+    // A number asked between two values: Defaults puts the default "to" value back, Clear empties it.
+    [Fact]
+    public void DefaultsAndClearReachTheToValueOfARange() => Ui.Run(() =>
+    {
+        using var form = AskForParameters(new UserParameter { Name = "Amount", DisplayText = "Ποσό", FieldName = "Amount", FieldType = typeof(int), DefaultOperator = "=><=", DefaultValueFrom = "1", DefaultValueTo = "5", IsDynamic = true }, () => { });
+        var parameters = Ui.All(form).OfType<xucUserParameters>().Single();
+        Assert.True(Ui.Until(() => Ui.All(parameters).OfType<SpinEdit>().Count() == 2));
+        SpinEdit To() => Ui.All(parameters).OfType<SpinEdit>().Single(e => e.Name == "seAmount_Clone");
+
+        To().EditValue = 9;
+        Ui.Field<BarButtonItem>(parameters, "bbiReset").PerformClick();
+        Assert.Equal(5, Convert.ToInt32(To().EditValue));
+
+        To().EditValue = 9;
+        Ui.Field<BarButtonItem>(parameters, "bbiClear").PerformClick();
+        Assert.Null(To().EditValue);
+        form.Close();
+    });
+
+    static frmDialog AskForParameters(UserParameter parameter, Action ended) => Functions.ShowBatchOperations("Δοκιμή", async (ct, progressBar, gridLog, userInteraction, pause) =>
+    {
+        await userInteraction(null, new AutomationUserInteractionEventArgs(AutomationUserInteractionType.UserParameters) { AutomationUserBaseArgs = new AutomationUserParametersArgs { UserParameters = [parameter] } });
+        ended();
+    }, showMessageOnFormClosing: false);
 }
