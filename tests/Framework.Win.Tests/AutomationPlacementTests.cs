@@ -108,6 +108,16 @@ public class AutomationPlacementTests(Club club)
         Assert.True(Ui.Until(() => Ui.All(asking).OfType<DevExpress.XtraEditors.BaseEdit>().Any(e => "Variable1".Equals(e.Tag))));
         Assert.Equal("Posotita", Ui.Field<DevExpress.XtraLayout.LayoutControl>(asking, "layoutControl1").Items.OfType<DevExpress.XtraLayout.LayoutControlItem>().Single(i => "Variable1".Equals(i.Control?.Tag)).Text);
         Assert.False(asking.ValidateParameters());
+        // Closed while it still asks, the window first asks whether to stop the run.
+        var answer = new System.Windows.Forms.Timer { Interval = 50 };
+        answer.Tick += (s, e) =>
+        {
+            if (Application.OpenForms.OfType<Form>().FirstOrDefault(f => f.Modal) is not { } box) return;
+            answer.Stop();
+            box.AcceptButton.PerformClick();
+        };
+        answer.Start();
         foreach (var form in Application.OpenForms.OfType<frmBatchOperations>().ToList()) form.Close();
+        answer.Dispose();
     });
 }
