@@ -236,6 +236,7 @@ namespace DevExpress.XtraEditors.ViewInfo
     public class PopupBaseEditViewInfo : ButtonEditViewInfo { }
     public class ComboBoxViewInfo : PopupBaseEditViewInfo { }
     public class LookUpEditViewInfo : PopupBaseEditViewInfo { }
+    public class SearchLookUpEditBaseViewInfo : PopupBaseEditViewInfo { }
     public class PictureEditViewInfo : BaseEditViewInfo { }
 }
 
