@@ -69,8 +69,8 @@ public class AccordionControlWithLogoPainter : AccordionControlPainter {
         DrawLogo(info);
     }
     private void DrawLogo(ControlGraphicsInfoArgs e) {
-        var pagging = 10;
-        var actualWidth = e.Bounds.Width - pagging * 2;
+        var padding = 10;
+        var actualWidth = e.Bounds.Width - padding * 2;
         var actualHeight = e.Bounds.Height;
         var logo = Framework.GlobalVariables.CustomerLogo;
         if (logo is null) return;
@@ -84,6 +84,6 @@ public class AccordionControlWithLogoPainter : AccordionControlPainter {
         // A new bitmap is made on every paint.
         using var newLogo = new Bitmap(logo, new Size(logoWidth, logoHeight));
         // Bottom edge sits 60 px above the control's bottom.
-        e.Cache.DrawImage(newLogo, new Point((actualWidth - newLogo.Width + pagging) / 2, actualHeight - newLogo.Height - (pagging * 6)));
+        e.Cache.DrawImage(newLogo, new Point((actualWidth - newLogo.Width + padding) / 2, actualHeight - newLogo.Height - (padding * 6)));
     }
 }

@@ -45,19 +45,19 @@ public sealed class frmActivityReport : XtraForm
         hint.Appearance.ForeColor = SystemColors.GrayText;
 
         // The range is on a control of its own, laid out ahead of the OK and Cancel row.
-        LayoutControl period0 = new() { Dock = DockStyle.Fill };
+        LayoutControl periodLayout = new() { Dock = DockStyle.Fill };
 
-        period0.Root.GroupBordersVisible = false;
+        periodLayout.Root.GroupBordersVisible = false;
 
-        _from.StyleController = period0;
-        _to.StyleController = period0;
+        _from.StyleController = periodLayout;
+        _to.StyleController = periodLayout;
         _from.DateTime = period.From;
         _to.DateTime = period.To;
 
-        LayoutControlItem from = period0.Root.AddItem(Generic.ActivityReportFrom, _from);
+        LayoutControlItem from = periodLayout.Root.AddItem(Generic.ActivityReportFrom, _from);
 
-        period0.Root.AddItem(Generic.ActivityReportTo, _to, from, InsertType.Right);
-        period0.Root.AddItem(new EmptySpaceItem());
+        periodLayout.Root.AddItem(Generic.ActivityReportTo, _to, from, InsertType.Right);
+        periodLayout.Root.AddItem(new EmptySpaceItem());
 
         LayoutControl bottom = new() { Dock = DockStyle.Bottom };
         SimpleButton write = new() { Text = Generic.BenefitDecisionWord, AutoWidthInLayoutControl = true };
@@ -71,7 +71,7 @@ public sealed class frmActivityReport : XtraForm
 
         // Docking is resolved in reverse order of adding, so the bottom row and hint are docked
         // first and the range fills the rest.
-        Controls.Add(period0);
+        Controls.Add(periodLayout);
         Controls.Add(hint);
         Controls.Add(bottom);
 

@@ -155,11 +155,11 @@ public sealed class frmSubscription : XtraForm
         Fixed(TextAbove(layout.Root.AddItem("Τρόπος πληρωμής", _method)), 52);
         var payItem = layout.Root.AddItem(string.Empty, _pay);
         var closeItem = layout.Root.AddItem(string.Empty, close, payItem, InsertType.Right);
-        foreach (var (item, width2) in new[] { (payItem, 160), (closeItem, 120) })
+        foreach (var (item, width) in new[] { (payItem, 160), (closeItem, 120) })
         {
             item.TextVisible = false;
             item.SizeConstraintsType = SizeConstraintsType.Custom;
-            item.MinSize = item.MaxSize = new System.Drawing.Size(width2, 34);
+            item.MinSize = item.MaxSize = new System.Drawing.Size(width, 34);
         }
         // Δεξιά στήνουν και τα δύο, έτσι ώστε το κύριο κουμπί να είναι σταθερό πάντα στην ίδια θέση.
         layout.Root.AddItem(new EmptySpaceItem(), payItem, InsertType.Left);

@@ -70,9 +70,9 @@ public static class BenefitReports
         // each printed sheet shows what to sign.
         var headerBand = new GroupHeaderBand { HeightF = 26, RepeatEveryPage = true };
         float hx = 0;
-        foreach ((string header2, _, float w) in cols)
+        foreach ((string caption, _, float w) in cols)
         {
-            headerBand.Controls.Add(AssemblyReports.Text(header2, new RectangleF(hx, 2, w, 22), true, align: TextAlignment.MiddleLeft, borders: BorderSide.Bottom));
+            headerBand.Controls.Add(AssemblyReports.Text(caption, new RectangleF(hx, 2, w, 22), true, align: TextAlignment.MiddleLeft, borders: BorderSide.Bottom));
             hx += w;
         }
         report.Bands.Add(headerBand);

@@ -178,19 +178,19 @@ namespace MelsaTor.Win.Helpers
                 }
 
                 // The time part is dropped, so the transaction is dated by calendar day only.
-                DateTime date2 = date.DateTime.Date;
-                Bank? bank2 = BankChoiceHelper.Selected(bank, session);
-                decimal amount2 = amount.Value;
+                DateTime refundDate = date.DateTime.Date;
+                Bank? refundBank = BankChoiceHelper.Selected(bank, session);
+                decimal refundAmount = amount.Value;
                 // The expense is committed before the document is generated, so a failure while
                 // producing the document does not undo the refund.
-                CreditRefunds.Record(member, amount2, date2, bank2, notes.Text);
+                CreditRefunds.Record(member, refundAmount, refundDate, refundBank, notes.Text);
                 session.CommitChanges();
 
                 if (document.Checked)
                 {
                     // The parent form is preferred as owner when there is one; otherwise the
                     // dialog itself is used.
-                    AssemblyCommands.SaveAndOpen(owner as Form ?? form, CreditRefunds.ToDocx(member, amount2, date2, bank2, Framework.GlobalVariables.Customer?.Name), CreditRefunds.FileName(member, date2), title);
+                    AssemblyCommands.SaveAndOpen(owner as Form ?? form, CreditRefunds.ToDocx(member, refundAmount, refundDate, refundBank, Framework.GlobalVariables.Customer?.Name), CreditRefunds.FileName(member, refundDate), title);
                 }
 
                 return true;

@@ -219,9 +219,9 @@ namespace MelsaTor.Win.Controls.Edit {
 			// Expansion state is keyed by InstallmentId, not row handle, because handles can shift
 			// after reloading; rows whose installment no longer exists stay collapsed and new ones
 			// start collapsed.
-			for (int rh = 0; rh < gridView.RowCount; rh++)
-				if (gridView.GetRow(rh) is Core.Entities.Accounting.Installment installment && expandedIds.Contains(installment.InstallmentId))
-					gridView				.ExpandMasterRow(rh);
+			for (int handle = 0; handle < gridView.RowCount; handle++)
+				if (gridView.GetRow(handle) is Core.Entities.Accounting.Installment installment && expandedIds.Contains(installment.InstallmentId))
+					gridView				.ExpandMasterRow(handle);
 		}
 
 		private void CreateMessageColumns() {

@@ -348,7 +348,7 @@ public class xucMessage : EditUserControl
 
         // The address depends on the message kind: Mobile for SMS, Email otherwise. It is trimmed
         // when the recipient is stored.
-        string tmpRecipient = (mt == Framework.Enums.MessageType.SMS) ? boundMember?.Mobile : boundMember?.Email;
+        string recipient = (mt == Framework.Enums.MessageType.SMS) ? boundMember?.Mobile : boundMember?.Email;
         string err = null;
 
         if (boundMember == null)
@@ -356,7 +356,7 @@ public class xucMessage : EditUserControl
 
         // The checks run in order: missing address, then refusal of this message type, then
         // duplicate. Only the first failure is reported.
-        if (string.IsNullOrWhiteSpace(tmpRecipient))
+        if (string.IsNullOrWhiteSpace(recipient))
             err = string.Format(mt == Framework.Enums.MessageType.SMS
                     ? MelsaTor.Win.Localization.Controls.Edit.xucMessage.RecipientNoMobile
                     : MelsaTor.Win.Localization.Controls.Edit.xucMessage.RecipientNoEmail,
@@ -376,7 +376,7 @@ public class xucMessage : EditUserControl
         }
 
         msg.MessageRecipients.Add(new MessageRecipient(msg.Session)
-            { TransactorId = boundMember, Recipient = tmpRecipient.Trim() });
+            { TransactorId = boundMember, Recipient = recipient.Trim() });
     }
 
     private void RemoveRecipient()
