@@ -54,7 +54,7 @@ public static partial class MemberDuesCommands
     {
       // NoLongerDue holds installments, hence the cast to read each due date; more than six dates
       // shrink to first, last and count.
-      kinds.Add(string.Format(Generic.MemberDuesNoLongerDue, Dates([.. change.NoLongerDue.Select(due => ((Installment)due).DateDue)]), change.NoLongerDueAmount));
+      kinds.Add(string.Format(Generic.MemberDuesNoLongerDue, Dates([.. change.NoLongerDue.Select(due => due.DateDue)]), change.NoLongerDueAmount));
       // Payments already made on dues that are no longer owed turn into credit, so this line only
       // appears alongside the no-longer-due part.
       if (change.Paid != 0M)
@@ -225,11 +225,11 @@ public static partial class MemberDuesCommands
       // Left is the latest period end on or before the first cancelled due, so a member who
       // rejoined and left again shows the exit that applies; the unregister date is used when no
       // period ends that early.
-      DateTime first = change.NoLongerDue.Min(due => ((Installment)due).DateDue).Date;
+      DateTime first = change.NoLongerDue.Min(due => due.DateDue).Date;
       // Periods are taken as (start, end) pairs; an open end compares as false and is skipped.
       Left = change.Member.Periods().Where(period => period.Item2 <= first).Max(period => period.Item2) ?? change.Member.UnRegisterDate;
       Count = change.NoLongerDue.Count;
-      Dates = MemberDuesCommands.Dates([.. change.NoLongerDue.Select(due => ((Installment)due).DateDue)]);
+      Dates = MemberDuesCommands.Dates([.. change.NoLongerDue.Select(due => due.DateDue)]);
       Amount = change.NoLongerDueAmount;
       Paid = change.Paid;
     }

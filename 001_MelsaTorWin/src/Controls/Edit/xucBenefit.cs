@@ -62,7 +62,7 @@ namespace MelsaTor.Win.Controls.Edit
             code.Row(("BenefitKindId", kind));
             code.Row(("TransactorId", transactor));
             // The child row is only shown when the kind or the benefit calls for one.
-            _childItem = ((LayoutControl) code.Layout).Root.AddItem(typeof(Benefit).GetDBItemPropertyCaption("ChildId") + ":", _child);
+            _childItem = code.Layout.Root.AddItem(typeof(Benefit).GetDBItemPropertyCaption("ChildId") + ":", _child);
             _childItem.Name = "lciChild";
 
             code.Row(("ApplicationDate", CodeLayout.Date()), ("EventDate", CodeLayout.Date()));
@@ -77,7 +77,7 @@ namespace MelsaTor.Win.Controls.Edit
             _paid = Label(code, "labelPaid", DXSkinColors.ForeColors.Information);
             code.Fill(nameof(Benefit.Notes), CodeLayout.Memo(), (int) (80 * UserConfiguration.TextScale)).MaxSize = new System.Drawing.Size(0, (int) (110 * UserConfiguration.TextScale));
             _warnings = Label(code, "labelWarnings", DXSkinColors.ForeColors.Critical);
-            ((LayoutControl) code.Layout).Root.AddItem(new EmptySpaceItem { Name = "emptyBottom" });
+            code.Layout.Root.AddItem(new EmptySpaceItem { Name = "emptyBottom" });
 
             // These editors turn read-only in ShowPaid once a transaction exists or the benefit is
             // handed over; dates, decision and notes stay editable.
@@ -87,8 +87,8 @@ namespace MelsaTor.Win.Controls.Edit
             Initialize();
 
             // Labels appear only when they have something to say.
-            ((LayoutControl) code.Layout).GetItemByControl(portal).Visibility = benefit.FromPortal ? LayoutVisibility.Always : LayoutVisibility.Never;
-            ((LayoutControl) code.Layout).GetItemByControl(board).Visibility = benefit.BoardDecisionId != null
+            code.Layout.GetItemByControl(portal).Visibility = benefit.FromPortal ? LayoutVisibility.Always : LayoutVisibility.Never;
+            code.Layout.GetItemByControl(board).Visibility = benefit.BoardDecisionId != null
                 ? LayoutVisibility.Always
                 : LayoutVisibility.Never;
             BoardMeetingItem? decision = benefit.BoardDecisionId;
@@ -145,7 +145,7 @@ namespace MelsaTor.Win.Controls.Edit
         {
             LabelControl label = new() { Name = name, AutoSizeMode = LabelAutoSizeMode.Vertical };
             label.Appearance.ForeColor = color;
-            var item = ((LayoutControl) layout.Layout).Root.AddItem(string.Empty, label);
+            var item = layout.Layout.Root.AddItem(string.Empty, label);
             // The layout item name is derived from the label name, e.g. "labelPaid" gives
             // "lciPaid"; names passed in must start with "label".
             item.Name = "lci" + name["label".Length..];
