@@ -61,9 +61,7 @@ namespace MelsaTor.Win.Helpers
             COPYDATASTRUCT cds = (COPYDATASTRUCT)Marshal.PtrToStructure(m.LParam, typeof(COPYDATASTRUCT));
             // Half the byte count gives the char count, the counterpart of the sender's Length *
             // 2.
-            string message = Marshal.PtrToStringUni(cds.lpData, cds.cbData / 2);
-
-            return message;
+            return Marshal.PtrToStringUni(cds.lpData, cds.cbData / 2);
         }
     }
 }

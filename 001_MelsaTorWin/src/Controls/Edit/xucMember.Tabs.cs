@@ -35,8 +35,7 @@ namespace MelsaTor.Win.Controls.Edit {
 			ceNoEmail	.DataBindings. Add (nameof(CheckEdit.EditValue), member, nameof(Core.Entities.Transactors.Member.NoEmail )	, false, DataSourceUpdateMode.OnPropertyChanged);
 
 			_messagePreferenceChanged		= new LabelControl	{ Name = "labelMessagePreference", AutoSizeMode = LabelAutoSizeMode.None };
-			LabelControl labelChanged		= _messagePreferenceChanged;
-			labelChanged.Appearance.ForeColor = SystemColors.GrayText;
+			_messagePreferenceChanged.Appearance.ForeColor = SystemColors.GrayText;
 
 			ShowMessagePreferenceChanged();
 			// Subscribed after the initial fill so the label tracks later edits to the opt-outs
@@ -50,8 +49,8 @@ namespace MelsaTor.Win.Controls.Edit {
 			FlowLayoutPanel panel			= new FlowLayoutPanel { Name   = "panelMessagePreferences", AutoSize  = false, WrapContents = false, BackColor   = Color.Transparent, Height   = checkBoxRowHeight };
 			ceNoSms		.Margin				= new Padding(0, 2, 24, 0);
 			ceNoEmail	.Margin				= new Padding(0, 2, 24, 0);
-			labelChanged.Margin				= new Padding(0, 5, 0, 0);
-			panel		.Controls. AddRange(new Control[] { ceNoSms, ceNoEmail, labelChanged });
+			_messagePreferenceChanged.Margin				= new Padding(0, 5, 0, 0);
+			panel		.Controls. AddRange(new Control[] { ceNoSms, ceNoEmail, _messagePreferenceChanged });
 			LayoutControlItem item			= _contactItems.AddItem(layoutControlGroup1, "lciMessagePreferences", Localization.Generic.MemberMessagePreferences, panel);
 			item.SizeConstraintsType		= SizeConstraintsType.Custom;
 			item.MinSize					= new Size(200, checkBoxRowHeight + lineHeight + 12);
