@@ -142,7 +142,7 @@ namespace MelsaTor.Win
         /// Each entry pairs a caption with a point size; the size is also used in the check item
         /// name, e.g. 12 gives "bciTextSize12".
         /// </summary>
-        private static (string, int)[] TextSizes => new[] { (MelsaTor.Win.Localization.Generic.TextSizeNormal, 10), (MelsaTor.Win.Localization.Generic.TextSizeLarge, 12), (MelsaTor.Win.Localization.Generic.TextSizeLarger, 14) };
+        private static (string, int)[] TextSizes => new[] { (MelsaTor.Win.Localization.Generic.TextSizeNormal, Framework.Win.Objects.UserConfiguration.DefaultFontSize), (MelsaTor.Win.Localization.Generic.TextSizeLarge, 12), (MelsaTor.Win.Localization.Generic.TextSizeLarger, 14) };
 
         private static BarSubItem GetTextSizeMenu()
         {

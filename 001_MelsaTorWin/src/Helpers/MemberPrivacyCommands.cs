@@ -139,7 +139,7 @@ namespace MelsaTor.Win.Helpers
                 years.Properties.IsFloatValue = false;
                 years.Properties.MaxValue = 100;
                 years.Properties.MinValue = 1;
-                years.Value = 10;
+                years.Value = MemberAnonymiser.DefaultYears;
                 var yearsItem = top.Root.AddItem(LocalGeneric.AnonymiseYears, years);
                 yearsItem.SizeConstraintsType = SizeConstraintsType.Custom;
                 yearsItem.MaxSize = new System.Drawing.Size(

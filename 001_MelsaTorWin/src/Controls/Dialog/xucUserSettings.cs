@@ -55,8 +55,8 @@ namespace MelsaTor.Win.Controls.Dialog
 			slueFont.DataBindings.Add("EditValue", source, "Font", true, DataSourceUpdateMode.OnPropertyChanged);
 			seFontSize.DataBindings.Add("EditValue", source, "FontSize", true, DataSourceUpdateMode.OnPropertyChanged);
 			// Font size is kept between 6 and 30 points.
-			seFontSize.Properties.MinValue = 6;
-			seFontSize.Properties.MaxValue = 30;
+			seFontSize.Properties.MinValue = Framework.Win.Objects.UserConfiguration.MinFontSize;
+			seFontSize.Properties.MaxValue = Framework.Win.Objects.UserConfiguration.MaxFontSize;
 			lueStartupGrid.DataBindings.Add("EditValue", source, "StartupGrid", true, DataSourceUpdateMode.OnPropertyChanged);
 			ecbCloseAction.DataBindings.Add("EditValue", source, "CloseAction", true, DataSourceUpdateMode.OnPropertyChanged);
 		}

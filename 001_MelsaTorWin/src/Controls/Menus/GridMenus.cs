@@ -107,7 +107,7 @@ namespace MelsaTor.Win.Controls.Menus
                 }
 
                 // Price and balance
-                decimal price = memberList.Count * 0.0040m;
+                decimal price = memberList.Count * Framework.WebApi.Client.Estimates.AddressCheck;
                 decimal balance = GenericFunctions.GetCustomer().Balance;
 
                 // A price equal to the balance is allowed; only a strictly higher price is
