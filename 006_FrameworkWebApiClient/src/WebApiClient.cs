@@ -201,17 +201,10 @@ public sealed class WebApiClient : IDisposable
         // make three calls of 1000, 1000 and 500.
         foreach (var batch in addresses.Chunk(MaxAddressChecksPerCall))
         {
-            try
-            {
-                var response = Call<AddressCheckResponse>(HttpMethod.Post, "email/validate", new AddressCheckRequest([.. batch]), cancellationToken);
-                results.AddRange(response.Results);
-                charged += response.Charged;
-                balance = response.Balance;
-            }
-            catch (Exception exception) when (results.Count > 0 && IsFailedCall(exception))
-            {
-                throw;
-            }
+            var response = Call<AddressCheckResponse>(HttpMethod.Post, "email/validate", new AddressCheckRequest([.. batch]), cancellationToken);
+            results.AddRange(response.Results);
+            charged += response.Charged;
+            balance = response.Balance;
         }
         return new AddressCheckResponse(results, charged, balance ?? 0);
     }
