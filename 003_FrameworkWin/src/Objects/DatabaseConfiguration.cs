@@ -17,7 +17,7 @@ namespace Framework.Win.Objects
 {
     public class DatabaseConfiguration : DatabaseConfigurationCore
     {
-        private const int NO_OF_BACKUPS_TO_KEEP = 20;
+        private const int BACKUP_RETENTION_DAYS = 20;
 
         public DatabaseConfiguration() : base()
         {
@@ -162,7 +162,7 @@ namespace Framework.Win.Objects
         }
 
         /// <summary>
-        /// Despite the constant's name, deletion goes by age: archives older than 20 days are
+        /// Deletion goes by age: archives older than BACKUP_RETENTION_DAYS (20) days are
         /// removed whatever their count. Names that don't match yyyyMMdd_HHmm are left alone.
         /// </summary>
         private static void DeleteOldBackups(string backupPath)
@@ -177,7 +177,7 @@ namespace Framework.Win.Objects
                     return;
                 }
 
-                if ((DateTime.Now - dt).TotalDays > NO_OF_BACKUPS_TO_KEEP)
+                if ((DateTime.Now - dt).TotalDays > BACKUP_RETENTION_DAYS)
                 {
                     TryDeleteFile(file);
                 }
