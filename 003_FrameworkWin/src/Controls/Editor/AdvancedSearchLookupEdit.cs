@@ -157,7 +157,7 @@ public class AdvancedSearchLookupEdit : SearchLookUpEdit
                             {
                                 editValue = baseDBItem.RecordId;
                             }
-                            if ((Properties.DataSource as XPBaseCollection) is not XPBaseCollection collection)
+                            if (Properties.DataSource is not XPBaseCollection collection)
                                 return;
 
                             var classInfo = collection.GetObjectClassInfo();
