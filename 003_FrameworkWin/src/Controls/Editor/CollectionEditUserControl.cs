@@ -89,8 +89,7 @@ namespace Framework.Win.Controls.Editor
 				// The row type is the first generic argument of the data source's runtime type, so
 				// XPCollection<Order> gives Order. A non-generic source gives null, and then every
 				// toolbar action returns at once.
-				var typeEnumerable = DataSource?.GetType().GetGenericArguments()?.FirstOrDefault();
-				return typeEnumerable;
+				return DataSource?.GetType().GetGenericArguments()?.FirstOrDefault();
 			}
 		}
 		public DevExpress.Xpo.XPBaseCollection XPCollection { get { return DataSource as DevExpress.Xpo.XPBaseCollection; } }

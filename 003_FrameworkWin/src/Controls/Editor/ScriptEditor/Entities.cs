@@ -16,8 +16,7 @@ public static class Entities {
             var devExpressInfo = System.Reflection.Assembly.GetAssembly(typeof(DevExpress.XtraEditors.MemoEdit))?.GetName();
             // Only major and minor numbers are kept, e.g. 24.2, matching the versioned assembly
             // file names.
-            var devExpressVersion = $"{devExpressInfo?.Version?.Major}.{devExpressInfo?.Version?.Minor}";
-            return devExpressVersion;
+            return $"{devExpressInfo?.Version?.Major}.{devExpressInfo?.Version?.Minor}";
         }
     }
 
