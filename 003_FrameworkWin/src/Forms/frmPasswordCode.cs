@@ -171,13 +171,13 @@ public sealed class frmPasswordCode : XtraForm {
 static class PasswordDialogs {
 	// Απαραίτητοι έλεγχοι πριν στείλουμε ο,τιδήποτε στον διακομιστή.
 	public static string Check(string password, string confirmation) =>
-		password.Length < 8 ? $"Ο νέος κωδικός πρέπει να έχει τουλάχιστον {8} χαρακτήρες."
+		password.Length < UserPasswords.MinimumLength ? $"Ο νέος κωδικός πρέπει να έχει τουλάχιστον {UserPasswords.MinimumLength} χαρακτήρες."
 		: password != confirmation ? "Η επιβεβαίωση δεν είναι ίδια με τον νέο κωδικό."
 		: null;
 
 	// Μήνυμα αποτυχίας σε απλή ελληνική γλώσσα.
 	public static string Describe(Exception exception) => exception switch {
-		WebApiException ex when ex.StatusCode == 400 => $"Ο νέος κωδικός πρέπει να έχει τουλάχιστον {8} χαρακτήρες.",
+		WebApiException ex when ex.StatusCode == 400 => $"Ο νέος κωδικός πρέπει να έχει τουλάχιστον {UserPasswords.MinimumLength} χαρακτήρες.",
 		WebApiException ex when ex.StatusCode == 429 => "Πολλές προσπάθειες. Δοκιμάστε ξανά σε λίγα λεπτά.",
 		WebApiException ex when ex.StatusCode == 503 => "Η υπηρεσία δεν διαχειρίζεται ακόμη κωδικούς πρόσβασης. Επικοινωνήστε με την DORLEDEX.",
 		// Κάθε άλλο συγκεκριμένο σφάλμα διακομιστή (π.χ. 502 ή 504
