@@ -204,7 +204,6 @@ namespace Framework.Win.Controls.Edit.Automations
 
             // Kept so EndDragDrop can refocus the moved item after the tree is rebuilt.
             _lastDragAndDropSource = sourceItem;
-            e.Handled = true;
         }
 
         /// <summary>
