@@ -48,8 +48,8 @@ public class Email : Message
     if (!(this.Session is UnitOfWork unitOfWork))
       throw new InvalidOperationException("Email.Send requires a UnitOfWork");
     DBItemSession rootSession = null;
-    if (unitOfWork is DBItemNestedSession dbItemNestedSession2)
-      rootSession = ((NestedUnitOfWork) dbItemNestedSession2).Parent as DBItemSession;
+    if (unitOfWork is DBItemNestedSession nestedSession)
+      rootSession = ((NestedUnitOfWork) nestedSession).Parent as DBItemSession;
     context.Log(new OperationLogMessage(NotificationType.Information, Framework.Localization.Generic.Saving));
     // Changes are committed before the service call, to the nested unit of work and then to its
     // parent, so the message and its recipients are stored before any external side effect.
@@ -97,16 +97,16 @@ public class Email : Message
       // Results with a nonzero error code are only logged. Their recipients get no detail, so they
       // end up in the "not sent" count.
       Enumerable.ToList<Framework.WebApi.Client.EmailSendResult>(Enumerable.Where<Framework.WebApi.Client.EmailSendResult>((IEnumerable<Framework.WebApi.Client.EmailSendResult>) emailSendResponse.Results, (Func<Framework.WebApi.Client.EmailSendResult, bool>) (r => r.ErrorCode != 0))).ForEach((Action<Framework.WebApi.Client.EmailSendResult>) (result => context.Log(new OperationLogMessage(NotificationType.Error, string.Format(Framework.Localization.Generic.SendFailed, (object) result.ErrorCode, (object) result.Error)))));
-      List<string> list1 = Enumerable.ToList<string>(Enumerable.Select(Enumerable.Where<Framework.WebApi.Client.EmailSendResult>((IEnumerable<Framework.WebApi.Client.EmailSendResult>) emailSendResponse.Results, (Func<Framework.WebApi.Client.EmailSendResult, bool>) (r => r.ErrorCode == 0 && !string.IsNullOrEmpty(r.BulkId))), (Func<Framework.WebApi.Client.EmailSendResult, string>) (r => r.BulkId)));
+      List<string> bulkIds = Enumerable.ToList<string>(Enumerable.Select(Enumerable.Where<Framework.WebApi.Client.EmailSendResult>((IEnumerable<Framework.WebApi.Client.EmailSendResult>) emailSendResponse.Results, (Func<Framework.WebApi.Client.EmailSendResult, bool>) (r => r.ErrorCode == 0 && !string.IsNullOrEmpty(r.BulkId))), (Func<Framework.WebApi.Client.EmailSendResult, string>) (r => r.BulkId)));
       // Records whether the message had no external ids before this send. A first send then sets
       // Cost outright, while a resend adds to the cost already stored.
-      bool flag = string.IsNullOrEmpty(this.ExternalId);
+      bool isNewSend = string.IsNullOrEmpty(this.ExternalId);
       // Bulk ids from every send are kept as one comma-separated list, so that RefreshStatus can
       // query logs for all earlier sends as well as this one.
-      if (list1.Count > 0)
-        this.ExternalId = string.Join(",", Enumerable.Concat<string>(Email.SplitIds(this.ExternalId), (IEnumerable<string>) list1));
+      if (bulkIds.Count > 0)
+        this.ExternalId = string.Join(",", Enumerable.Concat<string>(Email.SplitIds(this.ExternalId), (IEnumerable<string>) bulkIds));
       base.Save();
-      Dictionary<string, Queue<MessageRecipient>> dictionary = Enumerable.ToDictionary<IGrouping<string, MessageRecipient>, string, Queue<MessageRecipient>>(Enumerable.GroupBy<MessageRecipient, string>((IEnumerable<MessageRecipient>) toSend, (Func<MessageRecipient, string>) (mr => mr.Recipient.Trim()), (IEqualityComparer<string>) StringComparer.OrdinalIgnoreCase), (Func<IGrouping<string, MessageRecipient>, string>) (g => g.Key), (Func<IGrouping<string, MessageRecipient>, Queue<MessageRecipient>>) (g => new Queue<MessageRecipient>((IEnumerable<MessageRecipient>) g)), (IEqualityComparer<string>) StringComparer.OrdinalIgnoreCase);
+      Dictionary<string, Queue<MessageRecipient>> pendingRecipients = Enumerable.ToDictionary<IGrouping<string, MessageRecipient>, string, Queue<MessageRecipient>>(Enumerable.GroupBy<MessageRecipient, string>((IEnumerable<MessageRecipient>) toSend, (Func<MessageRecipient, string>) (mr => mr.Recipient.Trim()), (IEqualityComparer<string>) StringComparer.OrdinalIgnoreCase), (Func<IGrouping<string, MessageRecipient>, string>) (g => g.Key), (Func<IGrouping<string, MessageRecipient>, Queue<MessageRecipient>>) (g => new Queue<MessageRecipient>((IEnumerable<MessageRecipient>) g)), (IEqualityComparer<string>) StringComparer.OrdinalIgnoreCase);
       List<MessageRecipient> sentRecipients = new List<MessageRecipient>();
       List<Framework.WebApi.Client.EmailMessage> details = Enumerable.ToList<Framework.WebApi.Client.EmailMessage>(Enumerable.SelectMany<Framework.WebApi.Client.EmailSendResult, Framework.WebApi.Client.EmailMessage>((IEnumerable<Framework.WebApi.Client.EmailSendResult>) emailSendResponse.Results, (Func<Framework.WebApi.Client.EmailSendResult, IEnumerable<Framework.WebApi.Client.EmailMessage>>) (r => r.Messages ?? new List<Framework.WebApi.Client.EmailMessage>())));
       int currentItem = 0;
@@ -119,7 +119,7 @@ public class Email : Message
         Queue<MessageRecipient> messageRecipientQueue;
         // A detail whose address matches no queued recipient, or arrives after that address's
         // queue is empty, is logged and skipped; it is not counted in sentRecipients.
-        if (!dictionary.TryGetValue(key, out messageRecipientQueue) || messageRecipientQueue.Count == 0)
+        if (!pendingRecipients.TryGetValue(key, out messageRecipientQueue) || messageRecipientQueue.Count == 0)
         {
           context.Log(new OperationLogMessage(NotificationType.Error, string.Format(Framework.Localization.Generic.CannotFindRecipient, (object) detail.To)));
         }
@@ -136,19 +136,19 @@ public class Email : Message
       }));
       // Counts recipients that passed validation but got no matching delivery detail, e.g. 5 sent
       // and 3 matched gives 2.
-      int num2 = toSend.Count - sentRecipients.Count;
-      if (num2 > 0)
-        context.Log(new OperationLogMessage(NotificationType.Warning, string.Format(Framework.Localization.Generic.RecipientsNotSent, (object) num2)));
+      int notSent = toSend.Count - sentRecipients.Count;
+      if (notSent > 0)
+        context.Log(new OperationLogMessage(NotificationType.Warning, string.Format(Framework.Localization.Generic.RecipientsNotSent, (object) notSent)));
       context.Log(new OperationLogMessage(NotificationType.Information, Framework.Localization.Generic.Saving));
       // Recipient results are committed before the cost lookup, because that lookup can wait on
       // the service.
       unitOfWork.CommitChanges();
-      (decimal num3, decimal num4) = this.GetSendCost(webApiClient, emailSendResponse, list1, sentRecipients, context);
+      (decimal cost, decimal balance) = this.GetSendCost(webApiClient, emailSendResponse, bulkIds, sentRecipients, context);
       // Cost is replaced rather than accumulated when the message had no external id before this
       // send.
-      this.Cost = flag ? num3 : this.Cost + num3;
+      this.Cost = isNewSend ? cost : this.Cost + cost;
       base.Save();
-      this.StoreBalance(customerId, num3, num4, context);
+      this.StoreBalance(customerId, cost, balance, context);
       unitOfWork.CommitChanges();
       dbItemSession = rootSession;
       if (dbItemSession == null)
@@ -177,15 +177,15 @@ public class Email : Message
       // When the service fails, the result is zero and no recipient has been touched.
       return 0.0M;
     }
-    decimal num = this.ApplyLogs(emailLogsResponse, context);
+    decimal difference = this.ApplyLogs(emailLogsResponse, context);
     // Cost is adjusted by the net difference and saved only when that difference is nonzero.
     // Committing is left to the caller.
-    if (num != 0.0M)
+    if (difference != 0.0M)
     {
-      this.Cost += num;
+      this.Cost += difference;
       base.Save();
     }
-    return num;
+    return difference;
   }
 
   /// <summary>
@@ -229,21 +229,21 @@ public class Email : Message
     HashSet<string> loggedIds = new HashSet<string>(Enumerable.Where<string>(Enumerable.Select<Framework.WebApi.Client.EmailLog, string>((IEnumerable<Framework.WebApi.Client.EmailLog>) logs.Logs, (Func<Framework.WebApi.Client.EmailLog, string>) (l => l.MessageId)), (Func<string, bool>) (id => id != null)));
     // These are recipients with no message id, or whose id has no log yet. They are only reported
     // as pending; they still receive a cost below.
-    List<MessageRecipient> list1 = Enumerable.ToList<MessageRecipient>(Enumerable.Where<MessageRecipient>((IEnumerable<MessageRecipient>) sentRecipients, (Func<MessageRecipient, bool>) (mr => mr.ExternalId == null || !loggedIds.Contains(mr.ExternalId))));
-    if (list1.Count > 0)
-      context.Log(new OperationLogMessage(NotificationType.Warning, string.Format(Framework.Localization.Generic.StatusesPending, (object) list1.Count)));
+    List<MessageRecipient> pending = Enumerable.ToList<MessageRecipient>(Enumerable.Where<MessageRecipient>((IEnumerable<MessageRecipient>) sentRecipients, (Func<MessageRecipient, bool>) (mr => mr.ExternalId == null || !loggedIds.Contains(mr.ExternalId))));
+    if (pending.Count > 0)
+      context.Log(new OperationLogMessage(NotificationType.Warning, string.Format(Framework.Localization.Generic.StatusesPending, (object) pending.Count)));
     decimal estimate = sent.Charged / (decimal) sentRecipients.Count;
     decimal cost = 0.0M;
     sentRecipients.ForEach((Action<MessageRecipient>) (recipient =>
     {
-      decimal num;
+      decimal charged;
       // A logged charge is used when one exists; otherwise the even-split estimate is used. Every
       // recipient adds to the returned total, so the total can mix actual charges and estimates.
-      decimal val2 = recipient.ExternalId != null && logs.Charged.TryGetValue(recipient.ExternalId, out num) ? num : estimate;
-      cost += val2;
-      if (!(recipient.Cost != val2))
+      decimal amount = recipient.ExternalId != null && logs.Charged.TryGetValue(recipient.ExternalId, out charged) ? charged : estimate;
+      cost += amount;
+      if (!(recipient.Cost != amount))
         return;
-      recipient.Cost = val2;
+      recipient.Cost = amount;
       ((XPBaseObject) recipient).Save();
     }));
     return (cost, logs.Balance);
@@ -259,26 +259,26 @@ public class Email : Message
   {
     // When several recipients share an external id, only the first one in the collection receives
     // log updates.
-    Dictionary<string, MessageRecipient> dictionary = Enumerable.ToDictionary<IGrouping<string, MessageRecipient>, string, MessageRecipient>(Enumerable.GroupBy<MessageRecipient, string>(Enumerable.Where<MessageRecipient>((IEnumerable<MessageRecipient>) this.MessageRecipients, (Func<MessageRecipient, bool>) (mr => !string.IsNullOrEmpty(mr.ExternalId))), (Func<MessageRecipient, string>) (mr => mr.ExternalId)), (Func<IGrouping<string, MessageRecipient>, string>) (g => g.Key), (Func<IGrouping<string, MessageRecipient>, MessageRecipient>) (g => Enumerable.First<MessageRecipient>((IEnumerable<MessageRecipient>) g)));
+    Dictionary<string, MessageRecipient> recipientsByExternalId = Enumerable.ToDictionary<IGrouping<string, MessageRecipient>, string, MessageRecipient>(Enumerable.GroupBy<MessageRecipient, string>(Enumerable.Where<MessageRecipient>((IEnumerable<MessageRecipient>) this.MessageRecipients, (Func<MessageRecipient, bool>) (mr => !string.IsNullOrEmpty(mr.ExternalId))), (Func<MessageRecipient, string>) (mr => mr.ExternalId)), (Func<IGrouping<string, MessageRecipient>, string>) (g => g.Key), (Func<IGrouping<string, MessageRecipient>, MessageRecipient>) (g => Enumerable.First<MessageRecipient>((IEnumerable<MessageRecipient>) g)));
     decimal difference = 0.0M;
     int currentItem = 0;
     // Logs are applied from oldest to newest by DoneAt, so if one message has several logs, the
     // latest one leaves the final status.
-    List<Framework.WebApi.Client.EmailLog> list = Enumerable.ToList<Framework.WebApi.Client.EmailLog>((IEnumerable<Framework.WebApi.Client.EmailLog>) Enumerable.OrderBy<Framework.WebApi.Client.EmailLog, DateTimeOffset?>((IEnumerable<Framework.WebApi.Client.EmailLog>) logs.Logs, (Func<Framework.WebApi.Client.EmailLog, DateTimeOffset?>) (l => l.DoneAt)));
-    list.ForEach((Action<Framework.WebApi.Client.EmailLog>) (log =>
+    List<Framework.WebApi.Client.EmailLog> orderedLogs = Enumerable.ToList<Framework.WebApi.Client.EmailLog>((IEnumerable<Framework.WebApi.Client.EmailLog>) Enumerable.OrderBy<Framework.WebApi.Client.EmailLog, DateTimeOffset?>((IEnumerable<Framework.WebApi.Client.EmailLog>) logs.Logs, (Func<Framework.WebApi.Client.EmailLog, DateTimeOffset?>) (l => l.DoneAt)));
+    orderedLogs.ForEach((Action<Framework.WebApi.Client.EmailLog>) (log =>
     {
       int num1 = currentItem;
       currentItem = num1 + 1;
-      context.ReportProgress(currentItem, list.Count, "");
+      context.ReportProgress(currentItem, orderedLogs.Count, "");
       if (log.MessageId == null)
         return;
       MessageRecipient messageRecipient;
-      if (!dictionary.TryGetValue(log.MessageId, out messageRecipient))
+      if (!recipientsByExternalId.TryGetValue(log.MessageId, out messageRecipient))
         return;
-      decimal num2;
+      decimal amount;
       // When a log has no charge entry, the recipient's current cost is kept, which adds nothing
       // to the difference.
-      decimal charged = logs.Charged.TryGetValue(log.MessageId, out num2) ? num2 : messageRecipient.Cost;
+      decimal charged = logs.Charged.TryGetValue(log.MessageId, out amount) ? amount : messageRecipient.Cost;
       string json = SerializationFunctions.SerializeToJson((object) new
       {
         Status = log.Status,
@@ -327,15 +327,15 @@ public class Email : Message
   {
     if (context == null)
       context = OperationContext.None;
-    Dictionary<int, EmailStatus> dictionary = new Dictionary<int, EmailStatus>();
-    List<TransactorBase> list1 = Enumerable.ToList<TransactorBase>(Enumerable.Where<TransactorBase>((IEnumerable<TransactorBase>) transactors, (Func<TransactorBase, bool>) (t => !string.IsNullOrWhiteSpace(t.Email))));
+    Dictionary<int, EmailStatus> stored = new Dictionary<int, EmailStatus>();
+    List<TransactorBase> withEmail = Enumerable.ToList<TransactorBase>(Enumerable.Where<TransactorBase>((IEnumerable<TransactorBase>) transactors, (Func<TransactorBase, bool>) (t => !string.IsNullOrWhiteSpace(t.Email))));
     // Addresses are trimmed and de-duplicated case-insensitively, so each address is checked and
     // charged only once even when several transactors share it.
-    List<string> list2 = Enumerable.ToList<string>(Enumerable.Distinct<string>(Enumerable.Select<TransactorBase, string>((IEnumerable<TransactorBase>) list1, (Func<TransactorBase, string>) (t => t.Email.Trim())), (IEqualityComparer<string>) StringComparer.OrdinalIgnoreCase));
-    Dictionary<string, EmailStatus> source = new Dictionary<string, EmailStatus>((IEqualityComparer<string>) StringComparer.OrdinalIgnoreCase);
-    decimal num1 = 0.0M;
-    int num2 = 0;
-    foreach (string[] addresses in ((IEnumerable<string>) list2).Chunk(100))
+    List<string> uniqueAddresses = Enumerable.ToList<string>(Enumerable.Distinct<string>(Enumerable.Select<TransactorBase, string>((IEnumerable<TransactorBase>) withEmail, (Func<TransactorBase, string>) (t => t.Email.Trim())), (IEqualityComparer<string>) StringComparer.OrdinalIgnoreCase));
+    Dictionary<string, EmailStatus> statusByAddress = new Dictionary<string, EmailStatus>((IEqualityComparer<string>) StringComparer.OrdinalIgnoreCase);
+    decimal charged = 0.0M;
+    int checkedCount = 0;
+    foreach (string[] addresses in ((IEnumerable<string>) uniqueAddresses).Chunk(100))
     {
       // Cancellation or a service failure stops the remaining batches. Results already gathered
       // are still written to the database below.
@@ -351,35 +351,35 @@ public class Email : Message
         context.Log(new OperationLogMessage(NotificationType.Error, Framework.External.ServiceErrors.Describe(ex)));
         break;
       }
-      num1 += addressCheckResponse.Charged;
+      charged += addressCheckResponse.Charged;
       // Any status string other than the three known ones maps to Unknown. A later result for the
       // same address overwrites an earlier one.
       foreach (Framework.WebApi.Client.AddressCheckResult result in addressCheckResponse.Results)
-        source[result.Address.Trim()] = result.Status switch
+        statusByAddress[result.Address.Trim()] = result.Status switch
         {
           "Valid" => EmailStatus.Valid,
           "InvalidSyntax" => EmailStatus.InvalidSyntax,
           "NotFound" => EmailStatus.NotFound,
           _ => EmailStatus.None
         };
-      num2 += addresses.Length;
-      context.ReportProgress(num2, list2.Count, "");
+      checkedCount += addresses.Length;
+      context.ReportProgress(checkedCount, uniqueAddresses.Count, "");
     }
     // A separate session is used, and each transactor is loaded again by key in it. The instances
     // passed in are read but never modified.
     using (DBItemSession dbItemSession = XPOHelper.CreateSession())
     {
-      foreach (TransactorBase transactorBase in list1)
+      foreach (TransactorBase transactorBase in withEmail)
       {
         EmailStatus emailStatus;
         // Unknown results are never stored, so a transactor's existing status is left as it was.
-        if (source.TryGetValue(transactorBase.Email.Trim(), out emailStatus) && emailStatus != EmailStatus.None)
+        if (statusByAddress.TryGetValue(transactorBase.Email.Trim(), out emailStatus) && emailStatus != EmailStatus.None)
         {
           TransactorBase objectByKey = ((Session) dbItemSession).GetObjectByKey<TransactorBase>((object) transactorBase.TransactorId);
           if ((object) objectByKey != null)
           {
             objectByKey.EmailStatus = emailStatus;
-            dictionary[transactorBase.TransactorId] = emailStatus;
+            stored[transactorBase.TransactorId] = emailStatus;
             context.Log(new OperationLogMessage(emailStatus == EmailStatus.Valid ? NotificationType.Information : NotificationType.Warning, string.Format(Localization.Entities.Messages.Email.Validated, (object) transactorBase.Email, (object) ((BaseDBItem) transactorBase).Header) + ": " + Framework.Extensions.GetEnumItemCaption(emailStatus)));
           }
         }
@@ -388,7 +388,7 @@ public class Email : Message
     }
     // The total counts distinct addresses with a definite result, not transactors, and reports the
     // charges summed across all batches.
-    context.Log(new OperationLogMessage(NotificationType.Information, string.Format(Localization.Entities.Messages.Email.ValidatedTotal, (object) Enumerable.Count<KeyValuePair<string, EmailStatus>>((IEnumerable<KeyValuePair<string, EmailStatus>>) source, (Func<KeyValuePair<string, EmailStatus>, bool>) (s => s.Value != EmailStatus.None)), (object) num1)));
-    return dictionary;
+    context.Log(new OperationLogMessage(NotificationType.Information, string.Format(Localization.Entities.Messages.Email.ValidatedTotal, (object) Enumerable.Count<KeyValuePair<string, EmailStatus>>((IEnumerable<KeyValuePair<string, EmailStatus>>) statusByAddress, (Func<KeyValuePair<string, EmailStatus>, bool>) (s => s.Value != EmailStatus.None)), (object) charged)));
+    return stored;
   }
 }
