@@ -11,7 +11,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Net.Mail;
-using System.Threading;
 
 namespace MelsaTor.Core.Entities.Messages;
 
@@ -30,7 +29,7 @@ public class Email : Message
 
   public override decimal CostPerItem => 0.0009M;
 
-  public override MessageType? Kind => new MessageType?(MessageType.Email);
+  public override MessageType? Kind => MessageType.Email;
 
   public Email()
   {
@@ -49,18 +48,16 @@ public class Email : Message
       throw new InvalidOperationException("Email.Send requires a UnitOfWork");
     DBItemSession rootSession = null;
     if (unitOfWork is DBItemNestedSession nestedSession)
-      rootSession = ((NestedUnitOfWork) nestedSession).Parent as DBItemSession;
+      rootSession = nestedSession.Parent as DBItemSession;
     context.Log(new OperationLogMessage(NotificationType.Information, Framework.Localization.Generic.Saving));
     // Changes are committed before the service call, to the nested unit of work and then to its
     // parent, so the message and its recipients are stored before any external side effect.
     unitOfWork.CommitChanges();
-    DBItemSession dbItemSession = rootSession;
-    if (dbItemSession != null)
-      ((UnitOfWork) dbItemSession).CommitChanges();
-    Customer customer = GenericFunctions.GetCustomer((Session) unitOfWork);
-    List<MessageRecipient> list = this.WithoutRefusals(Enumerable.ToList<MessageRecipient>(Enumerable.Where<MessageRecipient>(recipients ?? Enumerable.ToList<MessageRecipient>((IEnumerable<MessageRecipient>) this.MessageRecipients), (Func<MessageRecipient, bool>) (mr => mr != null))), context);
+    rootSession?.CommitChanges();
+    Customer customer = GenericFunctions.GetCustomer(unitOfWork);
+    List<MessageRecipient> list = this.WithoutRefusals((recipients ?? this.MessageRecipients.ToList()).Where(mr => mr != null).ToList(), context);
     List<MessageRecipient> toSend = new List<MessageRecipient>();
-    list.ForEach((Action<MessageRecipient>) (recipient =>
+    list.ForEach(recipient =>
     {
       if (Email.IsValidEmailAddress(recipient.Recipient?.Trim()))
       {
@@ -68,9 +65,9 @@ public class Email : Message
       }
       else
       {
-        context.Log(new OperationLogMessage(NotificationType.Warning, string.Format(Framework.Localization.Generic.InvalidEmailAddress, (object) recipient.Recipient)));
+        context.Log(new OperationLogMessage(NotificationType.Warning, string.Format(Framework.Localization.Generic.InvalidEmailAddress, recipient.Recipient)));
       }
-    }));
+    });
     if (toSend.Count == 0)
     {
       context.Log(new OperationLogMessage(NotificationType.Error, Framework.Localization.Generic.NoValidRecipients));
@@ -81,64 +78,60 @@ public class Email : Message
       Framework.WebApi.Client.EmailSendResponse emailSendResponse;
       try
       {
-        emailSendResponse = webApiClient.SendEmail(new Framework.WebApi.Client.EmailSendRequest(this.Subject, this.Body, customer?.EmailName, customer?.EmailFrom, Enumerable.ToList<string>(Enumerable.Select<MessageRecipient, string>((IEnumerable<MessageRecipient>) toSend, (Func<MessageRecipient, string>) (mr => mr.Recipient.Trim()))), (List<Framework.WebApi.Client.EmailAttachment>) null), context.CancellationToken);
+        emailSendResponse = webApiClient.SendEmail(new Framework.WebApi.Client.EmailSendRequest(this.Subject, this.Body, customer?.EmailName, customer?.EmailFrom, toSend.Select(mr => mr.Recipient.Trim()).ToList(), null), context.CancellationToken);
       }
       catch (Exception ex) when (MelsaTor.Core.Services.ServiceConnection.IsServiceFailure(ex))
       {
         this.ReportRefusedSend(customerId, ex, context);
         unitOfWork.CommitChanges();
-        dbItemSession = rootSession;
-        if (dbItemSession != null)
-          ((UnitOfWork) dbItemSession).CommitChanges();
+        rootSession?.CommitChanges();
         return;
       }
       if (emailSendResponse.SenderReplaced)
-        context.Log(new OperationLogMessage(NotificationType.Warning, string.Format(Framework.Localization.Generic.EmailSenderDomainNotVerified, (object) customer?.EmailFrom, (object) emailSendResponse.From)));
+        context.Log(new OperationLogMessage(NotificationType.Warning, string.Format(Framework.Localization.Generic.EmailSenderDomainNotVerified, customer?.EmailFrom, emailSendResponse.From)));
       // Results with a nonzero error code are only logged. Their recipients get no detail, so they
       // end up in the "not sent" count.
-      Enumerable.ToList<Framework.WebApi.Client.EmailSendResult>(Enumerable.Where<Framework.WebApi.Client.EmailSendResult>((IEnumerable<Framework.WebApi.Client.EmailSendResult>) emailSendResponse.Results, (Func<Framework.WebApi.Client.EmailSendResult, bool>) (r => r.ErrorCode != 0))).ForEach((Action<Framework.WebApi.Client.EmailSendResult>) (result => context.Log(new OperationLogMessage(NotificationType.Error, string.Format(Framework.Localization.Generic.SendFailed, (object) result.ErrorCode, (object) result.Error)))));
-      List<string> bulkIds = Enumerable.ToList<string>(Enumerable.Select(Enumerable.Where<Framework.WebApi.Client.EmailSendResult>((IEnumerable<Framework.WebApi.Client.EmailSendResult>) emailSendResponse.Results, (Func<Framework.WebApi.Client.EmailSendResult, bool>) (r => r.ErrorCode == 0 && !string.IsNullOrEmpty(r.BulkId))), (Func<Framework.WebApi.Client.EmailSendResult, string>) (r => r.BulkId)));
+      emailSendResponse.Results.Where(r => r.ErrorCode != 0).ToList().ForEach(result => context.Log(new OperationLogMessage(NotificationType.Error, string.Format(Framework.Localization.Generic.SendFailed, result.ErrorCode, result.Error))));
+      List<string> bulkIds = emailSendResponse.Results.Where(r => r.ErrorCode == 0 && !string.IsNullOrEmpty(r.BulkId)).Select(r => r.BulkId).ToList();
       // Records whether the message had no external ids before this send. A first send then sets
       // Cost outright, while a resend adds to the cost already stored.
       bool isNewSend = string.IsNullOrEmpty(this.ExternalId);
       // Bulk ids from every send are kept as one comma-separated list, so that RefreshStatus can
       // query logs for all earlier sends as well as this one.
       if (bulkIds.Count > 0)
-        this.ExternalId = string.Join(",", Enumerable.Concat<string>(Email.SplitIds(this.ExternalId), (IEnumerable<string>) bulkIds));
+        this.ExternalId = string.Join(",", Email.SplitIds(this.ExternalId).Concat(bulkIds));
       base.Save();
-      Dictionary<string, Queue<MessageRecipient>> pendingRecipients = Enumerable.ToDictionary<IGrouping<string, MessageRecipient>, string, Queue<MessageRecipient>>(Enumerable.GroupBy<MessageRecipient, string>((IEnumerable<MessageRecipient>) toSend, (Func<MessageRecipient, string>) (mr => mr.Recipient.Trim()), (IEqualityComparer<string>) StringComparer.OrdinalIgnoreCase), (Func<IGrouping<string, MessageRecipient>, string>) (g => g.Key), (Func<IGrouping<string, MessageRecipient>, Queue<MessageRecipient>>) (g => new Queue<MessageRecipient>((IEnumerable<MessageRecipient>) g)), (IEqualityComparer<string>) StringComparer.OrdinalIgnoreCase);
+      Dictionary<string, Queue<MessageRecipient>> pendingRecipients = toSend.GroupBy(mr => mr.Recipient.Trim(), StringComparer.OrdinalIgnoreCase).ToDictionary(g => g.Key, g => new Queue<MessageRecipient>(g), StringComparer.OrdinalIgnoreCase);
       List<MessageRecipient> sentRecipients = new List<MessageRecipient>();
-      List<Framework.WebApi.Client.EmailMessage> details = Enumerable.ToList<Framework.WebApi.Client.EmailMessage>(Enumerable.SelectMany<Framework.WebApi.Client.EmailSendResult, Framework.WebApi.Client.EmailMessage>((IEnumerable<Framework.WebApi.Client.EmailSendResult>) emailSendResponse.Results, (Func<Framework.WebApi.Client.EmailSendResult, IEnumerable<Framework.WebApi.Client.EmailMessage>>) (r => r.Messages ?? new List<Framework.WebApi.Client.EmailMessage>())));
+      List<Framework.WebApi.Client.EmailMessage> details = emailSendResponse.Results.SelectMany(r => r.Messages ?? new List<Framework.WebApi.Client.EmailMessage>()).ToList();
       int currentItem = 0;
-      details.ForEach((Action<Framework.WebApi.Client.EmailMessage>) (detail =>
+      details.ForEach(detail =>
       {
-        int num1 = currentItem;
-        currentItem = num1 + 1;
-        context.ReportProgress(currentItem, details.Count, "");
+        context.ReportProgress(++currentItem, details.Count, "");
         string key = detail.To?.Trim() ?? string.Empty;
         Queue<MessageRecipient> messageRecipientQueue;
         // A detail whose address matches no queued recipient, or arrives after that address's
         // queue is empty, is logged and skipped; it is not counted in sentRecipients.
         if (!pendingRecipients.TryGetValue(key, out messageRecipientQueue) || messageRecipientQueue.Count == 0)
         {
-          context.Log(new OperationLogMessage(NotificationType.Error, string.Format(Framework.Localization.Generic.CannotFindRecipient, (object) detail.To)));
+          context.Log(new OperationLogMessage(NotificationType.Error, string.Format(Framework.Localization.Generic.CannotFindRecipient, detail.To)));
         }
         else
         {
           MessageRecipient messageRecipient = messageRecipientQueue.Dequeue();
           context.Log(new OperationLogMessage(NotificationType.Information, Framework.Localization.Generic.Updating + " " + messageRecipient.Recipient));
           messageRecipient.Result = detail.Status;
-          messageRecipient.ResultJson = SerializationFunctions.SerializeToJson((object) detail);
+          messageRecipient.ResultJson = SerializationFunctions.SerializeToJson(detail);
           messageRecipient.ExternalId = detail.MessageId;
-          ((XPBaseObject) messageRecipient).Save();
+          messageRecipient.Save();
           sentRecipients.Add(messageRecipient);
         }
-      }));
+      });
       // Counts recipients that passed validation but got no matching delivery detail, e.g. 5 sent
       // and 3 matched gives 2.
       int notSent = toSend.Count - sentRecipients.Count;
       if (notSent > 0)
-        context.Log(new OperationLogMessage(NotificationType.Warning, string.Format(Framework.Localization.Generic.RecipientsNotSent, (object) notSent)));
+        context.Log(new OperationLogMessage(NotificationType.Warning, string.Format(Framework.Localization.Generic.RecipientsNotSent, notSent)));
       context.Log(new OperationLogMessage(NotificationType.Information, Framework.Localization.Generic.Saving));
       // Recipient results are committed before the cost lookup, because that lookup can wait on
       // the service.
@@ -150,10 +143,7 @@ public class Email : Message
       base.Save();
       this.StoreBalance(customerId, cost, balance, context);
       unitOfWork.CommitChanges();
-      dbItemSession = rootSession;
-      if (dbItemSession == null)
-        return;
-      ((UnitOfWork) dbItemSession).CommitChanges();
+      rootSession?.CommitChanges();
     }
   }
 
@@ -166,10 +156,7 @@ public class Email : Message
     try
     {
       Framework.WebApi.Client.WebApiClient required = Framework.WebApi.Client.WebApiClient.Required;
-      IEnumerable<string> source = Email.SplitIds(this.ExternalId);
-      int? expectedCount = new int?();
-      CancellationToken cancellationToken = context.CancellationToken;
-      emailLogsResponse = required.GetEmailLogs(source, expectedCount, cancellationToken, 30);
+      emailLogsResponse = required.GetEmailLogs(Email.SplitIds(this.ExternalId), null, context.CancellationToken, 30);
     }
     catch (Exception ex) when (MelsaTor.Core.Services.ServiceConnection.IsServiceFailure(ex))
     {
@@ -207,7 +194,7 @@ public class Email : Message
     {
       // The expected count is the number of matched recipients, and the wait is capped at 30 (the
       // same cap used in RefreshStatus).
-      logs = service.GetEmailLogs((IEnumerable<string>) bulkIds, new int?(sentRecipients.Count), context.CancellationToken, 30);
+      logs = service.GetEmailLogs(bulkIds, sentRecipients.Count, context.CancellationToken, 30);
     }
     catch (Exception ex) when (MelsaTor.Core.Services.ServiceConnection.IsServiceFailure(ex))
     {
@@ -215,37 +202,37 @@ public class Email : Message
       // As a fallback the charge is split evenly across the matched recipients, e.g. 0.0045
       // charged for 5 recipients gives 0.0009 each. The count cannot be zero here because of the
       // early return above.
-      decimal each = sent.Charged / (decimal) sentRecipients.Count;
-      sentRecipients.ForEach((Action<MessageRecipient>) (recipient =>
+      decimal each = sent.Charged / sentRecipients.Count;
+      sentRecipients.ForEach(recipient =>
       {
         recipient.Cost = each;
-        ((XPBaseObject) recipient).Save();
-      }));
+        recipient.Save();
+      });
       return (sent.Charged, sent.Balance);
     }
     // The difference returned here is ignored, because Cost for this send is set by the caller
     // from the total computed below.
     this.ApplyLogs(logs, context);
-    HashSet<string> loggedIds = new HashSet<string>(Enumerable.Where<string>(Enumerable.Select<Framework.WebApi.Client.EmailLog, string>((IEnumerable<Framework.WebApi.Client.EmailLog>) logs.Logs, (Func<Framework.WebApi.Client.EmailLog, string>) (l => l.MessageId)), (Func<string, bool>) (id => id != null)));
+    HashSet<string> loggedIds = new HashSet<string>(logs.Logs.Select(l => l.MessageId).Where(id => id != null));
     // These are recipients with no message id, or whose id has no log yet. They are only reported
     // as pending; they still receive a cost below.
-    List<MessageRecipient> pending = Enumerable.ToList<MessageRecipient>(Enumerable.Where<MessageRecipient>((IEnumerable<MessageRecipient>) sentRecipients, (Func<MessageRecipient, bool>) (mr => mr.ExternalId == null || !loggedIds.Contains(mr.ExternalId))));
+    List<MessageRecipient> pending = sentRecipients.Where(mr => mr.ExternalId == null || !loggedIds.Contains(mr.ExternalId)).ToList();
     if (pending.Count > 0)
-      context.Log(new OperationLogMessage(NotificationType.Warning, string.Format(Framework.Localization.Generic.StatusesPending, (object) pending.Count)));
-    decimal estimate = sent.Charged / (decimal) sentRecipients.Count;
+      context.Log(new OperationLogMessage(NotificationType.Warning, string.Format(Framework.Localization.Generic.StatusesPending, pending.Count)));
+    decimal estimate = sent.Charged / sentRecipients.Count;
     decimal cost = 0.0M;
-    sentRecipients.ForEach((Action<MessageRecipient>) (recipient =>
+    sentRecipients.ForEach(recipient =>
     {
       decimal charged;
       // A logged charge is used when one exists; otherwise the even-split estimate is used. Every
       // recipient adds to the returned total, so the total can mix actual charges and estimates.
       decimal amount = recipient.ExternalId != null && logs.Charged.TryGetValue(recipient.ExternalId, out charged) ? charged : estimate;
       cost += amount;
-      if (!(recipient.Cost != amount))
+      if (recipient.Cost == amount)
         return;
       recipient.Cost = amount;
-      ((XPBaseObject) recipient).Save();
-    }));
+      recipient.Save();
+    });
     return (cost, logs.Balance);
   }
 
@@ -259,17 +246,15 @@ public class Email : Message
   {
     // When several recipients share an external id, only the first one in the collection receives
     // log updates.
-    Dictionary<string, MessageRecipient> recipientsByExternalId = Enumerable.ToDictionary<IGrouping<string, MessageRecipient>, string, MessageRecipient>(Enumerable.GroupBy<MessageRecipient, string>(Enumerable.Where<MessageRecipient>((IEnumerable<MessageRecipient>) this.MessageRecipients, (Func<MessageRecipient, bool>) (mr => !string.IsNullOrEmpty(mr.ExternalId))), (Func<MessageRecipient, string>) (mr => mr.ExternalId)), (Func<IGrouping<string, MessageRecipient>, string>) (g => g.Key), (Func<IGrouping<string, MessageRecipient>, MessageRecipient>) (g => Enumerable.First<MessageRecipient>((IEnumerable<MessageRecipient>) g)));
+    Dictionary<string, MessageRecipient> recipientsByExternalId = this.MessageRecipients.Where(mr => !string.IsNullOrEmpty(mr.ExternalId)).GroupBy(mr => mr.ExternalId).ToDictionary(g => g.Key, g => g.First());
     decimal difference = 0.0M;
     int currentItem = 0;
     // Logs are applied from oldest to newest by DoneAt, so if one message has several logs, the
     // latest one leaves the final status.
-    List<Framework.WebApi.Client.EmailLog> orderedLogs = Enumerable.ToList<Framework.WebApi.Client.EmailLog>((IEnumerable<Framework.WebApi.Client.EmailLog>) Enumerable.OrderBy<Framework.WebApi.Client.EmailLog, DateTimeOffset?>((IEnumerable<Framework.WebApi.Client.EmailLog>) logs.Logs, (Func<Framework.WebApi.Client.EmailLog, DateTimeOffset?>) (l => l.DoneAt)));
-    orderedLogs.ForEach((Action<Framework.WebApi.Client.EmailLog>) (log =>
+    List<Framework.WebApi.Client.EmailLog> orderedLogs = logs.Logs.OrderBy(l => l.DoneAt).ToList();
+    orderedLogs.ForEach(log =>
     {
-      int num1 = currentItem;
-      currentItem = num1 + 1;
-      context.ReportProgress(currentItem, orderedLogs.Count, "");
+      context.ReportProgress(++currentItem, orderedLogs.Count, "");
       if (log.MessageId == null)
         return;
       MessageRecipient messageRecipient;
@@ -279,7 +264,7 @@ public class Email : Message
       // When a log has no charge entry, the recipient's current cost is kept, which adds nothing
       // to the difference.
       decimal charged = logs.Charged.TryGetValue(log.MessageId, out amount) ? amount : messageRecipient.Cost;
-      string json = SerializationFunctions.SerializeToJson((object) new
+      string json = SerializationFunctions.SerializeToJson(new
       {
         Status = log.Status,
         StatusGroup = log.StatusGroup,
@@ -290,15 +275,15 @@ public class Email : Message
       });
       // A recipient is saved only when its status, its stored JSON or its cost has changed, so
       // refreshing logs that have not changed makes no writes.
-      if (!(messageRecipient.Result != log.Status) && !(messageRecipient.ResultJson != json) && !(messageRecipient.Cost != charged))
+      if (messageRecipient.Result == log.Status && messageRecipient.ResultJson == json && messageRecipient.Cost == charged)
         return;
       context.Log(new OperationLogMessage(NotificationType.Information, $"{Framework.Localization.Generic.Updating} {messageRecipient.Recipient}: {log.Status}"));
       difference += charged - messageRecipient.Cost;
       messageRecipient.Cost = charged;
       messageRecipient.Result = log.Status;
       messageRecipient.ResultJson = json;
-      ((XPBaseObject) messageRecipient).Save();
-    }));
+      messageRecipient.Save();
+    });
     return difference;
   }
 
@@ -328,14 +313,14 @@ public class Email : Message
     if (context == null)
       context = OperationContext.None;
     Dictionary<int, EmailStatus> stored = new Dictionary<int, EmailStatus>();
-    List<TransactorBase> withEmail = Enumerable.ToList<TransactorBase>(Enumerable.Where<TransactorBase>((IEnumerable<TransactorBase>) transactors, (Func<TransactorBase, bool>) (t => !string.IsNullOrWhiteSpace(t.Email))));
+    List<TransactorBase> withEmail = transactors.Where(t => !string.IsNullOrWhiteSpace(t.Email)).ToList();
     // Addresses are trimmed and de-duplicated case-insensitively, so each address is checked and
     // charged only once even when several transactors share it.
-    List<string> uniqueAddresses = Enumerable.ToList<string>(Enumerable.Distinct<string>(Enumerable.Select<TransactorBase, string>((IEnumerable<TransactorBase>) withEmail, (Func<TransactorBase, string>) (t => t.Email.Trim())), (IEqualityComparer<string>) StringComparer.OrdinalIgnoreCase));
-    Dictionary<string, EmailStatus> statusByAddress = new Dictionary<string, EmailStatus>((IEqualityComparer<string>) StringComparer.OrdinalIgnoreCase);
+    List<string> uniqueAddresses = withEmail.Select(t => t.Email.Trim()).Distinct(StringComparer.OrdinalIgnoreCase).ToList();
+    Dictionary<string, EmailStatus> statusByAddress = new Dictionary<string, EmailStatus>(StringComparer.OrdinalIgnoreCase);
     decimal charged = 0.0M;
     int checkedCount = 0;
-    foreach (string[] addresses in ((IEnumerable<string>) uniqueAddresses).Chunk(100))
+    foreach (string[] addresses in uniqueAddresses.Chunk(100))
     {
       // Cancellation or a service failure stops the remaining batches. Results already gathered
       // are still written to the database below.
@@ -344,7 +329,7 @@ public class Email : Message
       Framework.WebApi.Client.AddressCheckResponse addressCheckResponse;
       try
       {
-        addressCheckResponse = Framework.WebApi.Client.WebApiClient.Required.CheckAddresses((IReadOnlyList<string>) addresses, context.CancellationToken);
+        addressCheckResponse = Framework.WebApi.Client.WebApiClient.Required.CheckAddresses(addresses, context.CancellationToken);
       }
       catch (Exception ex) when (Framework.External.ServiceErrors.IsServiceFailure(ex))
       {
@@ -375,20 +360,20 @@ public class Email : Message
         // Unknown results are never stored, so a transactor's existing status is left as it was.
         if (statusByAddress.TryGetValue(transactorBase.Email.Trim(), out emailStatus) && emailStatus != EmailStatus.None)
         {
-          TransactorBase objectByKey = ((Session) dbItemSession).GetObjectByKey<TransactorBase>((object) transactorBase.TransactorId);
-          if ((object) objectByKey != null)
+          TransactorBase objectByKey = dbItemSession.GetObjectByKey<TransactorBase>(transactorBase.TransactorId);
+          if (objectByKey != null)
           {
             objectByKey.EmailStatus = emailStatus;
             stored[transactorBase.TransactorId] = emailStatus;
-            context.Log(new OperationLogMessage(emailStatus == EmailStatus.Valid ? NotificationType.Information : NotificationType.Warning, string.Format(Localization.Entities.Messages.Email.Validated, (object) transactorBase.Email, (object) ((BaseDBItem) transactorBase).Header) + ": " + Framework.Extensions.GetEnumItemCaption(emailStatus)));
+            context.Log(new OperationLogMessage(emailStatus == EmailStatus.Valid ? NotificationType.Information : NotificationType.Warning, string.Format(Localization.Entities.Messages.Email.Validated, transactorBase.Email, transactorBase.Header) + ": " + Framework.Extensions.GetEnumItemCaption(emailStatus)));
           }
         }
       }
-      ((UnitOfWork) dbItemSession).CommitChanges();
+      dbItemSession.CommitChanges();
     }
     // The total counts distinct addresses with a definite result, not transactors, and reports the
     // charges summed across all batches.
-    context.Log(new OperationLogMessage(NotificationType.Information, string.Format(Localization.Entities.Messages.Email.ValidatedTotal, (object) Enumerable.Count<KeyValuePair<string, EmailStatus>>((IEnumerable<KeyValuePair<string, EmailStatus>>) statusByAddress, (Func<KeyValuePair<string, EmailStatus>, bool>) (s => s.Value != EmailStatus.None)), (object) charged)));
+    context.Log(new OperationLogMessage(NotificationType.Information, string.Format(Localization.Entities.Messages.Email.ValidatedTotal, statusByAddress.Count(s => s.Value != EmailStatus.None), charged)));
     return stored;
   }
 }
