@@ -163,7 +163,7 @@ public static class AssemblyRoll
         var culture = CultureInfo.InvariantCulture;
         var user = userId?.ToString(culture) ?? "NULL";
         const string DateFormat = "yyyy-MM-ddTHH:mm:ss";
-        var now0 = "CONVERT(DATETIME, '"
+        var nowSql = "CONVERT(DATETIME, '"
                  + now.ToString(DateFormat, culture)
                  + "', 126)";
 
@@ -182,8 +182,8 @@ public static class AssemblyRoll
                 $"({assemblyId.ToString(culture)}, {e.MemberId.ToString(culture)}, {e.Section.ToString(culture)}, {(e.CanVote ? 1 : 0)}, {e.Owed.ToString("0.00", culture)}, {(e.NewMember ? 1 : 0)}, {user})")) + ";");
         }
 
-        sql.AppendLine($"UPDATE [dbo].[tblGeneralAssembly] SET [Status] = 1, [RollClosed] = {now0}, " +
-                    $"[DateLastModified] = {now0}, [UserLastModifiedId] = {user} WHERE [GeneralAssemblyId] = {assemblyId.ToString(culture)};");
+        sql.AppendLine($"UPDATE [dbo].[tblGeneralAssembly] SET [Status] = 1, [RollClosed] = {nowSql}, " +
+                    $"[DateLastModified] = {nowSql}, [UserLastModifiedId] = {user} WHERE [GeneralAssemblyId] = {assemblyId.ToString(culture)};");
 
         sql.AppendLine("COMMIT TRANSACTION;");
         return sql.ToString();

@@ -75,11 +75,11 @@ public static class BenefitYearReport
         return names.Keys.Where(anyActivity)
             .Select(id =>
             {
-                var year1 = benefits.Where(b => b.Kind == id).ToList();
+                var ofKind = benefits.Where(b => b.Kind == id).ToList();
                 // Approved is counted by decision date and given by hand-over date, so one benefit
                 // can count in one year as approved and in another as given.
-                var approved = year1.Where(b => b.Status == BenefitStatus.Approved && b.Decided).ToList();
-                var given = year1.Where(b => b.Status == BenefitStatus.Approved && b.HandedOver).ToList();
+                var approved = ofKind.Where(b => b.Status == BenefitStatus.Approved && b.Decided).ToList();
+                var given = ofKind.Where(b => b.Status == BenefitStatus.Approved && b.HandedOver).ToList();
 
                 return new Row(
                     id,
@@ -89,8 +89,8 @@ public static class BenefitYearReport
                     approved.Sum(b => b.Amount),
                     given.Count,
                     given.Sum(b => b.Amount),
-                    year1.Count(b => b.Status == BenefitStatus.Rejected && b.Decided),
-                    year1.Count(b => b.Status == BenefitStatus.Pending && b.Applied));
+                    ofKind.Count(b => b.Status == BenefitStatus.Rejected && b.Decided),
+                    ofKind.Count(b => b.Status == BenefitStatus.Pending && b.Applied));
             })
             .Where(r => r.Budget.HasValue || r.ApprovedCount + r.GivenCount + r.Rejected + r.Pending > 0)
             .OrderBy(r => r.Kind, AssemblyRoll.NameOrder)
@@ -113,12 +113,12 @@ public static class BenefitYearReport
             // The total budget stays null, printed as "—", when no row has a budget, rather than
             // showing 0.
             var budget = rows.Any(r => r.Budget.HasValue) ? rows.Sum(r => r.Budget ?? 0) : (decimal?)null;
-            var body = rows.Select(r => new[] { r.Kind, Nl(r.Budget), Nm(r.ApprovedCount, r.Approved), Nm(r.GivenCount, r.Given), Nl(r.Left) }).ToList();
+            var body = rows.Select(r => new[] { r.Kind, AmountOrDash(r.Budget), CountAndAmount(r.ApprovedCount, r.Approved), CountAndAmount(r.GivenCount, r.Given), AmountOrDash(r.Left) }).ToList();
             // The total's remainder subtracts only approved sums of kinds that have a budget, so a
             // kind without one never lowers it; e.g. budgets 1000 and 500, approved 300 and 200,
             // plus 150 on an unbudgeted kind, leave 1000.
-            body.Add(new[] { BenefitText.YearTotal, Nl(budget), Nm(rows.Sum(r => r.ApprovedCount), rows.Sum(r => r.Approved)), Nm(rows.Sum(r => r.GivenCount), rows.Sum(r => r.Given)),
-                Nl(budget - rows.Where(r => r.Budget.HasValue).Sum(r => r.Approved)) });
+            body.Add(new[] { BenefitText.YearTotal, AmountOrDash(budget), CountAndAmount(rows.Sum(r => r.ApprovedCount), rows.Sum(r => r.Approved)), CountAndAmount(rows.Sum(r => r.GivenCount), rows.Sum(r => r.Given)),
+                AmountOrDash(budget - rows.Where(r => r.Budget.HasValue).Sum(r => r.Approved)) });
             w.Table([BenefitText.YearKind, BenefitText.YearBudget, BenefitText.YearApproved, BenefitText.YearGiven, BenefitText.YearLeft], [3.5f, 3.4f, 3.1f, 3.1f, 2.9f], body);
 
             var summary = string.Format(BenefitText.YearSummary, rows.Sum(r => r.ApprovedCount), rows.Sum(r => r.Approved),
@@ -140,10 +140,10 @@ public static class BenefitYearReport
     /// <summary>
     /// Two decimals in the current culture, "—" for no amount.
     /// </summary>
-    internal static string Nl(decimal? amount) => amount is { } a ? $"{a:N2} €" : "—";
+    internal static string AmountOrDash(decimal? amount) => amount is { } a ? $"{a:N2} €" : "—";
 
     /// <summary>
     /// A zero count prints "—" even if the sum is non-zero.
     /// </summary>
-    internal static string Nm(int count, decimal amount) => count == 0 ? "—" : $"{count} · {amount:N2} €";
+    internal static string CountAndAmount(int count, decimal amount) => count == 0 ? "—" : $"{count} · {amount:N2} €";
 }

@@ -247,16 +247,16 @@ public static class BoardMinutes {
         }
 
         // Csak az elfogadott tétel foglal juttatást — az elutasítotton nem volt mit hatályba lépni.
-        List<BenefitDecision.Line> lines2 = BenefitDecision.OfBoardDecision(session, item.BoardMeetingItemId);
+        List<BenefitDecision.Line> benefitLines = BenefitDecision.OfBoardDecision(session, item.BoardMeetingItemId);
 
-        if (lines2.Count == 0) {
+        if (benefitLines.Count == 0) {
             return;
         }
 
         // The count covers every line, but the total sums only lines that are not in kind. For
         // example, with three lines of 10000, 5000 and an in-kind line, the text gives 3 and
         // 15000.
-        writer.Paragraph(string.Format(BoardMeetingLocalization.MinutesBenefits, lines2.Count, lines2.Where(b => !b.InKind).Sum(b => b.Amount)), false, false, 0, ParagraphAlignment.Justify, .2f,
+        writer.Paragraph(string.Format(BoardMeetingLocalization.MinutesBenefits, benefitLines.Count, benefitLines.Where(b => !b.InKind).Sum(b => b.Amount)), false, false, 0, ParagraphAlignment.Justify, .2f,
             true);
 
         string member = Framework.Extensions.GetDBItemPropertyCaption(typeof(Benefit), "TransactorId");
@@ -264,12 +264,12 @@ public static class BoardMinutes {
         string kind = Framework.Extensions.GetDBItemPropertyCaption(typeof(Benefit), "BenefitKindId");
 
         // A gyermek oszlopa csak akkor kerül a táblázatba, ha legalább egy tételnek van gyermeke.
-        if (lines2.Any(b => b.Child != null)) {
+        if (benefitLines.Any(b => b.Child != null)) {
             writer.Table([BoardMeetingLocalization.DocIndex, member, regCode, kind, Framework.Extensions.GetDBItemPropertyCaption(typeof(Benefit), "ChildId"), BoardMeetingLocalization.DocGives], [1, 4, 1.5f, 3.5f, 3, 3],
-                lines2.Select((b, i) => new[] { $"{i + 1}", b.Member, b.RegCode, b.Kind, b.Child ?? string.Empty, b.Gives }).ToList());
+                benefitLines.Select((b, i) => new[] { $"{i + 1}", b.Member, b.RegCode, b.Kind, b.Child ?? string.Empty, b.Gives }).ToList());
         } else {
             writer.Table([BoardMeetingLocalization.DocIndex, member, regCode, kind, BoardMeetingLocalization.DocGives], [1, 6, 1.5f, 4.5f, 3],
-                lines2.Select((b, i) => new[] { $"{i + 1}", b.Member, b.RegCode, b.Kind, b.Gives }).ToList());
+                benefitLines.Select((b, i) => new[] { $"{i + 1}", b.Member, b.RegCode, b.Kind, b.Gives }).ToList());
         }
     }
 

@@ -45,20 +45,20 @@ namespace MelsaTor.Core.Services
             // candidate its outcome and rank.
             var count = election.Count();
             // Candidates with no linked person are left out, since a position needs a holder.
-            var wyc = election.CurrentCandidates
+            var candidates = election.CurrentCandidates
                 .Where(c => c.TransactorId != null)
                 .Select(c => (Candidate: c, Result: count.Of(c)))
                 .ToList();
 
             // Μέλη: με τους περισσότερους σταυρούς πρώτα, έπειτα με τη σειρά κατάταξης.
             // Αναπληρωτές: με τη σειρά του ψηφοδελτίου, έπειτα με τη σειρά κατάταξης.
-            var members = wyc
+            var members = candidates
                 .Where(c => c.Result.Outcome == ElectionOutcome.Elected)
                 .OrderByDescending(c => c.Candidate.Crosses ?? 0)
                 .ThenBy(c => c.Result.Rank)
                 .ToList();
 
-            var alternates = wyc
+            var alternates = candidates
                 .Where(c => c.Result.Outcome == ElectionOutcome.Alternate)
                 .OrderBy(c => c.Candidate.ElectionListId?.Index ?? 0)
                 .ThenBy(c => c.Result.Rank)
@@ -227,11 +227,11 @@ namespace MelsaTor.Core.Services
                 writer.Paragraph(WordWriter.Capitals(MelsaTor.Core.Localization.Entities.Assemblies.BoardTerm.MinutesTitle),
                     bold: true, alignment: DevExpress.XtraRichEdit.API.Native.ParagraphAlignment.Center, size: 14, spaceAfter: 0.3f);
 
-                var a = term.ElectionId?.GeneralAssemblyId;
-                writer.Paragraph(a == null
+                var assembly = term.ElectionId?.GeneralAssemblyId;
+                writer.Paragraph(assembly == null
                     ? string.Format(MelsaTor.Core.Localization.Entities.Assemblies.BoardTerm.MinutesOpening, term.DateFrom, term.Body)
                     : string.Format(MelsaTor.Core.Localization.Entities.Assemblies.BoardTerm.MinutesOpeningElected,
-                        term.DateFrom, term.Body, a.CallDate(a.CurrentCall) ?? a.FirstCall));
+                        term.DateFrom, term.Body, assembly.CallDate(assembly.CurrentCall) ?? assembly.FirstCall));
 
                 // Οι θέσεις του δ.σ. εκτός των αναπληρωτών· οι αναπληρωτές παρακάτω.
                 var positions = term.CurrentPositions;

@@ -171,8 +171,8 @@ namespace MelsaTor.Core.Services
             string gapped = $"Not [<{nameof(MembershipPeriod)}>][{tied} And [{nameof(MembershipPeriod.DateFrom)}] <= {due} And [{nameof(MembershipPeriod.DateTo)}] > {due}]";
             // Dues dated before any membership start are left out: the member must have entered,
             // by registration or by a period, on or before the service date.
-            string rented = $"({register} <= {service} Or [<{nameof(MembershipPeriod)}>][{tied} And [{nameof(MembershipPeriod.DateFrom)}] <= {due}])";
-            return CriteriaOperator.Parse($"{services} And {left} And {gapped} And {rented}");
+            string entered = $"({register} <= {service} Or [<{nameof(MembershipPeriod)}>][{tied} And [{nameof(MembershipPeriod.DateFrom)}] <= {due}])";
+            return CriteriaOperator.Parse($"{services} And {left} And {gapped} And {entered}");
         }
 
         /// <summary>Dues of services the member owes while no longer their member.</summary>

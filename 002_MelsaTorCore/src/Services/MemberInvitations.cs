@@ -134,10 +134,10 @@ namespace MelsaTor.Core.Services
         {
             // Upper-casing comes before decomposition so that accents are split off as separate
             // marks and can be removed.
-            string shrunk = (text ?? string.Empty).ToUpper(CultureInfo.GetCultureInfo("el-GR"))
+            string decomposed = (text ?? string.Empty).ToUpper(CultureInfo.GetCultureInfo("el-GR"))
                                                   .Normalize(NormalizationForm.FormD);
-            StringBuilder result = new(shrunk.Length);
-            foreach (char letter in shrunk)
+            StringBuilder result = new(decomposed.Length);
+            foreach (char letter in decomposed)
             {
                 if (CharUnicodeInfo.GetUnicodeCategory(letter) == UnicodeCategory.NonSpacingMark)
                 {

@@ -141,18 +141,18 @@ public static class PersonChecks
     /// </summary>
     public static String PhoneNumber(String value, Boolean mobile)
     {
-        String cor = Regex.Replace(value ?? String.Empty, @"[\s\-\.\(\)/]", String.Empty);
-        if (cor.Length == 0)
+        String compact = Regex.Replace(value ?? String.Empty, @"[\s\-\.\(\)/]", String.Empty);
+        if (compact.Length == 0)
         {
             return null;
         }
 
         // A leading "+" or "00" marks an international number. Anything else is taken as national
         // as written.
-        String international = cor.StartsWith('+') ? cor.Substring(1) : cor.StartsWith("00") ? cor.Substring(2) : null;
+        String international = compact.StartsWith('+') ? compact.Substring(1) : compact.StartsWith("00") ? compact.Substring(2) : null;
         // An international number is tested for digits without its prefix, so "+30..." passes
         // while a second "+" inside it does not.
-        if (!IsDigits(international ?? cor))
+        if (!IsDigits(international ?? compact))
         {
             return Generic.CheckPhoneCharacters;
         }
@@ -160,7 +160,7 @@ public static class PersonChecks
         String national;
         if (international == null)
         {
-            national = cor;
+            national = compact;
         }
         else if (international.StartsWith("30"))
         {

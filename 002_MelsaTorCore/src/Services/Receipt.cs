@@ -116,9 +116,9 @@ public sealed class Receipt
         }
 
         var first = payments[0];
-        var ids2 = payments.Select(payment => payment.TransactionId).ToList();
+        var foundIds = payments.Select(payment => payment.TransactionId).ToList();
         // Only ids of payments that were actually found are numbered.
-        var number = issue ? ReceiptNumbers.Assign(session, ids2) : ReceiptNumbers.Find(session, ids2);
+        var number = issue ? ReceiptNumbers.Assign(session, foundIds) : ReceiptNumbers.Find(session, foundIds);
         var subject = first.TransactorId;
         var person = subject as Person;
         var receipt = new Receipt

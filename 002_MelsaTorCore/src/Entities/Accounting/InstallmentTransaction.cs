@@ -152,7 +152,7 @@ namespace MelsaTor.Core.Entities.Accounting {
             var payments = new PaymentsOfDates(session, paid);
             var unpaidDebts = LoadUnpaidDebts(session, matched, out var kept);
 
-            var opi = Member.WithCredit(session);
+            var membersWithCredit = Member.WithCredit(session);
             var recordsSaved = 0;
 
 
@@ -215,7 +215,7 @@ namespace MelsaTor.Core.Entities.Accounting {
                     // to avoid concurency problem
                     // we cannot do this for all members on the loop because we also create debts and payments
                     // which must be kept in session in order to commit
-                    if (opi.Contains(payer.TransactorId)) {
+                    if (membersWithCredit.Contains(payer.TransactorId)) {
                         if (session.GetObjectsToSave().Count > 0) {
                             session.CommitChanges();
                             recordsSaved = 0;

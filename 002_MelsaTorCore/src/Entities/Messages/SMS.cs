@@ -98,13 +98,13 @@ public class SMS : Message
         var uow = Session as UnitOfWork ?? throw new InvalidOperationException("SMS.Send requires a UnitOfWork");
         // When this unit of work is nested, its parent session is committed too so the changes
         // reach the database.
-        var setup = (uow as DBItemNestedSession)?.Parent as DBItemSession;
+        var rootSession = (uow as DBItemNestedSession)?.Parent as DBItemSession;
 
         context.Log(new OperationLogMessage(NotificationType.Information, Generic.Saving));
         // The message and its recipients are saved before calling the service, so a failed send
         // still leaves them stored.
         uow.CommitChanges();
-        setup?.CommitChanges();
+        rootSession?.CommitChanges();
 
         var customer = GenericFunctions.GetCustomer(uow);
         var countryCode = NormalizePhoneNumber(customer?.SMSPrefix);
@@ -151,7 +151,7 @@ public class SMS : Message
             // A failed connection is reported and committed; ExternalId and Cost stay unchanged.
             ReportRefusedSend(customerId, e, context);
             uow.CommitChanges();
-            setup?.CommitChanges();
+            rootSession?.CommitChanges();
             return;
         }
 
@@ -226,7 +226,7 @@ public class SMS : Message
         Save();
         StoreBalance(customerId, charged, balance, context);
         uow.CommitChanges();
-        setup?.CommitChanges();
+        rootSession?.CommitChanges();
     }
 
 

@@ -112,15 +112,15 @@ namespace MelsaTor.Core.Entities.Transactors
                 // description.
                 if (!string.IsNullOrEmpty(FirmActivities))
                 {
-                    var fas = FirmActivities.Split('@').ToList();
-                    fas.ForEach(fa =>
+                    var activities = FirmActivities.Split('@').ToList();
+                    activities.ForEach(fa =>
                     {
-                        var kvp = fa.Split('|');
+                        var parts = fa.Split('|');
                         // A bare description is stored under the empty key. A second one, or a
                         // repeated code, replaces the earlier entry. Entries with more than one
                         // '|' are ignored.
-                        if (kvp.Length == 1) rtn[""] = kvp[0];
-                        else if (kvp.Length == 2) rtn[kvp[0]] = kvp[1];
+                        if (parts.Length == 1) rtn[""] = parts[0];
+                        else if (parts.Length == 2) rtn[parts[0]] = parts[1];
                     });
                 }
                 return rtn;
