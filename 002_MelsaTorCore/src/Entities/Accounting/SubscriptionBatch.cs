@@ -271,7 +271,7 @@ public class SubscriptionBatch: StampedDBItem {
 				if (creditedMembers.Contains(member.TransactorId)) {
 					var amount = member.ApplyCredit();
 					if (amount > 0)
-						context.Log(new(NotificationType.Information, string.Format(Localization.Generic.CreditApplied, ((BaseDBItem)member).Header, amount.ToString("N2"))));
+						context.Log(new(NotificationType.Information, string.Format(Localization.Generic.CreditApplied, member.Header, amount.ToString("N2"))));
 				}
 				// Commits every 100 changed members so pending changes stay bounded on large
 				// memberships. The remainder is committed after the loop.

@@ -249,10 +249,10 @@ public class MembershipApplication : StampedDBItem
     /// </summary>
     private static string Describe(Member member) =>
         member.IsActive
-            ? string.Format(MembershipApplicationResources.MemberActive, ((BaseDBItem)member).Header)
+            ? string.Format(MembershipApplicationResources.MemberActive, member.Header)
             : member.UnRegisterDate is { } unregistered
-                ? string.Format(MembershipApplicationResources.MemberLeft, ((BaseDBItem)member).Header, unregistered)
-                : string.Format(MembershipApplicationResources.MemberNotYet, ((BaseDBItem)member).Header);
+                ? string.Format(MembershipApplicationResources.MemberLeft, member.Header, unregistered)
+                : string.Format(MembershipApplicationResources.MemberNotYet, member.Header);
 
     /// <summary>The member already using <paramref name="regCode"/>, if any.</summary>
     public static Member? RegCodeHolder(Session session, string? regCode) =>
@@ -276,7 +276,7 @@ public class MembershipApplication : StampedDBItem
         // so it is caught here instead
         if (existing is null &&
             RegCodeHolder(Session, regCode) is { } holder)
-            throw new MembershipApplicationRegCodeTakenException(Clean(regCode)!, ((BaseDBItem)holder).Header);
+            throw new MembershipApplicationRegCodeTakenException(Clean(regCode)!, holder.Header);
 
         // Fill only what the member is missing - what staff put on him stays
         string? Fill(string? kept, string? given) => Clean(kept) ?? Clean(given);
@@ -441,7 +441,7 @@ public class MembershipApplication : StampedDBItem
     public int? TransactorRowId { get { return TransactorId?.TransactorId; } set { TransactorId = Session.GetObjectByKey<Member?>(value); } }
 
     [NonPersistent, Delayed, MemberDesignTimeVisibility(false)]
-    public string? TransactorName { get { return ((BaseDBItem?)TransactorId)?.Header; } }
+    public string? TransactorName { get { return TransactorId?.Header; } }
 
     [NonPersistent, Delayed, MemberDesignTimeVisibility(false)]
     public int? RegistryRowId { get { return RegistryId?.RegistryId; } set { RegistryId = Session.GetObjectByKey<Registry?>(value); } }

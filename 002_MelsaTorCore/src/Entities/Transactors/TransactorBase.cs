@@ -42,11 +42,9 @@ namespace MelsaTor.Core.Entities.Transactors {
         public decimal GetUnpaidDebts(DateTime? dateUntil = null) {
             DateTime date = dateUntil ?? DateTime.Today;
 
-            decimal totalUnpaidDebt = Installments
+            return Installments
                 .Where(i => i.DateDue <= date)
                 .Sum(i => i.Remain);
-
-            return totalUnpaidDebt;
         }
 
 
