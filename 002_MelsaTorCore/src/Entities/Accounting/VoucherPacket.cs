@@ -254,7 +254,7 @@ namespace MelsaTor.Core.Entities.Accounting
             // Commission carries 24% VAT. Example: total 1000.00 at 5% gives 1000 × 5 / 100 × 1.24
             // = 62.00, so 938.00 is split into installments.
             var commissionAmount =
-                Math.Round(totalAmount * commissionPercentage / 100m * 1.24m, 2, MidpointRounding.AwayFromZero);
+                Math.Round(totalAmount * commissionPercentage / 100m * Constants.VAT, 2, MidpointRounding.AwayFromZero);
 
             InstallmentSchedule
                 .Build(totalAmount - commissionAmount, installmentsCount, dateFirst)
