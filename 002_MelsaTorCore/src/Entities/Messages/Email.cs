@@ -27,7 +27,7 @@ public class Email : Message
     set => this.SetDelayedPropertyValue<string>(nameof (Body), value);
   }
 
-  public override decimal CostPerItem => 0.0009M;
+  public override decimal CostPerItem => Framework.WebApi.Client.Estimates.Email;
 
   public override MessageType? Kind => MessageType.Email;
 

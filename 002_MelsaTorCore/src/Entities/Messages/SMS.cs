@@ -28,7 +28,7 @@ public class SMS : Message
     /// </summary>
     private const int MIN_PHONE_DIGITS = 8;
 
-    public override decimal CostPerItem => 0.0551M;
+    public override decimal CostPerItem => Estimates.SmsPart;
     public override MessageType? Kind => MessageType.SMS;
 
     [NonPersistent]
