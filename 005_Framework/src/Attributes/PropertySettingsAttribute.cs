@@ -36,7 +36,7 @@ public class PropertySettingsAttribute : Attribute
         object autoFilterByProperty = null, object autoFilterToProperty = null, object allowMove = null, object allowClone = null,
         object displayOrder = null, object printWidth = null, object gridWidth = null, object lookUpFilterProperty = null, object filterIndex = null,
         object parent = null, object addToLookup = null, object searchVisible = null, object canBeEmpty = null, object canBeNew = null,
-        object displayMode = null, object allowLookup = null, object detailFormShow = null, object isHeader = null, object sortOdrer = null,
+        object displayMode = null, object allowLookup = null, object detailFormShow = null, object isHeader = null,
         object filterVisible = null, object rememberSearchIndex = null, object abstractPropertyVisible = null,
         object predefinedDetailViewEnabled = null, object showInDetailsHeader = null, object hidden = null, object calculated = null,
         object newLine = null, object isList = null, object showInFilterControl = null, object allowGroup = null)
@@ -50,7 +50,7 @@ public class PropertySettingsAttribute : Attribute
         AllowEdit = Bool(allowEdit ?? isAllowEdit, true);
         ReadOnly = Bool(readOnly ?? isReadOnly, false);
         IsRequired = Bool(isRequired, false);
-        SortOrder = (sortOrder ?? sortOdrer) is ColumnSortOrder so ? so : ColumnSortOrder.None;
+        SortOrder = sortOrder is ColumnSortOrder so ? so : ColumnSortOrder.None;
         SortIndex = Int(sortIndex ?? isSortIndex ?? gridSortIndex, 0);
         VisibleIndex = Int(visibleIndex ?? visibilityIndex ?? gridIndex ?? indexForEditor ?? order ?? displayOrder ?? pageOrder, 999);
         FilterIndex = Int(filterIndex, 0);

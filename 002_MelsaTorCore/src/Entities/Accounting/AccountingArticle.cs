@@ -36,7 +36,7 @@ namespace MelsaTor.Core.Entities.Accounting
 
         #region Simple Stored Fields ............................................
         [LocalizedDescription(nameof(AccountingArticleMODEL.Date), typeof(AccountingArticleMODEL))]
-        [PropertySettings(sortOdrer: DevExpress.Data.ColumnSortOrder.Descending, gridIndex: 10, gridLeftAlignment: false, filterVisible: true, searchIndex: 0, rememberSearchIndex: false)]
+        [PropertySettings(sortOrder: DevExpress.Data.ColumnSortOrder.Descending, gridIndex: 10, gridLeftAlignment: false, filterVisible: true, searchIndex: 0, rememberSearchIndex: false)]
         [BogusRule("Date")]
         public DateTime Date
         {
