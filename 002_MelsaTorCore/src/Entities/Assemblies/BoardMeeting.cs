@@ -7,7 +7,6 @@ using Framework.Entities.Filters;
 using Framework.XPO;
 using MelsaTor.Core.Common.Enums;
 using MelsaTor.Core.Entities.Registries;
-using Lexicon = MelsaTor.Core.Localization;
 
 namespace MelsaTor.Core.Entities.Assemblies;
 
@@ -26,56 +25,56 @@ public class BoardMeeting : StampedDBItem
     [Key(true), MemberDesignTimeVisibility(false)]
     public int BoardMeetingId { get => RecordId; set => RecordId = value; }
 
-    [LocalizedDescription(nameof(BoardTermId), typeof(Lexicon.Entities.Assemblies.BoardMeeting))]
+    [LocalizedDescription(nameof(BoardTermId), typeof(Localization.Entities.Assemblies.BoardMeeting))]
     [System.Xml.Serialization.XmlIgnore]
     [Lookup(DisplayProperty = nameof(BoardTerm.Header))]
     [PropertySettings("BoardTermRowId", nameof(BoardTermName), true, true, false, false, false, 0, DevExpress.Data.ColumnSortOrder.None, 0, 0, false, false, 1, false)]
     public BoardTerm? BoardTermId { get => GetPropertyValue<BoardTerm?>(); set => SetPropertyValue(value); }
 
     /// <summary>Meeting number within the year; <c>0</c> before the first save.</summary>
-    [LocalizedDescription(nameof(Number), typeof(Lexicon.Entities.Assemblies.BoardMeeting)), PropertySettings("", null, true, true, false, false, false, 0, DevExpress.Data.ColumnSortOrder.None, 0, 0, false, false, 2, false)]
+    [LocalizedDescription(nameof(Number), typeof(Localization.Entities.Assemblies.BoardMeeting)), PropertySettings("", null, true, true, false, false, false, 0, DevExpress.Data.ColumnSortOrder.None, 0, 0, false, false, 2, false)]
     public int Number { get => GetPropertyValue<int>(); set => SetPropertyValue(value); }
 
-    [LocalizedDescription(nameof(Date), typeof(Lexicon.Entities.Assemblies.BoardMeeting)), PropertySettings("", null, true, true, false, false, false, 0, DevExpress.Data.ColumnSortOrder.Descending, 0, 0, true, false, 3, false)]
+    [LocalizedDescription(nameof(Date), typeof(Localization.Entities.Assemblies.BoardMeeting)), PropertySettings("", null, true, true, false, false, false, 0, DevExpress.Data.ColumnSortOrder.Descending, 0, 0, true, false, 3, false)]
     public DateTime Date { get => GetPropertyValue<DateTime>(); set => SetPropertyValue(value); }
 
-    [LocalizedDescription(nameof(Location), typeof(Lexicon.Entities.Assemblies.BoardMeeting)), Size(200), PropertySettings("", null, true, true, false, false, false, 0, DevExpress.Data.ColumnSortOrder.None, 0, 0, false, false, 4, false)]
+    [LocalizedDescription(nameof(Location), typeof(Localization.Entities.Assemblies.BoardMeeting)), Size(200), PropertySettings("", null, true, true, false, false, false, 0, DevExpress.Data.ColumnSortOrder.None, 0, 0, false, false, 4, false)]
     public string? Location { get => GetPropertyValue<string?>(); set => SetPropertyValue(value); }
 
-    [LocalizedDescription(nameof(Kind), typeof(Lexicon.Entities.Assemblies.BoardMeeting)), PropertySettings("", null, true, true, false, false, false, 0, DevExpress.Data.ColumnSortOrder.None, 0, 0, false, false, 5, false)]
+    [LocalizedDescription(nameof(Kind), typeof(Localization.Entities.Assemblies.BoardMeeting)), PropertySettings("", null, true, true, false, false, false, 0, DevExpress.Data.ColumnSortOrder.None, 0, 0, false, false, 5, false)]
     public BoardMeetingKind Kind { get => GetPropertyValue<BoardMeetingKind>(); set => SetPropertyValue(value); }
 
-    [LocalizedDescription(nameof(Status), typeof(Lexicon.Entities.Assemblies.BoardMeeting)), PropertySettings("", null, true, true, false, false, false, 0, DevExpress.Data.ColumnSortOrder.None, 0, 0, false, false, 6, false)]
+    [LocalizedDescription(nameof(Status), typeof(Localization.Entities.Assemblies.BoardMeeting)), PropertySettings("", null, true, true, false, false, false, 0, DevExpress.Data.ColumnSortOrder.None, 0, 0, false, false, 6, false)]
     public BoardMeetingStatus Status { get => GetPropertyValue<BoardMeetingStatus>(); set => SetPropertyValue(value); }
 
     /// <summary>
     /// The chair's name as typed; when filled in it outranks the attendance roll.
     /// </summary>
-    [LocalizedDescription(nameof(ChairName), typeof(Lexicon.Entities.Assemblies.BoardMeeting)), Size(200), PropertySettings("", null, false, true, false, false, false, 0, DevExpress.Data.ColumnSortOrder.None, 0, 0, false, false, 7, false)]
+    [LocalizedDescription(nameof(ChairName), typeof(Localization.Entities.Assemblies.BoardMeeting)), Size(200), PropertySettings("", null, false, true, false, false, false, 0, DevExpress.Data.ColumnSortOrder.None, 0, 0, false, false, 7, false)]
     public string? ChairName { get => GetPropertyValue<string?>(); set => SetPropertyValue(value); }
 
-    [LocalizedDescription(nameof(SecretaryName), typeof(Lexicon.Entities.Assemblies.BoardMeeting)), Size(200), PropertySettings("", null, false, true, false, false, false, 0, DevExpress.Data.ColumnSortOrder.None, 0, 0, false, false, 8, false)]
+    [LocalizedDescription(nameof(SecretaryName), typeof(Localization.Entities.Assemblies.BoardMeeting)), Size(200), PropertySettings("", null, false, true, false, false, false, 0, DevExpress.Data.ColumnSortOrder.None, 0, 0, false, false, 8, false)]
     public string? SecretaryName { get => GetPropertyValue<string?>(); set => SetPropertyValue(value); }
 
     /// <summary>
     /// The meeting's minutes as a document in the office registry.
     /// </summary>
-    [LocalizedDescription(nameof(MinutesRegistryId), typeof(Lexicon.Entities.Assemblies.BoardMeeting))]
+    [LocalizedDescription(nameof(MinutesRegistryId), typeof(Localization.Entities.Assemblies.BoardMeeting))]
     [System.Xml.Serialization.XmlIgnore]
     [Lookup(DisplayProperty = nameof(Registry.Subject))]
     [PropertySettings("MinutesRegistryRowId", nameof(MinutesRegistryName), false, true, false, false, true, 0, DevExpress.Data.ColumnSortOrder.None, 0, 0, false, false, 9, false)]
     public Registry? MinutesRegistryId { get => GetPropertyValue<Registry?>(); set => SetPropertyValue(value); }
 
-    [LocalizedDescription(nameof(Notes), typeof(Lexicon.Entities.Assemblies.BoardMeeting)), Size(SizeAttribute.Unlimited), PropertySettings("", null, false, true, false, false, false, 0, DevExpress.Data.ColumnSortOrder.None, 0, 0, false, false, 10, false)]
+    [LocalizedDescription(nameof(Notes), typeof(Localization.Entities.Assemblies.BoardMeeting)), Size(SizeAttribute.Unlimited), PropertySettings("", null, false, true, false, false, false, 0, DevExpress.Data.ColumnSortOrder.None, 0, 0, false, false, 10, false)]
     public string? Notes { get => GetPropertyValue<string?>(); set => SetPropertyValue(value); }
 
     [Aggregated, Association("FK_tblBoardAttendance_tblBoardMeeting"), Delayed(true)]
-    [LocalizedDescription(nameof(Attendance), typeof(Lexicon.Entities.Assemblies.BoardMeeting))]
+    [LocalizedDescription(nameof(Attendance), typeof(Localization.Entities.Assemblies.BoardMeeting))]
     [System.Xml.Serialization.XmlIgnore]
     public XPCollection<BoardAttendance> Attendance => GetCollection<BoardAttendance>();
 
     [Aggregated, Association("FK_tblBoardMeetingItem_tblBoardMeeting"), Delayed(true)]
-    [LocalizedDescription(nameof(Items), typeof(Lexicon.Entities.Assemblies.BoardMeeting))]
+    [LocalizedDescription(nameof(Items), typeof(Localization.Entities.Assemblies.BoardMeeting))]
     [System.Xml.Serialization.XmlIgnore]
     public XPCollection<BoardMeetingItem> Items => GetCollection<BoardMeetingItem>();
 
@@ -86,8 +85,8 @@ public class BoardMeeting : StampedDBItem
     /// The unnumbered header is used until the first save assigns a number.
     /// </summary>
     public override string Header => Number <= 0
-        ? string.Format(Lexicon.Entities.Assemblies.BoardMeeting.HeaderUnnumbered, Date)
-        : string.Format(Lexicon.Entities.Assemblies.BoardMeeting.HeaderNumbered, NumberText, Date);
+        ? string.Format(Localization.Entities.Assemblies.BoardMeeting.HeaderUnnumbered, Date)
+        : string.Format(Localization.Entities.Assemblies.BoardMeeting.HeaderNumbered, NumberText, Date);
 
     /// <summary>The term's body, trimmed, or <c>null</c> when the term has none.</summary>
     public string? Body => BoardTermId?.Body is { } body && !string.IsNullOrWhiteSpace(body) ? body.Trim() : null;
@@ -285,7 +284,7 @@ public class BoardMeeting : StampedDBItem
 
         if (BoardTermId is null)
         {
-            parts.Add(Lexicon.Entities.Assemblies.BoardMeeting.CheckNoBody);
+            parts.Add(Localization.Entities.Assemblies.BoardMeeting.CheckNoBody);
         }
 
         var quorum = Quorum();
@@ -294,18 +293,18 @@ public class BoardMeeting : StampedDBItem
         // vote count check below is skipped.
         if (quorum.Seats == 0)
         {
-            parts.Add(Lexicon.Entities.Assemblies.BoardMeeting.CheckNoAttendance);
+            parts.Add(Localization.Entities.Assemblies.BoardMeeting.CheckNoAttendance);
         }
         else if (quorum.HasQuorum is false && Status != BoardMeetingStatus.Cancelled)
         {
-            parts.Add(string.Format(Lexicon.Entities.Assemblies.BoardMeeting.CheckNoQuorum, quorum.Present, quorum.Seats, quorum.Required));
+            parts.Add(string.Format(Localization.Entities.Assemblies.BoardMeeting.CheckNoQuorum, quorum.Present, quorum.Seats, quorum.Required));
         }
 
         foreach (var item in CurrentItems)
         {
             if (quorum.Seats > 0 && item.VotesCast > quorum.Present)
             {
-                parts.Add(string.Format(Lexicon.Entities.Assemblies.BoardMeeting.CheckVotes, item.Index, item.VotesCast, quorum.Present));
+                parts.Add(string.Format(Localization.Entities.Assemblies.BoardMeeting.CheckVotes, item.Index, item.VotesCast, quorum.Present));
             }
 
             if (item.DecisionNumber is not { } number || item.DecisionYear is not { } year)
@@ -317,11 +316,11 @@ public class BoardMeeting : StampedDBItem
             // caught too.
             if (CurrentItems.Any(other => ReferenceEquals(other, item) is false && other.DecisionNumber == number && other.DecisionYear == year))
             {
-                parts.Add(string.Format(Lexicon.Entities.Assemblies.BoardMeeting.CheckDuplicate, item.DecisionText, Header));
+                parts.Add(string.Format(Localization.Entities.Assemblies.BoardMeeting.CheckDuplicate, item.DecisionText, Header));
             }
             else if (this.TakenElsewhere(number, year) is { } elsewhere)
             {
-                parts.Add(string.Format(Lexicon.Entities.Assemblies.BoardMeeting.CheckDuplicate, item.DecisionText, elsewhere));
+                parts.Add(string.Format(Localization.Entities.Assemblies.BoardMeeting.CheckDuplicate, item.DecisionText, elsewhere));
             }
         }
 
@@ -345,9 +344,9 @@ public class BoardMeeting : StampedDBItem
     /// </summary>
     public static CriteriaOperator UpcomingCriteria => CriteriaOperator.Parse("[Date] >= LocalDateTimeToday() And [Status] = ?", BoardMeetingStatus.Planned);
 
-    public static GridViewFilterItem UpcomingFilter => new(Lexicon.Entities.Assemblies.BoardMeeting.Upcoming, string.Empty, UpcomingCriteria);
+    public static GridViewFilterItem UpcomingFilter => new(Localization.Entities.Assemblies.BoardMeeting.Upcoming, string.Empty, UpcomingCriteria);
 
-    public static GridViewFilterItem ThisYearFilter => new(Lexicon.Entities.Assemblies.BoardMeeting.ThisYear, string.Empty, CriteriaOperator.Parse("GetYear([Date]) = GetYear(LocalDateTimeToday())"));
+    public static GridViewFilterItem ThisYearFilter => new(Localization.Entities.Assemblies.BoardMeeting.ThisYear, string.Empty, CriteriaOperator.Parse("GetYear([Date]) = GetYear(LocalDateTimeToday())"));
 
     public static List<GridViewFilterItem> GridFilters => [UpcomingFilter, ThisYearFilter];
 

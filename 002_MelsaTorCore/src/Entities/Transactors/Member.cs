@@ -16,7 +16,6 @@ using MelsaTor.Core.Entities.Events;
 using MelsaTor.Core.Entities.Lawsuits;
 using MelsaTor.Core.Entities.Registries;
 using MelsaTor.Core.Entities.Satellites;
-using CDE = MelsaTor.Core.Common;
 
 namespace MelsaTor.Core.Entities.Transactors;
 
@@ -282,8 +281,8 @@ public class Member : Person {
 
 	[LocalizedDescription("MessagePreferenceSource", typeof(Localization.Entities.Transactors.Member))]
 	[PropertySettings("", null, false, true, false, false, true, 0, DevExpress.Data.ColumnSortOrder.None, 0, 0, false, false, 46, false, false, false, false)]
-	public CDE.Enums.MessagePreferenceSource? MessagePreferenceSource {
-		get => GetPropertyValue<CDE.Enums.MessagePreferenceSource?>();
+	public Common.Enums.MessagePreferenceSource? MessagePreferenceSource {
+		get => GetPropertyValue<Common.Enums.MessagePreferenceSource?>();
 		set => SetPropertyValue(value);
 	}
 
@@ -311,7 +310,7 @@ public class Member : Person {
 				// Only a real change to NoSms or NoEmail stamps the date and marks the source as
 				// the office. Setting the same value again keeps the earlier stamp.
 				MessagePreferenceDate = DateTime.Now;
-				MessagePreferenceSource = CDE.Enums.MessagePreferenceSource.Office;
+				MessagePreferenceSource = Common.Enums.MessagePreferenceSource.Office;
 			}
 		}
 		// Clearing the leave date also clears the leave reason.
@@ -540,7 +539,7 @@ public class Member : Person {
 		var candidates = new XPCollection<Transaction>(PersistentCriteriaEvaluationBehavior.InTransaction, Session, criteria).ToList();
 		// Freed entries are added only if they are cash-ins of this member. Union and Distinct
 		// make sure a transaction that is already loaded is not counted twice.
-		if (freed != null) candidates = candidates.Union(freed.Where(p => p.TransactionType == CDE.Enums.TransactionType.CashIn && p.TransactorId?.TransactorId == TransactorId)).Distinct().ToList();
+		if (freed != null) candidates = candidates.Union(freed.Where(p => p.TransactionType == Common.Enums.TransactionType.CashIn && p.TransactorId?.TransactorId == TransactorId)).Distinct().ToList();
 		// Loads the payment links of all persisted candidates in one query.
 		var persisted = candidates.Where(p => !Session.IsNewObject(p)).ToList();
 		// New objects are left out of PreFetch because there is nothing stored to load for them.
