@@ -4,7 +4,7 @@ using Framework.Functions;
 
 namespace Framework.External;
 
-public class NWBuild : System.ComponentModel.BackgroundWorker {
+public class MSBuild : System.ComponentModel.BackgroundWorker {
 	private string _solutionFilename;
 	public const string SOLUTION_PLACEHOLDER = "<All>";
 	public const string SOLUTION_VALUE = "Build";
@@ -19,21 +19,21 @@ public class NWBuild : System.ComponentModel.BackgroundWorker {
 	private string _publishPath;
 	private string _arguments;
 	private DateTime? _publishDate;
-	public NWBuild() {
+	public MSBuild() {
 		WorkerReportsProgress = true;
 		this.DoWork += (s, e) => {
 			StartBuild();
 		};
 	}
 
-	public NWBuild(string projectFilename,string arguments, bool increaseVersion = true, DateTime? publishDate = null):this() {
+	public MSBuild(string projectFilename,string arguments, bool increaseVersion = true, DateTime? publishDate = null):this() {
 		_increaseVersion = increaseVersion;
 		_projectFilename = projectFilename;
 		_arguments = arguments;
 		_publishDate = publishDate;
 	}
 
-	public NWBuild(string solutionFilename, bool increaseVersion = true, string publishProfileFilename = null,string projectFilename=null, string publishPath=null) : this() {
+	public MSBuild(string solutionFilename, bool increaseVersion = true, string publishProfileFilename = null,string projectFilename=null, string publishPath=null) : this() {
 		_solutionFilename = solutionFilename;
 		this._publishProfileFilename = publishProfileFilename;
 		_increaseVersion = increaseVersion;
