@@ -507,8 +507,7 @@ public class AutomationValueAssignment : AutomationBase
                 // characters.
                 if (evaluationResult is not IEnumerable enumerable || evaluationResult is string || (elementType != null && elementType.IsInstanceOfType(evaluationResult)))
                 {
-                    IEnumerable<object> lalakas = [evaluationResult];
-                    evaluationResults = lalakas;
+                    evaluationResults = [evaluationResult];
                 }
                 else
                 {
