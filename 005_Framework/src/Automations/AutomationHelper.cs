@@ -909,8 +909,7 @@ namespace Framework.Automations
 
 		public static string GetTooltip(string word, string scriptBody)
 		{
-			string resval = string.Empty;
-			return resval;
+			return string.Empty;
 		}
 		#endregion
 

@@ -562,7 +562,7 @@ public class AutomationValueAssignment : AutomationBase
 
         var key = record.Session.GetKeyValue(record);
 
-        var targetRecord = session.GetObjectByKey(((object)record).GetType(), key);
+        var targetRecord = session.GetObjectByKey(record.GetType(), key);
         // If the key is not found in the target session, the original record from the other
         // session is used.
         if (targetRecord == null)

@@ -17,8 +17,7 @@ public static class BogusHelper {
 			.CustomInstantiator((_) => (T)Activator.CreateInstance(typeof(T), session))
 			;
 		ApplyAttributeRules<T>(faker,session);
-		T rtn = faker.Generate();
-		return rtn;
+		return faker.Generate();
 
 	}
 	private static void ApplyAttributeRules<T>(Faker<T> faker,Session session) where T : class {

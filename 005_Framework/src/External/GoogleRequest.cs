@@ -21,8 +21,7 @@ public class GoogleRequest<T> where T : GoogleResponse {
 	/// </summary>
 	public T GetResult() {
 		var req = WebApi.GetString(_url,new AuthenticationHeaderValue("Bearer", _token));
-		var resp = JsonSerializer.Deserialize<T>(req);
-		return resp;
+		return JsonSerializer.Deserialize<T>(req);
 
 	}
 }

@@ -162,8 +162,7 @@ namespace Framework.Functions
 
         public static object? GetNestedValue(this object source, string fieldNavigation, BindingFlags flags = BindingFlags.Default)
         {
-            var dummy = false;
-            return GetNestedValue(source, fieldNavigation, out dummy, flags);
+            return GetNestedValue(source, fieldNavigation, out _, flags);
         }
         /// <summary>
         /// Follows a dotted path with optional list indexes, such as "Orders[2].Customer.Name".
