@@ -15,14 +15,14 @@ namespace Framework.SqlParsing.Utils
         /// </summary>
         public static string UnifiedCharacters(object criteria)
         {
-            string ouTput = string.Empty;
-            if (criteria == null) return ouTput;
+            string output = string.Empty;
+            if (criteria == null) return output;
 
             string crit = criteria.ToString();
-            if (string.IsNullOrEmpty(crit)) return ouTput;
+            if (string.IsNullOrEmpty(crit)) return output;
 
             // Αντιστοίχιση κάθε ελληνικού ή λατινικού χαρακτήρα με την κλάση χαρακτήρων που τον ταυτίζει με τους ομοίους του.
-            var allowedChars = new List<(char magterChar, string token)> {
+            var allowedChars = new List<(char character, string token)> {
             ('α', "[αaά]"), ('a', "[αaά]"),
             ('β', "[βb]"), ('σ', "[σsς]"),
             ('ε', "[εeέ]"), ('ζ', "[ζz]"), ('η', "[ηhή]"), ('ι', "[ιiίϊΐ]"),
@@ -40,21 +40,21 @@ namespace Framework.SqlParsing.Utils
             .ToLower().Contains(a.token)))
                 return crit;
 
-            var crit1 = crit.ToLower();
-            for (int i = 0; i < crit1.Length; i++)
+            var lowerCriteria = crit.ToLower();
+            for (int i = 0; i < lowerCriteria.Length; i++)
             {
-                var magterChar = crit1[i];
+                var character = lowerCriteria[i];
                 // When nothing matches, FirstOrDefault gives a default tuple with a null token,
                 // and that falls through to copy the character.
-                var token = allowedChars.FirstOrDefault(f => f.magterChar.Equals(magterChar)).token;
+                var token = allowedChars.FirstOrDefault(f => f.character.Equals(character)).token;
 
                 if (!string.IsNullOrEmpty(token))
-                    ouTput += token;
+                    output += token;
                 else
-                    ouTput += $"{magterChar}";
+                    output += $"{character}";
             }
 
-            return ouTput;
+            return output;
         }
     }
 }
