@@ -589,10 +589,10 @@ namespace Framework.Automations {
         /// Cancellation is rethrown after FinishRun so callers can see it. Any other exception is
         /// logged, marks the run as failed and discards its changes, without being rethrown.
         /// </summary>
-        public async Task Execute(List<object> sources, OperationContext mectx, string groupInfo = "") {
+        public async Task Execute(List<object> sources, OperationContext context, string groupInfo = "") {
             _runFinished = false;
             try {
-                await ExecuteRun(sources, mectx, groupInfo);
+                await ExecuteRun(sources, context, groupInfo);
             } catch (OperationCanceledException) {
                 // FinishRun raises Completed and removes the log handler. The flag keeps that from
                 // happening twice when ExecuteRun already finished.
@@ -615,11 +615,11 @@ namespace Framework.Automations {
         /// list, then the log handler is attached before user prompts so their messages reach the
         /// grid log.
         /// </summary>
-        private async Task ExecuteRun(List<object> sources, OperationContext mectx, string groupInfo) {
-            CancellationToken = mectx.CancellationToken;
-            ProgressBarUpdateDelegate = mectx.ProgressBarUpdate;
-            GridLogDelegate = mectx.LogUpdate;
-            UserInteractionDelegate = mectx.UserInteraction;
+        private async Task ExecuteRun(List<object> sources, OperationContext context, string groupInfo) {
+            CancellationToken = context.CancellationToken;
+            ProgressBarUpdateDelegate = context.ProgressBarUpdate;
+            GridLogDelegate = context.LogUpdate;
+            UserInteractionDelegate = context.UserInteraction;
             RestoreParents();
             Reset();
             RunState.IsBatchRun = true;
