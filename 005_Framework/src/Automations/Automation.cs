@@ -314,7 +314,7 @@ namespace Framework.Automations {
         public bool UserParametersAssigned { get; set; }
 
         public Automation() : base() {
-            Index = 10000;
+            Index = AutomationHelper.AUTOMATION_DEFAULT_INDEX;
         }
         /// <summary>
         /// Index 0 is the automation source, followed by the result type of each action. With
@@ -431,7 +431,7 @@ namespace Framework.Automations {
             FullFilenameAndPath = filename;
             Filename = AutomationStore.GetFilename(filename);
             if (!Index.HasValue)
-                Index = 10000;
+                Index = AutomationHelper.AUTOMATION_DEFAULT_INDEX;
             // Deserialization leaves child parent links unset; restoring them is needed before log
             // grouping and RootAutomation can walk up the tree.
             RestoreParents();
