@@ -24,13 +24,21 @@ namespace Framework.Objects
             Load();
         }
 
-        private void Load()
+        /// <summary>
+        /// The database's row in sys.change_tracking_databases; no row while tracking is off.
+        /// </summary>
+        private DataTable ReadTrackingRow()
         {
             var sql = $@"SELECT * " +
                       $"FROM sys.change_tracking_databases " +
                       $"WHERE database_id = DB_ID(@databaseName);";
-            var table = SqlHelper.GetDataTable(GlobalVariables.ConnectionString, sql,
+            return SqlHelper.GetDataTable(GlobalVariables.ConnectionString, sql,
                 new SqlParameter("@databaseName", (object)DatabaseName ?? DBNull.Value));
+        }
+
+        private void Load()
+        {
+            var table = ReadTrackingRow();
             // With no row in sys.change_tracking_databases, tracking is off and the defaults (auto
             // cleanup on, 30 days) stay.
             if (table == null || table.Rows.Count == 0)
@@ -58,9 +66,7 @@ namespace Framework.Objects
                 var autoCleanup = AutoCleanUp ? "ON" : "OFF";
                 // A database that already tracks changes only takes the new options, since turning
                 // tracking on a second time is refused.
-                var databaseTracked = SqlHelper.GetDataTable(GlobalVariables.ConnectionString,
-                    "SELECT 1 FROM sys.change_tracking_databases WHERE database_id = DB_ID(@databaseName);",
-                    new SqlParameter("@databaseName", (object)DatabaseName ?? DBNull.Value)).Rows.Count > 0;
+                var databaseTracked = ReadTrackingRow()?.Rows.Count > 0;
                 SqlHelper.ExecuteNonQuery(GlobalVariables.ConnectionString, 
                     $"ALTER DATABASE [{databaseName}] " +
                     (databaseTracked ? "SET CHANGE_TRACKING " : "SET CHANGE_TRACKING = ON ") +
