@@ -227,9 +227,11 @@ namespace DevExpress.Xpo.DB
                 {
                     if (!string.Equals(db.Groups["db"].Value, Catalog(connectionString), StringComparison.OrdinalIgnoreCase))
                         throw Error($"Database '{db.Groups["db"].Value}' does not exist. Make sure that the name is entered correctly.");
-                    bool on = db.Groups["on"].Success ? db.Groups["on"].Value.Equals("ON", StringComparison.OrdinalIgnoreCase) : t.Enabled;
-                    if (!db.Groups["on"].Success && !t.Enabled) throw Error("Change tracking is not enabled on database '" + Catalog(connectionString) + "'.");
-                    if (on && t.Enabled && db.Groups["on"].Success) throw Error("Change tracking is already enabled for database '" + Catalog(connectionString) + "'.");
+                    // Without "= ON|OFF" the statement only changes the options of a database already tracked.
+                    bool setsState = db.Groups["on"].Success;
+                    if (!setsState && !t.Enabled) throw Error("Change tracking is not enabled on database '" + Catalog(connectionString) + "'.");
+                    bool on = !setsState || db.Groups["on"].Value.Equals("ON", StringComparison.OrdinalIgnoreCase);
+                    if (setsState && on && t.Enabled) throw Error("Change tracking is already enabled for database '" + Catalog(connectionString) + "'.");
                     if (!on && t.Tables.Count > 0) throw Error("Change tracking must be disabled on all tables in the database before it can be disabled on the database.");
                     t.Enabled = on;
                     if (db.Groups["days"].Success) t.RetentionDays = int.Parse(db.Groups["days"].Value);
