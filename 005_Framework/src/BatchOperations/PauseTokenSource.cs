@@ -3,8 +3,8 @@ using System.Threading.Tasks;
 namespace Framework.BatchOperations;
 
 /// <summary>
-/// A null completion source means paused; a completed one means running. Pause swaps in a fresh
-/// incomplete source that waiters block on until Resume completes it.
+/// An incomplete completion source means paused; a completed one means running. Pause swaps in a
+/// fresh incomplete source that waiters block on until Resume completes it.
 /// </summary>
 public class PauseTokenSource {
     private TaskCompletionSource<bool> _tcs;
@@ -12,11 +12,10 @@ public class PauseTokenSource {
     
     public PauseTokenSource(bool paused = false)
     {
-        // When created paused, _tcs stays null and Resume is a no-op until Pause has run, so that
-        // source stays paused.
+        // When created paused, _tcs stays incomplete, so waiters block until Resume completes it.
+        _tcs = new TaskCompletionSource<bool>();
         if (!paused)
         {
-            _tcs = new TaskCompletionSource<bool>();
             _tcs.SetResult(true);
         }
     }
