@@ -51,4 +51,17 @@ public class BenefitTests : DbTest
         Assert.Throws<BenefitException>(() => paid.Reject("όχι"));
         Assert.NotEqual(BenefitStatus.Rejected, paid.Status);
     }
+
+    [Fact]
+    public void DecisionIsFiledInTheRegistryAsAWordDocument()
+    {
+        using var s = Session();
+        var day = new DateTime(2025, 6, 1);
+        BenefitDecision.ForRegistry(s, day, "7", BenefitDecision.ToDocx(s, day, "7", [], null));
+        s.CommitChanges();
+
+        var filed = Assert.Single(Framework.Entities.Binaries.Binary.Find(s));
+        Assert.EndsWith(".docx", filed.Filename);
+        Assert.Equal(Framework.Enums.BinaryContentType.WordDocX, filed.ContentType);
+    }
 }

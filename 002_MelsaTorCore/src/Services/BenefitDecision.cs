@@ -325,7 +325,7 @@ public static class BenefitDecision
             RegistryType = RegistryType.Outbound,
             Subject = subject.Length > SubjectLength ? subject.Substring(0, SubjectLength) : subject,
         };
-        new Framework.Entities.Binaries.Binary(session, item) { ContentType = Framework.Enums.BinaryContentType.PDF }
+        new Framework.Entities.Binaries.Binary(session, item) { ContentType = Framework.Enums.BinaryContentType.WordDocX }
             .SetContent(document, FileName(day));
         return item;
     }
