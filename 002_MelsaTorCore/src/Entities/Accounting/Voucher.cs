@@ -271,7 +271,7 @@ public class Voucher : NumberedDBItem
         var voucherApprovalGSecretary = type == VoucherApprovalType.SecretaryGeneral ? approve : ApprovalGSecretary;
         // A single refusal from either officer rejects the voucher. It is accepted only when both
         // have said yes, and otherwise it waits. For example, president yes and secretary
-        // unanswered gives WaitingForApprove.
+        // unanswered leaves it Requested.
         var voucherStatus =
             voucherApprovalPresident == false || voucherApprovalGSecretary == false
                 ? VoucherStatus.Rejected
