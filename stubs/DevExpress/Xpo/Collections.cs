@@ -1,6 +1,7 @@
 // Stand-in for XPO collections and views: XPCollection(<T>), association collections, XPQuery<T>, XPView, sorting.
 using System.Collections;
 using System.ComponentModel;
+using System.Linq.Expressions;
 using DevExpress.Data.Filtering;
 using DevExpress.Data.Filtering.Helpers;
 using DevExpress.Xpo.DB;
@@ -226,14 +227,69 @@ namespace DevExpress.Xpo
         T IReadOnlyList<T>.this[int index] => this[index];
     }
 
-    public class XPQuery<T> : IEnumerable<T>
+    // XPO translates a query to criteria that the database runs, where a path through an empty reference is null; here the
+    // query runs on LINQ to Objects over the objects the session loads, with its lambdas rewritten to the same effect.
+    public class XPQuery<T> : IOrderedQueryable<T>, IQueryProvider, XPQueryNulls.ISource
     {
+        static readonly IQueryProvider objects = Enumerable.Empty<T>().AsQueryable().Provider;
         readonly Session _session;
-        public XPQuery(Session session) { _session = session; }
-        public XPQuery(Session session, bool inTransaction) { _session = session; InTransaction = inTransaction; }
+        public XPQuery(Session session) { _session = session; Expression = Expression.Constant(this, typeof(IQueryable<T>)); }
+        public XPQuery(Session session, bool inTransaction) : this(session) { InTransaction = inTransaction; }
+        XPQuery(Session session, bool inTransaction, Expression expression) { _session = session; InTransaction = inTransaction; Expression = expression; }
         bool InTransaction { get; }
-        public IEnumerator<T> GetEnumerator() => _session.Query(_session.GetClassInfo(typeof(T)), null, null, 0, 0, InTransaction).Cast<T>().GetEnumerator();
+        public Type ElementType => typeof(T);
+        public Expression Expression { get; }
+        public IQueryProvider Provider => this;
+        public IEnumerator<T> GetEnumerator() => Execute<IEnumerable<T>>(Expression).GetEnumerator();
         IEnumerator IEnumerable.GetEnumerator() => GetEnumerator();
+        public IQueryable<S> CreateQuery<S>(Expression expression) => new XPQuery<S>(_session, InTransaction, expression);
+        IQueryable IQueryProvider.CreateQuery(Expression expression) => throw new NotSupportedException();
+        public S Execute<S>(Expression expression) => objects.Execute<S>(new XPQueryNulls().Visit(expression));
+        object IQueryProvider.Execute(Expression expression) => objects.Execute(new XPQueryNulls().Visit(expression));
+        IQueryable XPQueryNulls.ISource.Load() => _session.Query(_session.GetClassInfo(typeof(T)), null, null, 0, 0, InTransaction).Cast<T>().ToList().AsQueryable();
+    }
+
+    // Rewrites a query for LINQ to Objects as the database reads it: the query's source becomes the loaded objects, and a member
+    // read through a null object is null (a value type turns nullable, so that a comparison with it is false and a grouping key
+    // stays null); where a node needs its own type back (a lambda's result, an argument), null gives that type's default.
+    sealed class XPQueryNulls : ExpressionVisitor
+    {
+        internal interface ISource { IQueryable Load(); }
+
+        public override Expression Visit(Expression node)
+        {
+            var lifted = Lift(node);
+            return lifted == null || lifted.Type == node.Type ? lifted : Expression.Coalesce(lifted, Expression.Default(node.Type));
+        }
+
+        Expression Lift(Expression node)
+        {
+            switch (node)
+            {
+                case ConstantExpression { Value: ISource source }:
+                    return Expression.Constant(source.Load(), node.Type);
+                case MemberExpression { Expression: not null and not ConstantExpression } m:
+                    var obj = Lift(m.Expression);
+                    if (obj.Type == m.Expression.Type && obj.Type.IsValueType) return m.Update(obj);
+                    var read = Expression.MakeMemberAccess(obj.Type == m.Expression.Type ? obj : Expression.Property(obj, "Value"), m.Member);
+                    var isNull = obj.Type.IsValueType ? Expression.Equal(obj, Expression.Constant(null, obj.Type)) : Expression.ReferenceEqual(obj, Expression.Constant(null, obj.Type));
+                    return Expression.Condition(isNull, Expression.Default(Nullable(m.Type)), Expression.Convert(read, Nullable(m.Type)));
+                case UnaryExpression { NodeType: ExpressionType.Convert or ExpressionType.ConvertChecked } u:
+                    var operand = Lift(u.Operand);
+                    return operand.Type == u.Operand.Type ? u.Update(operand) : Expression.MakeUnary(u.NodeType, operand, Nullable(u.Type), u.Method);
+                case BinaryExpression b when b.NodeType is ExpressionType.Equal or ExpressionType.NotEqual or ExpressionType.LessThan or ExpressionType.LessThanOrEqual
+                    or ExpressionType.GreaterThan or ExpressionType.GreaterThanOrEqual or ExpressionType.Add or ExpressionType.Subtract or ExpressionType.Multiply
+                    or ExpressionType.Divide or ExpressionType.Modulo:
+                    var left = Lift(b.Left); var right = Lift(b.Right);
+                    if (left.Type == b.Left.Type && right.Type == b.Right.Type) return b.Update(left, b.Conversion, right);
+                    // Lifted as C# lifts them: a comparison with null is false (== and != compare null as a value), a sum with null is null.
+                    return Expression.MakeBinary(b.NodeType, Expression.Convert(left, Nullable(left.Type)), Expression.Convert(right, Nullable(right.Type)), false, b.Method);
+                default:
+                    return base.Visit(node);
+            }
+        }
+
+        static Type Nullable(Type type) => type.IsValueType && System.Nullable.GetUnderlyingType(type) == null ? typeof(Nullable<>).MakeGenericType(type) : type;
     }
 
     public class ViewProperty
