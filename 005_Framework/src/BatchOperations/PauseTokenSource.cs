@@ -24,7 +24,7 @@ public class PauseTokenSource {
     {
         get
         {
-            return _tcs == null || !_tcs.Task.IsCompleted;
+            return !_tcs.Task.IsCompleted;
         }
     }
 
@@ -42,13 +42,13 @@ public class PauseTokenSource {
     public void Resume()
     {
         lock (_lock)
-            _tcs?.TrySetResult(true);
+            _tcs.TrySetResult(true);
     }
 
     public Token Token 
         => new (this);
     internal Task WaitHandle
-        => _tcs?.Task ?? Task.CompletedTask;
+        => _tcs.Task;
 }
 
 /// <summary>
